@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Common.Enums
+{
+    public enum FightType
+    {
+       QuickFight, Campaign, GymVsGym, CompetitiveFighterVsFighter, CompetitiveGymVsGym
+    }
+}

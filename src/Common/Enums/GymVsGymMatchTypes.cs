@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Common.Enums
+{
+    public enum GymVsGymMatchTypes
+    {
+        Friend = 1,
+        Random = 2,
+        Ranfed = 3
+    }
+}

@@ -1,0 +1,12 @@
+using System;
+
+namespace Common.Enums
+{
+    [Serializable]
+    public enum QuestActionWithItems : byte
+    {
+        None,
+        Collect,
+        Spend
+    }
+}

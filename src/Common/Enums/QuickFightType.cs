@@ -1,0 +1,7 @@
+namespace Common.Enums
+{
+    public enum QuickFightType
+    {
+        Open, WeightClass
+    }
+}

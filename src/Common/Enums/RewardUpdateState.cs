@@ -1,0 +1,9 @@
+namespace Common.Enums
+{
+    public enum RewardUpdateState
+    {
+        Update,
+        Reset,
+        Upgrade
+    }
+}

@@ -1,0 +1,9 @@
+namespace Common.Enums {
+
+	public enum TournamentState {
+		Recruitment,
+		Standby,
+		Ongoing,
+		Finished
+	}
+}

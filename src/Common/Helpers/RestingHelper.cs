@@ -1,0 +1,23 @@
+using Obravel;
+using Common.Models.StorageModels.GridStorageItems;
+using Common.Operations.DataTransferObjects;
+using Common.Types;
+using Obravel.Storage;
+
+namespace Common.Helpers
+{
+    public static class RestingHelper
+    {
+        
+
+
+        public static ItemIdCount[] CompleteFee()
+        {
+            return Storage.GetGrid<QuickFightGSI>().CompleteRestingFee;
+        }
+        
+
+
+
+    }
+}

@@ -1,0 +1,170 @@
+using Common.Enums;
+using Common.Models.StorageModels.GridStorageItems;
+using System;
+using System.Collections.Generic;
+
+namespace Common.Helpers
+{
+    public static class TournamentHelper
+    {
+        public static short GetMaximumParticipantsForType(FightType tournamentType)
+        {
+            return GetMaximumParticipantsForType((byte)tournamentType);
+        }
+        public static short GetMaximumParticipantsForType(byte tournamentType)
+        {
+            switch (tournamentType)
+            {
+                case 3:
+                    return 32;
+                case 4:
+                    return 16;
+            }
+
+            return 0;
+        }
+
+        public static short GetMaximumFightersPerBracket(FightType tournamentType)
+        {
+            return GetMaximumFightersPerBracket((byte)tournamentType);
+        }
+
+        public static short GetMaximumFightersPerBracket(byte tournamentType)
+        {
+            switch (tournamentType)
+            {
+                case 3:
+                    return 2;
+                case 4:
+                    return 14 ;
+            }
+
+            return 0;
+        }
+
+        public static short GetFighterVSFighterBaseSeedForRound(short round)
+        {
+            if (round == 1) return 0;
+            short totalParticipants = GetMaximumParticipantsForType(FightType.CompetitiveFighterVsFighter);
+
+            short previousRoundsSum = 0;
+            for (int i = 1; i < round; i++)
+            {
+                previousRoundsSum += (short)(totalParticipants / Math.Pow(2, i));
+            }
+
+            return previousRoundsSum;
+        }
+
+        public static short GetBracketBaseSeedForRoundAndType(byte tournamentType, short round)
+        {
+            switch ((FightType)tournamentType)
+            {
+                case FightType.CompetitiveFighterVsFighter:
+                    return GetFighterVSFighterBaseSeedForRound(round);
+                case FightType.CompetitiveGymVsGym:
+                default:
+                    throw new InvalidOperationException("Define more logic for these fight types");
+            }
+
+
+        }
+
+        public static int GetNextBracketSeedForRoundAndType(byte tournamentType, short oldStage, int oldSeed)
+        {
+            int previousBracketIndexPosition = oldSeed - GetBracketBaseSeedForRoundAndType(tournamentType, oldStage);
+            int nextBracketIndexPosition = previousBracketIndexPosition / 2;
+            return GetBracketBaseSeedForRoundAndType(tournamentType, (short)(oldStage + 1)) + nextBracketIndexPosition;
+        }
+
+        public static bool HasGenderSpecification(FightType fightType)
+        {
+            return HasGenderSpecification((byte)fightType);
+        }
+        public static bool HasGenderSpecification(byte tournamentType)
+        {
+            if (tournamentType == 4)
+            {
+                return false;
+            }
+
+            return true;
+        }
+
+
+        public static byte GetTotalTournamentStagesForParticipants(short participants)
+        {
+            var stages = 0;
+
+            for (; participants > 0 && participants % 2 == 0; participants -= (short)(participants / 2))
+            {
+                stages++;
+            }
+
+            return (byte)stages;
+        }
+
+        public static byte GetTotalBracketsPerTournamentStageAndType(short stage, byte tournamentType)
+        {
+            short max = GetMaximumParticipantsForType(tournamentType);
+
+            return (byte) (max / (byte) Math.Pow(2, stage));
+        }
+
+
+        public static byte GetFightingRoundsPerBracketByTournamentStageAndType(short stage, byte tournamentType)
+        {
+            var lastFourFights = GetTotalBracketsPerTournamentStageAndType(stage, tournamentType) <= 4;
+            
+            if (IsGroupFight(tournamentType))
+            {
+                return 4;
+            }
+
+            return (byte)(lastFourFights ? 3 : 1);
+        }
+        
+        public static bool IsGroupFight(byte tournamentType)
+        {
+            return tournamentType == 4;
+        }
+        public static byte GetAceRound(byte tournamentType)
+        {
+            return (byte)(IsGroupFight(tournamentType) ? 6 : 2);
+        }
+
+        public static Dictionary<CurrencyType, int> GetLeavingFee(byte feeMultiplier = 1) {
+
+            Dictionary<CurrencyType, int> dictionary = new Dictionary<CurrencyType, int>();
+			dictionary.Add((CurrencyType)1002, 5000 * (int)feeMultiplier);
+			dictionary.Add((CurrencyType)1000, 2000 * (int)feeMultiplier);
+			return dictionary;
+		}
+
+        public static Dictionary<CurrencyType, int> GetDefaultEntryFees(byte tier)
+        {
+            switch (tier)
+            {
+                case 0:
+    
+                    Dictionary<CurrencyType, int> dictionary = new Dictionary<CurrencyType, int>();
+					dictionary.Add((CurrencyType)1002, 5000);
+					return dictionary;
+				case 1:
+
+					Dictionary<CurrencyType, int> dictionary2 = new Dictionary<CurrencyType, int>();
+					dictionary2.Add((CurrencyType)1002, 5000);
+					return dictionary2;
+				case 2:
+
+					Dictionary<CurrencyType, int> dictionary3 = new Dictionary<CurrencyType, int>();
+					dictionary3.Add((CurrencyType)1002, 5000);
+					return dictionary3;
+				default:
+					Dictionary<CurrencyType, int> dictionary4 = new Dictionary<CurrencyType, int>();
+					dictionary4.Add((CurrencyType)1002, 5000);
+					return dictionary4;
+			}
+        }
+    }
+}

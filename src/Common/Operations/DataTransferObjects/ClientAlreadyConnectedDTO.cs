@@ -1,0 +1,14 @@
+using Zadzen.Logger;
+using Zadzen.Operations;
+using Zadzen_Extentions;
+using Zadzen.ByteParser;
+using Zadzen.Operations.DataTransferObjects;
+using Zadzen.Operations.Types;
+
+namespace Common.Operations.DataTransferObjects
+{
+    public class ClientAlreadyConnectedDTO : BaseDTO
+    {
+        public ClientAlreadyConnectedDTO() { }
+    }
+}

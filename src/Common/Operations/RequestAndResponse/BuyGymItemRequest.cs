@@ -1,0 +1,27 @@
+using Obravel.Operations.RequestAndResponse;
+using Obravel.Operations.Types;
+
+namespace Common.Operations.RequestAndResponse
+{
+    public class BuyGymItemRequest : BaseRequest
+    {
+        
+
+        public BuyGymItemRequest()
+        {
+        }
+
+        public BuyGymItemRequest(short storageGymItemId)
+        {
+            StorageGymItemId = storageGymItemId;
+        }
+
+
+        [DataMember(Code = (byte)68, IsOptional = false)]
+        public short StorageGymItemId
+        {
+            get;
+            set;
+        }
+    }
+}

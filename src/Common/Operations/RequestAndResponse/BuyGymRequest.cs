@@ -1,0 +1,27 @@
+using Obravel.Operations.RequestAndResponse;
+using Obravel.Operations.Types;
+
+namespace Common.Operations.RequestAndResponse
+{
+    public class BuyGymRequest : BaseRequest
+    {
+        
+
+        public BuyGymRequest()
+        {
+        }
+
+        public BuyGymRequest(byte storageGymTypeId)
+        {
+            StorageGymTypeId = storageGymTypeId;
+        }
+
+
+        [DataMember(Code = (byte)85, IsOptional = false)]
+        public byte StorageGymTypeId
+        {
+            get;
+            set;
+        }
+    }
+}

@@ -1,0 +1,27 @@
+using Obravel.Operations.RequestAndResponse;
+using Obravel.Operations.Types;
+
+namespace Common.Operations.RequestAndResponse
+{
+    public class CancelTrainingRequest : BaseRequest
+    {
+        
+
+        public CancelTrainingRequest()
+        {
+        }
+
+        public CancelTrainingRequest(long fighterId)
+        {
+            FighterId = fighterId;
+        }
+
+
+        [DataMember(Code = (byte)142, IsOptional = false)]
+        public long FighterId
+        {
+            get;
+            set;
+        }
+    }
+}

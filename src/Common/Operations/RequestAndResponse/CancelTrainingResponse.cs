@@ -1,0 +1,15 @@
+using Obravel.Operations.RequestAndResponse;
+using Obravel.Operations.Types;
+
+namespace Common.Operations.RequestAndResponse
+{
+    public class CancelTrainingResponse : BaseResponse
+    {
+        
+
+        public CancelTrainingResponse()
+        {
+        }
+
+    }
+}

@@ -1,0 +1,12 @@
+using Obravel.Operations.RequestAndResponse;
+using Obravel.Operations.Types;
+
+namespace Common.Operations.RequestAndResponse
+{
+    public class ChatHistoryRequest : BaseRequest
+    {
+        public ChatHistoryRequest()
+        {
+        }
+    }
+}

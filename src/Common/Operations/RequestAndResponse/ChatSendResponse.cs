@@ -1,0 +1,11 @@
+using Obravel.Operations.RequestAndResponse;
+using Common.Operations.DataTransferObjects;
+
+namespace Common.Operations.RequestAndResponse
+{
+    public class ChatSendResponse : BaseResponse
+    {
+        public ChatSendResponse()
+        {}
+    }
+}

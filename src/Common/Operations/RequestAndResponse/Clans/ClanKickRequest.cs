@@ -1,0 +1,17 @@
+using Obravel.Operations.RequestAndResponse;
+using Obravel.Operations.Types;
+using Common.Operations.RequestAndResponse;
+
+namespace Common.Operations.RequestAndResponse.Clans
+{
+    public class ClanKickRequest : BaseRequest
+    {
+        public ClanKickRequest(long userId)
+        {
+            UserId = userId;
+        }
+
+        [DataMember(Code = (byte)1, IsOptional = false)]
+        public long UserId { get; set; }
+    }
+}

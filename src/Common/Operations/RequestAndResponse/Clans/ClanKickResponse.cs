@@ -1,0 +1,9 @@
+using Obravel.Operations.RequestAndResponse;
+using Obravel.Operations.Types;
+using Common.Operations.RequestAndResponse;
+
+namespace Common.Operations.RequestAndResponse.Clans
+{
+    public class ClanKickResponse : BaseResponse
+    {}
+}

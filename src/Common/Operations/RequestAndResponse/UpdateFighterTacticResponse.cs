@@ -1,0 +1,12 @@
+using Zadzen.Operations.RequestAndResponse;
+
+namespace Common.Operations.RequestAndResponse
+{
+	public class UpdateFighterTacticResponse : BaseResponse 
+	{
+		public UpdateFighterTacticResponse ()
+		{
+		}
+
+	}
+}

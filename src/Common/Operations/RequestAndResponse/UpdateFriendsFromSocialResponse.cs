@@ -1,0 +1,12 @@
+using Zadzen.Operations.RequestAndResponse;
+using Zadzen.Operations.Types;
+
+namespace Common.Operations.RequestAndResponse
+{
+    public class UpdateFriendsFromSocialResponse : BaseResponse
+    {
+        public UpdateFriendsFromSocialResponse()
+        {
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using System;
+
+namespace Common.Types
+{
+    [Serializable]
+    public enum FightResult
+    {
+        RedWinner,
+
+        BlueWinner,
+
+        Tie
+    }
+}

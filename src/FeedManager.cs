@@ -1,0 +1,172 @@
+using System;
+using System.Collections.Generic;
+using Common.Operations.DataTransferObjects.Feed;
+using Common.Operations.DataTransferObjects.Tournament;
+using Common.Types;
+using LitJson;
+using UnityEngine;
+using Zadzen.Logger;
+using Zadzen.Operations.DataTransferObjects;
+using CustomNetwork;
+
+public class FeedManager : Singleton<FeedManager>
+{
+
+	private const string feedPrefix = "feedItem_";
+	private const int maxFeedEntries = 30;
+
+	LiveEventNotifier lens;
+
+	void Awake () 
+	{
+		CustomNetwork.AddEventSubscription(CustomEventCode.FeedEvent, ReceiveFlyData);
+	}
+
+	void ReceiveFlyData(Dictionary<byte, object> data)
+	{
+		switch ((Common.Operations.DataTransferObjects.Feed.EFeedEventType)data[(byte) DtoCode.FlyEventType]) {
+			case Common.Operations.DataTransferObjects.Feed.EFeedEventType.TournamentNextMatchup:
+				{
+					var dto = data.ToDTO<TournamentNextMatchupFeedEventDTO>();
+					ReceiveDTO(dto);
+				}
+				break;
+			case Common.Operations.DataTransferObjects.Feed.EFeedEventType.TournamentAdvancingBracket:
+				{
+					var dto = data.ToDTO<TournamentAdvancingBracketFeedEventDTO>();
+					ReceiveDTO(dto);
+				}
+            	break;
+			case Common.Operations.DataTransferObjects.Feed.EFeedEventType.TournamentResult:
+				{
+					var dto = data.ToDTO<TournamentResultFeedEventDTO>();
+					ReceiveDTO(dto);
+				}
+				break;
+			case Common.Operations.DataTransferObjects.Feed.EFeedEventType.StartFight:
+				{
+					var dto = data.ToDTO<StartFightFeedEventDTO>();
+					ReceiveDTO(dto);
+				}
+				break;
+            default:
+				throw new ArgumentOutOfRangeException();
+		}
+	}
+
+	void ReceiveDTO(FeedEventDTO dto)
+	{
+		List<FeedEventDTO> listDto = new List<FeedEventDTO>();
+		listDto.Add(dto);
+		ReceiveDTOs(listDto);
+	}
+
+	public void ReceiveDTOs(List<FeedEventDTO> list )
+	{
+		foreach (var dto in list) 
+		{
+			var subDto = (Common.Operations.DataTransferObjects.Feed.EFeedEventType)dto.FeedEventType;
+			switch (subDto) {
+				case Common.Operations.DataTransferObjects.Feed.EFeedEventType.TournamentResult:
+					TournamentResultFeedEvent trfe = ((TournamentResultFeedEventDTO)dto).GetConvertedClass();
+                    DisplayLENSAndLog(trfe);
+					break;
+
+				case Common.Operations.DataTransferObjects.Feed.EFeedEventType.TournamentAdvancingBracket:
+					AdvTournBracketFeedEvent at = ((TournamentAdvancingBracketFeedEventDTO)dto).GetConvertedClass();
+                    DisplayLENSAndLog(at);
+					break;
+
+				case Common.Operations.DataTransferObjects.Feed.EFeedEventType.TournamentNextMatchup:
+					TournamentNextMatchupFeedEvent ttt = ((TournamentNextMatchupFeedEventDTO)dto).GetConvertedClass();
+                    DisplayLENSAndLog(ttt);
+					break;
+
+				case Common.Operations.DataTransferObjects.Feed.EFeedEventType.StartFight:
+					StartFightFeedEvent sff = ((StartFightFeedEventDTO)dto).GetConvertedClass();
+                    DisplayLENSAndLog(sff);
+					break;
+			}
+		}
+	}
+
+	public void DisplayLENSAndLog(FeedEntryData fed)
+	{
+	}
+
+	public FeedEntryData StringToFeedData(string theString)
+	{
+		var data = JsonMapper.ToObject<FeedEntryData>(theString);
+		return data;
+	}
+
+	public string FeedDataToString(int index, FeedEntryData data)
+	{
+		var stg = JsonMapper.ToJson(data);
+		PlayerPrefs.SetString(feedPrefix + index, stg);
+		return stg;
+	}
+
+	private List<FeedEntryData> GetFeedBacklog()
+	{
+		List<FeedEntryData> list = new List<FeedEntryData>();
+
+		for (int i = 0; i < maxFeedEntries; i++) {
+
+			if(!string.IsNullOrEmpty(PlayerPrefs.GetString(feedPrefix + i)))
+			{
+				Debug.Log (PlayerPrefs.GetString(feedPrefix + i));
+				FeedEntryData feedData = ConvertToSubclass(StringToFeedData(PlayerPrefs.GetString(feedPrefix + i)));
+				list.Add( feedData ); 
+			}
+		}
+
+		return list;
+	}
+
+	public void RefreshBackLog(List<FeedEntryData> newData)
+	{
+		List<FeedEntryData> tmpList = new List<FeedEntryData>();
+		tmpList.AddRange(GetFeedBacklog());
+		tmpList.AddRange(newData);
+		tmpList.Sort((a, b) => a.created.CompareTo(b.created));
+		OverwritePlayerPrefs(tmpList);
+	}
+
+	public void OverwritePlayerPrefs(List<FeedEntryData> newList)
+	{
+		for (int i = 0; i < maxFeedEntries; i++) {
+			if(newList.Count > i) {
+				FeedDataToString(i, newList[i]);
+			}
+			else {
+				PlayerPrefs.SetString(feedPrefix + i, string.Empty);
+			}
+		}
+	}
+
+	FeedEntryData ConvertToSubclass(FeedEntryData data)
+	{
+		if((int)data.subClass < Enum.GetValues(typeof(EFeedEventType)).Length)
+		{
+			switch (data.subClass) {
+				case Common.Operations.DataTransferObjects.Feed.EFeedEventType.TournamentResult:
+					TournamentResultFeedEvent trfe = new TournamentResultFeedEvent(data);
+					return trfe;
+
+				case Common.Operations.DataTransferObjects.Feed.EFeedEventType.TournamentAdvancingBracket:
+					AdvTournBracketFeedEvent at = new AdvTournBracketFeedEvent(data);
+					return at;
+
+				case Common.Operations.DataTransferObjects.Feed.EFeedEventType.TournamentNextMatchup:
+					TournamentNextMatchupFeedEvent ttt = new TournamentNextMatchupFeedEvent(data);
+					return ttt;
+
+				case Common.Operations.DataTransferObjects.Feed.EFeedEventType.StartFight:
+					StartFightFeedEvent sff = new StartFightFeedEvent(data);
+					return sff;
+			}
+		}
+		return data;
+	}
+}

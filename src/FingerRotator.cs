@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class FingerRotator : MonoBehaviour {
+
+	[SerializeField]
+	private Transform masterFingersFirstJoint;
+
+	[SerializeField]
+	private Transform masterFingersSecondJoint;
+
+    [SerializeField]
+    private Transform[] slaveFingersFirstJoints;
+
+    [SerializeField]
+    private Transform[] slaveFingersSecondJoints;
+
+    void LateUpdate () {
+
+        foreach(Transform joint in slaveFingersFirstJoints)
+		joint.localEulerAngles = masterFingersFirstJoint.localEulerAngles;
+	}
+}

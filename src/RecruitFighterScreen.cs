@@ -1,0 +1,70 @@
+using UnityEngine;
+using Common.API.Responses;
+using Common.Error_Handling;
+using Common.API.Requests;
+using Common.Operations.DataTransferObjects;
+using Assets.Scripts.User;
+using I2.Loc;
+using CustomNetwork;
+using Obravel.Logger;
+
+public class RecruitFighterScreen : MMAScreen
+{
+    [SerializeField]
+    private UIGrid fightersGrid;
+
+    [SerializeField]
+    private GameObject fighterItem;
+
+    private Assets.Scripts.User.FighterInfo fighter;
+
+    protected void UpdateView()
+    {
+        if (Singleton<GymManager>.Instance.Gym.AllFighters.Count == 0)
+        {
+            CustomNetwork.Operations.UserFightersOp.SendRequest((response) =>
+            {
+                Log.i("[RecruitFighterScreen] UpdateView succeded");
+                Singleton<GymManager>.Instance.Gym.RefreshFighters(response);
+                StartCoroutine(ScreenElementsManager.PopulateFighters(fightersGrid, fighterItem, Singleton<GymManager>.Instance.Gym.AllFighters, RecruitFighter));
+
+            }, new Common.Operations.RequestAndResponse.UserFightersRequest(), (errorCode)=> { OperationErrorHandler.SimpleMessageShowPopup(errorCode); }, null);
+        }
+        else
+        {
+            StartCoroutine(ScreenElementsManager.PopulateFighters(fightersGrid, fighterItem, Singleton<GymManager>.Instance.Gym.AllFighters, RecruitFighter));
+        }
+    }
+
+    public void RecruitFighter(FighterInformationElements selectedFighter)
+    {
+        fighter = selectedFighter.FighterBase;
+        Singleton<PopupSystem>.Instance.ShowConfirmationPopup(string.Format(ScriptLocalization.Screens_Popup.fighter_recruitConfirm, Common.Operations.DataTransferObjects.FighterSimpleDTOExt.FighterInfo(fighter.fighterSimpleDTO).FirstName), OnRecruitConfirmed);
+    }
+
+    private void OnRecruitConfirmed()
+    {
+        Singleton<PopupSystem>.Instance.ShowLoadingAnimation();
+    }
+
+    private void OnRecruitComplete(LitJson.JsonData data)
+    {
+        Singleton<PopupSystem>.Instance.ShowMessagePopup(string.Format(ScriptLocalization.Screens_Popup.fighters_recruitSucceed, Common.Operations.DataTransferObjects.FighterSimpleDTOExt.FighterInfo(fighter.fighterSimpleDTO).FirstName), RecruitCompletePopupClosed, false);
+    }
+
+    private void RecruitCompletePopupClosed()
+    {
+        Singleton<GymManager>.Instance.UpdateData();
+    }
+
+    private void OnRecruitError(string error, string message)
+    {
+        Singleton<PopupSystem>.Instance.ShowMessagePopup(string.Format(ScriptLocalization.Screens_Popup.game_error, error), null, false);
+    }
+
+    protected override void OnDestroy()
+    {
+        ScreenElementsManager.FightersDestroyed();
+        base.OnDestroy();
+    }
+}

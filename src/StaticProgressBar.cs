@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class StaticProgressBar : MonoBehaviour
+{
+
+	void Start ()
+    {
+		
+	}
+	
+	void Update ()
+    {
+		
+	}
+}
