@@ -4,7 +4,7 @@ using System;
 
 using Common.Models.StorageModels.GridStorageItems;
 using Common.Operations.DataTransferObjects;
-using Debug = Obravel.Diag.ObravelDebug;
+using Debug = Common.Debug.Debug;
 
 public class AchievementElement : LoopBaseItem {
     #region Inspector Variables
@@ -75,7 +75,7 @@ public class AchievementElement : LoopBaseItem {
         // Load Quest from new system
         Common.Models.StorageModels.GridStorageItems.IQuest quest = Common.Helpers.QuestHelper.GetGrid(questData.StorageQuestId);
         QuestGRSI overrideQuest = null;
-        QuestGSI questGrid = Obravel.Storage.Storage.GetGrid<QuestGSI>();
+        QuestGSI questGrid = Zadzen.Storage.Storage.GetGrid<QuestGSI>();
         if (questGrid.Keys.Contains(questData.StorageQuestId)) {
             overrideQuest = questGrid.Get(questData.StorageQuestId);
         }
@@ -123,7 +123,7 @@ public class AchievementElement : LoopBaseItem {
 
                 // Check navigation
                 if (overrideQuest != null && overrideQuest.Type != Common.Enums.QuestType.Achivement) {
-                    QuestActionGSI actionGrid = Obravel.Storage.Storage.GetGrid<QuestActionGSI>();
+                    QuestActionGSI actionGrid = Zadzen.Storage.Storage.GetGrid<QuestActionGSI>();
                     if (actionGrid.Keys.Contains(overrideQuest.Action)) {
                         QuestActionGRSI action = actionGrid.Get(overrideQuest.Action);
                         if (action.NavigationId != 0) {
@@ -155,7 +155,7 @@ public class AchievementElement : LoopBaseItem {
             case 3: // Done
                 completedGroup.SetActive(true);
                 claimableGroup.SetActive(false);
-                dateLabel.text = Obravel.Common.CustomDate.DateTimeFromSeconds(questData.CompletedAt).ToShortDateString();
+                dateLabel.text = Zadzen.Common.CustomDate.DateTimeFromSeconds(questData.CompletedAt).ToShortDateString();
 
                 rewardsGroup.SetActive(false);
 
@@ -206,7 +206,7 @@ public class AchievementElement : LoopBaseItem {
     }
 
     public void ActivateNavigation() {
-        QuestGSI questGrid = Obravel.Storage.Storage.GetGrid<QuestGSI>();
+        QuestGSI questGrid = Zadzen.Storage.Storage.GetGrid<QuestGSI>();
         if (!questGrid.Keys.Contains(questData.StorageQuestId)) {
             return;
         }
@@ -219,7 +219,7 @@ public class AchievementElement : LoopBaseItem {
 
         Common.Enums.QuestAction action = quest.Action;
 
-        QuestActionGSI actionGrid = Obravel.Storage.Storage.GetGrid<QuestActionGSI>();
+        QuestActionGSI actionGrid = Zadzen.Storage.Storage.GetGrid<QuestActionGSI>();
         if (!actionGrid.Keys.Contains(quest.Action)) {
             return;
         }

@@ -6,7 +6,7 @@ using Common.Operations.DataTransferObjects;
 using Assets.Scripts.User;
 using I2.Loc;
 using CustomNetwork;
-using Obravel.Logger;
+using Zadzen.Logger;
 
 public class RecruitFighterScreen : MMAScreen
 {

@@ -3,7 +3,7 @@ using I2.Loc;
 using UnityEngine;
 using UnityEngine.Assertions;
 using Assets.Scripts.User;
-using Obravel.Logger;
+using Zadzen.Logger;
 
 public class TitleWithCross : NavigationPanel
 {

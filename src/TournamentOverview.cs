@@ -96,6 +96,6 @@ public class TournamentOverview : FighterSelect
 	private void ResetLastSeen()
 	{
 		lastSeen = PlayerPrefs.GetInt("LastSeenTournaments");
-		PlayerPrefs.SetInt("LastSeenTournaments", Obravel.Common.CustomDate.Now);
+		PlayerPrefs.SetInt("LastSeenTournaments", Zadzen.Common.CustomDate.Now);
 	}
 }

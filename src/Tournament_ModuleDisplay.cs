@@ -5,7 +5,7 @@ using I2.Loc;
 using Common.Operations.DataTransferObjects;
 using Common.Operations.DataTransferObjects.Tournament;
 
-using Debug = Obravel.Diag.ObravelDebug;
+using Debug = Common.Debug.Debug;
 
 public class Tournament_ModuleDisplay : MonoBehaviour, ICanLoadResources {
 

@@ -1,8 +1,8 @@
 using Common.Enums;
 using Common.Models.StorageModels.GridStorageItems;
-using Obravel.Common;
+using Zadzen.Common;
 using System;
-using Obravel.Storage;
+using Zadzen.Storage;
 using System.Linq;
 using Common.Types;
 

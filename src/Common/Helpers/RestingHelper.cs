@@ -1,8 +1,8 @@
-using Obravel;
+using Zadzen;
 using Common.Models.StorageModels.GridStorageItems;
 using Common.Operations.DataTransferObjects;
 using Common.Types;
-using Obravel.Storage;
+using Zadzen.Storage;
 
 namespace Common.Helpers
 {

@@ -1,5 +1,5 @@
 using Common.Models.StorageModels.GridStorageItems;
-using Obravel.Storage;
+using Zadzen.Storage;
 using System;
 using System.Linq;
 using System.Text;

@@ -4,8 +4,8 @@ using System.Linq;
 using Common.Enums;
 using Common.Models.StorageModels.GridStorageItems;
 using Common.Types;
-using Obravel.Common;
-using Obravel.Storage;
+using Zadzen.Common;
+using Zadzen.Storage;
 
 namespace Common.Helpers
 {

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Common.Models.StorageModels.GridStorageItems;
-using Obravel.Storage;
+using Zadzen.Storage;
 
 namespace Assets.Scripts.Helper
 {

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
-using Obravel.Operations.DataTransferObjects;
-using Obravel.Operations.Types;
+using Zadzen.Operations.DataTransferObjects;
+using Zadzen.Operations.Types;
 
 namespace Common.Operations.DataTransferObjects
 {

@@ -1,5 +1,5 @@
-using Obravel.Operations.DataTransferObjects;
-using Obravel.Operations.Types;
+using Zadzen.Operations.DataTransferObjects;
+using Zadzen.Operations.Types;
 
 namespace Common.Operations.DataTransferObjects
 {

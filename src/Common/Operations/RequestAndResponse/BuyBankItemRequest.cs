@@ -1,5 +1,5 @@
-using Obravel.Operations.RequestAndResponse;
-using Obravel.Operations.Types;
+using Zadzen.Operations.RequestAndResponse;
+using Zadzen.Operations.Types;
 
 namespace Common.Operations.RequestAndResponse
 {

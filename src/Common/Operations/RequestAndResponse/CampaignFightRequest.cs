@@ -1,6 +1,6 @@
 using System.Collections.Generic;
-using Obravel.Operations.RequestAndResponse;
-using Obravel.Operations.Types;
+using Zadzen.Operations.RequestAndResponse;
+using Zadzen.Operations.Types;
 
 namespace Common.Operations.RequestAndResponse
 {

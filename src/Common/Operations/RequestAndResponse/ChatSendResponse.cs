@@ -1,4 +1,4 @@
-using Obravel.Operations.RequestAndResponse;
+using Zadzen.Operations.RequestAndResponse;
 using Common.Operations.DataTransferObjects;
 
 namespace Common.Operations.RequestAndResponse

@@ -1,6 +1,6 @@
-using Obravel;
+using Zadzen;
 using Common.Types;
-using Obravel.Storage;
+using Zadzen.Storage;
 using System;
 using System.Collections.Generic;
 

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Obravel.Storage;
+using Zadzen.Storage;
 using Common.Enums;
 
 namespace Common.Models.StorageModels.GridStorageItems
@@ -37,7 +37,7 @@ namespace Common.Models.StorageModels.GridStorageItems
 		}
     }
     public class AppearanceGSI
-        : Obravel.Storage.EnumKeyGSI<AppearanceTypes, AppearanceGRSI>
+        : Zadzen.Storage.EnumKeyGSI<AppearanceTypes, AppearanceGRSI>
     {
 
         public AppearanceGSI()

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Common.Enums;
 using Common.Helpers;
 using Common.Types;
-using Obravel.Storage;
+using Zadzen.Storage;
 using TimeData = System.Int32;
 
 namespace Common.Models.StorageModels.GridStorageItems

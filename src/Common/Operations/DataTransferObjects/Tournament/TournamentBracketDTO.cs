@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
-using Obravel.Operations.DataTransferObjects;
-using Obravel.Operations.Types;
+using Zadzen.Operations.DataTransferObjects;
+using Zadzen.Operations.Types;
 
 namespace Common.Operations.DataTransferObjects.Tournament
 {

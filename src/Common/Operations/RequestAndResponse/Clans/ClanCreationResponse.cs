@@ -1,5 +1,5 @@
-using Obravel.Operations.RequestAndResponse;
-using Obravel.Operations.Types;
+using Zadzen.Operations.RequestAndResponse;
+using Zadzen.Operations.Types;
 using Common.Operations.RequestAndResponse;
 
 namespace Common.Operations.RequestAndResponse.Clans

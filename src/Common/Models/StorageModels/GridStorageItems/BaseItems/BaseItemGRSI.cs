@@ -1,5 +1,5 @@
 using Common.Types;
-using Obravel.Storage;
+using Zadzen.Storage;
 
 namespace Common.Models.StorageModels.GridStorageItems.BaseItems
 {
