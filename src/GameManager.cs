@@ -221,7 +221,7 @@ public class GameManager : Singleton<GameManager>
 
 		//If not login defined, need to login
 		//If is the first time in the device, only if ask for Force Login
-		if (CredentialsManager.ShouldForceLogin && CredentialsManager.ActiveCredential.LoginInfoKind == LoginInfoKind.None)
+		if (CredentialsManager.ShouldForceLogin && CredentialsManager.ActiveCredential.LoginInfoKind == LoginInfoKind.Guest)
 		{
             CredentialsManager.Login(CredentialsManager.GameServiceLoginType,
                 delegate(bool result)

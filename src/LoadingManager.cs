@@ -248,7 +248,7 @@ public class LoadingManager : Singleton<LoadingManager>, ILinkLib.IRTBundleDownl
 
     public void ConnectToMasterServer(bool resetServerStatusTries = true)
     {
-        if (Singleton<TutorialManager>.Instance.isTutorial && CredentialsManager.ActiveCredential.LoginInfoKind == LoginKind.Registered)
+        if (Singleton<TutorialManager>.Instance.isTutorial && CredentialsManager.ActiveCredential.LoginInfoKind != Common.Types.LoginInfoKind.Guest)
         {
             Singleton<TutorialManager>.Instance.SyncTutorial(null);
             Splash.ChangeStatusText(ScriptLocalization.Screens_Splash.loading_gymScene, 20);

@@ -1,0 +1,32 @@
+using Common.Operations.DataTransferObjects;
+
+namespace Assets.Scripts.User
+{
+    /// <summary>
+    /// A fighter the client knows: the server's DTOs and what the fighter is busy with.
+    /// </summary>
+    public class FighterInfo
+    {
+        public FighterInfo(FighterSimpleDTO fighterSimpleDTO, FighterAdditionalDTO fighterAdditionalDTO = null)
+        {
+            this.fighterSimpleDTO = fighterSimpleDTO;
+            this.fighterAdditionalDTO = fighterAdditionalDTO;
+        }
+
+        public FighterSimpleDTO fighterSimpleDTO { get; set; }
+        public FighterAdditionalDTO fighterAdditionalDTO { get; set; }
+
+        public long ID
+        {
+            get { return fighterSimpleDTO.Id; }
+        }
+
+        public bool IsRecruited
+        {
+            get { return fighterSimpleDTO.IsRecruited; }
+        }
+
+        public bool IsTraining { get; set; }
+        public bool IsResting { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+/// <summary>
+/// The game's sound; the gym's ambience takes the gym's reverb.
+/// </summary>
+public class AudioManager : Singleton<AudioManager>
+{
+    public bool DiegeticReverb { get; private set; }
+
+    public void SetDiegeticReverb()
+    {
+        DiegeticReverb = true;
+    }
+}

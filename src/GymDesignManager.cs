@@ -1,0 +1,34 @@
+using UnityEngine;
+
+/// <summary>
+/// The gym scene: the gym shown, its camera and light, and the gym's items placed in it.
+/// </summary>
+public class GymDesignManager : Singleton<GymDesignManager>
+{
+    public class GymCameraManager
+    {
+        public Light GymLight;
+    }
+
+    public GymType CurrentGym { get; set; }
+
+    public GymCameraManager CameraManager = new GymCameraManager();
+
+    public bool DesignPhaseActive { get; private set; }
+
+    public void SpawnAllGymItems()
+    {
+        CurrentGym.ItemsInGym.Clear();
+        foreach (GymBoughtItem item in Singleton<GymManager>.Instance.Gym.Items.Values)
+        {
+            GameObject prefab = Resources.Load<GameObject>("Gyms/Items/" + item.GymItemDTO.StorageItemId);
+            NGUITools.AddChild(CurrentGym.gameObject, prefab).name = "GymItem_" + item.BoughtID;
+            CurrentGym.ItemsInGym.Add(item.BoughtID);
+        }
+    }
+
+    public void StopDesign()
+    {
+        DesignPhaseActive = false;
+    }
+}

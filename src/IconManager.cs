@@ -1,0 +1,21 @@
+using System.Collections.Generic;
+using Assets.Scripts.User;
+
+/// <summary>
+/// Fighter portraits: the fighters whose faces are made ahead, so that screens show them at once.
+/// </summary>
+public class IconManager : Singleton<IconManager>
+{
+    public HashSet<long> PreloadedFighters = new HashSet<long>();
+
+    public void PreloadFightersFromList(Dictionary<long, FighterInfo> fighters, bool reload = false)
+    {
+        foreach (long fighterId in fighters.Keys)
+        {
+            if (reload || !PreloadedFighters.Contains(fighterId))
+            {
+                PreloadedFighters.Add(fighterId);
+            }
+        }
+    }
+}

@@ -1,0 +1,34 @@
+using System.Globalization;
+using System.Linq;
+using I2.Loc;
+using UnityEngine;
+
+/// <summary>
+/// The game's language: the I2 language chosen (saved in PlayerPrefs, else the system's) and its storage code.
+/// </summary>
+public static class LocalizationHelper
+{
+    private const string LanguageKey = "Language";
+
+    public static void InitLanguage()
+    {
+        string language = PlayerPrefs.GetString(LanguageKey, Application.systemLanguage.ToString());
+        if (LocalizationManager.HasLanguage(language))
+        {
+            LocalizationManager.CurrentLanguage = language;
+        }
+    }
+
+    public static string GetCurrentStorageLanguage(bool upperCase = false)
+    {
+        return GetStorageLanguage(LocalizationManager.CurrentLanguage, upperCase);
+    }
+
+    /// <summary>The two-letter code of an I2 language name ("English" → "en").</summary>
+    public static string GetStorageLanguage(string language, bool upperCase)
+    {
+        CultureInfo culture = CultureInfo.GetCultures(CultureTypes.NeutralCultures).FirstOrDefault(c => c.EnglishName == language);
+        string code = culture == null ? "en" : culture.TwoLetterISOLanguageName;
+        return upperCase ? code.ToUpperInvariant() : code;
+    }
+}

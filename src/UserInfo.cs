@@ -1,0 +1,86 @@
+using System.Collections.Generic;
+using Common.Operations.DataTransferObjects;
+using Common.Operations.RequestAndResponse;
+using Common.Types.Items;
+
+/// <summary>
+/// The user: identity from UserInfoResponse, currencies and counters from the countable items the server sends.
+/// </summary>
+public class UserInfo
+{
+    public delegate void CurrencyItemsUpdateDelegate();
+
+    public const short PointsId = 1000;
+    public const short TokensId = 1001;
+    public const short GoldId = 1002;
+    public const short PopularityId = 1003;
+    public const short GoldStashId = 1004;
+    public const short MembersId = 1005;
+
+    /// <summary>Names chosen for a new account, sent to the server on the next load.</summary>
+    public static string UpdateUserName { get; private set; }
+    public static string UpdateGymName { get; private set; }
+
+    public static void SetUpdateNames(string userName, string gymName)
+    {
+        UpdateUserName = userName;
+        UpdateGymName = gymName;
+    }
+
+    public event CurrencyItemsUpdateDelegate UpdateCurrencyItemsNotifier;
+
+    public UserInfo(UserInfoResponse response)
+    {
+        Id = response.Id;
+        ManagerName = response.ManagerName;
+        NationalityID = response.NatonalityId;
+        authorizationlevel = (Common.Enums.UserAuthorizationLevel)response.AuthorizationLevel;
+    }
+
+    public long Id { get; private set; }
+    public string ManagerName { get; private set; }
+    public byte NationalityID { get; private set; }
+    public Common.Enums.UserAuthorizationLevel authorizationlevel { get; private set; }
+
+    public int FakeGoldStash { get; set; }
+    public int FakePopularity { get; set; }
+
+    private readonly Dictionary<short, CountableItem> items = new Dictionary<short, CountableItem>();
+
+    public CountableItem Points { get { return Item(PointsId); } }
+    public CountableItem Tokens { get { return Item(TokensId); } }
+    public CountableItem Gold { get { return Item(GoldId); } }
+    public CountableItem Popularity { get { return Item(PopularityId); } }
+    public CountableItem Members { get { return Item(MembersId); } }
+    public RegeneratingItem GoldStash { get { return Item(GoldStashId) as RegeneratingItem ?? new RegeneratingItem(GoldStashId, 0); } }
+
+    private CountableItem Item(short id)
+    {
+        CountableItem item;
+        if (!items.TryGetValue(id, out item))
+        {
+            item = new CountableItem(id, 0);
+            items[id] = item;
+        }
+        return item;
+    }
+
+    public void SetManagerName(string managerName)
+    {
+        ManagerName = managerName;
+    }
+
+    public void UpdateCountableItems(IEnumerable<CountableItemDTO> countableItems)
+    {
+        foreach (CountableItemDTO dto in countableItems)
+        {
+            items[dto.BaseItemId] = dto.RegeneratedAt.HasValue
+                ? new RegeneratingItem(dto.BaseItemId, dto.Count, dto.RegeneratedAt.Value)
+                : new CountableItem(dto.BaseItemId, dto.Count);
+        }
+        if (UpdateCurrencyItemsNotifier != null)
+        {
+            UpdateCurrencyItemsNotifier();
+        }
+    }
+}
