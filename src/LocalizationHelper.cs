@@ -4,7 +4,7 @@ using I2.Loc;
 using UnityEngine;
 
 /// <summary>
-/// The game's language: the I2 language chosen (saved in PlayerPrefs, else the system's) and its storage code.
+/// The game's language: the I2 language chosen (saved in PlayerPrefs, else I2's own) and its storage code.
 /// </summary>
 public static class LocalizationHelper
 {
@@ -12,8 +12,8 @@ public static class LocalizationHelper
 
     public static void InitLanguage()
     {
-        string language = PlayerPrefs.GetString(LanguageKey, Application.systemLanguage.ToString());
-        if (LocalizationManager.HasLanguage(language))
+        string language = PlayerPrefs.GetString(LanguageKey, null);
+        if (!string.IsNullOrEmpty(language))
         {
             LocalizationManager.CurrentLanguage = language;
         }
