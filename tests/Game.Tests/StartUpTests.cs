@@ -1,0 +1,94 @@
+using System;
+using System.IO;
+using GameServerStandIn;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>The start-up jobs, run as the Player runs them: GameManager on a new GameObject, frames, server stand-in.</summary>
+    [Collection("Engine")]
+    public class StartUpTests : IDisposable
+    {
+        private readonly GameServer server = new GameServer();
+
+        public StartUpTests()
+        {
+            EngineHost.Reset();
+            EngineSettings.PersistentDataPath = Path.Combine(Path.GetTempPath(), "mma-tests-" + Guid.NewGuid().ToString("N"));
+        }
+
+        public void Dispose()
+        {
+            server.Stop();
+            EngineHost.Reset();
+        }
+
+        private bool Start(Func<bool> until)
+        {
+            server.Start();
+            EngineSettings.WebHosts["*.example"] = server.HttpPort;
+            new GameObject("GameManager").AddComponent<GameManager>();
+            return EngineHost.RunUntil(until, 20000);
+        }
+
+        private static bool MainScreenOpen()
+        {
+            MMAScreen screen = Singleton<ScreensManager>.Instance.CurrentScreen;
+            return screen != null && screen.ScreenType == MMAScreen_Type.Main;
+        }
+
+        [Fact]
+        public void StartReachesMainScreenWithTheServersGym()
+        {
+            Assert.True(Start(MainScreenOpen));
+
+            Gym gym = Singleton<GymManager>.Instance.Gym;
+            Assert.True(Singleton<LoadingManager>.Instance.DoneLoading.Value);
+            Assert.Equal(server.State.Fighters.Count, gym.OwnedFighters.Count);
+            Assert.Equal((byte)server.State.Gym.CurrentGymType, gym.ChossenGymId);
+            Assert.NotNull(Singleton<GymDesignManager>.Instance.CurrentGym);
+            Assert.NotEmpty(Singleton<AchievementManager>.Instance.UserQuests);
+            Assert.NotEmpty(Singleton<NewsManager>.Instance.CommunityNews);
+        }
+
+        [Fact]
+        public void LostConnectionAfterStartRejoinsTheRoom()
+        {
+            Assert.True(Start(MainScreenOpen));
+
+            server.DropConnections();
+            Assert.True(EngineHost.RunUntil(() => !PhotonNetwork.connected, 2000));
+            Assert.True(EngineHost.RunUntil(() => PhotonNetwork.connected, 20000));
+            Assert.True(MainScreenOpen());
+            Assert.Null(Singleton<PopupSystem>.Instance.ConnectionLostText);
+        }
+
+        [Fact]
+        public void MaintenanceOpensTheMaintenanceScreenInstead()
+        {
+            server.State.Maintenance = true;
+            server.State.MaintenanceEstimateTime = 30;
+
+            Assert.True(Start(() => Singleton<ScreensManager>.Instance.CurrentScreen != null));
+
+            MaintenanceScreen screen = Assert.IsType<MaintenanceScreen>(Singleton<ScreensManager>.Instance.CurrentScreen);
+            Assert.Equal(30, screen.EstimateTime);
+            Assert.False(Singleton<LoadingManager>.Instance.DoneLoading.Value);
+        }
+
+        [Fact]
+        public void NewVersionClearsTheLocalStorage()
+        {
+            PlayerPrefs.SetString("GameFullVersion", "0.0.1");
+            string icons = Path.Combine(Application.persistentDataPath, "Icons");
+            Directory.CreateDirectory(icons);
+            File.WriteAllText(Path.Combine(icons, "face.png"), "x");
+
+            new GameObject("GameManager").AddComponent<GameManager>();
+
+            Assert.False(Directory.Exists(icons));
+            Assert.Equal(Common.Constants.VersionConstants.Version, PlayerPrefs.GetString("GameFullVersion", null));
+        }
+    }
+}
