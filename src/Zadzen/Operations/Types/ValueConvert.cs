@@ -14,9 +14,17 @@ namespace Zadzen.Operations.Types
     {
         public static object To(object value, Type type)
         {
-            if (value is JToken)
+            if (value is JValue)
             {
-                value = ((JToken)value).Type == JTokenType.Null ? null : ((JToken)value).ToObject<object>();
+                value = ((JValue)value).Value;
+            }
+            else if (value is JArray)
+            {
+                value = ((JArray)value).ToObject<List<object>>();
+            }
+            else if (value is JObject)
+            {
+                value = ((JObject)value).ToObject<Dictionary<string, object>>();
             }
             if (value == null)
             {

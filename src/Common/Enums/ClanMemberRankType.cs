@@ -1,0 +1,7 @@
+namespace Common.Enums
+{
+    // A clan member's rank.
+    public enum ClanMemberRankType : byte
+    {
+    }
+}
