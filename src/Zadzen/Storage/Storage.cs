@@ -8,7 +8,7 @@ namespace Zadzen.Storage
 {
     // The game data tables. The server sends rows in SyncStorageResponse: Updated maps a storage key
     // (grid key in the top byte, the row's inner key below, see StorageKey) to the row's column values
-    // (an array or list, one value per [Data] Index); Deleted lists keys to remove; Version is the storage
+    // (an array or list, one value per [Data] Index); Deleted lists keys to remove (after the updates); Version is the storage
     // version the client then holds. Grids are made on first use and filled from the rows loaded so far.
     public static class Storage
     {
@@ -49,21 +49,6 @@ namespace Zadzen.Storage
         {
             lock (rows)
             {
-                if (response.Deleted != null)
-                {
-                    foreach (long key in response.Deleted)
-                    {
-                        Dictionary<long, IList> gridRows;
-                        if (rows.TryGetValue(GridKeyOf(key), out gridRows))
-                        {
-                            gridRows.Remove(InnerKeyOf(key));
-                        }
-                        foreach (GridStorageItem grid in GridsOf(GridKeyOf(key)))
-                        {
-                            grid.Remove(InnerKeyOf(key));
-                        }
-                    }
-                }
                 if (response.Updated != null)
                 {
                     foreach (KeyValuePair<long, object> row in response.Updated)
@@ -83,6 +68,21 @@ namespace Zadzen.Storage
                         foreach (GridStorageItem grid in GridsOf(GridKeyOf(row.Key)))
                         {
                             grid.Set(InnerKeyOf(row.Key), columns);
+                        }
+                    }
+                }
+                if (response.Deleted != null)
+                {
+                    foreach (long key in response.Deleted)
+                    {
+                        Dictionary<long, IList> gridRows;
+                        if (rows.TryGetValue(GridKeyOf(key), out gridRows))
+                        {
+                            gridRows.Remove(InnerKeyOf(key));
+                        }
+                        foreach (GridStorageItem grid in GridsOf(GridKeyOf(key)))
+                        {
+                            grid.Remove(InnerKeyOf(key));
                         }
                     }
                 }
