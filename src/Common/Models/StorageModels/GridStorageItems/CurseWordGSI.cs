@@ -9,26 +9,11 @@ namespace Common.Models.StorageModels.GridStorageItems
         public string Word { get { return Get<string>(0); } }
     }
 
-    public class CurseWordGSI : DynamicGSI<short, CurseWordGRSI>
+    public class CurseWordGSI : ShortKeyGSI<CurseWordGRSI>
     {
         public override byte GridKey
         {
             get { return (byte)StorageKeyType.CurseWords; }
-        }
-
-        protected override byte[] Parse(short innerKey)
-        {
-            return new[] { (byte)(innerKey >> 8), (byte)innerKey };
-        }
-
-        protected override short Parse(string innerKey)
-        {
-            return short.Parse(innerKey);
-        }
-
-        protected override short Parse(long innerKey)
-        {
-            return (short)innerKey;
         }
     }
 }

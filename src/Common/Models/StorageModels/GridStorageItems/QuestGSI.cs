@@ -44,25 +44,7 @@ namespace Common.Models.StorageModels.GridStorageItems
     {
     }
 
-    public abstract class QuestGridBase<TRow> : DynamicGSI<short, TRow> where TRow : GridRowStorageItem, new()
-    {
-        protected override byte[] Parse(short innerKey)
-        {
-            return new[] { (byte)(innerKey >> 8), (byte)innerKey };
-        }
-
-        protected override short Parse(string innerKey)
-        {
-            return short.Parse(innerKey);
-        }
-
-        protected override short Parse(long innerKey)
-        {
-            return (short)innerKey;
-        }
-    }
-
-    public class QuestGSI : QuestGridBase<QuestGRSI>
+    public class QuestGSI : ShortKeyGSI<QuestGRSI>
     {
         public override byte GridKey
         {
@@ -70,7 +52,7 @@ namespace Common.Models.StorageModels.GridStorageItems
         }
     }
 
-    public class QuestItemsGSI : QuestGridBase<QuestItemsGRSI>
+    public class QuestItemsGSI : ShortKeyGSI<QuestItemsGRSI>
     {
         public override byte GridKey
         {

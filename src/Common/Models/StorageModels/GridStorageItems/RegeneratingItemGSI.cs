@@ -13,26 +13,11 @@ namespace Common.Models.StorageModels.GridStorageItems
     }
 
     // Regenerating items (energy...) by base item id.
-    public class RegeneratingItemGSI : DynamicGSI<short, RegeneratingItemGRSI>
+    public class RegeneratingItemGSI : ShortKeyGSI<RegeneratingItemGRSI>
     {
         public override byte GridKey
         {
             get { return (byte)StorageKeyType.RegeneratingItems; }
-        }
-
-        protected override byte[] Parse(short innerKey)
-        {
-            return new[] { (byte)(innerKey >> 8), (byte)innerKey };
-        }
-
-        protected override short Parse(string innerKey)
-        {
-            return short.Parse(innerKey);
-        }
-
-        protected override short Parse(long innerKey)
-        {
-            return (short)innerKey;
         }
     }
 }
