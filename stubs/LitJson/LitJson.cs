@@ -1,0 +1,50 @@
+// Stand-in for LitJson (JSON for Unity): JsonMapper and JsonData over Newtonsoft.Json.
+using System.Collections.Generic;
+using System.Linq;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+
+namespace LitJson
+{
+    public static class JsonMapper
+    {
+        public static JsonData ToObject(string json) { return new JsonData(JToken.Parse(json)); }
+        public static T ToObject<T>(string json) { return JsonConvert.DeserializeObject<T>(json); }
+        public static string ToJson(object obj) { return JsonConvert.SerializeObject(obj); }
+    }
+
+    // A parsed JSON value: an object (string keys), an array (int indexes) or a plain value.
+    public class JsonData
+    {
+        readonly JToken token;
+
+        public JsonData(JToken token) { this.token = token; }
+
+        public JsonData this[string key] { get { return Wrap(((JObject)token)[key]); } }
+        public JsonData this[int index] { get { return Wrap(((JArray)token)[index]); } }
+        public int Count { get { return token is JObject o ? o.Count : token is JArray a ? a.Count : 0; } }
+        public ICollection<string> Keys { get { return token is JObject o ? o.Properties().Select(p => p.Name).ToList() : new List<string>(); } }
+
+        public string ParseToString(string key) { return ParseToString(key, null); }
+        public string ParseToString(string key, string defaultValue) { var v = Field(key); return v == null ? defaultValue : v.ToString(); }
+        public int ParseToInt(string key, int defaultValue) { var v = Field(key); return v == null ? defaultValue : (int)v.token; }
+        public float ParseToFloat(string key, float defaultValue) { var v = Field(key); return v == null ? defaultValue : (float)v.token; }
+        public JsonData ParseToJson(string key, JsonData defaultValue) { return Field(key) ?? defaultValue; }
+
+        JsonData Field(string key)
+        {
+            return token is JObject o && o.TryGetValue(key, out var v) && v.Type != JTokenType.Null ? new JsonData(v) : null;
+        }
+
+        static JsonData Wrap(JToken t) { return t == null ? null : new JsonData(t); }
+
+        public static explicit operator string(JsonData d) { return d.token.Type == JTokenType.Null ? null : d.ToString(); }
+        public static explicit operator int(JsonData d) { return (int)d.token; }
+        public static explicit operator long(JsonData d) { return (long)d.token; }
+        public static explicit operator double(JsonData d) { return (double)d.token; }
+        public static explicit operator bool(JsonData d) { return (bool)d.token; }
+
+        public string ToJson() { return token.ToString(Formatting.None); }
+        public override string ToString() { return token is JValue v && v.Type == JTokenType.String ? (string)v : token.ToString(Formatting.None); }
+    }
+}

@@ -1,0 +1,165 @@
+// Stand-in for the Unity engine (UnityEngine): Time, Application, Debug, PlayerPrefs, Resources, yield instructions,
+// device and input settings, attributes, and the host settings (EngineSettings) that point it at this machine.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Newtonsoft.Json;
+
+namespace UnityEngine
+{
+    // Host settings: set by the host program or tests, or read from environment variables.
+    public static class EngineSettings
+    {
+        // Folder of Application.persistentDataPath (PlayerPrefs file); env MMA_DATA_PATH.
+        public static string PersistentDataPath = Environment.GetEnvironmentVariable("MMA_DATA_PATH")
+            ?? Path.Combine(Path.GetTempPath(), "mma-gym-data");
+
+        // Host name -> port on 127.0.0.1 for the web layer ("*.example" matches any host under .example);
+        // env MMA_WEB_HOSTS as "name=port,name=port". Unmapped hosts are never contacted.
+        public static readonly Dictionary<string, int> WebHosts = ParseHosts(Environment.GetEnvironmentVariable("MMA_WEB_HOSTS"));
+
+        static Dictionary<string, int> ParseHosts(string text)
+        {
+            var map = new Dictionary<string, int>(StringComparer.OrdinalIgnoreCase);
+            foreach (var entry in (text ?? "").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                var parts = entry.Split('=');
+                if (parts.Length == 2 && int.TryParse(parts[1].Trim(), out int port)) map[parts[0].Trim()] = port;
+            }
+            return map;
+        }
+    }
+
+    public static class Time
+    {
+        public static float time { get; private set; }
+        public static float deltaTime { get; private set; }
+        public static float timeScale = 1f;
+        public static int frameCount { get; private set; }
+
+        internal static void Advance(float seconds)
+        {
+            frameCount++;
+            deltaTime = seconds * timeScale;
+            time += deltaTime;
+        }
+
+        internal static void Reset() { time = 0; deltaTime = 0; timeScale = 1f; frameCount = 0; }
+    }
+
+    public enum RuntimePlatform { WindowsEditor, OSXEditor, IPhonePlayer, Android }
+
+    public static class Application
+    {
+        public static string persistentDataPath { get { Directory.CreateDirectory(EngineSettings.PersistentDataPath); return EngineSettings.PersistentDataPath; } }
+        // The stand-in runs the scripts as the editor does.
+        public static RuntimePlatform platform { get { return RuntimePlatform.WindowsEditor; } }
+        public static bool isPlaying { get { return true; } }
+        public static int targetFrameRate { get; set; }
+        public static bool quitRequested { get; private set; }
+
+        public static void Quit() { quitRequested = true; Debug.Log("[Application] Quit"); }
+        public static void OpenURL(string url) { Debug.Log("[Application] OpenURL " + url); }
+    }
+
+    public enum LogType { Error, Assert, Warning, Log, Exception }
+
+    public static class Debug
+    {
+        public static void Log(object message) { Console.WriteLine(message); }
+        public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
+        public static void LogError(object message) { Console.Error.WriteLine("Error: " + message); }
+        public static void LogException(Exception e) { Console.Error.WriteLine("Exception: " + e); }
+        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
+    }
+
+    public static class PlayerPrefs
+    {
+        static Dictionary<string, object> values;
+
+        static string FilePath { get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.json"); } }
+        static Dictionary<string, object> Values
+        {
+            get
+            {
+                if (values == null)
+                    values = File.Exists(FilePath) ? JsonConvert.DeserializeObject<Dictionary<string, object>>(File.ReadAllText(FilePath)) : new Dictionary<string, object>();
+                return values;
+            }
+        }
+
+        public static int GetInt(string key) { return GetInt(key, 0); }
+        public static int GetInt(string key, int defaultValue) { return Values.TryGetValue(key, out var v) && (v is long || v is int) ? Convert.ToInt32(v) : defaultValue; }
+        public static string GetString(string key) { return GetString(key, ""); }
+        public static string GetString(string key, string defaultValue) { return Values.TryGetValue(key, out var v) && v is string s ? s : defaultValue; }
+        public static void SetInt(string key, int value) { Values[key] = value; Save(); }
+        public static void SetString(string key, string value) { Values[key] = value; Save(); }
+        public static bool HasKey(string key) { return Values.ContainsKey(key); }
+        public static void DeleteKey(string key) { Values.Remove(key); Save(); }
+        public static void Save() { File.WriteAllText(FilePath, JsonConvert.SerializeObject(Values)); }
+        internal static void Reset() { values = null; }
+    }
+
+    public static class SystemInfo
+    {
+        public static int systemMemorySize { get { return (int)(GC.GetGCMemoryInfo().TotalAvailableMemoryBytes / (1024 * 1024)); } }
+    }
+
+    public static class QualitySettings
+    {
+        public static int level { get; private set; }
+        public static void SetQualityLevel(int index, bool applyExpensiveChanges) { level = index; }
+    }
+
+    public static class SleepTimeout { public const int NeverSleep = -1; }
+    public static class Screen { public static int sleepTimeout { get; set; } }
+
+    public enum KeyCode { Space, Escape }
+    public enum Space { World, Self }
+
+    // No keyboard or mouse reaches the stand-in.
+    public static class Input
+    {
+        public static bool GetKeyUp(KeyCode key) { return false; }
+        public static bool GetMouseButtonUp(int button) { return false; }
+    }
+
+    public static class Resources
+    {
+        // There are no assets here: each load gives a blank placeholder (a GameObject prefab unless asked otherwise).
+        public static Object Load(string path) { return Load<GameObject>(path); }
+        public static T Load<T>(string path) where T : Object
+        {
+            if (typeof(T) == typeof(GameObject)) return (T)(Object)new GameObject(Path.GetFileName(path)) { isAsset = true };
+            var blank = (T)EngineHost.Blank(typeof(T), path, null);
+            if (blank != null) blank.name = path;
+            return blank;
+        }
+        public static Object GetBuiltinResource(Type type, string path) { var o = (Object)EngineHost.Blank(type, path, null); if (o != null) o.name = path; return o; }
+    }
+
+    public class YieldInstruction { }
+    public sealed class WaitForEndOfFrame : YieldInstruction { }
+    public sealed class WaitForSeconds : YieldInstruction
+    {
+        internal readonly float seconds;
+        public WaitForSeconds(float seconds) { this.seconds = seconds; }
+    }
+    public sealed class WaitUntil
+    {
+        internal readonly Func<bool> predicate;
+        public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
+    }
+    public class AsyncOperation : YieldInstruction
+    {
+        public bool isDone { get; internal set; }
+        public float progress { get { return isDone ? 1f : 0f; } }
+    }
+
+    [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
+    [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
+    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
+    public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+    public sealed class RequireComponent : Attribute { public RequireComponent(Type type) { } }
+}
