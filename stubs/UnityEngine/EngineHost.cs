@@ -204,7 +204,7 @@ namespace UnityEngine
         {
             for (var t = type; t != null && t != typeof(Component); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if ((f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsNotSerialized && !f.IsInitOnly) yield return f;
+                    if ((f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsDefined(typeof(NonSerializedAttribute), false) && !f.IsInitOnly) yield return f;
         }
 
         internal static object Blank(Type type, string name, Transform parent)
@@ -263,7 +263,7 @@ namespace UnityEngine
             bool engineType = from.GetType().Assembly == typeof(EngineHost).Assembly;
             for (var t = from.GetType(); t != null && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (engineType || ((f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsNotSerialized)) f.SetValue(to, Remap(f.GetValue(from), map));
+                    if (engineType || ((f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsDefined(typeof(NonSerializedAttribute), false))) f.SetValue(to, Remap(f.GetValue(from), map));
             if (from is Behaviour b) ((Behaviour)to).enabled = b.enabled;
         }
 
