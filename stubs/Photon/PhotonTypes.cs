@@ -1,0 +1,33 @@
+// Stand-in for the Photon Unity client: the messages and callbacks a Photon peer hands to its listener.
+using System.Collections.Generic;
+
+namespace Photon
+{
+    public enum StatusCode
+    {
+        Connect,
+        Disconnect,
+        ExceptionOnConnect
+    }
+
+    public interface IPhotonPeerListener
+    {
+        void OnOperationResponse(OperationResponse operationResponse);
+        void OnEvent(EventData eventData);
+        void OnStatusChanged(StatusCode statusCode);
+    }
+
+    public class OperationResponse
+    {
+        public byte OperationCode;
+        public short ReturnCode;
+        public string DebugMessage;
+        public Dictionary<byte, object> Parameters = new Dictionary<byte, object>();
+    }
+
+    public class EventData
+    {
+        public byte Code;
+        public Dictionary<byte, object> Parameters = new Dictionary<byte, object>();
+    }
+}
