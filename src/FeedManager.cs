@@ -19,7 +19,7 @@ public class FeedManager : Singleton<FeedManager>
 
 	void Awake () 
 	{
-		CustomNetwork.AddEventSubscription(CustomEventCode.FeedEvent, ReceiveFlyData);
+		Zadzen.Operations.CustomOperations.PhotonPeerListener.Instance.AddEventSubscription(CustomEventCode.FeedEvent, ReceiveFlyData);
 	}
 
 	void ReceiveFlyData(Dictionary<byte, object> data)
