@@ -16,9 +16,9 @@ public class Gym
         public string Name;
         public byte Tier;
         public string Description;
-        public int MembersLimit;
-        public int PersonnelLimit;
-        public int SpaceLimit;
+        public short MembersLimit;
+        public short PersonnelLimit;
+        public short SpaceLimit;
         public string Location;
         public int GoldUpkeep;
         public List<int> LastSelectedFighters = new List<int>();
@@ -110,7 +110,7 @@ public class Gym
         TrainerGSI trainerGrid = Storage.GetGrid<TrainerGSI>();
         foreach (GymTrainerDTO gymTrainer in gymTrainers)
         {
-            HiredTrainersDetailed[gymTrainer.StorageTrainerId] = new TrainerGRSIDetailed(trainerGrid.Get(gymTrainer.StorageTrainerId));
+            HiredTrainersDetailed[gymTrainer.StorageTrainerId] = new TrainerGRSIDetailed(trainerGrid.Get((byte)gymTrainer.StorageTrainerId));
         }
     }
 }

@@ -14,6 +14,9 @@ public class TutorialManager : Singleton<TutorialManager>
 
     public byte? CurrentStep { get; private set; }
 
+    /// <summary>Members shown in the gym during the tutorial.</summary>
+    public int GymMembersCount = 1;
+
     public bool ShouldServerSync()
     {
         return !SyncedTutorialWithServer;

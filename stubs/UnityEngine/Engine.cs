@@ -60,6 +60,10 @@ namespace UnityEngine
 
         public static void Quit() { quitRequested = true; Debug.Log("[Application] Quit"); }
         public static void OpenURL(string url) { Debug.Log("[Application] OpenURL " + url); }
+
+        public delegate void LogCallback(string condition, string stackTrace, LogType type);
+        public static event LogCallback logMessageReceived;
+        internal static void Logged(string condition, string stackTrace, LogType type) { if (logMessageReceived != null) logMessageReceived(condition, stackTrace, type); }
     }
 
     public enum LogType { Error, Assert, Warning, Log, Exception }
@@ -68,8 +72,8 @@ namespace UnityEngine
     {
         public static void Log(object message) { Console.WriteLine(message); }
         public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
-        public static void LogError(object message) { Console.Error.WriteLine("Error: " + message); }
-        public static void LogException(Exception e) { Console.Error.WriteLine("Exception: " + e); }
+        public static void LogError(object message) { Console.Error.WriteLine("Error: " + message); Application.Logged(message + "", "", LogType.Error); }
+        public static void LogException(Exception e) { Console.Error.WriteLine("Exception: " + e); Application.Logged(e.Message, e.StackTrace, LogType.Exception); }
         public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
     }
 
@@ -103,6 +107,11 @@ namespace UnityEngine
     public static class SystemInfo
     {
         public static int systemMemorySize { get { return (int)(GC.GetGCMemoryInfo().TotalAvailableMemoryBytes / (1024 * 1024)); } }
+        // A stable id of this machine and user.
+        public static string deviceUniqueIdentifier
+        {
+            get { return Convert.ToHexString(System.Security.Cryptography.SHA1.HashData(System.Text.Encoding.UTF8.GetBytes(Environment.MachineName + "/" + Environment.UserName))).ToLowerInvariant(); }
+        }
     }
 
     public static class QualitySettings

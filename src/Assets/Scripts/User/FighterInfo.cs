@@ -7,14 +7,12 @@ namespace Assets.Scripts.User
     /// </summary>
     public class FighterInfo
     {
-        public FighterInfo(FighterSimpleDTO fighterSimpleDTO, FighterAdditionalDTO fighterAdditionalDTO = null)
+        public FighterInfo(FighterSimpleDTO fighterSimpleDTO)
         {
             this.fighterSimpleDTO = fighterSimpleDTO;
-            this.fighterAdditionalDTO = fighterAdditionalDTO;
         }
 
         public FighterSimpleDTO fighterSimpleDTO { get; set; }
-        public FighterAdditionalDTO fighterAdditionalDTO { get; set; }
 
         public long ID
         {

@@ -19,6 +19,29 @@ namespace Common.Models.StorageModels.GridStorageItems
 
         [Data(Index = 4, Desc = "CostPerMemberPerMinute")]
         public float CostPerMemberPerMinute { get { return Get<float>(4); } }
+
+        [Data(Index = 5, Desc = "Name")]
+        public string Name { get { return GetLocalized(5); } }
+
+        [Data(Index = 6, Desc = "Tier")]
+        public byte Tier { get { return Get<byte>(6); } }
+
+        [Data(Index = 7, Desc = "Description")]
+        public string Description { get { return GetLocalized(7); } }
+
+        [Data(Index = 8, Desc = "PersonnelLimit")]
+        public short PersonnelLimit { get { return Get<short>(8); } }
+
+        [Data(Index = 9, Desc = "SpaceLimit")]
+        public short SpaceLimit { get { return Get<short>(9); } }
+
+        [Data(Index = 10, Desc = "LocationId")]
+        public byte LocationId { get { return Get<byte>(10); } }
+
+        [Data(Index = 11, Desc = "GoldUpkeep")]
+        public int GoldUpkeep { get { return Get<int>(11); } }
+
+        public LocationGRSI LocationGRSI { get { return Storage.GetGrid<LocationGSI>().Get(LocationId); } }
     }
 
     public class GymTypeGSI : ByteStaticGSI<GymTypeGRSI>
