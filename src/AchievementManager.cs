@@ -27,9 +27,9 @@ public class AchievementManager : Singleton<AchievementManager>
             if (sortOrder == null)
             {
                 sortOrder = new Dictionary<QuestStatus, int>();
-                sortOrder.Add(QuestStatus.Completed, 1);
-                sortOrder.Add(QuestStatus.Active, 2);
-                sortOrder.Add(QuestStatus.Claimed, 3);
+                sortOrder.Add(QuestStatus.Complete, 1);
+                sortOrder.Add(QuestStatus.InProgress, 2);
+                sortOrder.Add(QuestStatus.Rewarded, 3);
             }
            userQuests.Sort(CompareQuests);
            return userQuests;
@@ -42,11 +42,11 @@ public class AchievementManager : Singleton<AchievementManager>
         var compareResult = sortOrder[(QuestStatus)a.QuestStatus].CompareTo(sortOrder[(QuestStatus)b.QuestStatus]);
         if (compareResult != 0)
             return compareResult;
-        if (a.QuestStatus != (byte)QuestStatus.Active)
+        if (a.QuestStatus != (byte)QuestStatus.InProgress)
         {
             return b.CompletedAt.CompareTo(a.CompletedAt);
         }
-        else if (b.QuestStatus == (byte)QuestStatus.Active)
+        else if (b.QuestStatus == (byte)QuestStatus.InProgress)
         {
             float progress1 = (float)a.Progress / (float)QuestHelper.GetGrid(a.StorageQuestId).ActionCount;
             float progress2 = (float)b.Progress / (float)QuestHelper.GetGrid(b.StorageQuestId).ActionCount;
@@ -121,12 +121,12 @@ public class AchievementManager : Singleton<AchievementManager>
 
     public List<UserQuestDTO> GetClaimableAchievements()
     {
-        return userQuests.FindAll(x => x.StorageQuestId < 10000 && x.QuestStatus == (int)QuestStatus.Completed);
+        return userQuests.FindAll(x => x.StorageQuestId < 10000 && x.QuestStatus == (int)QuestStatus.Complete);
     }
 
     public List<UserQuestDTO> GetShowableQuests()
     {
-        List<UserQuestDTO> result = userQuests.FindAll(x => x.StorageQuestId < 10000 && (x.QuestStatus == (int)QuestStatus.Completed|| x.QuestStatus == (int)QuestStatus.Active ) && IsQuest(x.StorageQuestId));
+        List<UserQuestDTO> result = userQuests.FindAll(x => x.StorageQuestId < 10000 && (x.QuestStatus == (int)QuestStatus.Complete|| x.QuestStatus == (int)QuestStatus.InProgress ) && IsQuest(x.StorageQuestId));
         foreach (var q in result)
         {
             MarkAsSeen(q.StorageQuestId);
@@ -165,7 +165,7 @@ public class AchievementManager : Singleton<AchievementManager>
         var count = 0;
         foreach (var q in userQuests)
         {
-            if (q.QuestStatus == (int)QuestStatus.Active && q.IsStorageQuest && IsQuest(q.StorageQuestId) && !IsMarkedAsSeen( q.StorageQuestId)) 
+            if (q.QuestStatus == (int)QuestStatus.InProgress && q.IsStorageQuest && IsQuest(q.StorageQuestId) && !IsMarkedAsSeen( q.StorageQuestId)) 
                 count++;
         }
         return count;
@@ -187,7 +187,7 @@ public class AchievementManager : Singleton<AchievementManager>
 
     public List<short> GetProgressQuestItemIDs(QuestAction questAction)
     {
-        var progressQuests = userQuests.FindAll(q => q.QuestStatus == (int)QuestStatus.Active);
+        var progressQuests = userQuests.FindAll(q => q.QuestStatus == (int)QuestStatus.InProgress);
         var itemIDs = new List<short>();
         foreach (var questItem in progressQuests)
         {

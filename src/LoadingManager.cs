@@ -22,6 +22,7 @@ using UnityEngine.SceneManagement;
 using Zadzen.Operations;
 using Zadzen.Operations.CustomOperations;
 using Zadzen.Operations.DataTransferObjects;
+using Zadzen.Operations.Types;
 using Zadzen.Storage;
 using GymItemDTO = Common.Operations.DataTransferObjects.GymItemDTO;
 

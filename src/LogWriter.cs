@@ -1,6 +1,5 @@
 using System;
 using System.Text;
-using UniRx;
 using UnityEngine;
 
 /// <summary>
@@ -32,9 +31,7 @@ public class LogWriter
         {
             return;
         }
-        ObservableWWW.Post(uploadUri.ToString(), Encoding.UTF8.GetBytes(entry)).Subscribe(
-            answer => { },
-            exception => Zadzen.Logger.Log.e("[LogWriter] Upload failed - " + exception.Message));
+        new WWW(uploadUri.ToString(), Encoding.UTF8.GetBytes(entry));
     }
 }
 
