@@ -1,4 +1,5 @@
 using Common.Operations.RequestAndResponse;
+using Common.Operations.RequestAndResponse.Clans;
 using Common.Operations.RequestAndResponse.Tournaments;
 using Zadzen.Operations.CustomOperations;
 

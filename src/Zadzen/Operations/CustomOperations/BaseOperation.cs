@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Common.Operations.RequestAndResponse;
 using Zadzen.Operations.DataTransferObjects;
 using Zadzen.Operations.RequestAndResponse;
+using Zadzen.Operations.Types;
 
 namespace Zadzen.Operations.CustomOperations
 {
