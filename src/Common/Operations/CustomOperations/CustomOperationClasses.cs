@@ -7,7 +7,7 @@ namespace Common.Operations.CustomOperations
 {
     public class AuthenticateOperation : BaseOperation<AuthenticateRequest, AuthenticateResponse> { public AuthenticateOperation() : base((byte)CustomOperationCode.Authenticate) { } }
     public class SyncStorageOperation : BaseOperation { public SyncStorageOperation() : base((byte)CustomOperationCode.SyncStorage) { } }
-    public class GetClientDataOperation : BaseOperation { public GetClientDataOperation() : base((byte)CustomOperationCode.GetClientData) { } }
+    public class GetClientDataOperation : BaseOperation<GetClientDataRequest, GetClientDataResponse> { public GetClientDataOperation() : base((byte)CustomOperationCode.GetClientData) { } }
     public class SetClientDataOperation : BaseOperation { public SetClientDataOperation() : base((byte)CustomOperationCode.SetClientData) { } }
     public class UserCountableItemsOperation : BaseOperation<UserCountableItemsRequest, UserCountableItemsResponse> { public UserCountableItemsOperation() : base((byte)CustomOperationCode.UserCountableItems) { } }
     public class UserInfoOperation : BaseOperation<UserInfoRequest, UserInfoResponse> { public UserInfoOperation() : base((byte)CustomOperationCode.UserInfo) { } }
@@ -15,7 +15,7 @@ namespace Common.Operations.CustomOperations
     public class FighterRecruitOperation : BaseOperation { public FighterRecruitOperation() : base((byte)CustomOperationCode.FighterRecruit) { } }
     public class GymTrainersOperation : BaseOperation { public GymTrainersOperation() : base((byte)CustomOperationCode.GymTrainers) { } }
     public class HireGymTrainerOperation : BaseOperation { public HireGymTrainerOperation() : base((byte)CustomOperationCode.HireGymTrainer) { } }
-    public class GetUserGymInfoOperation : BaseOperation { public GetUserGymInfoOperation() : base((byte)CustomOperationCode.GetUserGymInfo) { } }
+    public class GetUserGymInfoOperation : BaseOperation<GetUserGymInfoRequest, GetUserGymInfoResponse> { public GetUserGymInfoOperation() : base((byte)CustomOperationCode.GetUserGymInfo) { } }
     public class UserFightersOperation : BaseOperation<UserFightersRequest, UserFightersResponse> { public UserFightersOperation() : base((byte)CustomOperationCode.UserFighters) { } }
     public class FighterAdditionalOperation : BaseOperation { public FighterAdditionalOperation() : base((byte)CustomOperationCode.FighterAdditional) { } }
     public class GetGymItemsOperation : BaseOperation { public GetGymItemsOperation() : base((byte)CustomOperationCode.GetGymItems) { } }
@@ -23,13 +23,13 @@ namespace Common.Operations.CustomOperations
     public class FighterRemoveOperation : BaseOperation { public FighterRemoveOperation() : base((byte)CustomOperationCode.FighterRemove) { } }
     public class BuyGymOperation : BaseOperation<BuyGymRequest, BuyGymResponse> { public BuyGymOperation() : base((byte)CustomOperationCode.BuyGym) { } }
     public class ChangeGymOperation : BaseOperation<ChangeGymRequest, ChangeGymResponse> { public ChangeGymOperation() : base((byte)CustomOperationCode.ChangeGym) { } }
-    public class GetGymsOperation : BaseOperation { public GetGymsOperation() : base((byte)CustomOperationCode.GetGyms) { } }
+    public class GetGymsOperation : BaseOperation<GetGymsRequest, GetGymsResponse> { public GetGymsOperation() : base((byte)CustomOperationCode.GetGyms) { } }
     public class BuyGymItemOperation : BaseOperation<BuyGymItemRequest, BuyGymItemResponse> { public BuyGymItemOperation() : base((byte)CustomOperationCode.BuyGymItem) { } }
-    public class SellGymItemOperation : BaseOperation { public SellGymItemOperation() : base((byte)CustomOperationCode.SellGymItem) { } }
-    public class PutGymItemOperation : BaseOperation { public PutGymItemOperation() : base((byte)CustomOperationCode.PutGymItem) { } }
+    public class SellGymItemOperation : BaseOperation<SellGymItemRequest, SellGymItemResponse> { public SellGymItemOperation() : base((byte)CustomOperationCode.SellGymItem) { } }
+    public class PutGymItemOperation : BaseOperation<PutGymItemRequest, PutGymItemResponse> { public PutGymItemOperation() : base((byte)CustomOperationCode.PutGymItem) { } }
     public class UnPutGymItemOperation : BaseOperation<UnPutGymItemRequest, UnPutGymItemResponse> { public UnPutGymItemOperation() : base((byte)CustomOperationCode.UnPutGymItem) { } }
-    public class FightOperation : BaseOperation { public FightOperation() : base((byte)CustomOperationCode.Fight) { } }
-    public class GetFighterOpponentOperation : BaseOperation { public GetFighterOpponentOperation() : base((byte)CustomOperationCode.GetFighterOpponent) { } }
+    public class FightOperation : BaseOperation<FightRequest, FightResponse> { public FightOperation() : base((byte)CustomOperationCode.Fight) { } }
+    public class GetFighterOpponentOperation : BaseOperation<GetFighterOpponentRequest, GetFighterOpponentResponse> { public GetFighterOpponentOperation() : base((byte)CustomOperationCode.GetFighterOpponent) { } }
     public class TrainingsOperation : BaseOperation<TrainingsRequest, TrainingsResponse> { public TrainingsOperation() : base((byte)CustomOperationCode.Trainings) { } }
     public class StartTrainingOperation : BaseOperation { public StartTrainingOperation() : base((byte)CustomOperationCode.StartTraining) { } }
     public class FinishTrainingOperation : BaseOperation { public FinishTrainingOperation() : base((byte)CustomOperationCode.FinishTraining) { } }
@@ -38,19 +38,19 @@ namespace Common.Operations.CustomOperations
     public class GetGymVsGymOpponentOperation : BaseOperation { public GetGymVsGymOpponentOperation() : base((byte)CustomOperationCode.GetGymVsGymOpponent) { } }
     public class StartGymVsGymChallengeOperation : BaseOperation { public StartGymVsGymChallengeOperation() : base((byte)CustomOperationCode.StartGymVsGymChallenge) { } }
     public class StartGymVsGymFightOperation : BaseOperation { public StartGymVsGymFightOperation() : base((byte)CustomOperationCode.StartGymVsGymFight) { } }
-    public class GymVsGymChallengeOperation : BaseOperation { public GymVsGymChallengeOperation() : base((byte)CustomOperationCode.GymVsGymChallenge) { } }
+    public class GymVsGymChallengeOperation : BaseOperation<GymVsGymChallengeRequest, GymVsGymChallengeResponse> { public GymVsGymChallengeOperation() : base((byte)CustomOperationCode.GymVsGymChallenge) { } }
     public class GymItemGenerateOperation : BaseOperation { public GymItemGenerateOperation() : base((byte)CustomOperationCode.GymItemGenerate) { } }
     public class ChangeTalentOperation : BaseOperation<ChangeTalentRequest, ChangeTalentResponse> { public ChangeTalentOperation() : base((byte)CustomOperationCode.ChangeTalent) { } }
     public class CompleteTrainingOperation : BaseOperation { public CompleteTrainingOperation() : base((byte)CustomOperationCode.CompleteTraining) { } }
     public class CompleteRestingOperation : BaseOperation { public CompleteRestingOperation() : base((byte)CustomOperationCode.CompleteResting) { } }
     public class RestingFightersOperation : BaseOperation { public RestingFightersOperation() : base((byte)CustomOperationCode.RestingFighters) { } }
-    public class NextFighterOpponentOperation : BaseOperation { public NextFighterOpponentOperation() : base((byte)CustomOperationCode.NextFighterOpponent) { } }
+    public class NextFighterOpponentOperation : BaseOperation<NextFighterOpponentRequest, NextFighterOpponentResponse> { public NextFighterOpponentOperation() : base((byte)CustomOperationCode.NextFighterOpponent) { } }
     public class FighterGuestCoachesOperation : BaseOperation { public FighterGuestCoachesOperation() : base((byte)CustomOperationCode.FighterGuestCoaches) { } }
     public class HireGuestCoachOperation : BaseOperation { public HireGuestCoachOperation() : base((byte)CustomOperationCode.HireGuestCoach) { } }
-    public class GetFromStashOperation : BaseOperation { public GetFromStashOperation() : base((byte)CustomOperationCode.GetFromStash) { } }
+    public class GetFromStashOperation : BaseOperation<GetFromStashRequest, GetFromStashResponse> { public GetFromStashOperation() : base((byte)CustomOperationCode.GetFromStash) { } }
     public class GetCampaignFightersOperation : BaseOperation { public GetCampaignFightersOperation() : base((byte)CustomOperationCode.GetCampaignFighters) { } }
     public class CampaignFightOperation : BaseOperation<CampaignFightRequest, CampaignFightResponse> { public CampaignFightOperation() : base((byte)CustomOperationCode.CampaignFight) { } }
-    public class GetHighscoresOperation : BaseOperation { public GetHighscoresOperation() : base((byte)CustomOperationCode.GetHighscores) { } }
+    public class GetHighscoresOperation : BaseOperation<GetHighscoresRequest, GetHighscoresResponse> { public GetHighscoresOperation() : base((byte)CustomOperationCode.GetHighscores) { } }
     public class UpdateUserInfoOperation : BaseOperation<UpdateUserInfoRequest, UpdateUserInfoResponse> { public UpdateUserInfoOperation() : base((byte)CustomOperationCode.UpdateUserInfo) { } }
     public class LinkDeviceOperation : BaseOperation { public LinkDeviceOperation() : base((byte)CustomOperationCode.LinkDevice) { } }
     public class LinkToDeviceOperation : BaseOperation { public LinkToDeviceOperation() : base((byte)CustomOperationCode.LinkToDevice) { } }
@@ -62,23 +62,23 @@ namespace Common.Operations.CustomOperations
     public class GenerateAuthKeyOperation : BaseOperation { public GenerateAuthKeyOperation() : base((byte)CustomOperationCode.GenerateAuthKey) { } }
     public class RestoreAccountOperation : BaseOperation { public RestoreAccountOperation() : base((byte)CustomOperationCode.RestoreAccount) { } }
     public class FriendsFindOperation : BaseOperation { public FriendsFindOperation() : base((byte)CustomOperationCode.FriendsFind) { } }
-    public class FriendsOperation : BaseOperation { public FriendsOperation() : base((byte)CustomOperationCode.Friends) { } }
-    public class FriendsRequestOperation : BaseOperation { public FriendsRequestOperation() : base((byte)CustomOperationCode.FriendsRequest) { } }
+    public class FriendsOperation : BaseOperation<FriendsRequest, FriendsResponse> { public FriendsOperation() : base((byte)CustomOperationCode.Friends) { } }
+    public class FriendsRequestOperation : BaseOperation<FriendsRequestRequest, FriendsRequestResponse> { public FriendsRequestOperation() : base((byte)CustomOperationCode.FriendsRequest) { } }
     public class FriendsAcceptOperation : BaseOperation { public FriendsAcceptOperation() : base((byte)CustomOperationCode.FriendsAccept) { } }
     public class FriendsDeclineOperation : BaseOperation { public FriendsDeclineOperation() : base((byte)CustomOperationCode.FriendsDecline) { } }
     public class FriendsRemoveOperation : BaseOperation { public FriendsRemoveOperation() : base((byte)CustomOperationCode.FriendsRemove) { } }
     public class FriendsFindBySocialOperation : BaseOperation { public FriendsFindBySocialOperation() : base((byte)CustomOperationCode.FriendsFindBySocial) { } }
-    public class FightHistoryOperation : BaseOperation { public FightHistoryOperation() : base((byte)CustomOperationCode.FightHistory) { } }
+    public class FightHistoryOperation : BaseOperation<FightHistoryRequest, FightHistoryResponse> { public FightHistoryOperation() : base((byte)CustomOperationCode.FightHistory) { } }
     public class ChatHistoryOperation : BaseOperation<ChatHistoryRequest, ChatHistoryResponse> { public ChatHistoryOperation() : base((byte)CustomOperationCode.ChatHistory) { } }
     public class ChatSendOperation : BaseOperation<ChatSendRequest, ChatSendResponse> { public ChatSendOperation() : base((byte)CustomOperationCode.ChatSend) { } }
-    public class FriendsFightersOperation : BaseOperation { public FriendsFightersOperation() : base((byte)CustomOperationCode.FriendsFighters) { } }
+    public class FriendsFightersOperation : BaseOperation<FriendsFightersRequest, FriendsFightersResponse> { public FriendsFightersOperation() : base((byte)CustomOperationCode.FriendsFighters) { } }
     public class UpdateFriendsFromSocialOperation : BaseOperation<UpdateFriendsFromSocialRequest, UpdateFriendsFromSocialResponse> { public UpdateFriendsFromSocialOperation() : base((byte)CustomOperationCode.UpdateFriendsFromSocial) { } }
     public class CollectQuestRewardOperation : BaseOperation { public CollectQuestRewardOperation() : base((byte)CustomOperationCode.CollectQuestReward) { } }
     public class GetUserQuestsOperation : BaseOperation { public GetUserQuestsOperation() : base((byte)CustomOperationCode.GetUserQuests) { } }
     public class FighterRecruitManuallyOperation : BaseOperation { public FighterRecruitManuallyOperation() : base((byte)CustomOperationCode.FighterRecruitManually) { } }
-    public class GetHighscoreRanksOperation : BaseOperation { public GetHighscoreRanksOperation() : base((byte)CustomOperationCode.GetHighscoreRanks) { } }
-    public class LoginBatchOperation : BaseOperation { public LoginBatchOperation() : base((byte)CustomOperationCode.LoginBatch) { } }
-    public class ManagerProfileInfoOperation : BaseOperation { public ManagerProfileInfoOperation() : base((byte)CustomOperationCode.ManagerProfileInfo) { } }
+    public class GetHighscoreRanksOperation : BaseOperation<GetHighscoreRanksRequest, GetHighscoreRanksResponse> { public GetHighscoreRanksOperation() : base((byte)CustomOperationCode.GetHighscoreRanks) { } }
+    public class LoginBatchOperation : BaseOperation<LoginBatchRequest, LoginBatchResponse> { public LoginBatchOperation() : base((byte)CustomOperationCode.LoginBatch) { } }
+    public class ManagerProfileInfoOperation : BaseOperation<ManagerProfileInfoRequest, ManagerProfileInfoResponse> { public ManagerProfileInfoOperation() : base((byte)CustomOperationCode.ManagerProfileInfo) { } }
     public class FighterProfileInfoOperation : BaseOperation { public FighterProfileInfoOperation() : base((byte)CustomOperationCode.FighterProfileInfo) { } }
     public class TimeOperation : BaseOperation<TimeRequest, TimeResponse> { public TimeOperation() : base((byte)CustomOperationCode.Time) { } }
     public class RefreshRecruitsOperation : BaseOperation { public RefreshRecruitsOperation() : base((byte)CustomOperationCode.RefreshRecruits) { } }
@@ -96,8 +96,8 @@ namespace Common.Operations.CustomOperations
     public class ClanListOperation : BaseOperation { public ClanListOperation() : base((byte)CustomOperationCode.ClanList) { } }
     public class GetAccountInfoOperation : BaseOperation { public GetAccountInfoOperation() : base((byte)CustomOperationCode.GetAccountInfo) { } }
     public class SyncAccountOperation : BaseOperation { public SyncAccountOperation() : base((byte)CustomOperationCode.SyncAccount) { } }
-    public class FightDataOperation : BaseOperation { public FightDataOperation() : base((byte)CustomOperationCode.FightData) { } }
-    public class GymInfoOperation : BaseOperation { public GymInfoOperation() : base((byte)CustomOperationCode.GymInfo) { } }
+    public class FightDataOperation : BaseOperation<FightDataRequest, FightResponse> { public FightDataOperation() : base((byte)CustomOperationCode.FightData) { } }
+    public class GymInfoOperation : BaseOperation<GymInfoRequest, GymInfoResponse> { public GymInfoOperation() : base((byte)CustomOperationCode.GymInfo) { } }
     public class AdminTournamentOperation : BaseOperation<AdminTournamentRequest, AdminTournamentResponse> { public AdminTournamentOperation() : base((byte)CustomOperationCode.AdminTournament) { } }
     public class JoinTournamentOperation : BaseOperation<JoinTournamentRequest, JoinTournamentResponse> { public JoinTournamentOperation() : base((byte)CustomOperationCode.JoinTournament) { } }
     public class LeaveTournamentOperation : BaseOperation<LeaveTournamentRequest, LeaveTournamentResponse> { public LeaveTournamentOperation() : base((byte)CustomOperationCode.LeaveTournament) { } }

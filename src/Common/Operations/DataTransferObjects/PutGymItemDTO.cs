@@ -1,0 +1,8 @@
+using Zadzen.Operations.DataTransferObjects;
+
+namespace Common.Operations.DataTransferObjects
+{
+    public class PutGymItemDTO : BaseDTO
+    {
+    }
+}

@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+using Common.Operations.RequestAndResponse.Interfaces;
+using Zadzen.Operations.RequestAndResponse;
+using Zadzen.Operations.Types;
+
+namespace Common.Operations.RequestAndResponse
+{
+    public class FriendsFightersResponse : BaseResponse, IFightersResponse
+    {
+        public FriendsFightersResponse()
+        {
+        }
+
+        [DataMember(Code = 140)]
+        public List<Dictionary<byte, object>> Fighters { get; private set; }
+    }
+}

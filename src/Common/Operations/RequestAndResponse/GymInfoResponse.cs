@@ -1,0 +1,19 @@
+using System.Collections.Generic;
+using Zadzen.Operations.RequestAndResponse;
+using Zadzen.Operations.Types;
+
+namespace Common.Operations.RequestAndResponse
+{
+    public class GymInfoResponse : BaseResponse
+    {
+        public GymInfoResponse()
+        {
+        }
+
+        [DataMember(Code = 85)]
+        public byte StorageGymTypeId { get; private set; }
+
+        [DataMember(Code = 80)]
+        public List<Dictionary<byte, object>> GymItems { get; private set; }
+    }
+}

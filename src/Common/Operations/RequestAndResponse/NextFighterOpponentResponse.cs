@@ -1,0 +1,9 @@
+namespace Common.Operations.RequestAndResponse
+{
+    public class NextFighterOpponentResponse : GetFighterOpponentResponse
+    {
+        public NextFighterOpponentResponse()
+        {
+        }
+    }
+}
