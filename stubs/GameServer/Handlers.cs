@@ -1,8 +1,16 @@
 // Stand-in for the game's server: the table of operation handlers, one per CustomOperationCode. A handler reads
 // the request's parameters (Dictionary<byte, object>, the DataMember codes of the request class), computes its
 // answer from the ServerState and returns it as an OperationResponse (ReturnCode 0 = Ok, or a CustomErrorCode).
+using System;
 using System.Collections.Generic;
+using System.Linq;
 using Common.Operations;
+using Common.Operations.DataTransferObjects;
+using Common.Operations.RequestAndResponse;
+using Common.Types;
+using Photon;
+using Zadzen.Operations.DataTransferObjects;
+using Zadzen.Operations.Types;
 
 namespace GameServerStandIn
 {
@@ -12,7 +20,101 @@ namespace GameServerStandIn
         {
             return new Dictionary<CustomOperationCode, OperationHandler>
             {
+                { CustomOperationCode.Authenticate, Authenticate },
+                { CustomOperationCode.UserInfo, UserInfo },
+                { CustomOperationCode.GetClientData, (p, s) => Ok(new GetClientDataResponse(s.User.ClientData)) },
+                { CustomOperationCode.GetUserGymInfo, (p, s) => Ok(new GetUserGymInfoResponse(s.Gym.CurrentGymType == 0 ? (byte?)null : (byte)s.Gym.CurrentGymType)) },
+                { CustomOperationCode.UpdateUserInfo, UpdateUserInfo },
+                { CustomOperationCode.GetGyms, (p, s) => Ok(new GetGymsResponse(s.Gym.OwnedGymTypes.Select(t => (byte)t).ToArray())) },
+                { CustomOperationCode.BuyGym, BuyGym },
+                { CustomOperationCode.LoginBatch, LoginBatch },
+                { CustomOperationCode.Time, (p, s) => Ok(new TimeResponse(Now() - p.ToDTO<TimeRequest>().ClientTime)) },
+                { CustomOperationCode.UserFighters, (p, s) => Ok(new UserFightersResponse(s.Fighters.Select(f => new FighterSimpleDTO(f.Id, f.IsRecruited)))) }
             };
+        }
+
+        private static OperationResponse Ok(BaseDTO response)
+        {
+            return new OperationResponse { Parameters = response.ToDictionary() };
+        }
+
+        private static OperationResponse Error(CustomErrorCode code, string message)
+        {
+            return new OperationResponse { ReturnCode = (short)code, DebugMessage = message };
+        }
+
+        private static int Now()
+        {
+            return (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+        }
+
+        // A guest's first sign-in takes the seeded user, whose device is not known yet; another device is unknown.
+        private static OperationResponse Authenticate(Dictionary<byte, object> parameters, ServerState state)
+        {
+            var request = parameters.ToDTO<AuthenticateRequest>();
+            if (string.IsNullOrEmpty(request.UserId))
+            {
+                return Error(CustomErrorCode.AppAuthFailedDeviceIdIsEmpty, "No user id");
+            }
+            if (string.IsNullOrEmpty(state.User.DeviceId))
+            {
+                state.User.DeviceId = request.UserId;
+            }
+            if (state.User.DeviceId != request.UserId)
+            {
+                return Error(CustomErrorCode.AppAuthFailedNoUser, "No user for " + request.UserId);
+            }
+            state.Secret = Guid.NewGuid().ToString("N");
+            return Ok(new AuthenticateResponse { Secret = state.Secret, ClientTime = Now() - request.ClientTime });
+        }
+
+        private static OperationResponse UserInfo(Dictionary<byte, object> parameters, ServerState state)
+        {
+            if (state.Secret == null || parameters.ToDTO<UserInfoRequest>().Secret != state.Secret)
+            {
+                return Error(CustomErrorCode.InvalidAuthentication, "Not authenticated");
+            }
+            return Ok(new UserInfoResponse(state.User.Id, state.User.Name, 0, null, new LoginInfoDTO[0], state.User.Nationality));
+        }
+
+        private static OperationResponse UpdateUserInfo(Dictionary<byte, object> parameters, ServerState state)
+        {
+            var request = parameters.ToDTO<UpdateUserInfoRequest>();
+            if (string.IsNullOrEmpty(request.ManagerName) && string.IsNullOrEmpty(request.GymName))
+            {
+                return Error(CustomErrorCode.UpdateUserInfoFailed, "Nothing to update");
+            }
+            state.User.Name = request.ManagerName ?? state.User.Name;
+            state.Gym.Name = request.GymName ?? state.Gym.Name;
+            return Ok(new UpdateUserInfoResponse());
+        }
+
+        private static OperationResponse BuyGym(Dictionary<byte, object> parameters, ServerState state)
+        {
+            byte gymType = parameters.ToDTO<BuyGymRequest>().StorageGymTypeId;
+            if (!state.Storage[(byte)StorageKeyType.GymTypes].ContainsKey(gymType))
+            {
+                return Error(CustomErrorCode.BuyGymFailed, "No gym type " + gymType);
+            }
+            if (state.Gym.OwnedGymTypes.Contains(gymType))
+            {
+                return Error(CustomErrorCode.GymAlreadyBought, "Gym type " + gymType + " already owned");
+            }
+            state.Gym.OwnedGymTypes.Add(gymType);
+            state.Gym.CurrentGymType = gymType;
+            return Ok(new BuyGymResponse());
+        }
+
+        private static OperationResponse LoginBatch(Dictionary<byte, object> parameters, ServerState state)
+        {
+            return Ok(new LoginBatchResponse(
+                state.Fighters.Select(f => new FighterSimpleDTO(f.Id, f.IsRecruited)),
+                state.GymItems.Select(i => new GymItemDTO(i.Id, i.StorageItemId)),
+                state.Trainers.Select(t => new GymTrainerDTO(t)),
+                state.Trainings.Select(t => new TrainingDTO(t.FighterId, t.StorageTrainingId, t.GymItemId, t.StorageTrainerId, t.Created)),
+                state.RestingFighters.Select(f => new RestingFighterDTO(f)),
+                state.Quests.Select(q => new UserQuestDTO(q.StorageQuestId, q.QuestStatus, q.Progress, q.CompletedAt)),
+                state.DailyReward == null ? null : new UserDailyRewardDTO(state.DailyReward.Day, state.DailyReward.NextRewardTime, null, null)));
         }
     }
 }

@@ -15,20 +15,32 @@ namespace GameServerStandIn
         public UserState User;
         public GymState Gym;
         public List<FighterState> Fighters = new List<FighterState>();
+        public List<GymItemState> GymItems = new List<GymItemState>();
+        public List<short> Trainers = new List<short>();
+        public List<TrainingState> Trainings = new List<TrainingState>();
+        public List<long> RestingFighters = new List<long>();
+        public List<QuestState> Quests = new List<QuestState>();
+        public DailyRewardState DailyReward;
+        public List<TournamentInfo> Tournaments = new List<TournamentInfo>();
+        public List<ManagerState> Managers = new List<ManagerState>();
         public int StorageVersion;
-        public Dictionary<long, Dictionary<long, JArray>> Storage = new Dictionary<long, Dictionary<long, JArray>>();
+        // Grid key (StorageKeyType) -> row id -> the row's column values.
+        public Dictionary<byte, Dictionary<long, JArray>> Storage = new Dictionary<byte, Dictionary<long, JArray>>();
         public JArray News = new JArray();
         [JsonIgnore] public List<string> UploadedLogs = new List<string>();
+        // The secret of the last authentication; UserInfo must name it.
+        [JsonIgnore] public string Secret;
 
         public static ServerState Load(string path)
         {
             return JsonConvert.DeserializeObject<ServerState>(File.ReadAllText(path));
         }
 
-        /// <summary>The storage grids as the SyncStorageResponse's Updated: grid key → (row id → row values).</summary>
+        /// <summary>The storage grids as the SyncStorageResponse's Updated: storage key (grid key, row id) → row values.</summary>
         public Dictionary<long, object> StorageGrids()
         {
-            return Storage.ToDictionary(grid => grid.Key, grid => (object)grid.Value.ToDictionary(row => row.Key, row => ToValue(row.Value)));
+            return Storage.SelectMany(grid => grid.Value.Select(row => new KeyValuePair<long, object>(Zadzen.Storage.Storage.StorageKey(grid.Key, row.Key), ToValue(row.Value))))
+                .ToDictionary(row => row.Key, row => row.Value);
         }
 
         /// <summary>A JSON value as the wire format carries it: int/long, double, bool, string, object[].</summary>
@@ -58,6 +70,9 @@ namespace GameServerStandIn
         public int Experience;
         public int Gold;
         public int Points;
+        public byte Nationality;
+        // The client's own data (ClientData[0]: the tutorial step reached).
+        public byte[] ClientData;
     }
 
     public class GymState
@@ -80,5 +95,50 @@ namespace GameServerStandIn
         public int Wins;
         public int Losses;
         public int Draws;
+        public bool IsRecruited;
+    }
+
+    public class GymItemState
+    {
+        public long Id;
+        public short StorageItemId;
+    }
+
+    public class TrainingState
+    {
+        public long FighterId;
+        public byte StorageTrainingId;
+        public long GymItemId;
+        public short StorageTrainerId;
+        public int Created;
+    }
+
+    public class QuestState
+    {
+        public short StorageQuestId;
+        public byte QuestStatus;
+        public int Progress;
+        public int CompletedAt;
+    }
+
+    public class DailyRewardState
+    {
+        public byte Day;
+        public int NextRewardTime;
+    }
+
+    public class TournamentInfo
+    {
+        public long Id;
+        public string Name;
+        public byte State;
+    }
+
+    public class ManagerState
+    {
+        public long Id;
+        public string Name;
+        public string GymName;
+        public byte Nationality;
     }
 }

@@ -1,6 +1,7 @@
 // Stand-in for the Photon Unity client: the peer. It talks to the game server stand-in over TCP on this
 // machine (StandInSettings.Host, whatever host the address names) and hands responses, events and status
-// changes to its Listener only inside Service(), which the game calls each frame.
+// changes to its Listener only inside Service(), which the game calls each frame. What a connection that was
+// replaced or closed still delivers is dropped. While it awaits the server, the engine stand-in's frames wait.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -16,6 +17,7 @@ namespace Photon
         private readonly ConcurrentQueue<long> sentAt = new ConcurrentQueue<long>();
         private TcpClient client;
         private NetworkStream stream;
+        private int connection, awaited;
 
         public IPhotonPeerListener Listener { get; set; }
         public bool IsConnected { get; private set; }
@@ -37,7 +39,9 @@ namespace Photon
             var tcp = new TcpClient();
             client = tcp;
             sentAt.Clear();
-            new Thread(() => Run(tcp, port)) { IsBackground = true }.Start();
+            int current = ++connection;
+            Await();
+            new Thread(() => Run(tcp, port, current)) { IsBackground = true }.Start();
             return true;
         }
 
@@ -46,10 +50,12 @@ namespace Photon
             var tcp = client;
             client = null;
             stream = null;
+            IsConnected = false;
             if (tcp != null)
             {
                 tcp.Close();
-                incoming.Enqueue(() => Status(StatusCode.Disconnect));
+                ArrivedAll();
+                Deliver(connection, () => Status(StatusCode.Disconnect));
             }
         }
 
@@ -62,12 +68,14 @@ namespace Photon
             }
             try
             {
+                Await();
                 sentAt.Enqueue(Stopwatch.GetTimestamp());
                 Protocol.WriteMessage(s, Protocol.Request, operationCode, parameters);
                 return true;
             }
             catch (Exception e)
             {
+                Arrived();
                 LastDebugError = e.Message;
                 return false;
             }
@@ -82,7 +90,7 @@ namespace Photon
             }
         }
 
-        private void Run(TcpClient tcp, int port)
+        private void Run(TcpClient tcp, int port, int current)
         {
             try
             {
@@ -94,7 +102,8 @@ namespace Photon
                 {
                     client = null;
                     LastDebugError = e.Message;
-                    incoming.Enqueue(() => Status(StatusCode.ExceptionOnConnect));
+                    Deliver(current, () => Status(StatusCode.ExceptionOnConnect));
+                    Arrived();
                 }
                 return;
             }
@@ -104,13 +113,14 @@ namespace Photon
                 return;
             }
             stream = s;
-            incoming.Enqueue(() => Status(StatusCode.Connect));
+            Deliver(current, () => Status(StatusCode.Connect));
+            Arrived();
             try
             {
                 object[] message;
                 while ((message = Protocol.ReadMessage(s)) != null)
                 {
-                    Receive(message);
+                    Receive(message, current);
                 }
                 LastDebugError = "Connection closed by the server";
             }
@@ -123,11 +133,41 @@ namespace Photon
                 client = null;
                 stream = null;
                 tcp.Close();
-                incoming.Enqueue(() => Status(StatusCode.Disconnect));
+                ArrivedAll();
+                Deliver(current, () => Status(StatusCode.Disconnect));
             }
         }
 
-        private void Receive(object[] message)
+        private void Deliver(int from, Action action)
+        {
+            incoming.Enqueue(() => { if (from == connection) action(); });
+        }
+
+        private void Await()
+        {
+            Interlocked.Increment(ref awaited);
+            UnityEngine.EngineHost.BeginPending();
+        }
+
+        private void Arrived()
+        {
+            if (Interlocked.Decrement(ref awaited) < 0)
+            {
+                Interlocked.Increment(ref awaited);
+                return;
+            }
+            UnityEngine.EngineHost.EndPending(() => { });
+        }
+
+        private void ArrivedAll()
+        {
+            while (Volatile.Read(ref awaited) > 0)
+            {
+                Arrived();
+            }
+        }
+
+        private void Receive(object[] message, int current)
         {
             if ((byte)message[0] == Protocol.Response)
             {
@@ -143,12 +183,13 @@ namespace Photon
                     DebugMessage = (string)message[3],
                     Parameters = (Dictionary<byte, object>)message[4] ?? new Dictionary<byte, object>()
                 };
-                incoming.Enqueue(() => { if (Listener != null) Listener.OnOperationResponse(response); });
+                Deliver(current, () => { if (Listener != null) Listener.OnOperationResponse(response); });
+                Arrived();
             }
             else if ((byte)message[0] == Protocol.Event)
             {
                 var eventData = new EventData { Code = (byte)message[1], Parameters = (Dictionary<byte, object>)message[2] ?? new Dictionary<byte, object>() };
-                incoming.Enqueue(() => { if (Listener != null) Listener.OnEvent(eventData); });
+                Deliver(current, () => { if (Listener != null) Listener.OnEvent(eventData); });
             }
         }
 

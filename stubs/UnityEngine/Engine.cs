@@ -13,21 +13,6 @@ namespace UnityEngine
         // Folder of Application.persistentDataPath (PlayerPrefs file); env MMA_DATA_PATH.
         public static string PersistentDataPath = Environment.GetEnvironmentVariable("MMA_DATA_PATH")
             ?? Path.Combine(Path.GetTempPath(), "mma-gym-data");
-
-        // Host name -> port on 127.0.0.1 for the web layer ("*.example" matches any host under .example);
-        // env MMA_WEB_HOSTS as "name=port,name=port". Unmapped hosts are never contacted.
-        public static readonly Dictionary<string, int> WebHosts = ParseHosts(Environment.GetEnvironmentVariable("MMA_WEB_HOSTS"));
-
-        static Dictionary<string, int> ParseHosts(string text)
-        {
-            var map = new Dictionary<string, int>(StringComparer.OrdinalIgnoreCase);
-            foreach (var entry in (text ?? "").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
-            {
-                var parts = entry.Split('=');
-                if (parts.Length == 2 && int.TryParse(parts[1].Trim(), out int port)) map[parts[0].Trim()] = port;
-            }
-            return map;
-        }
     }
 
     public static class Time
@@ -103,6 +88,8 @@ namespace UnityEngine
     public static class SystemInfo
     {
         public static int systemMemorySize { get { return (int)(GC.GetGCMemoryInfo().TotalAvailableMemoryBytes / (1024 * 1024)); } }
+        // This machine stands for the device.
+        public static string deviceUniqueIdentifier { get { return "device-" + Environment.MachineName.ToLowerInvariant(); } }
     }
 
     public static class QualitySettings

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's web request (UnityEngine.WWW): real HTTP GET/POST through HttpClient, only to
-// 127.0.0.1; host names are mapped there by EngineSettings.WebHosts. The reply is delivered on the frame loop.
+// this machine: every host under .example goes to StandInSettings.Host:HttpPort (the login server stand-in).
+// The reply is delivered on the frame loop.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -68,15 +69,9 @@ namespace UnityEngine
         {
             target = null;
             if (!Uri.TryCreate(url, UriKind.Absolute, out var uri) || (uri.Scheme != "http" && uri.Scheme != "https")) return "Bad URL: " + url;
-            if (uri.Host == "127.0.0.1") { target = uri; return null; }
-            int port;
-            if (!EngineSettings.WebHosts.TryGetValue(uri.Host, out port))
-            {
-                var wildcard = EngineSettings.WebHosts.Keys.FirstOrDefault(k => k.StartsWith("*.") && uri.Host.EndsWith(k.Substring(1), StringComparison.OrdinalIgnoreCase));
-                if (wildcard == null) return "Host not mapped to this machine: " + uri.Host;
-                port = EngineSettings.WebHosts[wildcard];
-            }
-            target = new UriBuilder(uri) { Scheme = "http", Host = "127.0.0.1", Port = port }.Uri;
+            if (uri.Host == StandInSettings.Host) { target = uri; return null; }
+            if (!uri.Host.EndsWith(".example", StringComparison.OrdinalIgnoreCase)) return "Host not mapped to this machine: " + uri.Host;
+            target = new UriBuilder(uri) { Scheme = "http", Host = StandInSettings.Host, Port = StandInSettings.HttpPort }.Uri;
             return null;
         }
     }

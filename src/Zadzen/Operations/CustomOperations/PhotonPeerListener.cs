@@ -8,7 +8,8 @@ namespace Zadzen.Operations.CustomOperations
 {
     /// <summary>
     /// Receives what the Photon peer delivers each frame: matches each operation response to the request waiting
-    /// for it, hands events to their subscribers and status changes to Connection; fails requests that time out.
+    /// for it, hands events to their subscribers and status changes to Connection; fails requests that time out
+    /// or whose connection is lost.
     /// </summary>
     public class PhotonPeerListener : Singleton<PhotonPeerListener>, IPhotonPeerListener
     {
@@ -116,6 +117,10 @@ namespace Zadzen.Operations.CustomOperations
         public void OnStatusChanged(StatusCode statusCode)
         {
             Zadzen.Logger.Log.w("[PhotonPeerListener] Status - " + statusCode);
+            if (statusCode != StatusCode.Connect)
+            {
+                SendOperationsFailOnQueue();
+            }
             if (StatusChanged != null)
             {
                 StatusChanged(statusCode);

@@ -1,0 +1,29 @@
+using System;
+using Common.Operations;
+
+/// <summary>
+/// What the game does with an operation's error code: writes it to the log, or also shows it to the player.
+/// The popups are PopupSystem's (screens issue); until they are hooked here the message goes to the log.
+/// </summary>
+public static class OperationErrorHandler
+{
+    public static string GetErrorMessage(short errorCode)
+    {
+        return Enum.IsDefined(typeof(CustomErrorCode), (int)errorCode) ? ((CustomErrorCode)errorCode).ToString() : "Error " + errorCode;
+    }
+
+    public static void OnlyWriteLogs(short errorCode)
+    {
+        Zadzen.Logger.Log.e("[OperationErrorHandler] " + GetErrorMessage(errorCode) + " (" + errorCode + ")");
+    }
+
+    public static void SimpleMessageShowPopup(short errorCode, Action onClose = null, float delay = 0f)
+    {
+        OnlyWriteLogs(errorCode);
+    }
+
+    public static void MessagePopupWithScreenBack(short errorCode)
+    {
+        OnlyWriteLogs(errorCode);
+    }
+}
