@@ -92,9 +92,11 @@ namespace Photon
 
         private void Run(TcpClient tcp, int port, int current)
         {
+            NetworkStream s;
             try
             {
                 tcp.Connect(StandInSettings.Host, port);
+                s = tcp.GetStream();
             }
             catch (Exception e)
             {
@@ -107,7 +109,6 @@ namespace Photon
                 }
                 return;
             }
-            var s = tcp.GetStream();
             if (client != tcp)
             {
                 return;
