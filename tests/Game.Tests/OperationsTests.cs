@@ -9,7 +9,6 @@ using Common.Operations.RequestAndResponse;
 using Common.Operations.RequestAndResponse.Interfaces;
 using CustomNetwork.Operations;
 using GameServerStandIn;
-using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 using Zadzen.Operations.CustomOperations;
