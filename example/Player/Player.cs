@@ -17,7 +17,6 @@ public static class Player
         GameServer server = new GameServer();
         server.State.Maintenance = args.Contains("--maintenance");
         server.Start();
-        EngineSettings.WebHosts["*.example"] = server.HttpPort;
         try
         {
             return Run();

@@ -27,7 +27,6 @@ namespace Game.Tests
         private bool Start(Func<bool> until)
         {
             server.Start();
-            EngineSettings.WebHosts["*.example"] = server.HttpPort;
             new GameObject("GameManager").AddComponent<GameManager>();
             return EngineHost.RunUntil(until, 20000);
         }
