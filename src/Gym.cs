@@ -73,7 +73,8 @@ public class Gym
         }
     }
 
-    public void UpdateOrAddFighter(FighterSimpleDTO fighterDTO, bool owned)
+    /// <summary>A fighter of the user's gym; the recruited ones are the user's own.</summary>
+    public void UpdateOrAddFighter(FighterSimpleDTO fighterDTO, bool ofUserGym)
     {
         FighterInfo fighter;
         if (AllFighters.TryGetValue(fighterDTO.Id, out fighter))
@@ -85,9 +86,13 @@ public class Gym
             fighter = new FighterInfo(fighterDTO);
             AllFighters.Add(fighterDTO.Id, fighter);
         }
-        if (owned)
+        if (ofUserGym && fighterDTO.IsRecruited)
         {
             OwnedFighters[fighterDTO.Id] = fighter;
+        }
+        else
+        {
+            OwnedFighters.Remove(fighterDTO.Id);
         }
     }
 

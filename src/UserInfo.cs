@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Common.Operations.DataTransferObjects;
 using Common.Operations.RequestAndResponse;
 using Common.Types.Items;
 
@@ -10,6 +9,8 @@ public class UserInfo
 {
     public delegate void CurrencyItemsUpdateDelegate();
 
+    // Countable item ids: points, tokens and gold as Fight.cs reads its rewards; the stash, popularity and
+    // members items follow them (their ids are not in these files).
     public const short PointsId = 1000;
     public const short TokensId = 1001;
     public const short GoldId = 1002;
@@ -26,8 +27,6 @@ public class UserInfo
         UpdateUserName = userName;
         UpdateGymName = gymName;
     }
-
-    public event CurrencyItemsUpdateDelegate UpdateCurrencyItemsNotifier;
 
     public UserInfo(UserInfoResponse response)
     {
@@ -68,19 +67,5 @@ public class UserInfo
     public void SetManagerName(string managerName)
     {
         ManagerName = managerName;
-    }
-
-    public void UpdateCountableItems(IEnumerable<CountableItemDTO> countableItems)
-    {
-        foreach (CountableItemDTO dto in countableItems)
-        {
-            items[dto.BaseItemId] = dto.RegeneratedAt.HasValue
-                ? new RegeneratingItem(dto.BaseItemId, dto.Count, dto.RegeneratedAt.Value)
-                : new CountableItem(dto.BaseItemId, dto.Count);
-        }
-        if (UpdateCurrencyItemsNotifier != null)
-        {
-            UpdateCurrencyItemsNotifier();
-        }
     }
 }

@@ -27,11 +27,12 @@ namespace Zadzen.Operations.CustomOperations
         /// <summary>The user the server signed in, from the last UserInfoResponse.</summary>
         public UserInfoResponse SignedInUser { get; private set; }
 
-        /// <summary>Reads the credential the next authentication sends: the device id (the guest's sign-in).</summary>
+        /// <summary>Reads the credential the next authentication sends: CredentialsManager's active sign-in (else the device id).</summary>
         public void RefreshAuthParameters()
         {
-            userId = SystemInfo.deviceUniqueIdentifier;
-            authParameters = null;
+            Credential credential = CredentialsManager.ActiveCredential;
+            userId = credential.UserId ?? SystemInfo.deviceUniqueIdentifier;
+            authParameters = credential.Token;
         }
 
         public void ConnectToMaster(Action onOk, Action<bool, string> onFail, Action onException)
@@ -77,7 +78,7 @@ namespace Zadzen.Operations.CustomOperations
             var request = new AuthenticateRequest(roomName, typeof(Connection).Assembly.GetName().Version.ToString(), null, userId, authParameters, Zadzen.Common.CustomDate.Now);
             operations.AuthenticateOp.SendRequest(authenticated =>
             {
-                operations.UserInfoOp.SendRequest(userInfo => SignedInUser = userInfo, new UserInfoRequest(authenticated.Secret, 0, (byte)DevicePlatformType.Unity, null),
+                operations.UserInfoOp.SendRequest(userInfo => { SignedInUser = userInfo; AccountState.User = new UserInfo(userInfo); }, new UserInfoRequest(authenticated.Secret, 0, (byte)DevicePlatformType.Unity, null),
                     code => onFail(true, "UserInfo failed: " + code), onOk);
             }, request, code => onFail(true, "Authenticate failed: " + code), null);
         }
