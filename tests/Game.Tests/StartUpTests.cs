@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using GameServerStandIn;
 using UnityEngine;
 using Xunit;
@@ -20,7 +21,7 @@ namespace Game.Tests
 
         public void Dispose()
         {
-            server.Stop();
+            if (server.PhotonPort != 0) server.Stop();
             EngineHost.Reset();
         }
 
@@ -38,27 +39,34 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void StartReachesMainScreenWithTheServersGym()
+        public void StartReachesMainScreenWithTheServersGymAndSyncsTheClock()
         {
+            Zadzen.Common.CustomDate.timeShift = 500;
             Assert.True(Start(MainScreenOpen));
 
             Gym gym = Singleton<GymManager>.Instance.Gym;
             Assert.True(Singleton<LoadingManager>.Instance.DoneLoading.Value);
-            Assert.Equal(server.State.Fighters.Count, gym.OwnedFighters.Count);
+            Assert.Equal(server.State.Fighters.Where(f => f.IsRecruited).Select(f => f.Id), gym.OwnedFighters.Keys);
             Assert.Equal((byte)server.State.Gym.CurrentGymType, gym.ChossenGymId);
             Assert.NotNull(Singleton<GymDesignManager>.Instance.CurrentGym);
             Assert.NotEmpty(Singleton<AchievementManager>.Instance.UserQuests);
-            Assert.NotEmpty(Singleton<NewsManager>.Instance.CommunityNews);
+            Assert.Equal(server.State.User.Id, AccountState.User.Id);
+            Assert.True(EngineHost.RunUntil(() => Singleton<NewsManager>.Instance.CommunityNews.Count > 0, 2000));
+            Assert.True(EngineHost.RunUntil(() => Zadzen.Common.CustomDate.timeShift == 0, 200));
         }
 
         [Fact]
         public void LostConnectionAfterStartRejoinsTheRoom()
         {
             Assert.True(Start(MainScreenOpen));
+            UserInfo signedIn = AccountState.User;
+            bool lost = false;
+            Zadzen.Operations.CustomOperations.PhotonPeerListener.Instance.StatusChanged += status => lost |= status == Photon.StatusCode.Disconnect;
 
             server.DropConnections();
-            Assert.True(EngineHost.RunUntil(() => !PhotonNetwork.connected, 2000));
-            Assert.True(EngineHost.RunUntil(() => PhotonNetwork.connected, 20000));
+
+            Assert.True(EngineHost.RunUntil(() => lost && AccountState.User != signedIn, 20000));
+            Assert.True(PhotonNetwork.connected);
             Assert.True(MainScreenOpen());
             Assert.Null(Singleton<PopupSystem>.Instance.ConnectionLostText);
         }
@@ -83,10 +91,12 @@ namespace Game.Tests
             string icons = Path.Combine(Application.persistentDataPath, "Icons");
             Directory.CreateDirectory(icons);
             File.WriteAllText(Path.Combine(icons, "face.png"), "x");
+            File.WriteAllText(Path.Combine(Application.persistentDataPath, "storage.dat"), "x");
 
             new GameObject("GameManager").AddComponent<GameManager>();
 
             Assert.False(Directory.Exists(icons));
+            Assert.False(File.Exists(Path.Combine(Application.persistentDataPath, "storage.dat")));
             Assert.Equal(Common.Constants.VersionConstants.Version, PlayerPrefs.GetString("GameFullVersion", null));
         }
     }
