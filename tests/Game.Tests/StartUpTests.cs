@@ -21,6 +21,7 @@ namespace Game.Tests
 
         public void Dispose()
         {
+            PhotonNetwork.Disconnect();
             if (server.PhotonPort != 0) server.Stop();
             EngineHost.Reset();
         }
