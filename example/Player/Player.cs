@@ -52,9 +52,14 @@ public static class Player
             return 1;
         }
         MMAScreen opened = Singleton<ScreensManager>.Instance.CurrentScreen;
+        Console.WriteLine("[Player] " + opened.ScreenType + " screen open after " + Time.frameCount + " frames");
+        if (opened.ScreenType != MMAScreen_Type.Main)
+        {
+            return 2;
+        }
         Gym gym = Singleton<GymManager>.Instance.Gym;
-        Console.WriteLine("[Player] " + opened.ScreenType + " screen open after " + Time.frameCount + " frames; gym " +
-            gym.Player.GymData.Name + " with " + gym.OwnedFighters.Count + " fighters");
-        return opened.ScreenType == MMAScreen_Type.Main ? 0 : 2;
+        Console.WriteLine("[Player] Gym " + gym.Player.GymData.Name + " with " + gym.OwnedFighters.Count + " fighters, " +
+            Singleton<AchievementManager>.Instance.UserQuests.Count + " quests");
+        return 0;
     }
 }
