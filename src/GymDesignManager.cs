@@ -22,7 +22,7 @@ public class GymDesignManager : Singleton<GymDesignManager>
         foreach (GymBoughtItem item in Singleton<GymManager>.Instance.Gym.Items.Values)
         {
             GameObject prefab = Resources.Load<GameObject>("Gyms/Items/" + item.GymItemDTO.StorageItemId);
-            NGUITools.AddChild(CurrentGym.gameObject, prefab).name = "GymItem_" + item.BoughtID;
+            Instantiate(prefab, CurrentGym.transform).name = "GymItem_" + item.BoughtID;
             CurrentGym.ItemsInGym.Add(item.BoughtID);
         }
     }

@@ -10,12 +10,10 @@ public class IconManager : Singleton<IconManager>
 
     public void PreloadFightersFromList(Dictionary<long, FighterInfo> fighters, bool reload = false)
     {
-        foreach (long fighterId in fighters.Keys)
+        if (reload)
         {
-            if (reload || !PreloadedFighters.Contains(fighterId))
-            {
-                PreloadedFighters.Add(fighterId);
-            }
+            PreloadedFighters.ExceptWith(fighters.Keys);
         }
+        PreloadedFighters.UnionWith(fighters.Keys);
     }
 }

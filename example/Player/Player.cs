@@ -1,7 +1,9 @@
 // The host's part of the game, what Unity does: starts the game server stand-in on 127.0.0.1, creates the start
-// scene's GameObject with GameManager and runs the engine stand-in's frames until the main screen is open.
-// Prints the game's log and the splash status texts. Exit code 0: main screen; 2: maintenance screen;
-// 1: neither within the frame limit. "--maintenance" sets the server stand-in in maintenance.
+// scene's GameObject with GameManager and runs the engine stand-in's frames until the main screen is open, then
+// two seconds more (the clock sync, the live feed). Prints the game's log and the splash status texts.
+// Options: "--maintenance" sets the server stand-in in maintenance; "--drop-connection" cuts the connection once
+// the main screen is open and runs until the game is back in the room.
+// Exit code 0: main screen (and back in the room); 2: maintenance screen; 1: not within the frame limit.
 using System;
 using System.Linq;
 using System.Reflection;
@@ -19,15 +21,16 @@ public static class Player
         server.Start();
         try
         {
-            return Run();
+            return Run(server, args.Contains("--drop-connection"));
         }
         finally
         {
+            PhotonNetwork.Disconnect();
             server.Stop();
         }
     }
 
-    private static int Run()
+    private static int Run(GameServer server, bool dropConnection)
     {
         new GameObject("GameManager").AddComponent<GameManager>();
 
@@ -57,9 +60,24 @@ public static class Player
         {
             return 2;
         }
+        EngineHost.RunFrames((int)(2f / EngineHost.FrameSeconds));
         Gym gym = Singleton<GymManager>.Instance.Gym;
-        Console.WriteLine("[Player] Gym " + gym.Player.GymData.Name + " with " + gym.OwnedFighters.Count + " fighters, " +
-            Singleton<AchievementManager>.Instance.UserQuests.Count + " quests");
+        Console.WriteLine("[Player] User " + AccountState.User.ManagerName + ", gym " + gym.Player.GymData.Name + " with " +
+            gym.OwnedFighters.Count + " fighters, " + Singleton<AchievementManager>.Instance.UserQuests.Count + " quests, " +
+            Singleton<NewsManager>.Instance.CommunityNews.Count + " community news; clock shift " + Zadzen.Common.CustomDate.timeShift + " s");
+
+        if (dropConnection)
+        {
+            UserInfo signedIn = AccountState.User;
+            Console.WriteLine("[Player] Dropping the connection");
+            server.DropConnections();
+            if (!EngineHost.RunUntil(() => AccountState.User != signedIn && PhotonNetwork.connected, FrameLimit))
+            {
+                Console.WriteLine("[Player] Not back in the room within " + FrameLimit + " frames");
+                return 1;
+            }
+            Console.WriteLine("[Player] Back in the room, " + Singleton<ScreensManager>.Instance.CurrentScreen.ScreenType + " screen open");
+        }
         return 0;
     }
 }
