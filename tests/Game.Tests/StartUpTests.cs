@@ -86,6 +86,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TutorialStepFromTheServerKeepsThePlayerInTheTutorial()
+        {
+            server.State.User.ClientData = new byte[] { 3 };
+
+            Assert.True(Start(() => Singleton<LoadingManager>.Instance.DoneLoading.Value));
+            EngineHost.RunFrames(2);
+
+            Assert.True(Singleton<TutorialManager>.Instance.isTutorial);
+            Assert.Null(Singleton<ScreensManager>.Instance.CurrentScreen);
+        }
+
+        [Fact]
         public void NewVersionClearsTheLocalStorage()
         {
             PlayerPrefs.SetString("GameFullVersion", "0.0.1");
