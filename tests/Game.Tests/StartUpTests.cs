@@ -86,6 +86,25 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void RejectedSignInStopsTheReconnects()
+        {
+            server.State.User.DeviceId = "another-device";
+            int attempts = 0;
+            OperationHandler authenticate = server.Handlers[Common.Operations.CustomOperationCode.Authenticate];
+            server.Handlers[Common.Operations.CustomOperationCode.Authenticate] = (request, state) =>
+            {
+                System.Threading.Interlocked.Increment(ref attempts);
+                return authenticate(request, state);
+            };
+
+            Assert.True(Start(() => CredentialsManager.IsAuthFailed));
+            EngineHost.RunFrames(300);
+
+            Assert.Equal(1, attempts);
+            Assert.False(Singleton<LoadingManager>.Instance.DoneLoading.Value);
+        }
+
+        [Fact]
         public void TutorialStepFromTheServerKeepsThePlayerInTheTutorial()
         {
             server.State.User.ClientData = new byte[] { 3 };

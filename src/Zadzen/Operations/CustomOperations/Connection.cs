@@ -78,9 +78,16 @@ namespace Zadzen.Operations.CustomOperations
             var request = new AuthenticateRequest(roomName, typeof(Connection).Assembly.GetName().Version.ToString(), null, userId, authParameters, Zadzen.Common.CustomDate.Now);
             operations.AuthenticateOp.SendRequest(authenticated =>
             {
+                CredentialsManager.IsAuthFailed = false;
+                CredentialsManager.IsConnectionBlocked = false;
                 operations.UserInfoOp.SendRequest(userInfo => { SignedInUser = userInfo; AccountState.User = new UserInfo(userInfo); }, new UserInfoRequest(authenticated.Secret, 0, (byte)DevicePlatformType.Unity, null),
                     code => onFail(true, "UserInfo failed: " + code), onOk);
-            }, request, code => onFail(true, "Authenticate failed: " + code), null);
+            }, request, code =>
+            {
+                CredentialsManager.IsAuthFailed = true;
+                CredentialsManager.IsConnectionBlocked = code == (short)global::Common.Operations.CustomErrorCode.UserBlocked;
+                onFail(true, "Authenticate failed: " + code);
+            }, null);
         }
 
         private void OnStatusChanged(StatusCode statusCode)
