@@ -50,7 +50,8 @@ namespace Game.Tests
             Assert.Equal(server.State.Fighters.Where(f => f.IsRecruited).Select(f => f.Id), gym.OwnedFighters.Keys);
             Assert.Equal((byte)server.State.Gym.CurrentGymType, gym.ChossenGymId);
             Assert.NotNull(Singleton<GymDesignManager>.Instance.CurrentGym);
-            Assert.NotEmpty(Singleton<AchievementManager>.Instance.UserQuests);
+            Assert.Equal(server.State.Quests.Count, Singleton<AchievementManager>.Instance.UserQuests.Count);
+            Assert.Equal(server.State.Trainings.Count, ((MainScreen)Singleton<ScreensManager>.Instance.CurrentScreen).TrainingElements.Count);
             Assert.Equal(server.State.User.Id, AccountState.User.Id);
             Assert.True(EngineHost.RunUntil(() => Singleton<NewsManager>.Instance.CommunityNews.Count > 0, 2000));
             Assert.True(EngineHost.RunUntil(() => Zadzen.Common.CustomDate.timeShift == 0, 200));
