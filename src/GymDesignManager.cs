@@ -5,14 +5,15 @@ using UnityEngine;
 /// </summary>
 public class GymDesignManager : Singleton<GymDesignManager>
 {
-    public class GymCameraManager
+    /// <summary>The gym scene's camera rig and its light.</summary>
+    public class GymCameraManager : MonoBehaviour
     {
         public Light GymLight;
     }
 
     public GymType CurrentGym { get; set; }
 
-    public GymCameraManager CameraManager = new GymCameraManager();
+    public GymCameraManager CameraManager;
 
     public bool DesignPhaseActive { get; private set; }
 
