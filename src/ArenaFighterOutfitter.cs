@@ -5,15 +5,11 @@ using UnityEngine;
 /// </summary>
 public class ArenaFighterOutfitter : MonoBehaviour
 {
-    public int OutfittedMembers { get; private set; }
-
     public void OutfitMembers()
     {
-        OutfittedMembers++;
     }
 
     public void OutfitTutorialMembers()
     {
-        OutfittedMembers++;
     }
 }

@@ -3,10 +3,7 @@
 /// </summary>
 public class AudioManager : Singleton<AudioManager>
 {
-    public bool DiegeticReverb { get; private set; }
-
     public void SetDiegeticReverb()
     {
-        DiegeticReverb = true;
     }
 }

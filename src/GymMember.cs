@@ -17,8 +17,6 @@ public class GymMember : MonoBehaviour
 
     public MemberGymState CurrentState { get; private set; }
 
-    public bool DynamicShadows { get; private set; }
-
     private Action<GymMember> finishedMoving;
     private List<Vector2> path = new List<Vector2>();
 
@@ -29,7 +27,6 @@ public class GymMember : MonoBehaviour
 
     public void UpdateShadowSystem(bool useDynamic)
     {
-        DynamicShadows = useDynamic;
     }
 
     public void StartMoving(List<Vector2> path, MemberGymState state)

@@ -13,8 +13,6 @@ public class GymType : MonoBehaviour
 
     public List<long> ItemsInGym = new List<long>();
 
-    public bool UseDynamicShadows { get; private set; }
-
     protected void Awake()
     {
         Singleton<GymDesignManager>.Instance.CurrentGym = this;
@@ -22,6 +20,5 @@ public class GymType : MonoBehaviour
 
     public void UpdateItemsShadowSystem(bool useDynamic)
     {
-        UseDynamicShadows = useDynamic;
     }
 }

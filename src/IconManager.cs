@@ -6,14 +6,7 @@ using Assets.Scripts.User;
 /// </summary>
 public class IconManager : Singleton<IconManager>
 {
-    public HashSet<long> PreloadedFighters = new HashSet<long>();
-
     public void PreloadFightersFromList(Dictionary<long, FighterInfo> fighters, bool reload = false)
     {
-        if (reload)
-        {
-            PreloadedFighters.ExceptWith(fighters.Keys);
-        }
-        PreloadedFighters.UnionWith(fighters.Keys);
     }
 }

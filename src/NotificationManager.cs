@@ -3,10 +3,7 @@
 /// </summary>
 public class NotificationManager : Singleton<NotificationManager>
 {
-    public int UnseenQuests { get; private set; }
-
     public void UpdateNotifications()
     {
-        UnseenQuests = Singleton<AchievementManager>.Instance.GetAmountOfUnseenQuests();
     }
 }
