@@ -26,10 +26,9 @@ public class UIRect : MonoBehaviour
 {
     public enum AnchorUpdate { OnEnable, OnUpdate, OnStart }
     public AnchorUpdate updateAnchors = AnchorUpdate.OnUpdate;
-    public Transform anchorTarget { get; private set; }
     public float alpha = 1f;
 
-    public void SetAnchor(Transform target) { anchorTarget = target; }
+    public void SetAnchor(Transform target) { }
     public void ResetAndUpdateAnchors() { }
 }
 
@@ -155,12 +154,10 @@ public class UICenterOnChild : MonoBehaviour
     public OnCenterCallback onCenter;
     public event Action onFinished;
     public float nextPageThreshold, springStrength;
-    public GameObject centeredObject { get; private set; }
 
     public void CenterOn(Transform target)
     {
-        centeredObject = target.gameObject;
-        onCenter?.Invoke(centeredObject);
+        onCenter?.Invoke(target.gameObject);
         onFinished?.Invoke();
     }
 }

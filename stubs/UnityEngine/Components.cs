@@ -11,8 +11,7 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public bool isKinematic;
-        public Vector3 velocity;
-        public void AddForce(Vector3 force) { velocity = velocity + force; }
+        public void AddForce(Vector3 force) { }
     }
 
     public class Animator : Behaviour
@@ -32,10 +31,9 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        public int particleCount { get; private set; }
         MainModule mainModule = new MainModule();
         public MainModule main { get { return mainModule; } }
-        public void Emit(int count) { particleCount += count; }
+        public void Emit(int count) { }
 
         public class MainModule { public MinMaxGradient startColor = new MinMaxGradient(Color.white); }
         public class MinMaxGradient

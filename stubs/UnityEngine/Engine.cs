@@ -41,9 +41,8 @@ namespace UnityEngine
         public static RuntimePlatform platform { get { return RuntimePlatform.WindowsEditor; } }
         public static bool isPlaying { get { return true; } }
         public static int targetFrameRate { get; set; }
-        public static bool quitRequested { get; private set; }
 
-        public static void Quit() { quitRequested = true; Debug.Log("[Application] Quit"); }
+        public static void Quit() { Debug.Log("[Application] Quit"); }
         public static void OpenURL(string url) { Debug.Log("[Application] OpenURL " + url); }
 
         public delegate void LogCallback(string condition, string stackTrace, LogType type);
@@ -56,7 +55,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Console.WriteLine(message); }
-        public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
         public static void LogError(object message) { Console.Error.WriteLine("Error: " + message); Application.Logged(message + "", "", LogType.Error); }
         public static void LogException(Exception e) { Console.Error.WriteLine("Exception: " + e); Application.Logged(e.Message, e.StackTrace, LogType.Exception); }
         public static void DrawLine(Vector3 start, Vector3 end, Color color) { }

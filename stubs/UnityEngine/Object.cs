@@ -237,7 +237,6 @@ namespace UnityEngine
                 Call(value ? "OnEnable" : "OnDisable");
             }
         }
-        public bool isActiveAndEnabled { get { return isEnabled && !destroyed && gameObject.activeInHierarchy; } }
 
         internal void Activate()
         {
