@@ -21,8 +21,6 @@ namespace GameServerStandIn
         public List<long> RestingFighters = new List<long>();
         public List<QuestState> Quests = new List<QuestState>();
         public DailyRewardState DailyReward;
-        public List<TournamentInfo> Tournaments = new List<TournamentInfo>();
-        public List<ManagerState> Managers = new List<ManagerState>();
         public int StorageVersion;
         // Grid key (StorageKeyType) -> row id -> the row's column values.
         public Dictionary<byte, Dictionary<long, JArray>> Storage = new Dictionary<byte, Dictionary<long, JArray>>();
@@ -66,10 +64,6 @@ namespace GameServerStandIn
         public long Id;
         public string DeviceId;
         public string Name;
-        public int Level;
-        public int Experience;
-        public int Gold;
-        public int Points;
         public byte Nationality;
         // The client's own data (ClientData[0]: the tutorial step reached).
         public byte[] ClientData;
@@ -80,21 +74,11 @@ namespace GameServerStandIn
         public string Name;
         public int CurrentGymType;
         public List<int> OwnedGymTypes = new List<int>();
-        public int Prestige;
     }
 
     public class FighterState
     {
         public long Id;
-        public string FirstName;
-        public string LastName;
-        public string NickName;
-        public int Level;
-        public int WeightClass;
-        public int Nationality;
-        public int Wins;
-        public int Losses;
-        public int Draws;
         public bool IsRecruited;
     }
 
@@ -125,20 +109,5 @@ namespace GameServerStandIn
     {
         public byte Day;
         public int NextRewardTime;
-    }
-
-    public class TournamentInfo
-    {
-        public long Id;
-        public string Name;
-        public byte State;
-    }
-
-    public class ManagerState
-    {
-        public long Id;
-        public string Name;
-        public string GymName;
-        public byte Nationality;
     }
 }
