@@ -3,7 +3,6 @@
 // The reply is delivered on the frame loop.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Net.Http;
 using System.Text;
 
@@ -13,22 +12,16 @@ namespace UnityEngine
     {
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
 
-        public string url { get; private set; }
         public bool isDone { get; private set; }
         public string error { get; private set; }
         public int statusCode { get; private set; }
         public byte[] bytes { get; private set; }
         public string text { get { return bytes == null ? "" : Encoding.UTF8.GetString(bytes); } }
-        public Dictionary<string, string> responseHeaders { get; private set; }
 
-        public WWW(string url) : this(url, null, null) { }
-        public WWW(string url, byte[] postData) : this(url, postData, null) { }
-        public WWW(string url, byte[] postData, Dictionary<string, string> headers) : this(url, postData, headers, null) { }
+        public WWW(string url, byte[] postData) : this(url, postData, null, null) { }
 
         internal WWW(string url, byte[] postData, Dictionary<string, string> headers, Action<WWW> onDone)
         {
-            this.url = url;
-            responseHeaders = new Dictionary<string, string>();
             Uri target;
             string refusal = Resolve(url, out target);
             EngineHost.BeginPending();
@@ -49,7 +42,6 @@ namespace UnityEngine
                 {
                     var response = t.Result;
                     statusCode = (int)response.StatusCode;
-                    foreach (var h in response.Headers.Concat(response.Content.Headers)) responseHeaders[h.Key.ToUpperInvariant()] = string.Join(",", h.Value);
                     bytes = response.Content.ReadAsByteArrayAsync().Result;
                     if (!response.IsSuccessStatusCode) failure = statusCode + " " + response.ReasonPhrase;
                 }
