@@ -3,7 +3,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 
 namespace I2.Loc
 {
@@ -16,11 +15,6 @@ namespace I2.Loc
         static readonly Dictionary<string, Dictionary<string, string>> loaded = new Dictionary<string, Dictionary<string, string>>();
 
         public static string CurrentLanguage { get; set; } = "English";
-
-        public static List<string> languages
-        {
-            get { return Directory.Exists(LanguagesFolder) ? Directory.GetFiles(LanguagesFolder, "*.txt").Select(Path.GetFileNameWithoutExtension).ToList() : new List<string>(); }
-        }
 
         // The term's text in the language (the current one if none is given), or null when the file lacks it.
         public static string GetTermTranslation(string term, string overrideLanguage = null)
