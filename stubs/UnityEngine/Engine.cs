@@ -96,8 +96,7 @@ namespace UnityEngine
 
     public static class QualitySettings
     {
-        public static int level { get; private set; }
-        public static void SetQualityLevel(int index, bool applyExpensiveChanges) { level = index; }
+        public static void SetQualityLevel(int index, bool applyExpensiveChanges) { }
     }
 
     public static class SleepTimeout { public const int NeverSleep = -1; }
