@@ -38,13 +38,6 @@ namespace LitJson
 
         static JsonData Wrap(JToken t) { return t == null ? null : new JsonData(t); }
 
-        public static explicit operator string(JsonData d) { return d.token.Type == JTokenType.Null ? null : d.ToString(); }
-        public static explicit operator int(JsonData d) { return (int)d.token; }
-        public static explicit operator long(JsonData d) { return (long)d.token; }
-        public static explicit operator double(JsonData d) { return (double)d.token; }
-        public static explicit operator bool(JsonData d) { return (bool)d.token; }
-
-        public string ToJson() { return token.ToString(Formatting.None); }
         public override string ToString() { return token is JValue v && v.Type == JTokenType.String ? (string)v : token.ToString(Formatting.None); }
     }
 }
