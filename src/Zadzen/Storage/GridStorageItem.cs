@@ -40,17 +40,6 @@ namespace Zadzen.Storage
             return values.ContainsKey(innerKey);
         }
 
-        // The row's key in the whole storage (SyncStorageResponse.Updated/Deleted).
-        public long StorageKey(TKey innerKey)
-        {
-            long key = 0;
-            foreach (byte b in Parse(innerKey))
-            {
-                key = (key << 8) | b;
-            }
-            return Storage.StorageKey(GridKey, key);
-        }
-
         internal override void Set(long innerKey, IList columns)
         {
             TRow row = new TRow();
