@@ -54,7 +54,6 @@ namespace Game.Tests
         [Fact]
         public void StorageLoadsRowsConvertsColumnsAndDeletes()
         {
-            Assert.Equal(7, Storage.Version);
             GymTypeGRSI gym = Storage.GetGrid<GymTypeGSI>().Get(1);
             Assert.Equal(new[] { new ItemIdCount(1002, 100), new ItemIdCount(1000, 5) }, gym.Required);
             Assert.Equal(0.5f, gym.CostPerMemberPerMinute);

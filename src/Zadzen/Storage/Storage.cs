@@ -15,8 +15,6 @@ namespace Zadzen.Storage
         private static readonly Dictionary<byte, Dictionary<long, IList>> rows = new Dictionary<byte, Dictionary<long, IList>>();
         private static readonly Dictionary<Type, GridStorageItem> grids = new Dictionary<Type, GridStorageItem>();
 
-        public static int Version { get; private set; }
-
         public static long StorageKey(byte gridKey, long innerKey)
         {
             return ((long)gridKey << 56) | (innerKey & 0x00FFFFFFFFFFFFFFL);
@@ -86,7 +84,6 @@ namespace Zadzen.Storage
                         }
                     }
                 }
-                Version = response.Version;
             }
         }
 
