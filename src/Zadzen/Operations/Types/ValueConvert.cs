@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Reflection;
-using Newtonsoft.Json.Linq;
 
 namespace Zadzen.Operations.Types
 {
@@ -14,18 +13,6 @@ namespace Zadzen.Operations.Types
     {
         public static object To(object value, Type type)
         {
-            if (value is JValue)
-            {
-                value = ((JValue)value).Value;
-            }
-            else if (value is JArray)
-            {
-                value = ((JArray)value).ToObject<List<object>>();
-            }
-            else if (value is JObject)
-            {
-                value = ((JObject)value).ToObject<Dictionary<string, object>>();
-            }
             if (value == null)
             {
                 return type.IsValueType && Nullable.GetUnderlyingType(type) == null ? Activator.CreateInstance(type) : null;
