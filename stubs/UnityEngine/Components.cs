@@ -17,12 +17,11 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         public float speed = 1f;
-        public string state { get; private set; }
-        public void Play(string stateName) { state = stateName; }
-        public void Play(string stateName, int layer, float normalizedTime) { state = stateName; }
-        public void CrossFade(string stateName, float transitionDuration) { state = stateName; }
-        public void CrossFade(string stateName, float transitionDuration, int layer, float normalizedTime) { state = stateName; }
-        public void SetTrigger(string name) { state = name; }
+        public void Play(string stateName) { }
+        public void Play(string stateName, int layer, float normalizedTime) { }
+        public void CrossFade(string stateName, float transitionDuration) { }
+        public void CrossFade(string stateName, float transitionDuration, int layer, float normalizedTime) { }
+        public void SetTrigger(string name) { }
     }
 
     public class Material : Object { public Color color = Color.white; }
