@@ -62,7 +62,7 @@ namespace UnityEngine
         // Runs an action on the frame loop (main thread); safe to call from any thread.
         public static void Post(Action action) { posted.Enqueue(action); postedSignal.Release(); }
         internal static void BeginPending() { Interlocked.Increment(ref pending); }
-        internal static void EndPending(Action action) { Post(() => { Interlocked.Decrement(ref pending); action(); }); }
+        internal static void EndPending(Action action) { Post(action); Interlocked.Decrement(ref pending); }
 
         static void Frame()
         {
