@@ -18,7 +18,7 @@ namespace GameServerStandIn
     {
         public static Dictionary<CustomOperationCode, OperationHandler> Table()
         {
-            return new Dictionary<CustomOperationCode, OperationHandler>
+            var table = new Dictionary<CustomOperationCode, OperationHandler>
             {
                 { CustomOperationCode.Authenticate, Authenticate },
                 { CustomOperationCode.UserInfo, UserInfo },
@@ -31,19 +31,21 @@ namespace GameServerStandIn
                 { CustomOperationCode.Time, (p, s) => Ok(new TimeResponse(Now() - p.ToDTO<TimeRequest>().ClientTime)) },
                 { CustomOperationCode.UserFighters, (p, s) => Ok(new UserFightersResponse(s.Fighters.Select(f => new FighterSimpleDTO(f.Id, f.IsRecruited)))) }
             };
+            // Each area's handlers register themselves here, one line each.
+            return table;
         }
 
-        private static OperationResponse Ok(BaseDTO response)
+        internal static OperationResponse Ok(BaseDTO response)
         {
             return new OperationResponse { Parameters = response.ToDictionary() };
         }
 
-        private static OperationResponse Error(CustomErrorCode code, string message)
+        internal static OperationResponse Error(CustomErrorCode code, string message)
         {
             return new OperationResponse { ReturnCode = (short)code, DebugMessage = message };
         }
 
-        private static int Now()
+        internal static int Now()
         {
             return (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
         }
