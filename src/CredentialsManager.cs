@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using Common.Operations.RequestAndResponse;
 using Common.Types;
+using CustomNetwork.Operations;
 using Facebook.Unity;
 using GameServices;
 using UnityEngine;
@@ -34,6 +36,24 @@ public class Credential
         PlayerPrefs.SetString("Token_" + LoginInfoKind, Token);
         if (onDone != null) onDone(true);
     }
+
+    /// <summary>Whether this way of signing in can be used here: Facebook once its SDK is up, the platform's own game service.</summary>
+    public bool IsAvailable
+    {
+        get
+        {
+            switch (LoginInfoKind)
+            {
+                case LoginInfoKind.Facebook:
+                    return FB.IsInitialized;
+                case LoginInfoKind.GooglePlay:
+                case LoginInfoKind.IosCircle:
+                    return LoginInfoKind == CredentialsManager.GameServiceLoginType;
+                default:
+                    return true;
+            }
+        }
+    }
 }
 
 /// <summary>
@@ -44,6 +64,7 @@ public static class CredentialsManager
     private const string ActiveKindKey = "ActiveLoginKind";
     private const string DeviceIdKey = "DeviceId";
     private const string SyncOnLoadKey = "SyncOnNextLoad";
+    private const string LocalLoginnedKey = "LocalLoginned_";
 
     private static readonly Dictionary<LoginInfoKind, Credential> credentials = new Dictionary<LoginInfoKind, Credential>();
 
@@ -155,12 +176,83 @@ public static class CredentialsManager
         {
             return;
         }
-        Zadzen.Logger.Log.i("[CredentialsManager] Sync on load of " + (LoginInfoKind)PlayerPrefs.GetInt(SyncOnLoadKey));
+        LoginInfoKind loginInfoKind = (LoginInfoKind)PlayerPrefs.GetInt(SyncOnLoadKey);
+        Zadzen.Logger.Log.i("[CredentialsManager] Sync on load of " + loginInfoKind);
         PlayerPrefs.DeleteKey(SyncOnLoadKey);
+        if (Get(loginInfoKind).IsLoggedIn)
+        {
+            SyncAccount(loginInfoKind, null);
+        }
     }
 
     public static void ShowVersionUpdatePopup()
     {
         Singleton<PopupSystem>.Instance.ShowMessagePopup(I2.Loc.ScriptLocalization.Get("ErrorMessages/ForceUpdate"), Application.Quit, false);
+    }
+
+    /// <summary>Signs out of a way of signing in; signOutOfService false only forgets it here, the service stays signed in.</summary>
+    public static void LogOut(LoginInfoKind loginInfoKind, bool signOutOfService = true)
+    {
+        if (signOutOfService && loginInfoKind == LoginInfoKind.Facebook)
+        {
+            FB.LogOut();
+        }
+        else if (signOutOfService && loginInfoKind != LoginInfoKind.Guest)
+        {
+            PlatformGameService.SignOut();
+        }
+        Get(loginInfoKind).UserId = null;
+        Zadzen.Logger.Log.i("[CredentialsManager] Logout " + loginInfoKind);
+    }
+
+    /// <summary>The sign-ins kept on this device besides the active one (PlayerPrefs).</summary>
+    public static void SetLocalLoginned(LoginInfoKind loginInfoKind, bool loginned)
+    {
+        PlayerPrefs.SetInt(LocalLoginnedKey + loginInfoKind, loginned ? 1 : 0);
+    }
+
+    public static bool IsLocalLoginned(LoginInfoKind loginInfoKind)
+    {
+        return PlayerPrefs.GetInt(LocalLoginnedKey + loginInfoKind, 0) == 1;
+    }
+
+    public static LoginInfoKind? GetLocalFirstLoginned()
+    {
+        foreach (LoginInfoKind loginInfoKind in Enum.GetValues(typeof(LoginInfoKind)))
+        {
+            if (loginInfoKind != LoginInfoKind.Guest && IsLocalLoginned(loginInfoKind))
+            {
+                return loginInfoKind;
+            }
+        }
+        return null;
+    }
+
+    /// <summary>The account (user id, manager, gym) the server has for a sign-in.</summary>
+    public static void GetAccountInfo(Credential credential, Action<GetAccountInfoResponse> onInfo, Zadzen.Operations.CustomOperations.FailCallback onFail)
+    {
+        GetAccountInfoOp.SendRequest(response => onInfo(response), new GetAccountInfoRequest(credential.LoginInfoKind, credential.UserId), onFail);
+    }
+
+    /// <summary>Joins a sign-in to the account now signed in, so that it carries this progress.</summary>
+    public static void SyncAccount(LoginInfoKind loginInfoKind, Action<bool> onResult)
+    {
+        Credential credential = Get(loginInfoKind);
+        SyncAccountOp.SendRequest(response => { if (onResult != null) onResult(true); }, new SyncAccountRequest(loginInfoKind, credential.UserId), code =>
+        {
+            Zadzen.Logger.Log.e("[CredentialsManager] Sync of " + loginInfoKind + " failed: " + code);
+            if (onResult != null) onResult(false);
+        });
+    }
+
+    /// <summary>The previous sign-in joins the account signed in on the next load (CheckSyncOnLoad).</summary>
+    public static void SetSyncOnNextLoad(LoginInfoKind loginInfoKind)
+    {
+        PlayerPrefs.SetInt(SyncOnLoadKey, (int)loginInfoKind);
+    }
+
+    /// <summary>The sign-in services stand-ins have no profile pictures: the default picture stays.</summary>
+    public static void GetUserImage(LoginInfoKind loginInfoKind, Action<Texture2D> onImage)
+    {
     }
 }

@@ -4,6 +4,7 @@ using Assets.Scripts.User;
 using Assets.Scripts.UserData;
 using Common.Models.StorageModels.GridStorageItems;
 using Common.Operations.DataTransferObjects;
+using Common.Operations.RequestAndResponse.Interfaces;
 using Zadzen.Storage;
 
 /// <summary>
@@ -116,6 +117,15 @@ public class Gym
         foreach (GymTrainerDTO gymTrainer in gymTrainers)
         {
             HiredTrainersDetailed[gymTrainer.StorageTrainerId] = new TrainerGRSIDetailed(trainerGrid.Get((byte)gymTrainer.StorageTrainerId));
+        }
+    }
+
+    /// <summary>The fighters the server sent (the user's fighters, or a recruited one) join or update the gym's.</summary>
+    public void RefreshFighters(IFightersResponse response)
+    {
+        foreach (FighterSimpleDTO fighter in response.GetFighters())
+        {
+            UpdateOrAddFighter(fighter, true);
         }
     }
 }

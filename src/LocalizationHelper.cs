@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using I2.Loc;
@@ -17,6 +18,25 @@ public static class LocalizationHelper
         {
             LocalizationManager.CurrentLanguage = language;
         }
+    }
+
+    /// <summary>The languages the game has texts for: name → storage code.</summary>
+    public static Dictionary<string, string> GetAvailableLanguages()
+    {
+        return LocalizationManager.GetAllLanguages().ToDictionary(language => language, language => GetStorageLanguage(language, false));
+    }
+
+    public static void SetLanguage(string language)
+    {
+        LocalizationManager.CurrentLanguage = language;
+        PlayerPrefs.SetString(LanguageKey, language);
+    }
+
+    /// <summary>The language after the current one, the first after the last.</summary>
+    public static void SetNextLanguage()
+    {
+        List<string> languages = LocalizationManager.GetAllLanguages();
+        SetLanguage(languages[(languages.IndexOf(LocalizationManager.CurrentLanguage) + 1) % languages.Count]);
     }
 
     public static string GetCurrentStorageLanguage(bool upperCase = false)

@@ -32,6 +32,8 @@ namespace GameServerStandIn
                 { CustomOperationCode.UserFighters, (p, s) => Ok(new UserFightersResponse(s.Fighters.Select(f => new FighterSimpleDTO(f.Id, f.IsRecruited)))) }
             };
             // Each area's handlers register themselves here, one line each.
+            AccountHandlers.Register(table);
+            ManagerHandlers.Register(table);
             return table;
         }
 
@@ -58,11 +60,12 @@ namespace GameServerStandIn
             {
                 return Error(CustomErrorCode.AppAuthFailedDeviceIdIsEmpty, "No user id");
             }
-            if (string.IsNullOrEmpty(state.User.DeviceId))
+            if (string.IsNullOrEmpty(state.User.DeviceId) && state.AccountOf(request.UserId) == 0)
             {
                 state.User.DeviceId = request.UserId;
             }
-            if (state.User.DeviceId != request.UserId)
+            state.SignedInId = state.AccountOf(request.UserId);
+            if (state.SignedInId == 0)
             {
                 return Error(CustomErrorCode.AppAuthFailedNoUser, "No user for " + request.UserId);
             }
@@ -75,6 +78,11 @@ namespace GameServerStandIn
             if (state.Secret == null || parameters.ToDTO<UserInfoRequest>().Secret != state.Secret)
             {
                 return Error(CustomErrorCode.InvalidAuthentication, "Not authenticated");
+            }
+            ManagerState manager = state.Managers.FirstOrDefault(m => m.Id == state.SignedInId);
+            if (manager != null)
+            {
+                return Ok(new UserInfoResponse(manager.Id, manager.Name, 0, null, new LoginInfoDTO[0], manager.Nationality));
             }
             return Ok(new UserInfoResponse(state.User.Id, state.User.Name, 0, null, new LoginInfoDTO[0], state.User.Nationality));
         }

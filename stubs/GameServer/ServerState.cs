@@ -28,6 +28,35 @@ namespace GameServerStandIn
         [JsonIgnore] public List<string> UploadedLogs = new List<string>();
         // The secret of the last authentication; UserInfo must name it.
         [JsonIgnore] public string Secret;
+        // Other managers (profiles, gym visits, friend requests, accounts a sign-in may belong to).
+        public List<ManagerState> Managers = new List<ManagerState>();
+        // Managers the user asked to be friends with.
+        public List<long> FriendRequests = new List<long>();
+        // The account the last authentication signed in: the user's, or another manager's.
+        [JsonIgnore] public long SignedInId;
+
+        /// <summary>The account (the user or another manager) a sign-in id belongs to; 0 if none.</summary>
+        public long AccountOf(string loginId)
+        {
+            if (loginId == User.DeviceId || User.Logins.Contains(loginId))
+            {
+                return User.Id;
+            }
+            ManagerState manager = Managers.FirstOrDefault(m => m.Logins.Contains(loginId));
+            return manager == null ? 0 : manager.Id;
+        }
+
+        /// <summary>A sign-in joins an account, leaving the one it belonged to.</summary>
+        public void Link(string loginId, long accountId)
+        {
+            User.Logins.Remove(loginId);
+            Managers.ForEach(m => m.Logins.Remove(loginId));
+            if (User.DeviceId == loginId)
+            {
+                User.DeviceId = "";
+            }
+            (accountId == User.Id ? User.Logins : Managers.First(m => m.Id == accountId).Logins).Add(loginId);
+        }
 
         public static ServerState Load(string path)
         {
@@ -67,6 +96,25 @@ namespace GameServerStandIn
         public byte Nationality;
         // The client's own data (ClientData[0]: the tutorial step reached).
         public byte[] ClientData;
+        // Sign-in ids (Facebook, game service, other devices) that also belong to this user.
+        public List<string> Logins = new List<string>();
+    }
+
+    public class ManagerState
+    {
+        public long Id;
+        public string Name;
+        public byte Nationality;
+        public string GymName;
+        public byte GymType;
+        public int Trophies;
+        public int MaxTrophies;
+        public int Cash;
+        public int Prestige;
+        public int Members;
+        public int Fighters;
+        public List<GymItemState> GymItems = new List<GymItemState>();
+        public List<string> Logins = new List<string>();
     }
 
     public class GymState

@@ -1,5 +1,5 @@
 // Stand-in for the platform game service sign-in (Google Play Games / Game Center): no network. A sign-in
-// succeeds with a stand-in account id derived from the device id.
+// succeeds with a stand-in account id derived from the device id, unless a host refuses it (RefuseSignIn).
 using System;
 
 namespace GameServices
@@ -8,10 +8,18 @@ namespace GameServices
     {
         public static string UserId { get; private set; }
 
+        // Set by a host to stand for a refused or failed sign-in.
+        public static bool RefuseSignIn;
+
         public static void Authenticate(Action<bool> callback)
         {
-            UserId = "gs-" + UnityEngine.SystemInfo.deviceUniqueIdentifier;
-            if (callback != null) callback(true);
+            UserId = RefuseSignIn ? null : "gs-" + UnityEngine.SystemInfo.deviceUniqueIdentifier;
+            if (callback != null) callback(!RefuseSignIn);
+        }
+
+        public static void SignOut()
+        {
+            UserId = null;
         }
     }
 }

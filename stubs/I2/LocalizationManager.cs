@@ -16,6 +16,16 @@ namespace I2.Loc
 
         public static string CurrentLanguage { get; set; } = "English";
 
+        // The languages that have a file, by name.
+        public static List<string> GetAllLanguages()
+        {
+            var languages = new List<string>();
+            if (Directory.Exists(LanguagesFolder))
+                foreach (var file in Directory.GetFiles(LanguagesFolder, "*.txt")) languages.Add(Path.GetFileNameWithoutExtension(file));
+            languages.Sort(StringComparer.Ordinal);
+            return languages;
+        }
+
         // The term's text in the language (the current one if none is given), or null when the file lacks it.
         public static string GetTermTranslation(string term, string overrideLanguage = null)
         {

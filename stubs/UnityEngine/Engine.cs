@@ -13,6 +13,8 @@ namespace UnityEngine
         // Folder of Application.persistentDataPath (PlayerPrefs file); env MMA_DATA_PATH.
         public static string PersistentDataPath = Environment.GetEnvironmentVariable("MMA_DATA_PATH")
             ?? Path.Combine(Path.GetTempPath(), "mma-gym-data");
+        // The device's memory in MB (SystemInfo.systemMemorySize); this machine's unless a host sets another.
+        public static int SystemMemorySize = (int)(GC.GetGCMemoryInfo().TotalAvailableMemoryBytes / (1024 * 1024));
     }
 
     public static class Time
@@ -89,7 +91,7 @@ namespace UnityEngine
 
     public static class SystemInfo
     {
-        public static int systemMemorySize { get { return (int)(GC.GetGCMemoryInfo().TotalAvailableMemoryBytes / (1024 * 1024)); } }
+        public static int systemMemorySize { get { return EngineSettings.SystemMemorySize; } }
         // This machine stands for the device.
         public static string deviceUniqueIdentifier { get { return "device-" + Environment.MachineName.ToLowerInvariant(); } }
     }

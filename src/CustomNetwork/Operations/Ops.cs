@@ -12,9 +12,11 @@ namespace CustomNetwork.Operations
     public class FightDataOp : BaseOp<FightDataOperation, FightDataRequest, FightResponse> { }
     public class FightHistoryOp : BaseOp<FightHistoryOperation, FightHistoryRequest, FightHistoryResponse> { }
     public class FightOp : BaseOp<FightOperation, FightRequest, FightResponse> { }
+    public class FighterRecruitOp : BaseOp<FighterRecruitOperation, FighterRecruitRequest, FighterRecruitResponse> { }
     public class FriendsFightersOp : BaseOp<FriendsFightersOperation, FriendsFightersRequest, FriendsFightersResponse> { }
     public class FriendsOp : BaseOp<FriendsOperation, FriendsRequest, FriendsResponse> { }
     public class FriendsRequestOp : BaseOp<FriendsRequestOperation, FriendsRequestRequest, FriendsRequestResponse> { }
+    public class GetAccountInfoOp : BaseOp<GetAccountInfoOperation, GetAccountInfoRequest, GetAccountInfoResponse> { }
     public class GetClientDataOp : BaseOp<GetClientDataOperation, GetClientDataRequest, GetClientDataResponse> { }
     public class GetFighterOpponentOp : BaseOp<GetFighterOpponentOperation, GetFighterOpponentRequest, GetFighterOpponentResponse> { }
     public class GetFromStashOp : BaseOp<GetFromStashOperation, GetFromStashRequest, GetFromStashResponse> { }
@@ -33,6 +35,7 @@ namespace CustomNetwork.Operations
     public class NextFighterOpponentOp : BaseOp<NextFighterOpponentOperation, NextFighterOpponentRequest, NextFighterOpponentResponse> { }
     public class PutGymItemOp : BaseOp<PutGymItemOperation, PutGymItemRequest, PutGymItemResponse> { }
     public class SellGymItemOp : BaseOp<SellGymItemOperation, SellGymItemRequest, SellGymItemResponse> { }
+    public class SyncAccountOp : BaseOp<SyncAccountOperation, SyncAccountRequest, SyncAccountResponse> { }
     public class TimeOp : BaseOp<TimeOperation, TimeRequest, TimeResponse> { }
     public class UnPutGymItemOp : BaseOp<UnPutGymItemOperation, UnPutGymItemRequest, UnPutGymItemResponse> { }
     public class UpdateUserInfoOp : BaseOp<UpdateUserInfoOperation, UpdateUserInfoRequest, UpdateUserInfoResponse> { }

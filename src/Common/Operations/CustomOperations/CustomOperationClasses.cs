@@ -12,7 +12,7 @@ namespace Common.Operations.CustomOperations
     public class UserCountableItemsOperation : BaseOperation<UserCountableItemsRequest, UserCountableItemsResponse> { public UserCountableItemsOperation() : base((byte)CustomOperationCode.UserCountableItems) { } }
     public class UserInfoOperation : BaseOperation<UserInfoRequest, UserInfoResponse> { public UserInfoOperation() : base((byte)CustomOperationCode.UserInfo) { } }
     public class RegenerateItemsOperation : BaseOperation { public RegenerateItemsOperation() : base((byte)CustomOperationCode.RegenerateItems) { } }
-    public class FighterRecruitOperation : BaseOperation { public FighterRecruitOperation() : base((byte)CustomOperationCode.FighterRecruit) { } }
+    public class FighterRecruitOperation : BaseOperation<FighterRecruitRequest, FighterRecruitResponse> { public FighterRecruitOperation() : base((byte)CustomOperationCode.FighterRecruit) { } }
     public class GymTrainersOperation : BaseOperation { public GymTrainersOperation() : base((byte)CustomOperationCode.GymTrainers) { } }
     public class HireGymTrainerOperation : BaseOperation { public HireGymTrainerOperation() : base((byte)CustomOperationCode.HireGymTrainer) { } }
     public class GetUserGymInfoOperation : BaseOperation<GetUserGymInfoRequest, GetUserGymInfoResponse> { public GetUserGymInfoOperation() : base((byte)CustomOperationCode.GetUserGymInfo) { } }
@@ -94,8 +94,8 @@ namespace Common.Operations.CustomOperations
     public class ClanMemberListOperation : BaseOperation { public ClanMemberListOperation() : base((byte)CustomOperationCode.ClanMemberList) { } }
     public class ClanMemberRestrictionListOperation : BaseOperation { public ClanMemberRestrictionListOperation() : base((byte)CustomOperationCode.ClanMemberRestrictionList) { } }
     public class ClanListOperation : BaseOperation { public ClanListOperation() : base((byte)CustomOperationCode.ClanList) { } }
-    public class GetAccountInfoOperation : BaseOperation { public GetAccountInfoOperation() : base((byte)CustomOperationCode.GetAccountInfo) { } }
-    public class SyncAccountOperation : BaseOperation { public SyncAccountOperation() : base((byte)CustomOperationCode.SyncAccount) { } }
+    public class GetAccountInfoOperation : BaseOperation<GetAccountInfoRequest, GetAccountInfoResponse> { public GetAccountInfoOperation() : base((byte)CustomOperationCode.GetAccountInfo) { } }
+    public class SyncAccountOperation : BaseOperation<SyncAccountRequest, SyncAccountResponse> { public SyncAccountOperation() : base((byte)CustomOperationCode.SyncAccount) { } }
     public class FightDataOperation : BaseOperation<FightDataRequest, FightResponse> { public FightDataOperation() : base((byte)CustomOperationCode.FightData) { } }
     public class GymInfoOperation : BaseOperation<GymInfoRequest, GymInfoResponse> { public GymInfoOperation() : base((byte)CustomOperationCode.GymInfo) { } }
     public class AdminTournamentOperation : BaseOperation<AdminTournamentRequest, AdminTournamentResponse> { public AdminTournamentOperation() : base((byte)CustomOperationCode.AdminTournament) { } }

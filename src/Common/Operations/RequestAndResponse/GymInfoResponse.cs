@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Common.Operations.DataTransferObjects;
 using Zadzen.Operations.RequestAndResponse;
 using Zadzen.Operations.Types;
 
@@ -8,6 +9,12 @@ namespace Common.Operations.RequestAndResponse
     {
         public GymInfoResponse()
         {
+        }
+
+        public GymInfoResponse(byte storageGymTypeId, IEnumerable<GymItemDTO> gymItems)
+        {
+            StorageGymTypeId = storageGymTypeId;
+            GymItems = gymItems.ToDictionaryList();
         }
 
         [DataMember(Code = 85)]

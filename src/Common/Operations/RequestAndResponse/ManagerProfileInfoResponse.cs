@@ -9,6 +9,20 @@ namespace Common.Operations.RequestAndResponse
         {
         }
 
+        public ManagerProfileInfoResponse(string managerName, string gymName, int trophies, int maxTrophies, int cash, int prestige, int members, int fighters, byte nationality, byte gymType)
+        {
+            ManagerName = managerName;
+            GymName = gymName;
+            Trophies = trophies;
+            MaxTrophies = maxTrophies;
+            Cash = cash;
+            Prestige = prestige;
+            Members = members;
+            Fighters = fighters;
+            Nationality = nationality;
+            GymType = gymType;
+        }
+
         [DataMember(Code = 69)]
         public string ManagerName { get; private set; }
 
