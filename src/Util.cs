@@ -3,4 +3,9 @@
 /// </summary>
 public static class Util
 {
+    /// <summary>The text with its first letter in upper case (a name as the labels show it).</summary>
+    public static string UppercaseFirst(this string text)
+    {
+        return string.IsNullOrEmpty(text) ? text : char.ToUpperInvariant(text[0]) + text.Substring(1);
+    }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using GameServerStandIn;
 using UnityEngine;
 using Xunit;
@@ -41,6 +42,36 @@ namespace Game.Tests
         {
             MMAScreen screen = Singleton<ScreensManager>.Instance.CurrentScreen;
             return screen != null && screen.ScreenType == MMAScreen_Type.Main && Singleton<LoadingManager>.Instance.DoneLoading.Value;
+        }
+
+        /// <summary>The widget a screen filled, read back from its (private) serialized field.</summary>
+        private static T Field<T>(object owner, string name)
+        {
+            for (Type type = owner.GetType(); type != null; type = type.BaseType)
+            {
+                var field = type.GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+                if (field != null) return (T)field.GetValue(owner);
+            }
+            throw new ArgumentException(name);
+        }
+
+        private static string Text(object owner, string label)
+        {
+            return Field<UILabel>(owner, label).text;
+        }
+
+        [Fact]
+        public void FinancesListTheCashIncomePosts()
+        {
+            StartToMainScreen();
+            ManagerAdmin admin = NGUITools.AddChild(Singleton<LoadingManager>.Instance.uiRoot.gameObject).AddComponent<ManagerAdmin>();
+
+            admin.InitializePosts();
+
+            ManagerAdminPost[] posts = Field<UIGrid>(admin, "cashIncome").GetComponentsInChildren<ManagerAdminPost>();
+            Assert.Equal(new[] { "Member Fee", "Events", "Fighting", "Total" }, posts.Select(p => Text(p, "nameLabel")));
+            Assert.All(posts, p => Assert.Equal("100", Text(p, "valueLabel")));
+            Assert.Equal(new[] { false, true, false, false }, posts.Select(p => Field<GameObject>(p, "highlight").activeSelf));
         }
 
         [Fact]
