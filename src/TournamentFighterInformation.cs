@@ -340,7 +340,7 @@ public class TournamentFighterInformation : FighterInformationElements {
         {
             return FighterTournamentStatus.WINNER;
         }
-        else if(dto.GetTournament().State == (byte)Common.Enums.TournamentState.New || dto.GetTournament().State == (byte)Common.Enums.TournamentState.WaitingForOthers)
+        else if(dto.GetTournament().State == (byte)Common.Enums.TournamentState.Recruitment || dto.GetTournament().State == (byte)Common.Enums.TournamentState.Standby)
         {
             return FighterTournamentStatus.WAITING;
         }

@@ -187,7 +187,7 @@ public class TournamentMenu : GridScreen {
 	public void AutofillPressed() {
 		AdminTournamentOp.SendRequest((AdminTournamentResponse response) => {
             Singleton<PopupSystem>.Instance.ShowMessagePopup("Success!", () => GrabTeams(false));
-		}, new AdminTournamentRequest(signedUp[selectedIndex].Value.GetTournament().TournamentId, AdminTournamentOperation.Autofill), (short a) => {
+		}, new AdminTournamentRequest(signedUp[selectedIndex].Value.GetTournament().TournamentId, AdminTournamentOperation.AutoFill), (short a) => {
 			Singleton<PopupSystem>.Instance.ShowMessagePopup("Sven sa att det blev fel...");
 		});
 	}
@@ -195,7 +195,7 @@ public class TournamentMenu : GridScreen {
 	public void StartNowPressed() {
 		AdminTournamentOp.SendRequest((AdminTournamentResponse response) => {
             Singleton<PopupSystem>.Instance.ShowMessagePopup("Success!", () => GrabTeams(false));
-		}, new AdminTournamentRequest(signedUp[selectedIndex].Value.GetTournament().TournamentId, AdminTournamentOperation.ForceStart), (short a) => {
+		}, new AdminTournamentRequest(signedUp[selectedIndex].Value.GetTournament().TournamentId, AdminTournamentOperation.StartNow), (short a) => {
 			Singleton<PopupSystem>.Instance.ShowMessagePopup("Sven sa att det blev fel...");
 		});
 	}
@@ -203,7 +203,7 @@ public class TournamentMenu : GridScreen {
 	public void ProceedPressed() {
 		AdminTournamentOp.SendRequest((AdminTournamentResponse response) => {
             Singleton<PopupSystem>.Instance.ShowMessagePopup("Success!", () => GrabTeams(false));
-		}, new AdminTournamentRequest(signedUp[selectedIndex].Value.GetTournament().TournamentId, AdminTournamentOperation.ForceProceed), (short a) => {
+		}, new AdminTournamentRequest(signedUp[selectedIndex].Value.GetTournament().TournamentId, AdminTournamentOperation.Proceed), (short a) => {
 			Singleton<PopupSystem>.Instance.ShowMessagePopup("Sven sa att det blev fel...");
 		});
 	}

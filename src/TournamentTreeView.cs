@@ -109,7 +109,7 @@ public class TournamentTreeView : MMAScreen
 
 	public void AutofillPressed()
 	{
-		var data = new AdminTournamentRequest(dto.TournamentId, AdminTournamentOperation.Autofill);
+		var data = new AdminTournamentRequest(dto.TournamentId, AdminTournamentOperation.AutoFill);
 		CustomNetwork.Operations.AdminTournamentOp.SendRequest(delegate
 		{
 		}, data, delegate

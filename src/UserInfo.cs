@@ -68,4 +68,10 @@ public class UserInfo
     {
         ManagerName = managerName;
     }
+
+    /// <summary>Whether the user holds at least the price's count of its item.</summary>
+    public bool CanBuy(Common.Types.ItemIdCount price)
+    {
+        return Item(price.ItemId).Count >= price.Count;
+    }
 }

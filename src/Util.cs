@@ -1,6 +1,126 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Assets.Scripts.User;
+using Common.Enums;
+using Common.Helpers;
+using Common.Operations.DataTransferObjects.Tournament;
+using Common.Operations.RequestAndResponse.Tournaments;
+using CustomNetwork.Operations;
+using UnityEngine;
+
 /// <summary>
 /// Small shared helpers of the game's UI: time and name strings, transforms.
 /// </summary>
 public static class Util
 {
+    /// <summary>A span of seconds as its largest units, e.g. "1h 05m" (two units) or "1h" (one unit).</summary>
+    public static string IntToTimeString(int seconds, int units = 2)
+    {
+        seconds = Math.Max(0, seconds);
+        int[] amounts = { seconds / 86400, seconds / 3600 % 24, seconds / 60 % 60, seconds % 60 };
+        string[] names = { "d", "h", "m", "s" };
+        int first = 0;
+        while (first < amounts.Length - 1 && amounts[first] == 0)
+        {
+            first++;
+        }
+        List<string> parts = new List<string>();
+        for (int i = first; i < amounts.Length && parts.Count < units; i++)
+        {
+            parts.Add((parts.Count == 0 ? amounts[i].ToString() : amounts[i].ToString("00")) + names[i]);
+        }
+        return string.Join(" ", parts.ToArray());
+    }
+
+    /// <summary>The name cut to maxLength characters, its end marked with "..".</summary>
+    public static string GetShortenedName(string name, int maxLength)
+    {
+        if (string.IsNullOrEmpty(name) || name.Length <= maxLength)
+        {
+            return name ?? string.Empty;
+        }
+        return name.Substring(0, maxLength - 2) + "..";
+    }
+
+    /// <summary>Puts a transform back on its parent's origin, unrotated and unscaled.</summary>
+    public static void ResetTransform(Transform transform)
+    {
+        transform.localPosition = Vector3.zero;
+        transform.localRotation = Quaternion.identity;
+        transform.localScale = Vector3.one;
+    }
+
+    public static string GetTournamentNameString(TournamentTierType tier)
+    {
+        switch (tier)
+        {
+            case TournamentTierType.Large:
+                return I2.Loc.ScriptLocalization.Screens_Tournament.Large_Tournament;
+            case TournamentTierType.Grand:
+                return I2.Loc.ScriptLocalization.Screens_Tournament.Grand_Tournament;
+            default:
+                return I2.Loc.ScriptLocalization.Screens_Tournament.Small_Tournament;
+        }
+    }
+
+    /// <summary>A stage's name: "Semifinal", "Round of 16"; short for the tier labels: "Semi", "R16".</summary>
+    public static string GetLocalizedStageString(TournamentStages stage, bool shortForm = false)
+    {
+        switch (stage)
+        {
+            case TournamentStages.Final:
+                return "Final";
+            case TournamentStages.SemiFinal:
+                return shortForm ? "Semi" : "Semifinal";
+            case TournamentStages.QuarterFinal:
+                return shortForm ? "Quarter" : "Quarterfinal";
+            default:
+                int fighters = 1 << (int)stage;
+                return shortForm ? "R" + fighters : "Round of " + fighters;
+        }
+    }
+
+    /// <summary>The question that confirms leaving a tournament, with the leaving fee.</summary>
+    public static string GetTournamentLeavingStringWithCost()
+    {
+        Dictionary<CurrencyType, int> fee = TournamentHelper.GetLeavingFee();
+        return "Leave the tournament? Leaving costs " +
+            string.Join(" and ", fee.Select(item => item.Value + " " + CurrencyName((short)item.Key)).ToArray()) + ".";
+    }
+
+    private static string CurrencyName(short itemId)
+    {
+        switch (itemId)
+        {
+            case UserInfo.GoldId:
+                return "gold";
+            case UserInfo.PointsId:
+                return "points";
+            case UserInfo.TokensId:
+                return "tokens";
+            default:
+                return "items of " + itemId;
+        }
+    }
+
+    /// <summary>
+    /// Each fighter with the tournament team it stands in now (its latest), or null; the enlisted fighters first.
+    /// </summary>
+    public static void GetTournamentTeams(Dictionary<long, FighterInfo> fighters, Action<List<KeyValuePair<FighterInfo, TournamentTeamDTO>>> callback)
+    {
+        ListTournamentTeamsOp.SendRequest(response =>
+        {
+            List<TournamentTeamDTO> teams = response.GetTournament().OrderByDescending(team => team.GetTournament().Created).ToList();
+            List<KeyValuePair<FighterInfo, TournamentTeamDTO>> pairs = fighters.Values
+                .Select(fighter => new KeyValuePair<FighterInfo, TournamentTeamDTO>(fighter, teams.FirstOrDefault(team => team.FighterIds.Contains(fighter.ID))))
+                .OrderBy(pair => pair.Value == null)
+                .ToList();
+            callback(pairs);
+        }, new ListTournamentTeamsRequest(), returnCode =>
+        {
+            Singleton<PopupSystem>.Instance.HideLoadingAnimation(-0.001f);
+            OperationErrorHandler.SimpleMessageShowPopup(returnCode);
+        });
+    }
 }

@@ -24,6 +24,7 @@ namespace GameServerStandIn
         public GameServer(string dataFile = null)
         {
             State = ServerState.Load(dataFile ?? Path.Combine(AppContext.BaseDirectory, "ServerData.json"));
+            State.PushEvent = PushEvent;
             Handlers = GameServerStandIn.Handlers.Table();
         }
 

@@ -32,6 +32,7 @@ namespace GameServerStandIn
                 { CustomOperationCode.UserFighters, (p, s) => Ok(new UserFightersResponse(s.Fighters.Select(f => new FighterSimpleDTO(f.Id, f.IsRecruited)))) }
             };
             // Each area's handlers register themselves here, one line each.
+            TournamentHandlers.Register(table);
             return table;
         }
 
@@ -76,7 +77,7 @@ namespace GameServerStandIn
             {
                 return Error(CustomErrorCode.InvalidAuthentication, "Not authenticated");
             }
-            return Ok(new UserInfoResponse(state.User.Id, state.User.Name, 0, null, new LoginInfoDTO[0], state.User.Nationality));
+            return Ok(new UserInfoResponse(state.User.Id, state.User.Name, state.User.AuthorizationLevel, null, new LoginInfoDTO[0], state.User.Nationality));
         }
 
         private static OperationResponse UpdateUserInfo(Dictionary<byte, object> parameters, ServerState state)

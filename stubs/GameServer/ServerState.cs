@@ -28,6 +28,16 @@ namespace GameServerStandIn
         [JsonIgnore] public List<string> UploadedLogs = new List<string>();
         // The secret of the last authentication; UserInfo must name it.
         [JsonIgnore] public string Secret;
+        public List<TournamentState> Tournaments = new List<TournamentState>();
+        // Other managers, whose fighters fill a tournament's free places (AdminTournament AutoFill).
+        public List<ManagerState> Managers = new List<ManagerState>();
+        // Seconds from a full tournament to its first stage, and between its stages.
+        public int TournamentStartDelay = 600;
+        public int TournamentStagePeriod = 3600;
+        // Placement (1 = winner) -> the countable items (id, count) a Small tournament gives; Large and Grand give twice and thrice.
+        public Dictionary<short, int[][]> TournamentRewards = new Dictionary<short, int[][]>();
+        // Sends an event (code, parameters) to the connected user; set by the GameServer.
+        [JsonIgnore] public Action<byte, Dictionary<byte, object>> PushEvent = (code, parameters) => { };
 
         public static ServerState Load(string path)
         {
@@ -67,6 +77,10 @@ namespace GameServerStandIn
         public byte Nationality;
         // The client's own data (ClientData[0]: the tutorial step reached).
         public byte[] ClientData;
+        // Common.Enums.UserAuthorizationLevel: 0 Normal ... 3 Developer.
+        public byte AuthorizationLevel;
+        // Countable item id (1000 points, 1002 gold...) -> count.
+        public Dictionary<short, int> CountableItems = new Dictionary<short, int>();
     }
 
     public class GymState
@@ -80,6 +94,8 @@ namespace GameServerStandIn
     {
         public long Id;
         public bool IsRecruited;
+        public string Name;
+        public int Level;
     }
 
     public class GymItemState
@@ -109,5 +125,67 @@ namespace GameServerStandIn
     {
         public byte Day;
         public int NextRewardTime;
+    }
+
+    public class ManagerState
+    {
+        public long Id;
+        public string Name;
+        public string GymName;
+        public List<FighterState> Fighters = new List<FighterState>();
+    }
+
+    public class TournamentState
+    {
+        public long Id;
+        public byte State;
+        public byte Type;
+        public byte Tier;
+        public short CurrentStage;
+        public int? NextStagePeriod;
+        public short TotalStages;
+        public long? Winner;
+        public int Created;
+        public int Changed;
+        public List<BracketState> Brackets = new List<BracketState>();
+        public List<TeamState> Teams = new List<TeamState>();
+    }
+
+    public class BracketState
+    {
+        public long Id;
+        public short Stage;
+        public int Seed;
+        public byte TotalRounds;
+        public long? FirstFighterId, SecondFighterId;
+        public long? FirstManagerId, SecondManagerId;
+        public string FirstFighterName, SecondFighterName;
+        public string FirstManagerGymName, SecondManagerGymName;
+        public long? WinnerFighterId, WinnerManagerId;
+        public List<TournamentFightState> Fights = new List<TournamentFightState>();
+        public int Created;
+        public int Changed;
+        public int? Finished;
+    }
+
+    public class TournamentFightState
+    {
+        public long Id;
+        public long RedId;
+        public long BlueId;
+        public byte WinTypeId;
+        public byte FightResult;
+        public int Date;
+    }
+
+    /// <summary>A manager's entry in a tournament: its fighters and how far they came.</summary>
+    public class TeamState
+    {
+        public long ManagerId;
+        public long[] FighterIds;
+        public short Placement;
+        public short PlacementStage;
+        public bool IsEliminated;
+        public bool HasClaimedRewards;
     }
 }

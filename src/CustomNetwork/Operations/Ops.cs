@@ -28,6 +28,7 @@ namespace CustomNetwork.Operations
     public class LeaveTournamentOp : BaseOp<LeaveTournamentOperation, LeaveTournamentRequest, LeaveTournamentResponse> { }
     public class ListTournamentBracketsOp : BaseOp<ListTournamentBracketsOperation, ListTournamentBracketsRequest, ListTournamentBracketsResponse> { }
     public class ListTournamentRewardsOp : BaseOp<ListTournamentRewardsOperation, ListTournamentRewardsRequest, ListTournamentRewardsResponse> { }
+    public class ListTournamentTeamsOp : BaseOp<ListTournamentTeamsOperation, ListTournamentTeamsRequest, ListTournamentTeamsResponse> { }
     public class LoginBatchOp : BaseOp<LoginBatchOperation, LoginBatchRequest, LoginBatchResponse> { }
     public class ManagerProfileInfoOp : BaseOp<ManagerProfileInfoOperation, ManagerProfileInfoRequest, ManagerProfileInfoResponse> { }
     public class NextFighterOpponentOp : BaseOp<NextFighterOpponentOperation, NextFighterOpponentRequest, NextFighterOpponentResponse> { }
