@@ -115,7 +115,33 @@ public class Gym
         TrainerGSI trainerGrid = Storage.GetGrid<TrainerGSI>();
         foreach (GymTrainerDTO gymTrainer in gymTrainers)
         {
-            HiredTrainersDetailed[gymTrainer.StorageTrainerId] = new TrainerGRSIDetailed(trainerGrid.Get((byte)gymTrainer.StorageTrainerId));
+            HiredTrainersDetailed[gymTrainer.StorageTrainerId] = new TrainerGRSIDetailed(trainerGrid.Get(gymTrainer.StorageTrainerId));
         }
+    }
+
+    /// <summary>A fighter's skills changed (the server's answer to a finished training).</summary>
+    public event System.Action<FighterSkillFullDTO> OnChangedSkills;
+
+    public void ChangedSkills(FighterSkillFullDTO skills)
+    {
+        if (OnChangedSkills != null) OnChangedSkills(skills);
+    }
+
+    /// <summary>The trainers the gym has hired, by storage id.</summary>
+    public Dictionary<short, TrainerGRSI> HiredTrainers
+    {
+        get { return HiredTrainersDetailed.ToDictionary(t => t.Key, t => t.Value.trainerGRSI); }
+    }
+
+    /// <summary>The trainers of the trainer grid that the gym has not hired.</summary>
+    public Dictionary<short, TrainerGRSI> AvailableTrainers
+    {
+        get { return Storage.GetGrid<TrainerGSI>().Values.Where(t => !HiredTrainersDetailed.ContainsKey(t.Key)).ToDictionary(t => t.Key, t => t.Value); }
+    }
+
+    public GymBoughtItem GetBoughtItem(long boughtId)
+    {
+        GymBoughtItem item;
+        return Items.TryGetValue(boughtId, out item) ? item : null;
     }
 }

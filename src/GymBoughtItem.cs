@@ -1,4 +1,6 @@
+using Common.Models.StorageModels.GridStorageItems;
 using Common.Operations.DataTransferObjects;
+using Zadzen.Storage;
 
 /// <summary>
 /// An item the gym owns (from the server's GymItemDTO) and whether a training uses it.
@@ -19,6 +21,32 @@ public class GymBoughtItem
 
     public bool IsTraining { get; private set; }
 
+    // The item's storage id and its row in the item grid.
+    public short ID
+    {
+        get { return GymItemDTO.StorageItemId; }
+    }
+
+    public string DisplayName
+    {
+        get { return Storage.GetGrid<ItemGSI>().Get(ID).DisplayName; }
+    }
+
+    public byte Tier
+    {
+        get { return Storage.GetGrid<ItemGSI>().Get(ID).Tier; }
+    }
+
+    public bool InUse
+    {
+        get { return IsTraining; }
+    }
+
+    public GymSceneItem GymSceneItem
+    {
+        get { return new GymSceneItem(BoughtID); }
+    }
+
     public void Update(GymItemDTO gymItemDTO)
     {
         GymItemDTO = gymItemDTO;
@@ -27,5 +55,29 @@ public class GymBoughtItem
     public void StartTraining()
     {
         IsTraining = true;
+    }
+
+    public void StopTraining()
+    {
+        IsTraining = false;
+    }
+}
+
+/// <summary>
+/// A gym item as the gym scene holds it: blocked while it is not placed in the gym.
+/// </summary>
+public class GymSceneItem
+{
+    private readonly long boughtId;
+
+    public GymSceneItem(long boughtId)
+    {
+        this.boughtId = boughtId;
+    }
+
+    public bool IsBlocked()
+    {
+        GymType gym = Singleton<GymDesignManager>.Instance.CurrentGym;
+        return gym == null || !gym.ItemsInGym.Contains(boughtId);
     }
 }

@@ -68,4 +68,10 @@ public class UserInfo
     {
         ManagerName = managerName;
     }
+
+    /// <summary>The user's count of a countable item (a currency) by its id.</summary>
+    public CountableItem GetItem(short id)
+    {
+        return Item(id);
+    }
 }

@@ -87,6 +87,7 @@ namespace I2.Loc
         {
             public static string common_cancel { get { return Get("Screens/Popup/common_cancel"); } }
             public static string common_no { get { return Get("Screens/Popup/common_no"); } }
+            public static string common_noCash { get { return Get("Screens/Popup/common_noCash"); } }
             public static string common_ok { get { return Get("Screens/Popup/common_ok"); } }
             public static string common_yes { get { return Get("Screens/Popup/common_yes"); } }
             public static string featureNotAvailable { get { return Get("Screens/Popup/featureNotAvailable"); } }

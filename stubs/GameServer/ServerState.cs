@@ -53,6 +53,7 @@ namespace GameServerStandIn
                 case JTokenType.Boolean: return token.Value<bool>();
                 case JTokenType.String: return token.Value<string>();
                 case JTokenType.Array: return token.Select(ToValue).ToArray();
+                case JTokenType.Object: return ((JObject)token).Properties().ToDictionary(p => long.Parse(p.Name), p => ToValue(p.Value));
                 case JTokenType.Null: return null;
             }
             throw new NotSupportedException("ServerData.json: no wire type for " + token.Type);
@@ -67,6 +68,8 @@ namespace GameServerStandIn
         public byte Nationality;
         // The client's own data (ClientData[0]: the tutorial step reached).
         public byte[] ClientData;
+        // Countable item id (currency) -> count.
+        public Dictionary<short, int> Items = new Dictionary<short, int>();
     }
 
     public class GymState
@@ -80,6 +83,7 @@ namespace GameServerStandIn
     {
         public long Id;
         public bool IsRecruited;
+        public Dictionary<byte, short> Skills = new Dictionary<byte, short>();
     }
 
     public class GymItemState

@@ -9,9 +9,12 @@ namespace CustomNetwork.Operations
     public class BuyGymOp : BaseOp<BuyGymOperation, BuyGymRequest, BuyGymResponse> { }
     public class CampaignFightOp : BaseOp<CampaignFightOperation, CampaignFightRequest, CampaignFightResponse> { }
     public class ClaimTournamentRewardsOp : BaseOp<ClaimTournamentRewardsOperation, ClaimTournamentRewardsRequest, ClaimTournamentRewardsResponse> { }
+    public class CompleteRestingOp : BaseOp<CompleteRestingOperation, CompleteRestingRequest, CompleteRestingResponse> { }
+    public class CompleteTrainingOp : BaseOp<CompleteTrainingOperation, CompleteTrainingRequest, CompleteTrainingResponse> { }
     public class FightDataOp : BaseOp<FightDataOperation, FightDataRequest, FightResponse> { }
     public class FightHistoryOp : BaseOp<FightHistoryOperation, FightHistoryRequest, FightHistoryResponse> { }
     public class FightOp : BaseOp<FightOperation, FightRequest, FightResponse> { }
+    public class FinishTrainingOp : BaseOp<FinishTrainingOperation, FinishTrainingRequest, FinishTrainingResponse> { }
     public class FriendsFightersOp : BaseOp<FriendsFightersOperation, FriendsFightersRequest, FriendsFightersResponse> { }
     public class FriendsOp : BaseOp<FriendsOperation, FriendsRequest, FriendsResponse> { }
     public class FriendsRequestOp : BaseOp<FriendsRequestOperation, FriendsRequestRequest, FriendsRequestResponse> { }

@@ -23,5 +23,15 @@ namespace Assets.Scripts.Helper
                 }
             }
         }
+
+        public void RemoveFighter(long fighterId)
+        {
+            RestingFighters.Remove(fighterId);
+            Assets.Scripts.User.FighterInfo fighter;
+            if (Singleton<GymManager>.Instance.Gym.AllFighters.TryGetValue(fighterId, out fighter))
+            {
+                fighter.IsResting = false;
+            }
+        }
     }
 }

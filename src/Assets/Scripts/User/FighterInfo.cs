@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using Common.Operations.DataTransferObjects;
+using Common.Operations.DataTransferObjects.RequestAndResponse;
 
 namespace Assets.Scripts.User
 {
@@ -26,5 +28,21 @@ namespace Assets.Scripts.User
 
         public bool IsTraining { get; set; }
         public bool IsResting { get; set; }
+
+        /// <summary>The fighter's skills as the server reported them.</summary>
+        public List<FighterSkillDTO> Skills = new List<FighterSkillDTO>();
+
+        public void SetSkill(byte skillId, short skillPoints)
+        {
+            FighterSkillDTO skill = Skills.Find(s => s.SkillId == skillId);
+            if (skill == null)
+            {
+                Skills.Add(new FighterSkillDTO(skillId, skillPoints));
+            }
+            else
+            {
+                skill.SkillPoints = skillPoints;
+            }
+        }
     }
 }

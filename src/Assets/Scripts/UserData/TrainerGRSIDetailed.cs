@@ -24,5 +24,11 @@ namespace Assets.Scripts.UserData
             IsTraining = true;
             if (ActivityChanged != null) ActivityChanged();
         }
+
+        public void StopTraining()
+        {
+            IsTraining = false;
+            if (ActivityChanged != null) ActivityChanged();
+        }
     }
 }

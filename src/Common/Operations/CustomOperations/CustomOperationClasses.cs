@@ -32,7 +32,7 @@ namespace Common.Operations.CustomOperations
     public class GetFighterOpponentOperation : BaseOperation<GetFighterOpponentRequest, GetFighterOpponentResponse> { public GetFighterOpponentOperation() : base((byte)CustomOperationCode.GetFighterOpponent) { } }
     public class TrainingsOperation : BaseOperation<TrainingsRequest, TrainingsResponse> { public TrainingsOperation() : base((byte)CustomOperationCode.Trainings) { } }
     public class StartTrainingOperation : BaseOperation { public StartTrainingOperation() : base((byte)CustomOperationCode.StartTraining) { } }
-    public class FinishTrainingOperation : BaseOperation { public FinishTrainingOperation() : base((byte)CustomOperationCode.FinishTraining) { } }
+    public class FinishTrainingOperation : BaseOperation<FinishTrainingRequest, FinishTrainingResponse> { public FinishTrainingOperation() : base((byte)CustomOperationCode.FinishTraining) { } }
     public class UpdateFighterTacticOperation : BaseOperation<UpdateFighterTacticRequest, UpdateFighterTacticResponse> { public UpdateFighterTacticOperation() : base((byte)CustomOperationCode.UpdateFighterTactic) { } }
     public class GymVsGymMatchingOperation : BaseOperation { public GymVsGymMatchingOperation() : base((byte)CustomOperationCode.GymVsGymMatching) { } }
     public class GetGymVsGymOpponentOperation : BaseOperation { public GetGymVsGymOpponentOperation() : base((byte)CustomOperationCode.GetGymVsGymOpponent) { } }
@@ -41,9 +41,9 @@ namespace Common.Operations.CustomOperations
     public class GymVsGymChallengeOperation : BaseOperation<GymVsGymChallengeRequest, GymVsGymChallengeResponse> { public GymVsGymChallengeOperation() : base((byte)CustomOperationCode.GymVsGymChallenge) { } }
     public class GymItemGenerateOperation : BaseOperation { public GymItemGenerateOperation() : base((byte)CustomOperationCode.GymItemGenerate) { } }
     public class ChangeTalentOperation : BaseOperation<ChangeTalentRequest, ChangeTalentResponse> { public ChangeTalentOperation() : base((byte)CustomOperationCode.ChangeTalent) { } }
-    public class CompleteTrainingOperation : BaseOperation { public CompleteTrainingOperation() : base((byte)CustomOperationCode.CompleteTraining) { } }
-    public class CompleteRestingOperation : BaseOperation { public CompleteRestingOperation() : base((byte)CustomOperationCode.CompleteResting) { } }
-    public class RestingFightersOperation : BaseOperation { public RestingFightersOperation() : base((byte)CustomOperationCode.RestingFighters) { } }
+    public class CompleteTrainingOperation : BaseOperation<CompleteTrainingRequest, CompleteTrainingResponse> { public CompleteTrainingOperation() : base((byte)CustomOperationCode.CompleteTraining) { } }
+    public class CompleteRestingOperation : BaseOperation<CompleteRestingRequest, CompleteRestingResponse> { public CompleteRestingOperation() : base((byte)CustomOperationCode.CompleteResting) { } }
+    public class RestingFightersOperation : BaseOperation<RestingFightersRequest, RestingFightersResponse> { public RestingFightersOperation() : base((byte)CustomOperationCode.RestingFighters) { } }
     public class NextFighterOpponentOperation : BaseOperation<NextFighterOpponentRequest, NextFighterOpponentResponse> { public NextFighterOpponentOperation() : base((byte)CustomOperationCode.NextFighterOpponent) { } }
     public class FighterGuestCoachesOperation : BaseOperation { public FighterGuestCoachesOperation() : base((byte)CustomOperationCode.FighterGuestCoaches) { } }
     public class HireGuestCoachOperation : BaseOperation { public HireGuestCoachOperation() : base((byte)CustomOperationCode.HireGuestCoach) { } }

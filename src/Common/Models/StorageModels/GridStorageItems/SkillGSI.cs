@@ -9,6 +9,13 @@ namespace Common.Models.StorageModels.GridStorageItems
     {
         [Data(Index = 0, Desc = "IsFightSkill")]
         public bool IsFightSkill { get { return Get<bool>(0); } }
+
+        [Data(Index = 1, Desc = "ShortName")]
+        public string ShortName { get { return GetLocalized(1); } }
+
+        // Bit flags of the fighter types the skill is for (0: all).
+        [Data(Index = 2, Desc = "Types")]
+        public byte Types { get { return Get<byte>(2); } }
     }
 
     public class SkillGSI : ByteStaticGSI<SkillGRSI>

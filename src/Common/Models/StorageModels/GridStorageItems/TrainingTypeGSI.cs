@@ -11,6 +11,12 @@ namespace Common.Models.StorageModels.GridStorageItems
 
         [Data(Index = 1, Desc = "CompleteTrainingBaseItemId")]
         public short CompleteTrainingBaseItemId { get { return Get<short>(1); } }
+
+        [Data(Index = 2, Desc = "Name")]
+        public string Name { get { return GetLocalized(2); } }
+
+        [Data(Index = 3, Desc = "DurationInMinutes")]
+        public short DurationInMinutes { get { return Get<short>(3); } }
     }
 
     public class TrainingTypeGSI : ByteStaticGSI<TrainingTypeGRSI>

@@ -1,0 +1,162 @@
+using System;
+using System.Collections.Generic;
+using Assets.Scripts.User;
+using Common.Models.StorageModels.GridStorageItems;
+using Common.Operations.DataTransferObjects;
+using Common.Operations.RequestAndResponse;
+using Common.Types;
+using CustomNetwork.Operations;
+using I2.Loc;
+using Zadzen.Operations.Types;
+using Zadzen.Storage;
+using TimingModel = Assets.Scripts.Helper.TrainingHelper.TimingModel;
+
+namespace Common.Operations.Handlers
+{
+    /// <summary>What a training uses: the fighter, the trainer or the gym item.</summary>
+    public enum TrainingComponent
+    {
+        FIGHTER,
+        TRAINER,
+        ITEM
+    }
+
+    /// <summary>
+    /// Collecting a finished training, finishing a training or a rest early for its cost, and what that costs.
+    /// </summary>
+    public static class TrainingCollectingFunctions
+    {
+        public static ItemIdCount CalculateFighterInterruptCost(long fighterId)
+        {
+            return InterruptCost(Assets.Scripts.Helper.TrainingHelper.Instance.GetTimeToFinish(fighterId));
+        }
+
+        public static ItemIdCount CalculateTrainerInterruptCost(short trainerId)
+        {
+            return InterruptCost(Assets.Scripts.Helper.TrainingHelper.Instance.GetTimeToTrainerFinish(trainerId));
+        }
+
+        public static ItemIdCount CalculateItemInterruptCost(long itemId)
+        {
+            return InterruptCost(Assets.Scripts.Helper.TrainingHelper.Instance.GetTimeToItemFinish(itemId));
+        }
+
+        private static ItemIdCount InterruptCost(int secondsLeft)
+        {
+            return Common.Helpers.TrainingHelper.GetTrainingSpendItem(Storage.GetGrid<TrainingTypeGSI>(), Math.Max(0, secondsLeft));
+        }
+
+        public static void ShowCompletedTraining(long fighterId, Action<bool> callback)
+        {
+            ShowCompletedTraining(Assets.Scripts.Helper.TrainingHelper.Instance.GetTraining(TrainingComponent.FIGHTER, fighterId), callback);
+        }
+
+        /// <summary>Collects a finished training: the server raises the fighter's skills and frees the trainer and item.</summary>
+        public static void ShowCompletedTraining(TimingModel training, Action<bool> callback)
+        {
+            Singleton<PopupSystem>.Instance.ShowLoadingAnimation();
+            FinishTrainingOp.SendRequest(response =>
+            {
+                Singleton<PopupSystem>.Instance.HideLoadingAnimation();
+                ApplyChanges(response.ChangeProperties);
+                Singleton<PopupSystem>.Instance.ShowMessagePopup(ScriptLocalization.Game_Common.completed);
+                callback(true);
+            }, new FinishTrainingRequest(training.trainingDto.FighterId), code => Failed(code, callback));
+        }
+
+        /// <summary>Ends the fighter's training (its cost by the time left) or rest (the resting fee) now, if the user can pay.</summary>
+        public static void EarlyRecoverFighter(FighterInfo fighter, Action<bool> callback)
+        {
+            ItemIdCount cost = fighter.IsTraining ? CalculateFighterInterruptCost(fighter.ID) : Common.Helpers.RestingHelper.CompleteFee()[0];
+            if (AccountState.User.GetItem(cost.ItemId).Count < cost.Count)
+            {
+                Singleton<PopupSystem>.Instance.ShowMessagePopup(ScriptLocalization.Screens_Popup.common_noCash);
+                callback(false);
+                return;
+            }
+            Singleton<PopupSystem>.Instance.ShowLoadingAnimation();
+            if (fighter.IsTraining)
+            {
+                CompleteTrainingOp.SendRequest(response =>
+                {
+                    Singleton<PopupSystem>.Instance.HideLoadingAnimation();
+                    ApplyChanges(response.ChangeProperties);
+                    callback(true);
+                }, new CompleteTrainingRequest(fighter.ID), code => Failed(code, callback));
+            }
+            else
+            {
+                CompleteRestingOp.SendRequest(response =>
+                {
+                    Singleton<PopupSystem>.Instance.HideLoadingAnimation();
+                    ApplyChanges(response.ChangeProperties);
+                    Singleton<Assets.Scripts.Helper.RestingHelper>.Instance.RemoveFighter(fighter.ID);
+                    callback(true);
+                }, new CompleteRestingRequest(fighter.ID), code => Failed(code, callback));
+            }
+        }
+
+        private static void Failed(short code, Action<bool> callback)
+        {
+            Singleton<PopupSystem>.Instance.HideLoadingAnimation();
+            OperationErrorHandler.SimpleMessageShowPopup(code);
+            callback(false);
+        }
+
+        // The server's changes: currencies, the fighter's skills, the trainings that ended (fighter, trainer and item freed).
+        private static void ApplyChanges(Dictionary<byte, object> changeProperties)
+        {
+            ChangePropertiesDTO changes = changeProperties.ToDTO<ChangePropertiesDTO>();
+            Gym gym = Singleton<GymManager>.Instance.Gym;
+            if (changes.ChangedCountableItems != null)
+            {
+                foreach (CountableItemDTO item in changes.GetChangedCountableItems())
+                {
+                    AccountState.User.GetItem(item.BaseItemId).Count = item.Count;
+                }
+            }
+            if (changes.ChangedFighterSkills != null)
+            {
+                foreach (FighterSkillFullDTO skill in changes.GetChangedFighterSkills())
+                {
+                    FighterInfo fighter;
+                    if (gym.AllFighters.TryGetValue(skill.FighterId, out fighter))
+                    {
+                        fighter.SetSkill(skill.SkillId, skill.SkillPoints);
+                    }
+                    gym.ChangedSkills(skill);
+                }
+            }
+            if (changes.DeletedTrainingFighterIds != null)
+            {
+                foreach (long fighterId in changes.DeletedTrainingFighterIds)
+                {
+                    EndTraining(fighterId);
+                }
+            }
+        }
+
+        private static void EndTraining(long fighterId)
+        {
+            Gym gym = Singleton<GymManager>.Instance.Gym;
+            TimingModel training = Assets.Scripts.Helper.TrainingHelper.Instance.GetTraining(TrainingComponent.FIGHTER, fighterId);
+            Assets.Scripts.Helper.TrainingHelper.Instance.RemoveTraining(fighterId);
+            if (gym.AllFighters.ContainsKey(fighterId))
+            {
+                gym.AllFighters[fighterId].IsTraining = false;
+            }
+            if (training.trainingDto == null)
+            {
+                return;
+            }
+            if (gym.HiredTrainersDetailed.ContainsKey(training.trainingDto.StorageTrainerId))
+            {
+                gym.HiredTrainersDetailed[training.trainingDto.StorageTrainerId].StopTraining();
+            }
+            if (gym.Items.ContainsKey(training.trainingDto.GymItemId))
+            {
+                gym.Items[training.trainingDto.GymItemId].StopTraining();
+            }
+        }
+    }
+}

@@ -1,0 +1,166 @@
+// Stand-in for the game's server: the training and resting operations. A training ends when its type's minutes
+// plus the trainer's extra minutes, less the item's reduction, have passed since it was created; finishing it
+// (collecting, or completing it early for the fee of the seconds left) raises the fighter's trained skills and
+// frees the trainer and the item. Prices and rules come from the storage grid rows in the state.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Common.Enums;
+using Common.Operations;
+using Common.Operations.DataTransferObjects;
+using Common.Operations.RequestAndResponse;
+using Common.Types;
+using Newtonsoft.Json.Linq;
+using Photon;
+using Zadzen.Common.Unity3d;
+using Zadzen.Operations.Types;
+
+namespace GameServerStandIn
+{
+    public static class TrainingHandlers
+    {
+        public static void Register(Dictionary<CustomOperationCode, OperationHandler> table)
+        {
+            table[CustomOperationCode.Trainings] = (p, s) => Ok(new TrainingsResponse(s.Trainings.Select(t => new TrainingDTO(t.FighterId, t.StorageTrainingId, t.GymItemId, t.StorageTrainerId, t.Created))));
+            table[CustomOperationCode.RestingFighters] = (p, s) => Ok(new RestingFightersResponse(s.RestingFighters.Select(f => new RestingFighterDTO(f))));
+            table[CustomOperationCode.FinishTraining] = FinishTraining;
+            table[CustomOperationCode.CompleteTraining] = CompleteTraining;
+            table[CustomOperationCode.CompleteResting] = CompleteResting;
+        }
+
+        private static OperationResponse Ok(Zadzen.Operations.DataTransferObjects.BaseDTO response)
+        {
+            return Handlers.Ok(response);
+        }
+
+        // Collect a finished training.
+        private static OperationResponse FinishTraining(Dictionary<byte, object> parameters, ServerState state)
+        {
+            TrainingState training = state.Trainings.FirstOrDefault(t => t.FighterId == parameters.ToDTO<FinishTrainingRequest>().FighterId);
+            if (training == null)
+            {
+                return Handlers.Error(CustomErrorCode.CanNotFindTraining, "No training");
+            }
+            if (Handlers.Now() < FinishAt(state, training))
+            {
+                return Handlers.Error(CustomErrorCode.CanNotFinishTrainingInProgress, "Training in progress");
+            }
+            return Ok(new FinishTrainingResponse(EndTraining(state, training, new ChangePropertiesDTO())));
+        }
+
+        // Finish a running training now for the fee of the seconds it has left.
+        private static OperationResponse CompleteTraining(Dictionary<byte, object> parameters, ServerState state)
+        {
+            TrainingState training = state.Trainings.FirstOrDefault(t => t.FighterId == parameters.ToDTO<CompleteTrainingRequest>().FighterId);
+            if (training == null)
+            {
+                return Handlers.Error(CustomErrorCode.CanNotFindTraining, "No training");
+            }
+            int secondsLeft = Math.Max(0, FinishAt(state, training) - Handlers.Now());
+            var type = Row(state, StorageKeyType.TrainingTypes, training.StorageTrainingId);
+            var fee = new ItemIdCount(type[1].Value<short>(), CompleteFee(state, secondsLeft));
+            var changes = new ChangePropertiesDTO();
+            if (!Pay(state, fee, changes))
+            {
+                return Handlers.Error(CustomErrorCode.InsufficientFunds, "Cannot pay " + fee);
+            }
+            return Ok(new CompleteTrainingResponse(EndTraining(state, training, changes)));
+        }
+
+        // End a fighter's rest now for the resting fee.
+        private static OperationResponse CompleteResting(Dictionary<byte, object> parameters, ServerState state)
+        {
+            long fighterId = parameters.ToDTO<CompleteRestingRequest>().FighterId;
+            if (!state.RestingFighters.Contains(fighterId))
+            {
+                return Handlers.Error(CustomErrorCode.CompleteRestingFailed, "Fighter " + fighterId + " is not resting");
+            }
+            var fee = new ItemIdCount(state.Storage[(byte)StorageKeyType.QuickFight].Values.First()[0].Value<string>().Split(';')[0]);
+            var changes = new ChangePropertiesDTO();
+            if (!Pay(state, fee, changes))
+            {
+                return Handlers.Error(CustomErrorCode.InsufficientFunds, "Cannot pay " + fee);
+            }
+            state.RestingFighters.Remove(fighterId);
+            return Ok(new CompleteRestingResponse(changes));
+        }
+
+        private static JArray Row(ServerState state, StorageKeyType grid, long id)
+        {
+            return state.Storage[(byte)grid][id];
+        }
+
+        private static int FinishAt(ServerState state, TrainingState training)
+        {
+            int minutes = Row(state, StorageKeyType.TrainingTypes, training.StorageTrainingId)[3].Value<int>()
+                + Row(state, StorageKeyType.Trainers, training.StorageTrainerId)[7].Value<int>();
+            GymItemState item = state.GymItems.FirstOrDefault(i => i.Id == training.GymItemId);
+            int reduce = item == null ? 0 : Row(state, StorageKeyType.Items, item.StorageItemId)[3].Value<int>();
+            return training.Created + (int)(minutes * (100 - reduce) / 100.0f * 60);
+        }
+
+        // The fee of the first TrainingCompletes row that covers the seconds left (rows keyed by the most seconds they cover).
+        private static int CompleteFee(ServerState state, int secondsLeft)
+        {
+            int fee = 0;
+            foreach (var row in state.Storage[(byte)StorageKeyType.TrainingCompletes].OrderBy(r => r.Key))
+            {
+                fee = row.Value[0].Value<int>();
+                if (secondsLeft <= row.Key)
+                {
+                    break;
+                }
+            }
+            return fee;
+        }
+
+        private static bool Pay(ServerState state, ItemIdCount fee, ChangePropertiesDTO changes)
+        {
+            int count;
+            state.User.Items.TryGetValue(fee.ItemId, out count);
+            if (count < fee.Count)
+            {
+                return false;
+            }
+            state.User.Items[fee.ItemId] = count - fee.Count;
+            changes.ChangedCountableItems = new[] { new CountableItemDTO(fee.ItemId, count - fee.Count) }.ToDictionaryList();
+            return true;
+        }
+
+        // Raise the trained skills (each by the trainer's points, up to the trainer's value; fight skills within the
+        // total cap), remove the training: its fighter, trainer and item are free again.
+        private static ChangePropertiesDTO EndTraining(ServerState state, TrainingState training, ChangePropertiesDTO changes)
+        {
+            FighterState fighter = state.Fighters.First(f => f.Id == training.FighterId);
+            JArray trainer = Row(state, StorageKeyType.Trainers, training.StorageTrainerId);
+            var trainedSkills = Row(state, StorageKeyType.TrainingTypes, training.StorageTrainingId)[0].Values<int>().ToList();
+            var skillRows = state.Storage[(byte)StorageKeyType.Skills];
+            Func<byte, bool> isFightSkill = id => skillRows.ContainsKey(id) && skillRows[id][0].Value<bool>();
+            int cap = state.Storage[(byte)StorageKeyType.Configs][(long)ConfigTypes.maximum_total_skills][0].Value<int>();
+            int spent = fighter.Skills.Where(s => isFightSkill(s.Key)).Sum(s => s.Value);
+            var changed = new List<FighterSkillFullDTO>();
+            foreach (JProperty skill in ((JObject)trainer[0]).Properties())
+            {
+                byte id = byte.Parse(skill.Name);
+                short current;
+                if (!trainedSkills.Contains(id) || !fighter.Skills.TryGetValue(id, out current) || skill.Value.Value<int>() <= current)
+                {
+                    continue;
+                }
+                int increase = Math.Min(trainer[1].Value<int>(), skill.Value.Value<int>() - current);
+                if (isFightSkill(id))
+                {
+                    increase = Math.Min(increase, cap - spent);
+                    if (increase <= 0) continue;
+                    spent += increase;
+                }
+                fighter.Skills[id] = (short)(current + increase);
+                changed.Add(new FighterSkillFullDTO(fighter.Id, id, fighter.Skills[id]));
+            }
+            state.Trainings.Remove(training);
+            changes.ChangedFighterSkills = changed.ToDictionaryList();
+            changes.DeletedTrainingFighterIds = new[] { training.FighterId };
+            return changes;
+        }
+    }
+}
