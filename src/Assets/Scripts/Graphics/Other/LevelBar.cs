@@ -1,0 +1,25 @@
+using System.Linq;
+using Assets.Scripts.User;
+using Common.Helpers;
+using UnityEngine;
+
+namespace Assets.Scripts.Graphics.Other
+{
+    /// <summary>
+    /// A fighter's level and the skill points towards the next one.
+    /// </summary>
+    public class LevelBar : MonoBehaviour
+    {
+        [SerializeField]
+        private UILabel levelLabel;
+        [SerializeField]
+        private UILabel pointsLabel;
+
+        public void Init(FighterInfo fighter)
+        {
+            int skillpoints = fighter.Skills.Sum(s => s.SkillPoints);
+            levelLabel.text = FighterSkillHelper.GetFighterLevel(skillpoints).ToString();
+            pointsLabel.text = Singleton<GymManager>.Instance.SkillpointsLabel(skillpoints);
+        }
+    }
+}
