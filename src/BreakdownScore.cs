@@ -5,6 +5,7 @@ using Common.Enums;
 using Common.Models.StorageModels.GridStorageItems;
 using Common.Operations.DataTransferObjects;
 using Zadzen.Storage;
+using EMoveOutcomeTypes = Common.Enums.MoveOutcomeEnum;
 
 public class BreakdownScore {
     private List<byte> showGroupIds = new List<byte>() { 1, 8, 3, 2, 7, 9, 4, 5, 6 };

@@ -11,4 +11,10 @@ public static class MMABundleLoader
         gym.GetComponent<GymType>().GymSceneType = (GymPrefabType)storageGymTypeId;
         return gym;
     }
+
+    // The animation data of the fight moves (FightMoveDataContainer JSON).
+    public static TextAsset GetFightAnimationData()
+    {
+        return Resources.Load<TextAsset>("Animators/FightMoveDataContainer");
+    }
 }

@@ -11,3 +11,8 @@ namespace Zadzen_Extentions
 namespace Common.Providers
 {
 }
+
+// Imported by AnimationMoveList.cs, which takes no type from it.
+namespace Zadzen.Resources
+{
+}

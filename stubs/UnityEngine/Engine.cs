@@ -119,11 +119,19 @@ namespace UnityEngine
         public static T Load<T>(string path) where T : Object
         {
             if (typeof(T) == typeof(GameObject)) return (T)(Object)new GameObject(Path.GetFileName(path)) { isAsset = true };
+            // A text asset the game ships (under Resources/ beside the program) is read; any other is blank.
+            var textFile = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".txt");
+            if (typeof(T) == typeof(TextAsset)) return (T)(Object)new TextAsset { name = path, text = File.Exists(textFile) ? File.ReadAllText(textFile) : "" };
             var blank = (T)EngineHost.Blank(typeof(T), path, null);
             if (blank != null) blank.name = path;
             return blank;
         }
         public static Object GetBuiltinResource(Type type, string path) { var o = (Object)EngineHost.Blank(type, path, null); if (o != null) o.name = path; return o; }
+    }
+
+    public class TextAsset : Object
+    {
+        public string text { get; internal set; }
     }
 
     public class YieldInstruction { }

@@ -7,6 +7,7 @@ namespace Common.Enums
         Miss = 2,
         Block = 3,
         Crit = 4,
-        Success = 5
+        Success = 5,
+        DazedEnemy = 6
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Zadzen.Operations.DataTransferObjects;
 using Zadzen.Operations.Types;
 
@@ -8,11 +9,12 @@ namespace Common.Operations.DataTransferObjects
     {
         public FightStepDTO() { }
 
-        public FightStepDTO(byte storageMoveId, byte moveOutcomeTypeId, int? damage)
+        public FightStepDTO(byte storageMoveId, byte moveOutcomeTypeId, int? damage, IEnumerable<FightStepStatsDTO> stats = null)
         {
             StorageMoveId = storageMoveId;
             MoveOutcomeTypeId = moveOutcomeTypeId;
             Damage = damage;
+            Stats = stats == null ? new List<Dictionary<byte, object>>() : stats.ToDictionaryList();
         }
 
         [DataMember(Code = (byte)51, IsOptional = false)]
@@ -23,5 +25,16 @@ namespace Common.Operations.DataTransferObjects
 
         [DataMember(Code = (byte)49, IsOptional = true)]
         public int? Damage { get; private set; }
+
+        [DataMember(Code = (byte)46, IsOptional = false)]
+        public List<Dictionary<byte, object>> Stats { get; private set; }
+    }
+
+    public static class FightStepDTOExt
+    {
+        public static IEnumerable<FightStepStatsDTO> GetStats(this FightStepDTO fightStepDTO)
+        {
+            return fightStepDTO.Stats.ToDTOEnumerable<FightStepStatsDTO>();
+        }
     }
 }

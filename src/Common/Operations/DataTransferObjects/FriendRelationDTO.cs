@@ -7,6 +7,14 @@ namespace Common.Operations.DataTransferObjects
 {
     public class FriendRelationDTO : BaseDTO
     {
+        public FriendRelationDTO() { }
+
+        public FriendRelationDTO(UserSimpleDTO friend, FriendStatusType status)
+        {
+            Friend = friend.ToDictionary();
+            Status = status;
+        }
+
         [DataMember(Code = (byte)8, IsOptional = true)]
         public Dictionary<byte, object> Friend { get; private set; }
 

@@ -11,6 +11,11 @@ namespace Common.Operations.RequestAndResponse
         {
         }
 
+        public FightHistoryResponse(IEnumerable<FightHistoryDTO> fights)
+        {
+            Fights = fights.ToDictionaryList();
+        }
+
         [DataMember(Code = 30)]
         public List<Dictionary<byte, object>> Fights { get; private set; }
     }

@@ -1,3 +1,4 @@
+using Common.Operations.DataTransferObjects;
 using System.Collections.Generic;
 using Common.Operations.RequestAndResponse.Interfaces;
 using Zadzen.Operations.RequestAndResponse;
@@ -9,6 +10,13 @@ namespace Common.Operations.RequestAndResponse
     {
         public FightResponse()
         {
+        }
+
+        public FightResponse(FightDTO fight, IEnumerable<CountableItemDTO> countableItems, int rankDifference)
+        {
+            Fight = fight.ToDictionary();
+            CountableItems = countableItems.ToDictionaryList();
+            RankDifference = rankDifference;
         }
 
         [DataMember(Code = 179, IsOptional = true)]

@@ -1,3 +1,4 @@
+using Common.Operations.DataTransferObjects;
 using System.Collections.Generic;
 using Common.Operations.RequestAndResponse.Interfaces;
 using Zadzen.Operations.RequestAndResponse;
@@ -9,6 +10,11 @@ namespace Common.Operations.RequestAndResponse
     {
         public FriendsFightersResponse()
         {
+        }
+
+        public FriendsFightersResponse(IEnumerable<FighterSimpleDTO> fighters)
+        {
+            Fighters = fighters.ToDictionaryList();
         }
 
         [DataMember(Code = 140)]

@@ -11,6 +11,11 @@ namespace Common.Operations.RequestAndResponse
         {
         }
 
+        public FriendsResponse(IEnumerable<FriendRelationDTO> list)
+        {
+            List = list.ToDictionaryList();
+        }
+
         [DataMember(Code = 151)]
         public List<Dictionary<byte, object>> List { get; private set; }
     }

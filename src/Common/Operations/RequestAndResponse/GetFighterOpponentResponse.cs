@@ -11,6 +11,11 @@ namespace Common.Operations.RequestAndResponse
         {
         }
 
+        public GetFighterOpponentResponse(FighterSimpleDTO opponent)
+        {
+            Opponent = opponent.ToDictionary();
+        }
+
         [DataMember(Code = 38, IsOptional = true)]
         public Dictionary<byte, object> Opponent { get; private set; }
     }

@@ -5,5 +5,9 @@ namespace Common.Operations.RequestAndResponse
         public NextFighterOpponentResponse()
         {
         }
+
+        public NextFighterOpponentResponse(Common.Operations.DataTransferObjects.FighterSimpleDTO opponent) : base(opponent)
+        {
+        }
     }
 }
