@@ -74,4 +74,10 @@ public class UserInfo
     {
         return Item(price.ItemId).Count >= price.Count;
     }
+
+    /// <summary>The user's count of a countable item (a currency) by its id.</summary>
+    public CountableItem GetItem(short id)
+    {
+        return Item(id);
+    }
 }

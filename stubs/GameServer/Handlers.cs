@@ -33,6 +33,7 @@ namespace GameServerStandIn
             };
             // Each area's handlers register themselves here, one line each.
             TournamentHandlers.Register(table);
+            TrainingHandlers.Register(table);
             return table;
         }
 

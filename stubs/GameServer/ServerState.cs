@@ -63,6 +63,7 @@ namespace GameServerStandIn
                 case JTokenType.Boolean: return token.Value<bool>();
                 case JTokenType.String: return token.Value<string>();
                 case JTokenType.Array: return token.Select(ToValue).ToArray();
+                case JTokenType.Object: return ((JObject)token).Properties().ToDictionary(p => long.Parse(p.Name), p => ToValue(p.Value));
                 case JTokenType.Null: return null;
             }
             throw new NotSupportedException("ServerData.json: no wire type for " + token.Type);
@@ -79,8 +80,8 @@ namespace GameServerStandIn
         public byte[] ClientData;
         // Common.Enums.UserAuthorizationLevel: 0 Normal ... 3 Developer.
         public byte AuthorizationLevel;
-        // Countable item id (1000 points, 1002 gold...) -> count.
-        public Dictionary<short, int> CountableItems = new Dictionary<short, int>();
+        // Countable item id (currency) -> count.
+        public Dictionary<short, int> Items = new Dictionary<short, int>();
     }
 
     public class GymState
@@ -95,7 +96,7 @@ namespace GameServerStandIn
         public long Id;
         public bool IsRecruited;
         public string Name;
-        public int Level;
+        public Dictionary<byte, short> Skills = new Dictionary<byte, short>();
     }
 
     public class GymItemState
