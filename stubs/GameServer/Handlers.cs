@@ -34,6 +34,8 @@ namespace GameServerStandIn
             // Each area's handlers register themselves here, one line each.
             AccountHandlers.Register(table);
             ManagerHandlers.Register(table);
+            TournamentHandlers.Register(table);
+            TrainingHandlers.Register(table);
             return table;
         }
 
@@ -84,7 +86,7 @@ namespace GameServerStandIn
             {
                 return Ok(new UserInfoResponse(manager.Id, manager.Name, 0, null, new LoginInfoDTO[0], manager.Nationality));
             }
-            return Ok(new UserInfoResponse(state.User.Id, state.User.Name, 0, null, new LoginInfoDTO[0], state.User.Nationality));
+            return Ok(new UserInfoResponse(state.User.Id, state.User.Name, state.User.AuthorizationLevel, null, new LoginInfoDTO[0], state.User.Nationality));
         }
 
         private static OperationResponse UpdateUserInfo(Dictionary<byte, object> parameters, ServerState state)

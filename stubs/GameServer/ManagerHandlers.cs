@@ -33,7 +33,7 @@ namespace GameServerStandIn
             {
                 return Handlers.Error(CustomErrorCode.ManagerProfileInfoFailed, "No manager " + userId);
             }
-            return Handlers.Ok(new ManagerProfileInfoResponse(m.Name, m.GymName, m.Trophies, m.MaxTrophies, m.Cash, m.Prestige, m.Members, m.Fighters, m.Nationality, m.GymType));
+            return Handlers.Ok(new ManagerProfileInfoResponse(m.Name, m.GymName, m.Trophies, m.MaxTrophies, m.Cash, m.Prestige, m.Members, m.Fighters.Count, m.Nationality, m.GymType));
         }
 
         private static OperationResponse GymInfo(Dictionary<byte, object> parameters, ServerState state)

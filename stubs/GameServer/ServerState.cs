@@ -28,7 +28,8 @@ namespace GameServerStandIn
         [JsonIgnore] public List<string> UploadedLogs = new List<string>();
         // The secret of the last authentication; UserInfo must name it.
         [JsonIgnore] public string Secret;
-        // Other managers (profiles, gym visits, friend requests, accounts a sign-in may belong to).
+        // Other managers (profiles, gym visits, friend requests, accounts a sign-in may belong to); their fighters
+        // fill a tournament's free places (AdminTournament AutoFill).
         public List<ManagerState> Managers = new List<ManagerState>();
         // Managers the user asked to be friends with.
         public List<long> FriendRequests = new List<long>();
@@ -57,6 +58,14 @@ namespace GameServerStandIn
             }
             (accountId == User.Id ? User.Logins : Managers.First(m => m.Id == accountId).Logins).Add(loginId);
         }
+        public List<TournamentState> Tournaments = new List<TournamentState>();
+        // Seconds from a full tournament to its first stage, and between its stages.
+        public int TournamentStartDelay = 600;
+        public int TournamentStagePeriod = 3600;
+        // Placement (1 = winner) -> the countable items (id, count) a Small tournament gives; Large and Grand give twice and thrice.
+        public Dictionary<short, int[][]> TournamentRewards = new Dictionary<short, int[][]>();
+        // Sends an event (code, parameters) to the connected user; set by the GameServer.
+        [JsonIgnore] public Action<byte, Dictionary<byte, object>> PushEvent = (code, parameters) => { };
 
         public static ServerState Load(string path)
         {
@@ -82,6 +91,7 @@ namespace GameServerStandIn
                 case JTokenType.Boolean: return token.Value<bool>();
                 case JTokenType.String: return token.Value<string>();
                 case JTokenType.Array: return token.Select(ToValue).ToArray();
+                case JTokenType.Object: return ((JObject)token).Properties().ToDictionary(p => long.Parse(p.Name), p => ToValue(p.Value));
                 case JTokenType.Null: return null;
             }
             throw new NotSupportedException("ServerData.json: no wire type for " + token.Type);
@@ -98,23 +108,10 @@ namespace GameServerStandIn
         public byte[] ClientData;
         // Sign-in ids (Facebook, game service, other devices) that also belong to this user.
         public List<string> Logins = new List<string>();
-    }
-
-    public class ManagerState
-    {
-        public long Id;
-        public string Name;
-        public byte Nationality;
-        public string GymName;
-        public byte GymType;
-        public int Trophies;
-        public int MaxTrophies;
-        public int Cash;
-        public int Prestige;
-        public int Members;
-        public int Fighters;
-        public List<GymItemState> GymItems = new List<GymItemState>();
-        public List<string> Logins = new List<string>();
+        // Common.Enums.UserAuthorizationLevel: 0 Normal ... 3 Developer.
+        public byte AuthorizationLevel;
+        // Countable item id (currency) -> count.
+        public Dictionary<short, int> Items = new Dictionary<short, int>();
     }
 
     public class GymState
@@ -128,6 +125,8 @@ namespace GameServerStandIn
     {
         public long Id;
         public bool IsRecruited;
+        public string Name;
+        public Dictionary<byte, short> Skills = new Dictionary<byte, short>();
     }
 
     public class GymItemState
@@ -157,5 +156,77 @@ namespace GameServerStandIn
     {
         public byte Day;
         public int NextRewardTime;
+    }
+
+    public class ManagerState
+    {
+        public long Id;
+        public string Name;
+        public string GymName;
+        public List<FighterState> Fighters = new List<FighterState>();
+        public byte Nationality;
+        public byte GymType;
+        public int Trophies;
+        public int MaxTrophies;
+        public int Cash;
+        public int Prestige;
+        public int Members;
+        public List<GymItemState> GymItems = new List<GymItemState>();
+        // Sign-in ids that belong to this manager's account.
+        public List<string> Logins = new List<string>();
+    }
+
+    public class TournamentState
+    {
+        public long Id;
+        public byte State;
+        public byte Type;
+        public byte Tier;
+        public short CurrentStage;
+        public int? NextStagePeriod;
+        public short TotalStages;
+        public long? Winner;
+        public int Created;
+        public int Changed;
+        public List<BracketState> Brackets = new List<BracketState>();
+        public List<TeamState> Teams = new List<TeamState>();
+    }
+
+    public class BracketState
+    {
+        public long Id;
+        public short Stage;
+        public int Seed;
+        public byte TotalRounds;
+        public long? FirstFighterId, SecondFighterId;
+        public long? FirstManagerId, SecondManagerId;
+        public string FirstFighterName, SecondFighterName;
+        public string FirstManagerGymName, SecondManagerGymName;
+        public long? WinnerFighterId, WinnerManagerId;
+        public List<TournamentFightState> Fights = new List<TournamentFightState>();
+        public int Created;
+        public int Changed;
+        public int? Finished;
+    }
+
+    public class TournamentFightState
+    {
+        public long Id;
+        public long RedId;
+        public long BlueId;
+        public byte WinTypeId;
+        public byte FightResult;
+        public int Date;
+    }
+
+    /// <summary>A manager's entry in a tournament: its fighters and how far they came.</summary>
+    public class TeamState
+    {
+        public long ManagerId;
+        public long[] FighterIds;
+        public short Placement;
+        public short PlacementStage;
+        public bool IsEliminated;
+        public bool HasClaimedRewards;
     }
 }

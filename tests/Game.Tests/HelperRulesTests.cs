@@ -13,6 +13,8 @@ using Zadzen.Storage;
 namespace Game.Tests
 {
     // The shared rules on storage grid rows, loaded the way the game loads them (Storage.Load(SyncStorageResponse)).
+    // In the engine's collection: the game's runs load the server's rows into the same static storage.
+    [Collection("Engine")]
     public class HelperRulesTests
     {
         private static long Key(StorageKeyType grid, long innerKey)
@@ -45,6 +47,10 @@ namespace Game.Tests
                 { Key(StorageKeyType.Quests, 2), new object[] { 2 } },
                 { Key(StorageKeyType.QuestItems, 3), new object[] { 1 } }
             };
+            // Quest rows a game run left behind go, so that the quest grids hold these rows only.
+            var deleted = Storage.GetGrid<QuestGSI>().Keys.Select(id => Key(StorageKeyType.Quests, id))
+                .Concat(Storage.GetGrid<QuestItemsGSI>().Keys.Select(id => Key(StorageKeyType.QuestItems, id))).ToList();
+            Storage.Load(new SyncStorageResponse(null, 7, deleted));
             Storage.Load(new SyncStorageResponse(rows, 7, new List<long> { Key(StorageKeyType.CurseWords, 2) }));
             // The game clock stands in the middle of an hour, so that a run stays within it.
             CustomDate.timeShift = 0;
