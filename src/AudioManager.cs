@@ -6,4 +6,9 @@ public class AudioManager : Singleton<AudioManager>
     public void SetDiegeticReverb()
     {
     }
+
+    // The UI's one-shot sounds (the stand-in engine has no audio output).
+    public void UIPlayOneShot(UIOneShots oneShot)
+    {
+    }
 }

@@ -1,13 +1,35 @@
+using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// A screen of the game's UI; ScreensManager opens and closes it.
+/// A screen of the game's UI; ScreensManager opens it in a bundle of screens (MMABundleScreens) and closes it.
 /// </summary>
 public class MMAScreen : MonoBehaviour
 {
     public delegate void ScreenDelegate(MMAScreen screen);
 
     public MMAScreen_Type ScreenType;
+    public int ScreenN;
+    public List<UIScrollView> ScreenScrolls = new List<UIScrollView>();
+    public Action customCrossButtonAction;
+
+    public TweenPosition ShowAnimationTweener { get; set; }
+    public TweenPosition HideAnimationTweener { get; set; }
+    public MMABundleScreens BundleScreens { get; private set; }
+    public bool Culled { get; private set; }
+
+    public event ScreenDelegate OnScreenOpened;
+    public event ScreenDelegate OnScreenClosed;
+
+    private ScreenDelegate bundleOpened, bundleHidden;
+
+    public void SetBundle(MMABundleScreens bundle, ScreenDelegate opened, ScreenDelegate hidden)
+    {
+        BundleScreens = bundle;
+        bundleOpened = opened;
+        bundleHidden = hidden;
+    }
 
     public virtual void Init()
     {
@@ -16,11 +38,64 @@ public class MMAScreen : MonoBehaviour
     public virtual void Open(bool shouldAnimate = true)
     {
         gameObject.SetActive(true);
+        RequestResources();
+        RefreshScreen();
+        if (bundleOpened != null) bundleOpened(this);
+        if (OnScreenOpened != null) OnScreenOpened(this);
     }
 
     public virtual void Close()
     {
         gameObject.SetActive(false);
+        if (bundleHidden != null) bundleHidden(this);
+        if (OnScreenClosed != null) OnScreenClosed(this);
+    }
+
+    // Shown again when the player comes back to its bundle.
+    public virtual void ReturnTo(bool shouldAnimate = true)
+    {
+        gameObject.SetActive(true);
+        RefreshScreen();
+    }
+
+    // Back: to the bundle opened before this one.
+    public virtual void OnBack()
+    {
+        Singleton<ScreensManager>.Instance.OpenPreviousBundleScreen(true);
+    }
+
+    public virtual void RefreshScreen()
+    {
+    }
+
+    // A screen with resources to load (fighter icons) asks for them here and is told in OnResoursesLoaded.
+    public virtual void RequestResources()
+    {
+    }
+
+    public virtual void OnResoursesLoaded()
+    {
+    }
+
+    // Swiping shows the screen and its neighbours and culls the rest of the bundle.
+    public virtual void CullShow()
+    {
+        Culled = false;
+        GetComponent<UIPanel>().alpha = 1f;
+    }
+
+    public virtual void CullHide()
+    {
+        Culled = true;
+        GetComponent<UIPanel>().alpha = 0f;
+    }
+
+    public virtual void SlideDone()
+    {
+    }
+
+    protected virtual void OnDestroy()
+    {
     }
 }
 
@@ -57,6 +132,7 @@ public enum MMAScreen_Type
     Fighter_Skills,
     Fighter_Tactics,
     Fighter_Talents,
+    Manager_Index,
     Manager_Achievements,
     Manager_HighScore_Index,
     Manager_HighScore_TopFighter,
@@ -65,6 +141,7 @@ public enum MMAScreen_Type
     Shop_Item_StaffInfo,
     Shop_TrainerCategories,
     Shop_Trainers,
+    Social_Index,
     Social_Chat,
     Social_CommunityNews,
     Social_Friends,

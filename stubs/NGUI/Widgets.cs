@@ -29,6 +29,7 @@ public class UIRect : MonoBehaviour
     public float alpha = 1f;
 
     public void SetAnchor(Transform target) { }
+    public void SetAnchor(GameObject target, int left = 0, int bottom = 0, int right = 0, int top = 0) { }
     public void ResetAndUpdateAnchors() { }
 }
 
@@ -41,8 +42,15 @@ public class UIWidget : UIRect
     public void MakePixelPerfect() { }
 }
 
-public class UIPanel : UIRect { public int depth; }
-public class UIRoot : MonoBehaviour { }
+public class UIPanel : UIRect
+{
+    public int depth;
+    public Vector4 baseClipRegion;
+}
+
+public class UIAtlas : MonoBehaviour { }
+
+public class UIRoot : MonoBehaviour { public int manualWidth = 720, manualHeight = 1280; }
 
 public class UILabel : UIWidget
 {
@@ -140,10 +148,17 @@ public class UIScrollView : MonoBehaviour
     public event Action onStoppedMoving;
     public UIPanel panel { get { return GetComponent<UIPanel>(); } }
 
-    public void Press(bool pressed) { if (!pressed) onStoppedMoving?.Invoke(); }
+    // Let go: a page centering on this object recenters, then the view stops.
+    public void Press(bool pressed)
+    {
+        if (pressed) return;
+        if (gameObject.components.OfType<UICenterOnChild>().FirstOrDefault() is UICenterOnChild center) center.Recenter();
+        onStoppedMoving?.Invoke();
+    }
     public void Drag() { }
     public void ResetLastPosition() { }
-    public void ResetPosition() { }
+    public void ResetPosition() { transform.localPosition = Vector3.zero; }
+    public void MoveRelative(Vector3 relative) { transform.localPosition = transform.localPosition + relative; }
 }
 
 public class UIDragScrollView : MonoBehaviour { }
@@ -155,8 +170,24 @@ public class UICenterOnChild : MonoBehaviour
     public event Action onFinished;
     public float nextPageThreshold, springStrength;
 
+    GameObject centered;
+
+    // The page next to the centered one when the touch moved farther than nextPageThreshold (left: next), else the same page.
+    // Pages are the children that are UI rects (screens, widgets), in their order.
+    public void Recenter()
+    {
+        var pages = transform.Cast<Transform>().Where(t => t.gameObject.activeSelf && t.gameObject.components.OfType<UIRect>().Any()).ToList();
+        if (pages.Count == 0) return;
+        int index = Math.Max(0, pages.FindIndex(t => t.gameObject == centered));
+        float delta = UICamera.currentTouch.totalDelta.x;
+        if (delta < -nextPageThreshold) index++;
+        else if (delta > nextPageThreshold) index--;
+        CenterOn(pages[Math.Min(Math.Max(index, 0), pages.Count - 1)]);
+    }
+
     public void CenterOn(Transform target)
     {
+        centered = target.gameObject;
         onCenter?.Invoke(target.gameObject);
         onFinished?.Invoke();
     }

@@ -115,10 +115,18 @@ namespace UnityEngine
     public static class Resources
     {
         // There are no assets here: each load gives a blank placeholder (a GameObject prefab unless asked otherwise).
+        // Host API: the component that the project's prefab at a path holds (there are no prefab files here).
+        public static readonly Dictionary<string, Type> PrefabComponents = new Dictionary<string, Type>();
+
         public static Object Load(string path) { return Load<GameObject>(path); }
         public static T Load<T>(string path) where T : Object
         {
-            if (typeof(T) == typeof(GameObject)) return (T)(Object)new GameObject(Path.GetFileName(path)) { isAsset = true };
+            if (typeof(T) == typeof(GameObject))
+            {
+                var prefab = new GameObject(Path.GetFileName(path)) { isAsset = true };
+                if (PrefabComponents.TryGetValue(path, out var component)) prefab.AddComponent(component);
+                return (T)(Object)prefab;
+            }
             var blank = (T)EngineHost.Blank(typeof(T), path, null);
             if (blank != null) blank.name = path;
             return blank;

@@ -19,6 +19,12 @@ namespace UnityEngine
         public override string ToString() { return "(" + x + ", " + y + ")"; }
     }
 
+    public struct Vector2Int
+    {
+        public int x, y;
+        public Vector2Int(int x, int y) { this.x = x; this.y = y; }
+    }
+
     public struct Vector3
     {
         public float x, y, z;

@@ -1,0 +1,108 @@
+using System;
+using System.Collections.Generic;
+using Common.Enums;
+using UnityEngine;
+
+/// <summary>
+/// A screen with a long list (highscores, histories, trainers): GetData pages the rows in, a page at a time,
+/// as the list is scrolled to its end; an empty page ends the list.
+/// </summary>
+public class InfiniteGridScreen : MMAScreen
+{
+    [SerializeField]
+    protected LoopScrollViewManager scrollViewManager;
+
+    protected int getDataCount = 20;
+    protected bool gotAllTheData;
+    protected bool isInited;
+    protected bool isAlive = true;
+    private bool waitingForData;
+
+    public bool ShowingNavigation { get; private set; }
+    public short[] NavItemIDS { get; private set; }
+    public QuestAction QuestAction { get; private set; }
+
+    // The number of rows there are, when the screen knows it.
+    protected virtual int ScrollDataCount
+    {
+        get { return int.MaxValue; }
+    }
+
+    public override void Init()
+    {
+        InitScroll();
+        isInited = true;
+        ResetData();
+    }
+
+    protected void InitScroll()
+    {
+        scrollViewManager.onCellCreated = TableCellCreated;
+        scrollViewManager.onScrolledToEnd = NextPage;
+    }
+
+    protected void ResetData(bool resetPosition = false)
+    {
+        gotAllTheData = false;
+        waitingForData = false;
+        scrollViewManager.Clear();
+        if (resetPosition)
+        {
+            scrollViewManager.mScrollView.ResetPosition();
+        }
+        GetData(0, GetDataMaxIndex(getDataCount), TableDataReceived);
+    }
+
+    protected int GetDataMaxIndex(int count)
+    {
+        return Mathf.Min(count, ScrollDataCount);
+    }
+
+    private void NextPage()
+    {
+        int count = Mathf.Min(getDataCount, ScrollDataCount - scrollViewManager.itemDatas.Count);
+        if (!gotAllTheData && !waitingForData && count > 0)
+        {
+            GetData(scrollViewManager.itemDatas.Count, count, TableDataReceived);
+        }
+    }
+
+    public virtual void GetData(int startPlace, int count, Action<List<object>> receivedCallback)
+    {
+        waitingForData = true;
+    }
+
+    protected void TableDataReceived(List<object> data)
+    {
+        waitingForData = false;
+        scrollViewManager.AddData(data);
+        gotAllTheData = data.Count == 0 || scrollViewManager.itemDatas.Count >= ScrollDataCount;
+    }
+
+    protected virtual void TableCellCreated(GameObject theObject)
+    {
+    }
+
+    // Quest navigation: the rows with these ids are the ones to tap for the quest's action.
+    public virtual void ShowNavigation(MMAScreen_Type nextScreenType, QuestAction questAction, short[] ids, bool shouldHighlight = true)
+    {
+        ShowingNavigation = true;
+        QuestAction = questAction;
+        NavItemIDS = ids;
+    }
+
+    public virtual void HideNavigations(bool stopShowing)
+    {
+        if (stopShowing)
+        {
+            ShowingNavigation = false;
+            NavItemIDS = null;
+        }
+    }
+
+    protected override void OnDestroy()
+    {
+        isAlive = false;
+        base.OnDestroy();
+    }
+}

@@ -1,0 +1,53 @@
+using System.Collections.Generic;
+using Common.Operations.DataTransferObjects;
+using Common.Types;
+using UnityEngine;
+
+/// <summary>
+/// A list of items with their counts (a cost, a reward): one label per item under its grid.
+/// </summary>
+public class MultiCurrencyDisplay : MonoBehaviour
+{
+    [SerializeField]
+    private UIGrid grid;
+
+    [SerializeField]
+    private UILabel itemLabel;
+
+    public void Init(ItemIdCount[] items)
+    {
+        List<KeyValuePair<short, int>> counts = new List<KeyValuePair<short, int>>();
+        foreach (ItemIdCount item in items)
+        {
+            counts.Add(new KeyValuePair<short, int>(item.ItemId, item.Count));
+        }
+        Show(counts);
+    }
+
+    public void Init(List<CountableItemDTO> items)
+    {
+        List<KeyValuePair<short, int>> counts = new List<KeyValuePair<short, int>>();
+        foreach (CountableItemDTO item in items)
+        {
+            counts.Add(new KeyValuePair<short, int>(item.BaseItemId, item.Count));
+        }
+        Show(counts);
+    }
+
+    private void Show(List<KeyValuePair<short, int>> counts)
+    {
+        foreach (Transform child in grid.transform)
+        {
+            Destroy(child.gameObject);
+        }
+        itemLabel.gameObject.SetActive(false);
+        foreach (KeyValuePair<short, int> count in counts)
+        {
+            GameObject row = NGUITools.AddChild(grid.gameObject, itemLabel.gameObject);
+            row.name = count.Key.ToString();
+            row.SetActive(true);
+            row.GetComponent<UILabel>().text = count.Value.ToString();
+        }
+        grid.Reposition();
+    }
+}
