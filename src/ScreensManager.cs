@@ -59,6 +59,18 @@ public class ScreensManager : Singleton<ScreensManager>
         { MMAScreen_Type.Social_Maintenance, "MaintenanceScreen" }
     };
 
+    // The screens each screen's buttons lead to, from the main screen (the graph that navigation by path follows).
+    private static readonly Dictionary<MMAScreen_Type, MMAScreen_Type[]> screenBranches = new Dictionary<MMAScreen_Type, MMAScreen_Type[]>
+    {
+        { MMAScreen_Type.Main, new[] { MMAScreen_Type.Manager_Index, MMAScreen_Type.Social_Index } },
+        { MMAScreen_Type.Manager_Index, new[] { MMAScreen_Type.NotReady, MMAScreen_Type.Manager_HighScore_Index, MMAScreen_Type.Shop_TrainerCategories, MMAScreen_Type.Manager_Achievements } },
+        { MMAScreen_Type.Manager_HighScore_Index, new[] { MMAScreen_Type.Manager_HighScore_TopFighter, MMAScreen_Type.Manager_HighScore_TopManager } },
+        { MMAScreen_Type.Manager_HighScore_TopManager, new[] { MMAScreen_Type.Manager_HighScore_TopGym } },
+        { MMAScreen_Type.Social_Index, new[] { MMAScreen_Type.Social_CommunityNews, MMAScreen_Type.Social_Friends, MMAScreen_Type.Social_Chat } }
+    };
+
+    private ScreenGraph screenGraph;
+
     private readonly List<MMABundleScreens> bundles = new List<MMABundleScreens>();
 
     public event MMAScreen.ScreenDelegate OnScreenOpened;
@@ -97,6 +109,47 @@ public class ScreensManager : Singleton<ScreensManager>
         {
             Resources.PrefabComponents[NavigationPanelPrefix + panelType] = FindClass(panelType.ToString(), typeof(NavigationPanel));
         }
+    }
+
+    public ScreenGraph ScreenGraph
+    {
+        get
+        {
+            if (screenGraph == null)
+            {
+                screenGraph = new ScreenGraph(MMAScreen_Type.Main);
+                AddBranches(screenGraph.RootScreenNode, new HashSet<MMAScreen_Type>());
+            }
+            return screenGraph;
+        }
+    }
+
+    private static void AddBranches(ScreenGraphNode node, HashSet<MMAScreen_Type> onPath)
+    {
+        MMAScreen_Type[] targets;
+        if (!onPath.Add(node.screenType) || !screenBranches.TryGetValue(node.screenType, out targets)) return;
+        foreach (MMAScreen_Type target in targets)
+        {
+            ScreenGraphNode targetNode = new ScreenGraphNode(target);
+            node.ScreenNavigateBranches.Add(new ScreenNavigateBranch(targetNode));
+            AddBranches(targetNode, new HashSet<MMAScreen_Type>(onPath));
+        }
+    }
+
+    // Opens the screens on the graph's path from the main screen to the screen type, each kept to come back to.
+    public MMAScreen OpenByPath(MMAScreen_Type screenType)
+    {
+        List<ScreenGraphNode> path = ScreenGraph.GetPathFromRootNode(screenType).ToList();
+        if (path.Count == 0)
+        {
+            return OpenNewBundleScreen(screenType, true, false, true);
+        }
+        OpenMainScreen();
+        foreach (ScreenGraphNode node in path.Skip(1))
+        {
+            OpenNewBundleScreen(node.screenType, true, false, true);
+        }
+        return CurrentScreen;
     }
 
     private static Type FindClass(string className, Type baseType)
