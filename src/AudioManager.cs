@@ -32,4 +32,9 @@ public class AudioManager : Singleton<AudioManager>
     {
         PlayerPrefs.SetInt(SFXMutedKey, playerPrefsIsSFXMuted != 0 ? 0 : 1);
     }
+
+    // The UI's one-shot sounds (the stand-in engine has no audio output).
+    public void UIPlayOneShot(UIOneShots oneShot)
+    {
+    }
 }
