@@ -40,7 +40,10 @@ namespace Zadzen.Operations.Types
             {
                 return null;
             }
-            T dto = (T)Activator.CreateInstance(typeof(T), true);
+            // A DTO made only from arguments (most requests) is read back without running a constructor.
+            T dto = typeof(T).GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+                ? (T)Activator.CreateInstance(typeof(T), true)
+                : (T)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(typeof(T));
             foreach (KeyValuePair<DataMember, PropertyInfo> member in MembersOf(typeof(T)))
             {
                 object value;
