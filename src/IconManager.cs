@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Assets.Scripts.User;
+using Common.Operations.DataTransferObjects;
 
 /// <summary>
 /// Fighter portraits: the fighters whose faces are made ahead, so that screens show them at once.
@@ -8,5 +9,48 @@ public class IconManager : Singleton<IconManager>
 {
     public void PreloadFightersFromList(Dictionary<long, FighterInfo> fighters, bool reload = false)
     {
+        Preloaded();
+    }
+
+    private readonly Queue<ICanLoadResources> requests = new Queue<ICanLoadResources>();
+    private ICanLoadResources loading;
+    private bool loaded;
+
+    /// <summary>
+    /// One requester after the other: asks it for the portraits it needs (RequestResources, which may wait for the
+    /// server) and, a frame after it has preloaded them, tells it they are ready (OnResoursesLoaded).
+    /// </summary>
+    public void QueueRequest(ICanLoadResources requester)
+    {
+        requests.Enqueue(requester);
+    }
+
+    public void PreloadFightersFromAppearanceDTOs(Dictionary<long, FighterAppearanceDTO> appearances)
+    {
+        Preloaded();
+    }
+
+    private void Preloaded()
+    {
+        loaded = loading != null;
+    }
+
+    private void Update()
+    {
+        if (loading != null && loaded)
+        {
+            ICanLoadResources done = loading;
+            loading = null;
+            if (!(done is UnityEngine.Object) || (UnityEngine.Object)done != null)
+            {
+                done.OnResoursesLoaded();
+            }
+        }
+        if (loading == null && requests.Count > 0)
+        {
+            loading = requests.Dequeue();
+            loaded = false;
+            loading.RequestResources();
+        }
     }
 }

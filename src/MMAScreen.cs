@@ -5,7 +5,7 @@ using UnityEngine;
 /// <summary>
 /// A screen of the game's UI; ScreensManager opens it in a bundle of screens (MMABundleScreens) and closes it.
 /// </summary>
-public class MMAScreen : MonoBehaviour
+public class MMAScreen : MonoBehaviour, ICanLoadResources
 {
     public delegate void ScreenDelegate(MMAScreen screen);
 

@@ -24,7 +24,7 @@ public class MultiCurrencyDisplay : MonoBehaviour
         Show(counts);
     }
 
-    public void Init(List<CountableItemDTO> items)
+    public void Init(IEnumerable<CountableItemDTO> items)
     {
         List<KeyValuePair<short, int>> counts = new List<KeyValuePair<short, int>>();
         foreach (CountableItemDTO item in items)

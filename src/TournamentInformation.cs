@@ -92,7 +92,7 @@ public class TournamentInformation : MMAScreen {
                     OnBack();
 
                     TournamentTreeView treeview = (TournamentTreeView)Singleton<ScreensManager>.Instance.OpenNewBundleScreen(MMAScreen_Type.Fight_Tournament_TreeView, true, true, true, true);
-                    treeview.Init(response.GetTournament(), false);
+                    treeview.Init(response.GetTournament(), false, 0);
                 }, false);
             }, 
                 request,
