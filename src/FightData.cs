@@ -46,7 +46,7 @@ public class FightData {
         get {
             if (totalFightTime == 0) {
                 foreach (var fightRound in FightRounds) {
-                    totalFightTime = fightRound.FightLengthSeconds;
+                    totalFightTime += fightRound.FightLengthSeconds;
                 }
             }
             return totalFightTime;

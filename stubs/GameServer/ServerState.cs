@@ -25,6 +25,12 @@ namespace GameServerStandIn
         // Grid key (StorageKeyType) -> row id -> the row's column values.
         public Dictionary<byte, Dictionary<long, JArray>> Storage = new Dictionary<byte, Dictionary<long, JArray>>();
         public JArray News = new JArray();
+        // Fights: other managers' fighters (opponents, friends' and campaign fighters), the user's friends, fights fought.
+        public List<FighterState> OtherFighters = new List<FighterState>();
+        public List<FriendState> Friends = new List<FriendState>();
+        public List<FightState> Fights = new List<FightState>();
+        // The opponent last found for each of the user's fighters.
+        [JsonIgnore] public Dictionary<long, long> FoundOpponents = new Dictionary<long, long>();
         [JsonIgnore] public List<string> UploadedLogs = new List<string>();
         // The secret of the last authentication; UserInfo must name it.
         [JsonIgnore] public string Secret;
@@ -67,6 +73,8 @@ namespace GameServerStandIn
         public byte Nationality;
         // The client's own data (ClientData[0]: the tutorial step reached).
         public byte[] ClientData;
+        // Countable items (BaseItemId -> count): fight rewards, prices paid.
+        public Dictionary<short, int> Items = new Dictionary<short, int>();
     }
 
     public class GymState
@@ -80,6 +88,48 @@ namespace GameServerStandIn
     {
         public long Id;
         public bool IsRecruited;
+        // Fights: the owner (0: the user), the person, fight stats, record and trophies, tactics (discipline -> value).
+        public long OwnerId;
+        public string FirstName;
+        public string LastName;
+        public int Age;
+        public int Weight;
+        public int Height;
+        public int MaxHealth;
+        public int MaxEnergy;
+        public int Skills;
+        public string Association;
+        public int Wins;
+        public int Losses;
+        public int Draws;
+        public int KOWins;
+        public int PointsWins;
+        public int SubmissionWins;
+        public int Rank;
+        public byte CampaignTier;
+        public Dictionary<byte, byte> Tactics = new Dictionary<byte, byte>();
+    }
+
+    public class FriendState
+    {
+        public long UserId;
+        public string FirstName;
+        public string LastName;
+        public int Status;
+    }
+
+    public class FightState
+    {
+        public long Id;
+        public long RedId;
+        public long BlueId;
+        public byte Type;
+        public byte WinTypeId;
+        public byte Result;
+        public int Date;
+        // The whole fight (FightDTO parameters) and its rewards, kept for FightData.
+        [JsonIgnore] public Dictionary<byte, object> Fight;
+        [JsonIgnore] public List<KeyValuePair<short, int>> Rewards = new List<KeyValuePair<short, int>>();
     }
 
     public class GymItemState

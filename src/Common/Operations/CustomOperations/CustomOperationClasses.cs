@@ -17,7 +17,7 @@ namespace Common.Operations.CustomOperations
     public class HireGymTrainerOperation : BaseOperation { public HireGymTrainerOperation() : base((byte)CustomOperationCode.HireGymTrainer) { } }
     public class GetUserGymInfoOperation : BaseOperation<GetUserGymInfoRequest, GetUserGymInfoResponse> { public GetUserGymInfoOperation() : base((byte)CustomOperationCode.GetUserGymInfo) { } }
     public class UserFightersOperation : BaseOperation<UserFightersRequest, UserFightersResponse> { public UserFightersOperation() : base((byte)CustomOperationCode.UserFighters) { } }
-    public class FighterAdditionalOperation : BaseOperation { public FighterAdditionalOperation() : base((byte)CustomOperationCode.FighterAdditional) { } }
+    public class FighterAdditionalOperation : BaseOperation<FighterAdditionalRequest, FighterAdditionalResponse> { public FighterAdditionalOperation() : base((byte)CustomOperationCode.FighterAdditional) { } }
     public class GetGymItemsOperation : BaseOperation { public GetGymItemsOperation() : base((byte)CustomOperationCode.GetGymItems) { } }
     public class GetGymMembersOperation : BaseOperation { public GetGymMembersOperation() : base((byte)CustomOperationCode.GetGymMembers) { } }
     public class FighterRemoveOperation : BaseOperation { public FighterRemoveOperation() : base((byte)CustomOperationCode.FighterRemove) { } }
