@@ -68,4 +68,16 @@ public class UserInfo
     {
         ManagerName = managerName;
     }
+
+    /// <summary>Whether the user holds at least the price's count of its item.</summary>
+    public bool CanBuy(Common.Types.ItemIdCount price)
+    {
+        return Item(price.ItemId).Count >= price.Count;
+    }
+
+    /// <summary>The user's count of a countable item (a currency) by its id.</summary>
+    public CountableItem GetItem(short id)
+    {
+        return Item(id);
+    }
 }

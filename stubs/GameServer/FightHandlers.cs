@@ -1,4 +1,4 @@
-// Stand-in for the game's server: fights. Opponents are found among other managers' fighters; a fight is computed
+// Stand-in for the game's server: fights. Opponents are found among other managers' fighters (Managers); a fight is computed
 // step by step from the two fighters' data and the moves of the storage grids (SituationGSI, MoveGSI), judged per
 // round, and kept with its rewards so that FightData answers it again by id.
 using System;
@@ -32,8 +32,8 @@ namespace GameServerStandIn
             table[CustomOperationCode.CampaignFight] = CampaignFight;
             table[CustomOperationCode.FightData] = FightData;
             table[CustomOperationCode.FightHistory] = FightHistory;
-            table[CustomOperationCode.Friends] = (p, s) => Handlers.Ok(new FriendsResponse(s.Friends.Select(f =>
-                new FriendRelationDTO(new UserSimpleDTO(f.UserId, f.FirstName, f.LastName), (FriendStatusType)f.Status))));
+            table[CustomOperationCode.Friends] = (p, s) => Handlers.Ok(new FriendsResponse(s.Friends.Join(s.Managers, f => f.UserId, m => m.Id, (f, m) =>
+                new FriendRelationDTO(new UserSimpleDTO(m.Id, First(m.Name), Last(m.Name)), (FriendStatusType)f.Status))));
             table[CustomOperationCode.FriendsFighters] = FriendsFighters;
         }
 
@@ -41,16 +41,37 @@ namespace GameServerStandIn
         {
             return new FighterSimpleDTO(f.Id, f.IsRecruited)
             {
-                Info = new FighterInfoDTO { FirstName = f.FirstName, LastName = f.LastName, Age = f.Age, Weight = f.Weight, Height = f.Height }.ToDictionary(),
-                MaxHealth = f.MaxHealth, MaxEnergy = f.MaxEnergy, Skills = f.Skills, Association = f.Association,
+                Info = new FighterInfoDTO { FirstName = First(f.Name), LastName = Last(f.Name), Age = f.Age, Weight = f.Weight, Height = f.Height }.ToDictionary(),
+                MaxHealth = f.MaxHealth, MaxEnergy = f.MaxEnergy, Skills = SkillPoints(f), Association = f.Association,
                 WinsCount = f.Wins, LossesCount = f.Losses, DrawsCount = f.Draws,
                 KOWinsCount = f.KOWins, PointsWinsCount = f.PointsWins, SubmissionsWinsCount = f.SubmissionWins
             };
         }
 
+        private static string First(string name)
+        {
+            return (name ?? "").Split(' ')[0];
+        }
+
+        private static string Last(string name)
+        {
+            return (name ?? "").Substring(First(name).Length).Trim();
+        }
+
+        private static int SkillPoints(FighterState f)
+        {
+            return f.Skills.Values.Sum(points => points);
+        }
+
         private static FighterState Fighter(ServerState state, long id)
         {
-            return state.Fighters.Concat(state.OtherFighters).FirstOrDefault(f => f.Id == id);
+            return state.Fighters.Concat(state.CampaignFighters).Concat(state.Managers.SelectMany(m => m.Fighters)).FirstOrDefault(f => f.Id == id);
+        }
+
+        // The manager who owns a fighter (null: the user, or a campaign fighter).
+        private static ManagerState Owner(ServerState state, long fighterId)
+        {
+            return state.Managers.FirstOrDefault(m => m.Fighters.Any(f => f.Id == fighterId));
         }
 
         private static FighterState OwnFighter(ServerState state, long id)
@@ -98,10 +119,10 @@ namespace GameServerStandIn
             }
             long last;
             state.FoundOpponents.TryGetValue(fighter.Id, out last);
-            var opponent = state.OtherFighters
-                .Where(f => f.CampaignTier == 0 && f.Id != last)
+            var opponent = state.Managers.SelectMany(m => m.Fighters)
+                .Where(f => f.Id != last)
                 .Where(f => request.WeightMode != 1 || Math.Abs(f.Weight - fighter.Weight) <= 5)
-                .OrderBy(f => Math.Abs(f.Skills - fighter.Skills)).FirstOrDefault();
+                .OrderBy(f => Math.Abs(SkillPoints(f) - SkillPoints(fighter))).FirstOrDefault();
             if (opponent == null)
             {
                 return Handlers.Error(code, "No opponent for " + fighter.Id);
@@ -126,7 +147,7 @@ namespace GameServerStandIn
             var request = parameters.ToDTO<FriendsFightersRequest>();
             var friends = state.Friends.Where(f => f.Status == (int)FriendStatusType.Accepted).Select(f => f.UserId);
             var users = request.UserIds == null ? friends : request.UserIds.Intersect(friends);
-            return Handlers.Ok(new FriendsFightersResponse(state.OtherFighters.Where(f => users.Contains(f.OwnerId)).Select(ToDTO)));
+            return Handlers.Ok(new FriendsFightersResponse(state.Managers.Where(m => users.Contains(m.Id)).SelectMany(m => m.Fighters).Select(ToDTO)));
         }
 
         // The fighter's fights, newest first, Skip/Take paged.
@@ -138,9 +159,8 @@ namespace GameServerStandIn
             return Handlers.Ok(new FightHistoryResponse(fights.Select(f =>
             {
                 FighterState red = Fighter(state, f.RedId), blue = Fighter(state, f.BlueId);
-                var opponent = f.RedId == request.FighterId ? blue : red;
-                var manager = opponent == null || opponent.OwnerId == 0 ? state.User.Name
-                    : state.Friends.Where(u => u.UserId == opponent.OwnerId).Select(u => u.FirstName + " " + u.LastName).FirstOrDefault();
+                var owner = Owner(state, f.RedId == request.FighterId ? f.BlueId : f.RedId);
+                var manager = owner == null ? null : owner.Name;
                 return new FightHistoryDTO(f.Id, f.RedId, f.BlueId, f.WinTypeId, (FightResult)f.Result, f.Date, f.Type,
                     Name(red), Name(blue), manager, f.Fight != null);
             })));
@@ -148,7 +168,7 @@ namespace GameServerStandIn
 
         private static string Name(FighterState f)
         {
-            return f == null ? "" : f.FirstName + " " + f.LastName;
+            return f == null ? "" : f.Name;
         }
 
         private static OperationResponse FightData(Dictionary<byte, object> parameters, ServerState state)
@@ -168,7 +188,7 @@ namespace GameServerStandIn
             var request = parameters.ToDTO<FightRequest>();
             FighterState red = OwnFighter(state, request.FighterId), blue = Fighter(state, request.OpponentId);
             var row = Row(state, StorageKeyType.QuickFight, request.DificultyId);
-            if (red == null || blue == null || blue.OwnerId == 0 || row == null)
+            if (red == null || blue == null || Owner(state, blue.Id) == null || row == null)
             {
                 return Handlers.Error(CustomErrorCode.FightFailed, "Bad fighters or difficulty");
             }
@@ -241,7 +261,7 @@ namespace GameServerStandIn
             var random = new Random((int)seed);
             var config = Row(state, StorageKeyType.Configs, (byte)ConfigTypes.round_max_time);
             float roundTime = config == null ? 30f : (float)config[0];
-            int[] power = { red.Skills + 10, blue.Skills + 10 };
+            int[] power = { SkillPoints(red) + 10, SkillPoints(blue) + 10 };
             float[] health = { red.MaxHealth, blue.MaxHealth };
             int[] energy = { red.MaxEnergy, blue.MaxEnergy };
             byte[] situation = { StartSituation, StartSituation };

@@ -25,8 +25,8 @@ namespace GameServerStandIn
         // Grid key (StorageKeyType) -> row id -> the row's column values.
         public Dictionary<byte, Dictionary<long, JArray>> Storage = new Dictionary<byte, Dictionary<long, JArray>>();
         public JArray News = new JArray();
-        // Fights: other managers' fighters (opponents, friends' and campaign fighters), the user's friends, fights fought.
-        public List<FighterState> OtherFighters = new List<FighterState>();
+        // Fights: campaign fighters, the user's friends (among the Managers), fights fought.
+        public List<FighterState> CampaignFighters = new List<FighterState>();
         public List<FriendState> Friends = new List<FriendState>();
         public List<FightState> Fights = new List<FightState>();
         // The opponent last found for each of the user's fighters.
@@ -34,6 +34,16 @@ namespace GameServerStandIn
         [JsonIgnore] public List<string> UploadedLogs = new List<string>();
         // The secret of the last authentication; UserInfo must name it.
         [JsonIgnore] public string Secret;
+        public List<TournamentState> Tournaments = new List<TournamentState>();
+        // Other managers, whose fighters fill a tournament's free places (AdminTournament AutoFill).
+        public List<ManagerState> Managers = new List<ManagerState>();
+        // Seconds from a full tournament to its first stage, and between its stages.
+        public int TournamentStartDelay = 600;
+        public int TournamentStagePeriod = 3600;
+        // Placement (1 = winner) -> the countable items (id, count) a Small tournament gives; Large and Grand give twice and thrice.
+        public Dictionary<short, int[][]> TournamentRewards = new Dictionary<short, int[][]>();
+        // Sends an event (code, parameters) to the connected user; set by the GameServer.
+        [JsonIgnore] public Action<byte, Dictionary<byte, object>> PushEvent = (code, parameters) => { };
 
         public static ServerState Load(string path)
         {
@@ -59,6 +69,7 @@ namespace GameServerStandIn
                 case JTokenType.Boolean: return token.Value<bool>();
                 case JTokenType.String: return token.Value<string>();
                 case JTokenType.Array: return token.Select(ToValue).ToArray();
+                case JTokenType.Object: return ((JObject)token).Properties().ToDictionary(p => long.Parse(p.Name), p => ToValue(p.Value));
                 case JTokenType.Null: return null;
             }
             throw new NotSupportedException("ServerData.json: no wire type for " + token.Type);
@@ -73,7 +84,9 @@ namespace GameServerStandIn
         public byte Nationality;
         // The client's own data (ClientData[0]: the tutorial step reached).
         public byte[] ClientData;
-        // Countable items (BaseItemId -> count): fight rewards, prices paid.
+        // Common.Enums.UserAuthorizationLevel: 0 Normal ... 3 Developer.
+        public byte AuthorizationLevel;
+        // Countable item id (currency) -> count.
         public Dictionary<short, int> Items = new Dictionary<short, int>();
     }
 
@@ -88,16 +101,14 @@ namespace GameServerStandIn
     {
         public long Id;
         public bool IsRecruited;
-        // Fights: the owner (0: the user), the person, fight stats, record and trophies, tactics (discipline -> value).
-        public long OwnerId;
-        public string FirstName;
-        public string LastName;
+        public string Name;
+        public Dictionary<byte, short> Skills = new Dictionary<byte, short>();
+        // Fights: the person (Name: first and last), fight stats, record and trophies, tactics (discipline -> value).
         public int Age;
         public int Weight;
         public int Height;
-        public int MaxHealth;
-        public int MaxEnergy;
-        public int Skills;
+        public int MaxHealth = 100;
+        public int MaxEnergy = 100;
         public string Association;
         public int Wins;
         public int Losses;
@@ -112,9 +123,8 @@ namespace GameServerStandIn
 
     public class FriendState
     {
+        // A manager's id; Status: FriendStatusType.
         public long UserId;
-        public string FirstName;
-        public string LastName;
         public int Status;
     }
 
@@ -159,5 +169,67 @@ namespace GameServerStandIn
     {
         public byte Day;
         public int NextRewardTime;
+    }
+
+    public class ManagerState
+    {
+        public long Id;
+        public string Name;
+        public string GymName;
+        public List<FighterState> Fighters = new List<FighterState>();
+    }
+
+    public class TournamentState
+    {
+        public long Id;
+        public byte State;
+        public byte Type;
+        public byte Tier;
+        public short CurrentStage;
+        public int? NextStagePeriod;
+        public short TotalStages;
+        public long? Winner;
+        public int Created;
+        public int Changed;
+        public List<BracketState> Brackets = new List<BracketState>();
+        public List<TeamState> Teams = new List<TeamState>();
+    }
+
+    public class BracketState
+    {
+        public long Id;
+        public short Stage;
+        public int Seed;
+        public byte TotalRounds;
+        public long? FirstFighterId, SecondFighterId;
+        public long? FirstManagerId, SecondManagerId;
+        public string FirstFighterName, SecondFighterName;
+        public string FirstManagerGymName, SecondManagerGymName;
+        public long? WinnerFighterId, WinnerManagerId;
+        public List<TournamentFightState> Fights = new List<TournamentFightState>();
+        public int Created;
+        public int Changed;
+        public int? Finished;
+    }
+
+    public class TournamentFightState
+    {
+        public long Id;
+        public long RedId;
+        public long BlueId;
+        public byte WinTypeId;
+        public byte FightResult;
+        public int Date;
+    }
+
+    /// <summary>A manager's entry in a tournament: its fighters and how far they came.</summary>
+    public class TeamState
+    {
+        public long ManagerId;
+        public long[] FighterIds;
+        public short Placement;
+        public short PlacementStage;
+        public bool IsEliminated;
+        public bool HasClaimedRewards;
     }
 }
