@@ -6,6 +6,7 @@ using CustomNetwork.Operations;
 using Common.Operations.DataTransferObjects;
 using System.Collections.Generic;
 using Zadzen.Operations.DataTransferObjects;
+using Zadzen.Operations.Types;
 
 public class ManagerProfile : MonoBehaviour {
 	[SerializeField]

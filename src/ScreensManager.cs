@@ -315,4 +315,10 @@ public class ScreensManager : Singleton<ScreensManager>
         }
         panel.Close(destroy);
     }
+
+    // As the settings' help button asks for it: the panel shows without animation here, so shouldAnimate changes nothing.
+    public NavigationPanel OpenNewNavigationPanel(MMANavigationPanel_Type panelType, bool forceNew, bool shouldAnimate)
+    {
+        return OpenNewNavigationPanel(panelType, forceNew);
+    }
 }

@@ -20,6 +20,8 @@ namespace Game.Tests
 
         public void Dispose()
         {
+            I2.Loc.LocalizationManager.CurrentLanguage = "English";
+            Facebook.Unity.FB.RefuseLogIn = false;
             PhotonNetwork.Disconnect();
             if (server.PhotonPort != 0) server.Stop();
             EngineHost.Reset();
@@ -44,6 +46,30 @@ namespace Game.Tests
             return screen != null && screen.ScreenType == MMAScreen_Type.Main && Singleton<LoadingManager>.Instance.DoneLoading.Value;
         }
 
+        private void Restart()
+        {
+            PhotonNetwork.Disconnect();
+            EngineHost.Reset();
+            StartToMainScreen();
+        }
+
+        private static MMASettingsScreen OpenSettings()
+        {
+            var settings = (MMASettingsScreen)Singleton<ScreensManager>.Instance.OpenNewBundleScreen(MMAScreen_Type.Settings_Settings);
+            EngineHost.RunFrames(2);
+            return settings;
+        }
+
+        private static MessagePopup Popup
+        {
+            get { return Field<MessagePopup>(Singleton<PopupSystem>.Instance, "messagePopup"); }
+        }
+
+        private static string PopupText()
+        {
+            return Popup.gameObject.activeSelf ? Text(Popup, "textLabel") : null;
+        }
+
         /// <summary>The widget a screen filled, read back from its (private) serialized field.</summary>
         private static T Field<T>(object owner, string name)
         {
@@ -58,6 +84,86 @@ namespace Game.Tests
         private static string Text(object owner, string label)
         {
             return Field<UILabel>(owner, label).text;
+        }
+
+        [Fact]
+        public void QualitySliderShowsTheSavedLevelAndANewLevelIsSavedAndAppliedOnClose()
+        {
+            server.Start();
+            PlayerPrefs.SetInt("QualitySettings", (int)QualitySettingLevels.MEDIUM);
+            StartToMainScreen();
+            Light light = Singleton<GymDesignManager>.Instance.CameraManager.GymLight;
+
+            MMASettingsScreen settings = OpenSettings();
+            UISlider slider = Field<UISlider>(settings, "qualitySlider");
+            Assert.Equal(0.5f, slider.value);
+            slider.value = 1f;
+            settings.OnQuality();
+            Singleton<ScreensManager>.Instance.OpenMainScreen();
+
+            Assert.Equal((int)QualitySettingLevels.HIGH, PlayerPrefs.GetInt("QualitySettings"));
+            Assert.Equal(60, Application.targetFrameRate);
+            Assert.Equal(LightShadows.Soft, light.shadows);
+            Assert.True(light.enabled);
+
+            settings = OpenSettings();
+            slider = Field<UISlider>(settings, "qualitySlider");
+            Assert.Equal(1f, slider.value);
+            slider.value = 0f;
+            settings.OnQuality();
+            Singleton<ScreensManager>.Instance.OpenMainScreen();
+
+            Assert.Equal(QualitySettingLevels.LOW, Singleton<GameManager>.Instance.currentQuality);
+            Assert.Equal(30, Application.targetFrameRate);
+            Assert.Equal(LightShadows.None, light.shadows);
+            Assert.False(light.enabled);
+        }
+
+        [Fact]
+        public void MusicAndSoundSwitchedOffStayOffAfterARestart()
+        {
+            StartToMainScreen();
+            MMASettingsScreen settings = OpenSettings();
+            Assert.Equal("On", Text(settings, "musicLabel"));
+            Assert.Equal("On", Text(settings, "sfxLabel"));
+
+            settings.OnMusic();
+            settings.OnSFX();
+            Assert.Equal("Off", Text(settings, "musicLabel"));
+            Assert.Equal("Off", Text(settings, "sfxLabel"));
+
+            Restart();
+            settings = OpenSettings();
+            Assert.Equal("Off", Text(settings, "musicLabel"));
+            Assert.Equal("Off", Text(settings, "sfxLabel"));
+            Assert.Equal(1, Singleton<AudioManager>.Instance.playerPrefsIsMusicMuted);
+
+            settings.OnMusic();
+            Assert.Equal("On", Text(settings, "musicLabel"));
+            Assert.Equal(0, Singleton<AudioManager>.Instance.playerPrefsIsMusicMuted);
+        }
+
+        [Fact]
+        public void NextLanguageAndAChosenLanguageChangeTheTexts()
+        {
+            StartToMainScreen();
+            MMASettingsScreen settings = OpenSettings();
+            Assert.Equal("English", Text(settings, "languageLabel"));
+
+            settings.LanguageClicked();
+            EngineHost.RunFrames(10);
+            Assert.Equal("Spanish", I2.Loc.LocalizationManager.CurrentLanguage);
+            Assert.Equal("Español", Text(settings, "languageLabel"));
+            Assert.Equal("Ajustes", I2.Loc.ScriptLocalization.Screens_Titles.settings);
+
+            settings = OpenSettings();
+            Assert.Equal("Sí", Text(settings, "musicLabel"));
+            DropDownGrid languages = Field<DropDownGrid>(settings, "languageDropdown");
+            languages.ToggleOpen();
+            Field<System.Collections.Generic.List<DropdownGridItem>>(languages, "gridElements").Single(item => item.GetValue().Value == "English").OnClick();
+            Assert.Equal("English", I2.Loc.LocalizationManager.CurrentLanguage);
+            Assert.Equal("English", PlayerPrefs.GetString("Language"));
+            Assert.Equal("English", Text(settings, "languageLabel"));
         }
 
         [Fact]
