@@ -793,8 +793,8 @@ public class LoadingManager : Singleton<LoadingManager>, ILinkLib.IRTBundleDownl
                 () =>
                 {
                     Singleton<GymDesignManager>.Instance.SpawnAllGymItems();
-                    this.doneLoadingCallback.Invoke();
                     this.DoneLoading.Value = true;
+                    this.doneLoadingCallback.Invoke();
                     this.currentLoading = LoadingManager.LoadingStep.doneLoading;
                     RegisterFunelLoadingEvent("loading_done", true);
                 });

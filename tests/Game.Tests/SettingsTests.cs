@@ -166,6 +166,106 @@ namespace Game.Tests
             Assert.Equal("English", Text(settings, "languageLabel"));
         }
 
+        private static string FacebookButton(MMASettingsScreen settings)
+        {
+            return Field<UISprite>(settings, "facebookButton").GetComponentInChildren<UILabel>().text;
+        }
+
+        /// <summary>Taps OK on the reload popup and runs the reload until the settings screen is open again.</summary>
+        private static MMASettingsScreen ConfirmReload()
+        {
+            Assert.True(EngineHost.RunUntil(() => PopupText() == "Reload the game?", 300));
+            Popup.OkBtnClicked();
+            Assert.True(EngineHost.RunUntil(() => !Singleton<LoadingManager>.Instance.DoneLoading.Value, 300));
+            Assert.True(EngineHost.RunUntil(() => Singleton<LoadingManager>.Instance.DoneLoading.Value && Singleton<ScreensManager>.Instance.CurrentScreen is MMASettingsScreen, 20000));
+            EngineHost.RunFrames(2);
+            return (MMASettingsScreen)Singleton<ScreensManager>.Instance.CurrentScreen;
+        }
+
+        [Fact]
+        public void FacebookConnectsTheGuestsProgressAndDisconnectLogsBackInAsGuest()
+        {
+            StartToMainScreen();
+            MMASettingsScreen settings = OpenSettings();
+            Assert.Equal("Disconnected", FacebookButton(settings));
+
+            settings.FacebookClicked();
+            settings = ConfirmReload();
+
+            Assert.Equal("Connected", FacebookButton(settings));
+            Assert.Equal(Common.Types.LoginInfoKind.Facebook, CredentialsManager.ActiveInfoKind);
+            Assert.Equal(server.State.User.Id, AccountState.User.Id);
+            Assert.Contains(Facebook.Unity.FB.UserId, server.State.User.Logins);
+
+            settings.FacebookClicked();
+            settings = ConfirmReload();
+
+            Assert.Equal("Disconnected", FacebookButton(settings));
+            Assert.Equal(Common.Types.LoginInfoKind.Guest, CredentialsManager.ActiveInfoKind);
+            Assert.Equal(server.State.User.Id, AccountState.User.Id);
+        }
+
+        [Fact]
+        public void FacebookOfAnotherAccountSwitchesToThatProgress()
+        {
+            ManagerState other = server.State.Managers[0];
+            other.Logins.Add("fb-" + SystemInfo.deviceUniqueIdentifier);
+            StartToMainScreen();
+            MMASettingsScreen settings = OpenSettings();
+
+            settings.FacebookClicked();
+            Assert.True(EngineHost.RunUntil(() => Singleton<ScreensManager>.Instance.CurrentScreen is ChooseProgressScreen, 300));
+            var choose = (ChooseProgressScreen)Singleton<ScreensManager>.Instance.CurrentScreen;
+            Assert.Equal("Anna Kowal", Text(choose, "managerNameLabel"));
+            choose.OnSwitchProgress();
+            Assert.True(EngineHost.RunUntil(() => !Singleton<LoadingManager>.Instance.DoneLoading.Value, 300));
+            Assert.True(EngineHost.RunUntil(() => Singleton<LoadingManager>.Instance.DoneLoading.Value && Singleton<ScreensManager>.Instance.CurrentScreen is MMASettingsScreen, 20000));
+            EngineHost.RunFrames(2);
+            settings = (MMASettingsScreen)Singleton<ScreensManager>.Instance.CurrentScreen;
+
+            Assert.Equal("Connected", FacebookButton(settings));
+            Assert.Equal(other.Id, AccountState.User.Id);
+            // The guest's device joins the progress switched to.
+            Assert.Equal(other.Id, server.State.AccountOf(SystemInfo.deviceUniqueIdentifier));
+        }
+
+        [Fact]
+        public void GameServiceOfAnotherAccountKeepsThisProgress()
+        {
+            ManagerState other = server.State.Managers[0];
+            string serviceId = "gs-" + SystemInfo.deviceUniqueIdentifier;
+            other.Logins.Add(serviceId);
+            StartToMainScreen();
+            MMASettingsScreen settings = OpenSettings();
+            Assert.Equal("Disconnected", Text(settings, "gamePlayButtonLabel"));
+
+            settings.OnServiceSignIn();
+            Assert.True(EngineHost.RunUntil(() => Singleton<ScreensManager>.Instance.CurrentScreen is ChooseProgressScreen, 300));
+            ((ChooseProgressScreen)Singleton<ScreensManager>.Instance.CurrentScreen).OnKeepProgress();
+            settings = ConfirmReload();
+
+            Assert.Equal("Connected", Text(settings, "gamePlayButtonLabel"));
+            Assert.Equal(server.State.User.Id, AccountState.User.Id);
+            Assert.Equal(server.State.User.Id, server.State.AccountOf(serviceId));
+        }
+
+        [Fact]
+        public void RefusedSignInLeavesTheGuestAsItWas()
+        {
+            StartToMainScreen();
+            MMASettingsScreen settings = OpenSettings();
+            Facebook.Unity.FB.RefuseLogIn = true;
+
+            settings.FacebookClicked();
+            EngineHost.RunFrames(10);
+
+            Assert.Equal("Could not connect to Facebook.", PopupText());
+            Assert.Equal("Disconnected", FacebookButton(settings));
+            Assert.Equal(Common.Types.LoginInfoKind.Guest, CredentialsManager.ActiveInfoKind);
+            Assert.False(Singleton<PopupSystem>.Instance.IsLoadingAnimationActive());
+            Assert.Empty(server.State.User.Logins);
+        }
+
         [Fact]
         public void FinancesListTheCashIncomePosts()
         {
