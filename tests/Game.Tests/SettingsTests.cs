@@ -267,6 +267,40 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void SettingsShowTheAccountAndVersionLinkTheDeviceClearIconsAndOpenHelp()
+        {
+            StartToMainScreen();
+            MMASettingsScreen settings = OpenSettings();
+            Assert.Equal(server.State.User.Id.ToString(), Text(settings, "idLabel"));
+            Assert.Equal("Manager", Text(settings, "userNameLabel"));
+            Assert.Equal(Common.Constants.VersionConstants.DisplayVersion, Text(settings, "versionLabel"));
+
+            settings.LinkClicked();
+            Assert.Single(settings.GetComponentsInChildren<Common.Utils.LinkDevice>());
+
+            string icons = Path.Combine(Application.persistentDataPath, "Icons");
+            Directory.CreateDirectory(icons);
+            settings.ClearIcons();
+            Assert.True(Directory.Exists(icons));
+            Popup.YesBtnClicked();
+            Assert.False(Directory.Exists(icons));
+
+            settings.OnHelp();
+            Assert.Equal(MMAScreen_Type.Help_HelpScreen, Singleton<ScreensManager>.Instance.CurrentScreen.ScreenType);
+        }
+
+        [Fact]
+        public void TestPurchaseAnswersUnpaid()
+        {
+            StartToMainScreen();
+            MMASettingsScreen settings = OpenSettings();
+
+            settings.OnTestPurchase();
+
+            Assert.Equal("PurchaseFailed", PopupText());
+        }
+
+        [Fact]
         public void FinancesListTheCashIncomePosts()
         {
             StartToMainScreen();
