@@ -300,6 +300,74 @@ namespace Game.Tests
             Assert.Equal("PurchaseFailed", PopupText());
         }
 
+        // The profile shows over a screen with a title bar (as the highscore lists have).
+        private static ManagerProfile OpenProfile(long userId)
+        {
+            Singleton<ScreensManager>.Instance.OpenNewNavigationPanel(MMANavigationPanel_Type.TitleWithCross);
+            ManagerProfile profile = NGUITools.AddChild(Singleton<LoadingManager>.Instance.uiRoot.gameObject).AddComponent<ManagerProfile>();
+            profile.Init(userId);
+            return profile;
+        }
+
+        [Fact]
+        public void ManagerProfileShowsThatManagersGymAndCareer()
+        {
+            StartToMainScreen();
+            ManagerState other = server.State.Managers[0];
+
+            ManagerProfile profile = OpenProfile(other.Id);
+            Assert.True(EngineHost.RunUntil(() => Text(profile, "managerNameLabel") != "", 300));
+
+            Assert.Equal(new[] { "Anna Kowal", "Northside MMA", "340", "(410)", "52000", "180", "36", other.Fighters.Count.ToString() },
+                new[] { "managerNameLabel", "gymNameLabel", "currentRankLabel", "bestRankLabel", "cashLabel", "prestigeLabel", "membersLabel", "fightersLabel" }.Select(label => Text(profile, label)));
+            Assert.Equal(Singleton<Assets.Common.Helpers.FighterHelper>.Instance.GetFlagSpriteName(other.Nationality), Field<UISprite>(profile, "flag").spriteName);
+            Assert.Equal("GymPreRenders_2", Field<UISprite>(profile, "gymType").spriteName);
+        }
+
+        [Fact]
+        public void VisitingAManagersGymLoadsItWithItsItems()
+        {
+            StartToMainScreen();
+            ManagerProfile profile = OpenProfile(server.State.Managers[0].Id);
+            Assert.True(EngineHost.RunUntil(() => Text(profile, "managerNameLabel") != "", 300));
+
+            profile.VisitPressed();
+            Assert.True(EngineHost.RunUntil(() => Singleton<ScreensManager>.Instance.CurrentScreen is GymVisitScreen, 300));
+
+            var visit = (GymVisitScreen)Singleton<ScreensManager>.Instance.CurrentScreen;
+            Assert.Equal("Anna Kowal", Text(visit, "managerNameLabel"));
+            Assert.Equal("Northside MMA", Text(visit, "gymNameLabel"));
+            GymType gym = Singleton<GymDesignManager>.Instance.CurrentGym;
+            Assert.Equal(new[] { 8001L }, gym.ItemsInGym);
+            Assert.True(profile == null);
+        }
+
+        [Fact]
+        public void FriendRequestIsSentToTheManager()
+        {
+            StartToMainScreen();
+            ManagerProfile profile = OpenProfile(server.State.Managers[0].Id);
+
+            profile.AddFriend();
+            Assert.True(EngineHost.RunUntil(() => PopupText() != null, 300));
+
+            Assert.Equal("Friend request sent.", PopupText());
+            Assert.Equal(new[] { server.State.Managers[0].Id }, server.State.FriendRequests);
+        }
+
+        [Fact]
+        public void UnknownManagerShowsTheErrorAndClosesTheProfile()
+        {
+            StartToMainScreen();
+            ManagerProfile profile = OpenProfile(999);
+            Assert.True(EngineHost.RunUntil(() => PopupText() != null, 300));
+
+            Assert.Equal("ManagerProfileInfoFailed", PopupText());
+            Popup.OkBtnClicked();
+            EngineHost.RunFrames(1);
+            Assert.True(profile == null);
+        }
+
         [Fact]
         public void FinancesListTheCashIncomePosts()
         {
