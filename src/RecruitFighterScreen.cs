@@ -18,6 +18,11 @@ public class RecruitFighterScreen : MMAScreen
 
     private Assets.Scripts.User.FighterInfo fighter;
 
+    public override void Init()
+    {
+        UpdateView();
+    }
+
     protected void UpdateView()
     {
         if (Singleton<GymManager>.Instance.Gym.AllFighters.Count == 0)
@@ -26,13 +31,13 @@ public class RecruitFighterScreen : MMAScreen
             {
                 Log.i("[RecruitFighterScreen] UpdateView succeded");
                 Singleton<GymManager>.Instance.Gym.RefreshFighters(response);
-                StartCoroutine(ScreenElementsManager.PopulateFighters(fightersGrid, fighterItem, Singleton<GymManager>.Instance.Gym.AllFighters, RecruitFighter));
+                StartCoroutine(ScreenElementsManager.PopulateFighters(fightersGrid, fighterItem, Singleton<GymManager>.Instance.Gym.AllFighters, RecruitFighter, null, null));
 
             }, new Common.Operations.RequestAndResponse.UserFightersRequest(), (errorCode)=> { OperationErrorHandler.SimpleMessageShowPopup(errorCode); }, null);
         }
         else
         {
-            StartCoroutine(ScreenElementsManager.PopulateFighters(fightersGrid, fighterItem, Singleton<GymManager>.Instance.Gym.AllFighters, RecruitFighter));
+            StartCoroutine(ScreenElementsManager.PopulateFighters(fightersGrid, fighterItem, Singleton<GymManager>.Instance.Gym.AllFighters, RecruitFighter, null, null));
         }
     }
 
@@ -45,6 +50,16 @@ public class RecruitFighterScreen : MMAScreen
     private void OnRecruitConfirmed()
     {
         Singleton<PopupSystem>.Instance.ShowLoadingAnimation();
+        CustomNetwork.Operations.FighterRecruitOp.SendRequest(response =>
+        {
+            Singleton<PopupSystem>.Instance.HideLoadingAnimation();
+            Singleton<GymManager>.Instance.Gym.RefreshFighters(response);
+            OnRecruitComplete(null);
+        }, new Common.Operations.RequestAndResponse.FighterRecruitRequest(fighter.ID), errorCode =>
+        {
+            Singleton<PopupSystem>.Instance.HideLoadingAnimation();
+            OnRecruitError(errorCode.ToString(), OperationErrorHandler.GetErrorMessage(errorCode));
+        });
     }
 
     private void OnRecruitComplete(LitJson.JsonData data)
