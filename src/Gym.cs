@@ -144,4 +144,66 @@ public class Gym
         GymBoughtItem item;
         return Items.TryGetValue(boughtId, out item) ? item : null;
     }
+
+    /// <summary>Loads a fighter's additional data (and its current simple data) from the server.</summary>
+    public void LoadSingleAdditionalDTO(FighterInfo fighter, System.Action onSuccess, System.Action<short> onFail)
+    {
+        CustomNetwork.Operations.OperationsRegistry.Instance.FighterAdditionalOp.SendRequest(response =>
+        {
+            fighter.fighterSimpleDTO = Zadzen.Operations.Types.DTOExt.ToDTO<FighterSimpleDTO>(response.Fighter);
+            fighter.fighterAdditionalDTO = Zadzen.Operations.Types.DTOExt.ToDTO<FighterAdditionalDTO>(response.Additional);
+            if (onSuccess != null) onSuccess();
+        }, new Common.Operations.RequestAndResponse.FighterAdditionalRequest(fighter.ID), code =>
+        {
+            if (onFail != null) onFail(code);
+        }, null);
+    }
+
+    /// <summary>Loads the additional data of those fighters that lack it; done once all have it, fail at the first error.</summary>
+    public void BatchLoadAdditionals(Dictionary<long, FighterInfo> fighters, System.Action onDone, System.Action<short> onFail)
+    {
+        var missing = fighters.Values.Where(f => f.fighterAdditionalDTO == null).ToList();
+        if (missing.Count == 0)
+        {
+            if (onDone != null) onDone();
+            return;
+        }
+        LoadSingleAdditionalDTO(missing[0], () => BatchLoadAdditionals(fighters, onDone, onFail), onFail);
+    }
+
+    /// <summary>A fighter with its additional data, by id: the gym's own, or as the server knows it.</summary>
+    public void CompleteFighterFromID(long fighterId, System.Action<FighterInfo> onDone, System.Action<short> onFail)
+    {
+        FighterInfo fighter;
+        if (!AllFighters.TryGetValue(fighterId, out fighter))
+        {
+            fighter = new FighterInfo(new FighterSimpleDTO(fighterId, false));
+        }
+        if (fighter.fighterAdditionalDTO != null)
+        {
+            if (onDone != null) onDone(fighter);
+            return;
+        }
+        LoadSingleAdditionalDTO(fighter, () => { if (onDone != null) onDone(fighter); }, onFail);
+    }
+
+    public FighterInfo GetOwnedFighter(long fighterId)
+    {
+        FighterInfo fighter;
+        return OwnedFighters.TryGetValue(fighterId, out fighter) ? fighter : null;
+    }
+
+    /// <summary>The opponent found for the next quick fight.</summary>
+    public FighterInfo FightersOpponent { get; private set; }
+
+    public void RefreshFightersOpponent(FighterInfo opponent)
+    {
+        FightersOpponent = opponent;
+    }
+
+    /// <summary>The highest tier among the gyms the user owns.</summary>
+    public byte HighestGymTier
+    {
+        get { return OwnedGyms.Select(g => Storage.GetGrid<GymTypeGSI>().Get(g).Tier).DefaultIfEmpty((byte)0).Max(); }
+    }
 }

@@ -14,7 +14,14 @@ namespace Assets.Scripts.User
             this.fighterSimpleDTO = fighterSimpleDTO;
         }
 
+        public FighterInfo(FighterSimpleDTO fighterSimpleDTO, FighterAdditionalDTO fighterAdditionalDTO) : this(fighterSimpleDTO)
+        {
+            this.fighterAdditionalDTO = fighterAdditionalDTO;
+        }
+
         public FighterSimpleDTO fighterSimpleDTO { get; set; }
+
+        public FighterAdditionalDTO fighterAdditionalDTO { get; set; }
 
         public long ID
         {
