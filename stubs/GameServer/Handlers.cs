@@ -33,6 +33,7 @@ namespace GameServerStandIn
             };
             // Each area's handlers register themselves here, one line each.
             TrainingHandlers.Register(table);
+            TournamentHandlers.Register(table);
             return table;
         }
 
@@ -77,7 +78,7 @@ namespace GameServerStandIn
             {
                 return Error(CustomErrorCode.InvalidAuthentication, "Not authenticated");
             }
-            return Ok(new UserInfoResponse(state.User.Id, state.User.Name, 0, null, new LoginInfoDTO[0], state.User.Nationality));
+            return Ok(new UserInfoResponse(state.User.Id, state.User.Name, state.User.AuthorizationLevel, null, new LoginInfoDTO[0], state.User.Nationality));
         }
 
         private static OperationResponse UpdateUserInfo(Dictionary<byte, object> parameters, ServerState state)

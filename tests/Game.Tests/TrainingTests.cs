@@ -48,7 +48,7 @@ namespace Game.Tests
                 MMAScreen screen = Singleton<ScreensManager>.Instance.CurrentScreen;
                 return screen != null && screen.ScreenType == MMAScreen_Type.Main;
             }, 20000));
-            foreach (var item in server.State.User.Items)
+            foreach (var item in server.State.User.CountableItems)
             {
                 AccountState.User.GetItem(item.Key).Count = item.Value;
             }
@@ -79,7 +79,7 @@ namespace Game.Tests
             Assert.False(Gym.Items[7001].InUse);
             Assert.Empty(Singleton<TrainingHelper>.Instance.Trainings);
             Assert.Empty(server.State.Trainings);
-            Assert.Equal(5000, AccountState.User.Gold.Count);
+            Assert.Equal(20000, AccountState.User.Gold.Count);
         }
 
         [Fact]
@@ -98,7 +98,7 @@ namespace Game.Tests
             Assert.True(RunUntilAnswered(done => TrainingCollectingFunctions.EarlyRecoverFighter(fighter, done)));
 
             Assert.Equal(0, AccountState.User.Tokens.Count);
-            Assert.Equal(0, server.State.User.Items[1001]);
+            Assert.Equal(0, server.State.User.CountableItems[1001]);
             Assert.Equal(14, fighter.Skills.Single(s => s.SkillId == 1).SkillPoints);
             Assert.False(fighter.IsTraining);
             Assert.False(Gym.HiredTrainersDetailed[1].IsTraining);
@@ -116,10 +116,10 @@ namespace Game.Tests
             Assert.True(fighter.IsResting);
             Assert.Contains(502L, server.State.RestingFighters);
 
-            AccountState.User.Gold.Count = 5000;
+            AccountState.User.Gold.Count = 20000;
             Assert.True(RunUntilAnswered(done => TrainingCollectingFunctions.EarlyRecoverFighter(fighter, done)));
             Assert.False(fighter.IsResting);
-            Assert.Equal(4500, AccountState.User.Gold.Count);
+            Assert.Equal(19500, AccountState.User.Gold.Count);
             Assert.Empty(server.State.RestingFighters);
         }
 
