@@ -29,7 +29,7 @@ namespace GameServerStandIn
                 { CustomOperationCode.BuyGym, BuyGym },
                 { CustomOperationCode.LoginBatch, LoginBatch },
                 { CustomOperationCode.Time, (p, s) => Ok(new TimeResponse(Now() - p.ToDTO<TimeRequest>().ClientTime)) },
-                { CustomOperationCode.UserFighters, (p, s) => Ok(new UserFightersResponse(s.Fighters.Select(f => new FighterSimpleDTO(f.Id, f.IsRecruited)))) }
+                { CustomOperationCode.UserFighters, (p, s) => Ok(new UserFightersResponse(s.Fighters.Select(f => f.ToDTO()))) }
             };
             // Each area's handlers register themselves here, one line each.
             TrainingHandlers.Register(table);
@@ -112,7 +112,7 @@ namespace GameServerStandIn
         private static OperationResponse LoginBatch(Dictionary<byte, object> parameters, ServerState state)
         {
             return Ok(new LoginBatchResponse(
-                state.Fighters.Select(f => new FighterSimpleDTO(f.Id, f.IsRecruited)),
+                state.Fighters.Select(f => f.ToDTO()),
                 state.GymItems.Select(i => new GymItemDTO(i.Id, i.StorageItemId)),
                 state.Trainers.Select(t => new GymTrainerDTO(t)),
                 state.Trainings.Select(t => new TrainingDTO(t.FighterId, t.StorageTrainingId, t.GymItemId, t.StorageTrainerId, t.Created)),

@@ -98,6 +98,14 @@ namespace GameServerStandIn
         public Dictionary<byte, short> Skills = new Dictionary<byte, short>();
         public string Name;
         public int Level;
+
+        // The fighter as the game gets it: id, recruited, and the person (first and last name) in Info.
+        public Common.Operations.DataTransferObjects.FighterSimpleDTO ToDTO()
+        {
+            string[] names = (Name ?? string.Empty).Split(new[] { ' ' }, 2);
+            var info = new Common.Operations.DataTransferObjects.FighterInfoDTO { FirstName = names[0], LastName = names.Length > 1 ? names[1] : string.Empty };
+            return new Common.Operations.DataTransferObjects.FighterSimpleDTO(Id, IsRecruited) { Info = Zadzen.Operations.Types.DTOExt.ToDictionary(info) };
+        }
     }
 
     public class GymItemState

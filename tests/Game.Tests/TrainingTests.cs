@@ -124,6 +124,41 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void StatusWidgetCountsDownToReadyToCollect()
+        {
+            // Trainer 1's training (40 minutes) has 20 seconds left.
+            server.State.Trainings[0].Created = CustomDate.Now - 2400 + 20;
+            StartGame();
+            TrainerStatusUpdateWidget widget = new GameObject("Trainer").AddComponent<TrainerStatusUpdateWidget>();
+            widget.Init(1);
+
+            EngineHost.RunFrames(2);
+            Assert.Equal(StatusUpdateWidgetBase.Status.TRAININGLEFT, widget.GetStatus());
+            Assert.Matches("^1?[0-9]s$", widget.timeLabel.text);
+            Assert.True(EngineHost.RunUntil(() => widget.GetStatus() == StatusUpdateWidgetBase.Status.READYTOCOLLECT, 700));
+            Assert.Equal("Ready to collect", widget.timeLabel.text);
+        }
+
+        [Fact]
+        public void TrainingRestingAndSuspensionEventsBecomeUnreadMessages()
+        {
+            StartGame();
+            EventsManager events = Singleton<EventsManager>.Instance;
+            int heard = 0;
+            events.OnEventOccured += data => heard++;
+
+            events.EventOccured(LitJson.JsonMapper.ToObject("{\"name\":\"Training\",\"data\":{\"fighter_id\":501,\"trainer_id\":1}}"));
+            events.EventOccured(LitJson.JsonMapper.ToObject("{\"name\":\"Resting\",\"data\":{\"fighter_id\":502}}"));
+            events.EventOccured(LitJson.JsonMapper.ToObject("{\"name\":\"SuspensionFinished\"}"));
+
+            Assert.Equal(new[] { "Rafael has finished training with Mike Boxer.", "Ivan has finished resting.", "" }, events.Messages.Select(m => m.text));
+            Assert.Equal(new[] { EventsManager.MessageType.Training, EventsManager.MessageType.Resting, EventsManager.MessageType.SuspensionFinished }, events.Messages.Select(m => m.type));
+            Assert.Equal(3, heard);
+            events.Messages[0].isRead = true;
+            Assert.Equal(2, events.UnreadMessages.Count);
+        }
+
+        [Fact]
         public void TrainerHelperGivesTrainingTypesAndTheTrainersOfferingThem()
         {
             StartGame();

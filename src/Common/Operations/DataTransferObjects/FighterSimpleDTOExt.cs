@@ -49,5 +49,11 @@ namespace Common.Operations.DataTransferObjects
             }
             return System.Math.Max(wins, 0) + "-" + System.Math.Max(losses, 0) + "-" + System.Math.Max(draws, 0);
         }
+
+        // The fighter's names and data (the Info the server sends).
+        public static FighterInfoDTO FighterInfo(this FighterSimpleDTO dto)
+        {
+            return dto.Info.GetFighterInfo();
+        }
     }
 }
