@@ -194,15 +194,24 @@ namespace UnityEngine
             blankDepth++;
             try
             {
-                foreach (var f in SerializedFields(owner.GetType()))
-                    if (f.GetValue(owner) == null) f.SetValue(owner, Blank(f.FieldType, f.Name, owner.transform));
+                FillBlanks(owner, owner, owner.GetType());
             }
             finally { blankDepth--; }
         }
 
+        // The fields of a [Serializable] plain class held by a component are serialized with it, so they get blanks too.
+        static void FillBlanks(object holder, Component owner, Type type)
+        {
+            foreach (var f in SerializedFields(type))
+            {
+                if (f.GetValue(holder) == null) f.SetValue(holder, Blank(f.FieldType, f.Name, owner.transform));
+                else if (f.FieldType.IsDefined(typeof(SerializableAttribute), false) && f.FieldType.IsClass && f.FieldType.Assembly != typeof(object).Assembly && !typeof(Object).IsAssignableFrom(f.FieldType)) FillBlanks(f.GetValue(holder), owner, f.FieldType);
+            }
+        }
+
         static IEnumerable<FieldInfo> SerializedFields(Type type)
         {
-            for (var t = type; t != null && t != typeof(Component); t = t.BaseType)
+            for (var t = type; t != null && t != typeof(Component) && t != typeof(object); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     if ((f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsDefined(typeof(NonSerializedAttribute), false) && !f.IsInitOnly) yield return f;
         }
