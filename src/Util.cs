@@ -14,10 +14,18 @@ using UnityEngine;
 /// </summary>
 public static class Util
 {
-    /// <summary>A span of seconds as its largest units, e.g. "1h 05m" (two units) or "1h" (one unit).</summary>
-    public static string IntToTimeString(int seconds, int units = 2)
+    /// <summary>
+    /// A duration in seconds as "h:mm:ss", or "mm:ss" under an hour; given a number of units, as its largest units
+    /// in words, e.g. "1h 05m" (two units) or "3d" (one unit).
+    /// </summary>
+    public static string IntToTimeString(int seconds, int units = 0)
     {
         seconds = Math.Max(0, seconds);
+        if (units <= 0)
+        {
+            TimeSpan time = TimeSpan.FromSeconds(seconds);
+            return time.TotalHours >= 1 ? string.Format("{0}:{1:00}:{2:00}", (int)time.TotalHours, time.Minutes, time.Seconds) : string.Format("{0:00}:{1:00}", time.Minutes, time.Seconds);
+        }
         int[] amounts = { seconds / 86400, seconds / 3600 % 24, seconds / 60 % 60, seconds % 60 };
         string[] names = { "d", "h", "m", "s" };
         int first = 0;

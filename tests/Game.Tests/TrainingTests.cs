@@ -48,7 +48,7 @@ namespace Game.Tests
                 MMAScreen screen = Singleton<ScreensManager>.Instance.CurrentScreen;
                 return screen != null && screen.ScreenType == MMAScreen_Type.Main;
             }, 20000));
-            foreach (var item in server.State.User.CountableItems)
+            foreach (var item in server.State.User.Items)
             {
                 AccountState.User.GetItem(item.Key).Count = item.Value;
             }
@@ -98,7 +98,7 @@ namespace Game.Tests
             Assert.True(RunUntilAnswered(done => TrainingCollectingFunctions.EarlyRecoverFighter(fighter, done)));
 
             Assert.Equal(0, AccountState.User.Tokens.Count);
-            Assert.Equal(0, server.State.User.CountableItems[1001]);
+            Assert.Equal(0, server.State.User.Items[1001]);
             Assert.Equal(14, fighter.Skills.Single(s => s.SkillId == 1).SkillPoints);
             Assert.False(fighter.IsTraining);
             Assert.False(Gym.HiredTrainersDetailed[1].IsTraining);
@@ -134,7 +134,7 @@ namespace Game.Tests
 
             EngineHost.RunFrames(2);
             Assert.Equal(StatusUpdateWidgetBase.Status.TRAININGLEFT, widget.GetStatus());
-            Assert.Matches("^1?[0-9]s$", widget.timeLabel.text);
+            Assert.Matches("^00:[01][0-9]$", widget.timeLabel.text);
             Assert.True(EngineHost.RunUntil(() => widget.GetStatus() == StatusUpdateWidgetBase.Status.READYTOCOLLECT, 700));
             Assert.Equal("Ready to collect", widget.timeLabel.text);
         }
