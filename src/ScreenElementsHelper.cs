@@ -24,4 +24,20 @@ public static class ScreenElementsHelper
         highlight.Init(widget, offsetX, offsetY, 1);
         return highlight;
     }
+
+    private const string TierStarsPath = "GUI/ScreenElements/TierStars";
+    private const int StarCount = 5;
+
+    // The stars of a tier on the anchor: the prefab's five star sprites and its TierStars.
+    public static TierStars GetStarsObject(byte tier, GameObject anchor, bool isItem = false, float scale = 1f)
+    {
+        GameObject stars = NGUITools.AddChild(anchor, Resources.Load<GameObject>(TierStarsPath));
+        for (int i = 0; i < StarCount; i++)
+        {
+            NGUITools.AddChild(stars).AddComponent<UISprite>();
+        }
+        TierStars tierStars = stars.AddComponent<TierStars>();
+        tierStars.Init(tier, isItem, scale);
+        return tierStars;
+    }
 }

@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
+using Assets.Scripts.User;
 using Common.Models.StorageModels.GridStorageItems;
 using Common.Operations.DataTransferObjects;
 using Common.Operations.DataTransferObjects.RequestAndResponse;
 using Zadzen.Storage;
+using Storage = Zadzen.Storage;
 using UnityEngine;
 
 public class TrainerElements : LoopBaseItem

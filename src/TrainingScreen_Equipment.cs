@@ -15,6 +15,7 @@ using Common.Operations.Handlers;
 using Common.Operations.DataTransferObjects;
 using System.Linq;
 using UnityEngine;
+using TrainingHelper = Assets.Scripts.Helper.TrainingHelper;
 
 
 public class TrainingScreen_Equipment : TrainingScreenElement {

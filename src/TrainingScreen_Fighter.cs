@@ -14,6 +14,8 @@ using Common.Operations.Handlers;
 using Common.Operations.DataTransferObjects;
 using Common.Operations;
 using UnityEngine;
+using TrainingHelper = Assets.Scripts.Helper.TrainingHelper;
+using RestingHelper = Common.Helpers.RestingHelper;
 
 
 public class TrainingScreen_Fighter : TrainingScreenElement {

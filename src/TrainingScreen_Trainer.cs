@@ -12,6 +12,7 @@ using Common.Operations.Messages.Client.Request.GymTraining;
 using Common.Operations.Handlers;
 using Common.Operations.DataTransferObjects;
 using UnityEngine;
+using TrainingHelper = Assets.Scripts.Helper.TrainingHelper;
 using Zadzen.Storage;
 
 

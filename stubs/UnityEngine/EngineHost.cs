@@ -219,7 +219,16 @@ namespace UnityEngine
         internal static object Blank(Type type, string name, Transform parent)
         {
             if (type == typeof(string)) return "";
-            if (type.IsArray) return Array.CreateInstance(type.GetElementType(), 0);
+            if (type.IsArray)
+            {
+                // A serialized array of components lists the parts of the owner's own hierarchy: its children's components of that type.
+                var element = type.GetElementType();
+                var parts = parent != null && typeof(Component).IsAssignableFrom(element)
+                    ? parent.GetComponentsInChildren<Component>(true).Where(c => element.IsInstanceOfType(c) && c.transform != parent).ToArray() : new Component[0];
+                var array = Array.CreateInstance(element, parts.Length);
+                Array.Copy(parts, array, parts.Length);
+                return array;
+            }
             if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) return Activator.CreateInstance(type);
             if (type.IsAbstract || !typeof(Object).IsAssignableFrom(type)) return null;
             if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))

@@ -1,9 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Assets.Common.Helpers;
 using Assets.Scripts.Helper;
 using Assets.Scripts.User;
+using Common.Models.StorageModels.GridStorageItems;
 using Common.Operations.DataTransferObjects;
 using Common.Operations.Handlers;
 using Common.Types;
@@ -11,6 +13,8 @@ using GameServerStandIn;
 using UnityEngine;
 using Xunit;
 using Zadzen.Common;
+using Zadzen.DataModels;
+using Zadzen.Storage;
 
 namespace Game.Tests
 {
@@ -54,12 +58,57 @@ namespace Game.Tests
             }
         }
 
-        private static bool? RunUntilAnswered(Action<Action<bool>> call)
+        // A training screen element as its grid makes it: a new item under the grid, its widgets blank placeholders.
+        private static T Element<T>() where T : TrainingScreenElement
         {
-            bool? result = null;
-            call(ok => result = ok);
-            EngineHost.RunUntil(() => result.HasValue, 600);
-            return result;
+            return new GameObject(typeof(T).Name).AddComponent<T>();
+        }
+
+        private static string Label(Component owner, string field)
+        {
+            return owner.transform.Find(field).GetComponent<UILabel>().text;
+        }
+
+        private static MessagePopup Popup
+        {
+            get { return Singleton<PopupSystem>.Instance.transform.Find("messagePopup").GetComponent<MessagePopup>(); }
+        }
+
+        [Fact]
+        public void TrainingElementsShowTimeCostFeeCopiesAndStates()
+        {
+            server.State.GymItems.Add(new GymItemState { Id = 7003, StorageItemId = 11 });
+            StartGame();
+
+            var training = Element<TrainingScreen_Training>();
+            training.Init(2, Storage.GetGrid<TrainingTypeGSI>().Get(2), null, item => { });
+            Assert.Equal("Wrestling", Label(training, "nameLabel"));
+
+            // Sparring (60) + Ana Grappler's 40 minutes, less the heavy bag's 50%.
+            var trainer = Element<TrainingScreen_Trainer>();
+            trainer.Init(2, item => { }, (element, reset) => { }, 1, Gym.Items[7001]);
+            Assert.Equal("Ana Grappler", Label(trainer, "nameLabel"));
+            Assert.Equal("50:00", Label(trainer, "timeCost"));
+            Assert.Equal("400", Label(trainer.transform.Find("myCost"), "goldLabel"));
+            trainer.SetState(State.selected);
+            Assert.True(trainer.IsSelected());
+            trainer.SetState(State.inactive);
+            Assert.False(trainer.transform.Find("myCost").gameObject.activeSelf);
+            Assert.Equal("", Label(trainer, "timeCost"));
+
+            // Two heavy bags, one used by fighter 501's training: one of two free; Sparring + Mike Boxer's 20 minutes, less 50%.
+            var equipment = Element<TrainingScreen_Equipment>();
+            equipment.Init(new List<long> { 7001, 7003 }, item => { }, (element, reset) => { }, null, 1, 1);
+            Assert.Equal("Heavy Bag", Label(equipment, "nameLabel"));
+            Assert.Equal("40:00", Label(equipment, "timeCost"));
+            Assert.Equal("1/2", Label(equipment, "copyLabel"));
+            Assert.Equal(new long[] { 7003, 7001 }, equipment.Items);
+
+            var fighter = Element<TrainingScreen_Fighter>();
+            fighter.Init(Gym.AllFighters[503], item => { }, (element, reset) => { }, null);
+            Assert.Equal("Tom Hale", Label(fighter, "nameLabel"));
+            fighter.SetSelected(true);
+            Assert.True(fighter.IsSelected());
         }
 
         [Fact]
@@ -68,9 +117,12 @@ namespace Game.Tests
             StartGame();
             FighterInfo fighter = Gym.AllFighters[501];
             Assert.True(fighter.IsTraining);
-            Assert.True(Singleton<TrainingHelper>.Instance.GetTimeToFinish(501) <= 0);
+            bool? reset = null;
+            var element = Element<TrainingScreen_Fighter>();
+            element.Init(fighter, item => { }, (e, r) => reset = r, null);
 
-            Assert.True(RunUntilAnswered(done => TrainingCollectingFunctions.ShowCompletedTraining(501, done)));
+            element.OnGridElementClicked();
+            Assert.True(EngineHost.RunUntil(() => reset.HasValue, 600));
 
             // Sparring trains skills 1-3; trainer 1 adds up to 4 points, up to his values (20, 30, 9), fight skills within 60.
             Assert.Equal(new short[] { 14, 14, 9 }, new byte[] { 1, 2, 3 }.Select(id => fighter.Skills.Single(s => s.SkillId == id).SkillPoints));
@@ -79,7 +131,7 @@ namespace Game.Tests
             Assert.False(Gym.Items[7001].InUse);
             Assert.Empty(Singleton<TrainingHelper>.Instance.Trainings);
             Assert.Empty(server.State.Trainings);
-            Assert.Equal(20000, AccountState.User.Gold.Count);
+            Assert.Equal(server.State.User.Items[1002], AccountState.User.Gold.Count);
         }
 
         [Fact]
@@ -90,12 +142,18 @@ namespace Game.Tests
             FighterInfo fighter = Gym.AllFighters[501];
             // 60 minutes of sparring + 20 of the trainer, less the heavy bag's 50%: 40 minutes, one gone.
             Assert.InRange(Singleton<TrainingHelper>.Instance.GetTimeToFinish(501), 2300, 2340);
-            ItemIdCount cost = TrainingCollectingFunctions.CalculateFighterInterruptCost(501);
+            ItemIdCount cost = TrainingCollectingFunctions.CalculateTrainerInterruptCost(1);
             Assert.Equal(new ItemIdCount(1001, 20), cost);
-            Assert.Equal(cost, TrainingCollectingFunctions.CalculateTrainerInterruptCost(1));
+            Assert.Equal(cost, TrainingCollectingFunctions.CalculateFighterInterruptCost(501));
             Assert.Equal(cost, TrainingCollectingFunctions.CalculateItemInterruptCost(7001));
+            bool? reset = null;
+            var element = Element<TrainingScreen_Trainer>();
+            element.Init(1, item => { }, (e, r) => reset = r, null, null);
 
-            Assert.True(RunUntilAnswered(done => TrainingCollectingFunctions.EarlyRecoverFighter(fighter, done)));
+            element.OnGridElementClicked();
+            Assert.Equal("This fighter is busy training.", Label(Popup, "textLabel"));
+            Popup.YesBtnClicked();
+            Assert.True(EngineHost.RunUntil(() => reset.HasValue, 600));
 
             Assert.Equal(0, AccountState.User.Tokens.Count);
             Assert.Equal(0, server.State.User.Items[1001]);
@@ -110,14 +168,24 @@ namespace Game.Tests
             StartGame();
             FighterInfo fighter = Gym.AllFighters[502];
             Assert.True(fighter.IsResting);
+            bool? reset = null;
+            var element = Element<TrainingScreen_Fighter>();
+            element.Init(fighter, item => { }, (e, r) => reset = r, null);
 
             AccountState.User.Gold.Count = 499;
-            Assert.False(RunUntilAnswered(done => TrainingCollectingFunctions.EarlyRecoverFighter(fighter, done)));
+            element.OnGridElementClicked();
+            Assert.Equal("Recover this fighter now?", Label(Popup, "textLabel"));
+            Popup.YesBtnClicked();
+            EngineHost.RunFrames(30);
+            Assert.Equal("You don't have enough cash.", Label(Popup, "textLabel"));
+            Assert.Null(reset);
             Assert.True(fighter.IsResting);
             Assert.Contains(502L, server.State.RestingFighters);
 
             AccountState.User.Gold.Count = 20000;
-            Assert.True(RunUntilAnswered(done => TrainingCollectingFunctions.EarlyRecoverFighter(fighter, done)));
+            element.OnGridElementClicked();
+            Popup.YesBtnClicked();
+            Assert.True(EngineHost.RunUntil(() => reset.HasValue, 600));
             Assert.False(fighter.IsResting);
             Assert.Equal(19500, AccountState.User.Gold.Count);
             Assert.Empty(server.State.RestingFighters);
@@ -129,8 +197,9 @@ namespace Game.Tests
             // Trainer 1's training (40 minutes) has 20 seconds left.
             server.State.Trainings[0].Created = CustomDate.Now - 2400 + 20;
             StartGame();
-            TrainerStatusUpdateWidget widget = new GameObject("Trainer").AddComponent<TrainerStatusUpdateWidget>();
-            widget.Init(1);
+            var element = Element<TrainingScreen_Trainer>();
+            element.Init(1, item => { }, (e, r) => { }, null, null);
+            TrainerStatusUpdateWidget widget = element.GetComponent<TrainerStatusUpdateWidget>();
 
             EngineHost.RunFrames(2);
             Assert.Equal(StatusUpdateWidgetBase.Status.TRAININGLEFT, widget.GetStatus());

@@ -44,5 +44,11 @@ namespace Assets.Scripts.User
                 skill.SkillPoints = skillPoints;
             }
         }
+
+        /// <summary>Free for a training or a fight: neither training nor resting.</summary>
+        public bool IsAvailable()
+        {
+            return !IsTraining && !IsResting;
+        }
     }
 }
