@@ -146,12 +146,16 @@ public class Gym
     }
 
     /// <summary>Loads a fighter's additional data (and its current simple data) from the server.</summary>
-    public void LoadSingleAdditionalDTO(FighterInfo fighter, System.Action onSuccess, System.Action<short> onFail)
+    public void LoadSingleAdditionalDTO(FighterInfo fighter, System.Action onSuccess, System.Action<short> onFail = null)
     {
         CustomNetwork.Operations.OperationsRegistry.Instance.FighterAdditionalOp.SendRequest(response =>
         {
             fighter.fighterSimpleDTO = Zadzen.Operations.Types.DTOExt.ToDTO<FighterSimpleDTO>(response.Fighter);
             fighter.fighterAdditionalDTO = Zadzen.Operations.Types.DTOExt.ToDTO<FighterAdditionalDTO>(response.Additional);
+            if (fighter.fighterAdditionalDTO.Skills != null)
+            {
+                fighter.Skills = Zadzen.Operations.Types.DTOExt.ToDTOEnumerable<Common.Operations.DataTransferObjects.RequestAndResponse.FighterSkillDTO>(fighter.fighterAdditionalDTO.Skills).ToList();
+            }
             if (onSuccess != null) onSuccess();
         }, new Common.Operations.RequestAndResponse.FighterAdditionalRequest(fighter.ID), code =>
         {

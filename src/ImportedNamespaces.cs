@@ -40,7 +40,3 @@ namespace Common.Operations.RequestAndResponse.Buying.Market
 namespace Common.Packages
 {
 }
-
-namespace Common.Utils
-{
-}

@@ -139,7 +139,11 @@ namespace GameServerStandIn
                 return Handlers.Error(CustomErrorCode.FighterAdditionalFailed, "No fighter");
             }
             var tactics = fighter.Tactics.ToDictionary(t => t.Key, t => (object)t.Value);
-            return Handlers.Ok(new FighterAdditionalResponse(ToDTO(fighter), new FighterAdditionalDTO(fighter.Id, tactics)));
+            var additional = new FighterAdditionalDTO(fighter.Id, tactics)
+            {
+                Skills = fighter.Skills.Select(k => new Common.Operations.DataTransferObjects.RequestAndResponse.FighterSkillDTO(k.Key, k.Value)).ToDictionaryList()
+            };
+            return Handlers.Ok(new FighterAdditionalResponse(ToDTO(fighter), additional));
         }
 
         private static OperationResponse FriendsFighters(Dictionary<byte, object> parameters, ServerState state)

@@ -74,6 +74,60 @@ namespace Game.Tests
             get { return Singleton<PopupSystem>.Instance.transform.Find("messagePopup").GetComponent<MessagePopup>(); }
         }
 
+        private static List<TrainerElements> Rows(ShopTrainers shop)
+        {
+            return shop.GetComponentsInChildren<TrainerElements>(true).ToList();
+        }
+
+        [Fact]
+        public void TrainersToHireSortedByTierWithPricesComparedWithAFighterAndOpened()
+        {
+            StartGame();
+            var shop = (ShopTrainers)Singleton<ScreensManager>.Instance.OpenNewBundleScreen(MMAScreen_Type.Shop_Trainers);
+            shop.Init(false);
+            EngineHost.RunFrames(10);
+
+            // Not hired, not coaches: Kim Striker (tier 1), Joe Kicker (tier 3).
+            List<TrainerElements> rows = Rows(shop);
+            Assert.Equal(new short[] { 4, 5 }, rows.Select(r => r.TrainerId));
+            Assert.Equal("JOE KICKER", Label(rows[1], "trainerName"));
+            Assert.Equal("Boxing", Label(rows[1], "discipline"));
+            Assert.Equal("3000", Label(rows[1], "trainingCost"));
+            Assert.Equal("10", Label(rows[1], "tokenCost"));
+            Assert.Equal("35", rows[1].transform.Find("TotalSkillPointsLabel").GetComponent<UILabel>().text);
+            Assert.Equal(new[] { "STR:" }, rows[1].skillStats.Select(stat => Label(stat, "trainerName")));
+
+            // Compared with Rafael Costa (skill 1: 10 of 100 against the trainer's 35).
+            shop.transform.Find("dropDown").GetComponent<UIPopupList>().value = "Rafael Costa";
+            shop.CompareFighterChosen();
+            Assert.True(EngineHost.RunUntil(() => rows[1].compareFighter != null, 600));
+            DualProgressBar bar = rows[1].skillStats[0].transform.Find("barAnchor").GetChild(0).GetComponent<DualProgressBar>();
+            Assert.Equal(0.35f, bar.value, 3);
+            Assert.Equal(0.10f, bar.extraValue, 3);
+            Assert.Equal("Rafael Costa", Label(shop, "compareNameLabel"));
+
+            rows[0].OnItemClicked();
+            ShopStaffItemInfo info = Assert.IsType<ShopStaffItemInfo>(Singleton<ScreensManager>.Instance.CurrentScreen);
+            Assert.Equal(4, info.TrainerId);
+            Assert.Equal("1000", Label(info, "price"));
+        }
+
+        [Fact]
+        public void CoachesAndMyStaffWithoutPrices()
+        {
+            StartGame();
+            var coaches = (ShopTrainers)Singleton<ScreensManager>.Instance.OpenNewBundleScreen(MMAScreen_Type.Shop_Trainers);
+            coaches.Init(true);
+            Assert.Equal(new short[] { 3 }, Rows(coaches).Select(r => r.TrainerId));
+
+            var staff = (ShopTrainers)Singleton<ScreensManager>.Instance.OpenNewBundleScreen(MMAScreen_Type.Shop_Trainers);
+            staff.InitOverview();
+            List<TrainerElements> rows = Rows(staff);
+            Assert.Equal(new short[] { 1, 2 }, rows.Select(r => r.TrainerId));
+            Assert.Equal("", Label(rows[0], "trainingCost"));
+            Assert.Equal("MIKE BOXER", Label(rows[0], "trainerName"));
+        }
+
         [Fact]
         public void TrainingElementsShowTimeCostFeeCopiesAndStates()
         {
@@ -238,7 +292,7 @@ namespace Game.Tests
             Assert.Equal(new short[] { 1, 2 }, TrainerHelper.GetAllGymTrainingTypes().OrderBy(t => t));
             // Trainers 1 and 2 are hired; of the others, only 3 offers wrestling.
             Assert.Equal(new short[] { 3 }, TrainerHelper.GetTrainerIds(new short[] { 2 }));
-            Assert.Equal(new short[] { 3, 4 }, TrainerHelper.GetTrainerIds(new short[] { 1, 2 }));
+            Assert.Equal(new short[] { 3, 4, 5 }, TrainerHelper.GetTrainerIds(new short[] { 1, 2 }));
         }
 
         [Fact]

@@ -20,5 +20,9 @@ namespace Common.Operations.DataTransferObjects
 
         [DataMember(Code = (byte)81)]
         public Dictionary<byte, object> Tactics { get; private set; }
+
+        // The fighter's skills (FighterSkillDTO rows).
+        [DataMember(Code = (byte)143, IsOptional = true)]
+        public List<Dictionary<byte, object>> Skills { get; set; }
     }
 }
