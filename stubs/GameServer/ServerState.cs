@@ -86,7 +86,7 @@ namespace GameServerStandIn
         public byte[] ClientData;
         // Common.Enums.UserAuthorizationLevel: 0 Normal ... 3 Developer.
         public byte AuthorizationLevel;
-        // Countable item id (currency) -> count.
+        // Countable item id (1000 points, 1002 gold...) -> count.
         public Dictionary<short, int> Items = new Dictionary<short, int>();
     }
 

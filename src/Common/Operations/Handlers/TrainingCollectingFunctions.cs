@@ -68,7 +68,7 @@ namespace Common.Operations.Handlers
         public static void EarlyRecoverFighter(FighterInfo fighter, Action<bool> callback)
         {
             ItemIdCount cost = fighter.IsTraining ? CalculateFighterInterruptCost(fighter.ID) : Common.Helpers.RestingHelper.CompleteFee()[0];
-            if (AccountState.User.GetItem(cost.ItemId).Count < cost.Count)
+            if (!AccountState.User.CanBuy(cost))
             {
                 Singleton<PopupSystem>.Instance.ShowMessagePopup(ScriptLocalization.Screens_Popup.common_noCash);
                 callback(false);
