@@ -220,7 +220,7 @@ namespace GameServerStandIn
             return Handlers.Ok(new CampaignFightResponse(fight.Fight.ToDTO<FightDTO>(), fight.Rewards.Select(r => new CountableItemDTO(r.Key, r.Value))));
         }
 
-        private static FightState Compute(ServerState state, FighterState red, FighterState blue, FightType type, IEnumerable<ItemIdCount> winReward)
+        internal static FightState Compute(ServerState state, FighterState red, FighterState blue, FightType type, IEnumerable<ItemIdCount> winReward)
         {
             long id = state.Fights.Select(f => f.Id).DefaultIfEmpty(9000).Max() + 1;
             var fight = new FightState { Id = id, RedId = red.Id, BlueId = blue.Id, Type = (byte)type, Date = Handlers.Now() };

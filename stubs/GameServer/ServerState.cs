@@ -206,20 +206,11 @@ namespace GameServerStandIn
         public string FirstFighterName, SecondFighterName;
         public string FirstManagerGymName, SecondManagerGymName;
         public long? WinnerFighterId, WinnerManagerId;
-        public List<TournamentFightState> Fights = new List<TournamentFightState>();
+        // The bracket's fights (Fights), in order.
+        public List<long> FightIds = new List<long>();
         public int Created;
         public int Changed;
         public int? Finished;
-    }
-
-    public class TournamentFightState
-    {
-        public long Id;
-        public long RedId;
-        public long BlueId;
-        public byte WinTypeId;
-        public byte FightResult;
-        public int Date;
     }
 
     /// <summary>A manager's entry in a tournament: its fighters and how far they came.</summary>

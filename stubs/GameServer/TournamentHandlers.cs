@@ -153,7 +153,7 @@ namespace GameServerStandIn
             {
                 return Handlers.Error(CustomErrorCode.ListTournamentBracketsFailed, "No brackets");
             }
-            return Handlers.Ok(new ListTournamentBracketsResponse(brackets.Select(tb => BracketDTO(tb.Tournament, tb.Bracket))));
+            return Handlers.Ok(new ListTournamentBracketsResponse(brackets.Select(tb => BracketDTO(state, tb.Tournament, tb.Bracket))));
         }
 
         // Without a placement: what the tournament's winner gets.
@@ -279,10 +279,10 @@ namespace GameServerStandIn
             return tournament;
         }
 
-        // Ids of tournaments, brackets and fights come from one counter above every id given out so far.
+        // Ids of tournaments and brackets come from one counter above every id given out so far.
         private static long NewId(ServerState state)
         {
-            return 1 + state.Tournaments.SelectMany(t => new[] { t.Id }.Concat(t.Brackets.Select(b => b.Id)).Concat(t.Brackets.SelectMany(b => b.Fights).Select(f => f.Id)))
+            return 1 + state.Tournaments.SelectMany(t => new[] { t.Id }.Concat(t.Brackets.Select(b => b.Id)))
                 .DefaultIfEmpty(90000).Max();
         }
 
@@ -346,7 +346,7 @@ namespace GameServerStandIn
             short stage = tournament.CurrentStage;
             foreach (BracketState bracket in tournament.Brackets.Where(b => b.Stage == stage && b.FirstFighterId.HasValue | b.SecondFighterId.HasValue))
             {
-                bool firstWins = bracket.SecondFighterId == null || bracket.FirstFighterId.HasValue && Fight(state, tournament, bracket);
+                bool firstWins = bracket.SecondFighterId == null || bracket.FirstFighterId.HasValue && Fight(state, bracket);
                 bracket.WinnerFighterId = firstWins ? bracket.FirstFighterId : bracket.SecondFighterId;
                 bracket.WinnerManagerId = firstWins ? bracket.FirstManagerId : bracket.SecondManagerId;
                 bracket.Finished = bracket.Changed = Handlers.Now();
@@ -406,30 +406,21 @@ namespace GameServerStandIn
             }
         }
 
-        // Fights the bracket's rounds until one fighter has won most of them; a fighter's chance in a round is its share
-        // of the two levels. True when the first fighter won.
-        private static bool Fight(ServerState state, TournamentState tournament, BracketState bracket)
+        // Fights the bracket's rounds (FightHandlers' fights, kept for FightData) until one fighter has won most of them;
+        // a draw is fought again (ten fights at most, then the one ahead goes through). True when the first fighter won.
+        private static bool Fight(ServerState state, BracketState bracket)
         {
             var fighters = state.Fighters.Concat(state.Managers.SelectMany(m => m.Fighters)).ToList();
-            int firstLevel = Level(state, fighters.First(f => f.Id == bracket.FirstFighterId));
-            int secondLevel = Level(state, fighters.First(f => f.Id == bracket.SecondFighterId));
+            FighterState first = fighters.First(f => f.Id == bracket.FirstFighterId), second = fighters.First(f => f.Id == bracket.SecondFighterId);
             int firstWins = 0, secondWins = 0, needed = bracket.TotalRounds / 2 + 1;
-            while (firstWins < needed && secondWins < needed)
+            while (firstWins < needed && secondWins < needed && bracket.FightIds.Count < 10)
             {
-                bool first = random.Next(firstLevel + secondLevel) < firstLevel;
-                firstWins += first ? 1 : 0;
-                secondWins += first ? 0 : 1;
-                bracket.Fights.Add(new TournamentFightState
-                {
-                    Id = NewId(state),
-                    RedId = bracket.FirstFighterId.Value,
-                    BlueId = bracket.SecondFighterId.Value,
-                    WinTypeId = (byte)random.Next((int)FightResultTypesEnum.Submission, (int)FightResultTypesEnum.Points + 1),
-                    FightResult = (byte)(first ? FightResult.RedWinner : FightResult.BlueWinner),
-                    Date = Handlers.Now()
-                });
+                FightState fight = FightHandlers.Compute(state, first, second, FightType.CompetitiveFighterVsFighter, new ItemIdCount[0]);
+                bracket.FightIds.Add(fight.Id);
+                firstWins += fight.Result == (byte)FightResult.RedWinner ? 1 : 0;
+                secondWins += fight.Result == (byte)FightResult.BlueWinner ? 1 : 0;
             }
-            return firstWins > secondWins;
+            return firstWins >= secondWins;
         }
 
         // The fighter's level as FighterSkillHelper reads it: the first level of the FighterLevels grid (level, skill
@@ -499,7 +490,7 @@ namespace GameServerStandIn
             return new TournamentTeamDTO(TournamentDTO(tournament), team.FighterIds, bracket == null ? 0 : bracket.Id, team.Placement, team.PlacementStage, team.IsEliminated, team.HasClaimedRewards);
         }
 
-        private static TournamentBracketDTO BracketDTO(TournamentState tournament, BracketState b)
+        private static TournamentBracketDTO BracketDTO(ServerState state, TournamentState tournament, BracketState b)
         {
             return new TournamentBracketDTO
             {
@@ -517,7 +508,7 @@ namespace GameServerStandIn
                 WinnerFighterId = b.WinnerFighterId,
                 WinnerManagerId = b.WinnerManagerId,
                 TournamentStage = b.Stage,
-                Rounds = b.Fights.Select(f => new FightSimpleDTO(f.Id, f.RedId, f.BlueId, f.WinTypeId, (FightResult)f.FightResult, f.Date).ToDictionary()).ToList(),
+                Rounds = b.FightIds.Select(id => state.Fights.First(f => f.Id == id)).Select(f => new FightSimpleDTO(f.Id, f.RedId, f.BlueId, f.WinTypeId, (FightResult)f.Result, f.Date).ToDictionary()).ToList(),
                 TotalRounds = b.TotalRounds,
                 NextRound = b.Stage == tournament.CurrentStage && b.WinnerFighterId == null ? tournament.NextStagePeriod : null,
                 Seed = b.Seed,
