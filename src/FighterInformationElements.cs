@@ -8,9 +8,10 @@ using UnityEngine;
 public class FighterInformationElements : MonoBehaviour
 {
     [SerializeField] protected UITexture portrait;
-    [SerializeField] protected UILabel nameLabel;
+    [SerializeField] protected UILabel NameLabel;
     [SerializeField] protected UISprite flag;
     [SerializeField] protected FighterStatusUpdateWidget statusUpdateWidget;
+    [SerializeField] protected UILabel WeightClassLabel;
 
     public bool isSelectable = true;
     public bool isSelected;
@@ -31,7 +32,7 @@ public class FighterInformationElements : MonoBehaviour
 
     protected virtual void UpdateInformation(FighterInfo fighter)
     {
-        nameLabel.text = fighter.fighterSimpleDTO.Info.GetFighterInfo().GetFullname();
+        NameLabel.text = fighter.fighterSimpleDTO.Info.GetFighterInfo().GetFullname();
         statusUpdateWidget.Init(fighter);
     }
 

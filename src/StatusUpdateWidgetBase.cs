@@ -150,4 +150,10 @@ public class StatusUpdateWidgetBase : MonoBehaviour {
         statusObject.SetActive(false);
         flashing = false;
     }
+
+    // Shows the status again at once (after what it depends on changed).
+    public void UpdateReason()
+    {
+        lastCheck = 1f;
+    }
 }

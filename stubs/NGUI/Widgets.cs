@@ -58,7 +58,7 @@ public class UILabel : UIWidget
     public Color effectColor = Color.black;
 }
 
-public class UISpriteData { public string name; }
+public class UISpriteData { public string name; public int width, height; }
 
 public class UISprite : UIWidget
 {

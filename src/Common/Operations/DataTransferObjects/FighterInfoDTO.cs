@@ -24,5 +24,22 @@ namespace Common.Operations.DataTransferObjects
         {
             return FirstName + " " + LastName;
         }
+
+        [DataMember(Code = (byte)134, IsOptional = true)]
+        public byte NatonalityId { get; set; }
+
+        private static readonly int[] weightClassLimits = { 57, 61, 66, 70, 77, 84, 93 };
+        private static readonly string[] weightClassNames = { "Flyweight", "Bantamweight", "Featherweight", "Lightweight", "Welterweight", "Middleweight", "Light Heavyweight", "Heavyweight" };
+
+        /// <summary>The MMA weight class of the fighter's weight (kg).</summary>
+        public string WeightClass()
+        {
+            int i = 0;
+            while (i < weightClassLimits.Length && Weight > weightClassLimits[i])
+            {
+                i++;
+            }
+            return weightClassNames[i];
+        }
     }
 }

@@ -11,6 +11,11 @@ namespace Common.Operations.DataTransferObjects
             return info == null ? new FighterInfoDTO() : info.ToDTO<FighterInfoDTO>();
         }
 
+        public static FighterInfoDTO FighterInfo(this FighterSimpleDTO dto)
+        {
+            return dto.Info.GetFighterInfo();
+        }
+
         public static int KoTkoWins(this FighterSimpleDTO dto)
         {
             return dto.KOWinsCount;
