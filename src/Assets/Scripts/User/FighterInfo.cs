@@ -51,5 +51,11 @@ namespace Assets.Scripts.User
                 skill.SkillPoints = skillPoints;
             }
         }
+
+        /// <summary>The fighter's level: its skill points against the FighterLevels grid.</summary>
+        public byte Level
+        {
+            get { return global::Common.Helpers.FighterSkillHelper.GetFighterLevel(fighterSimpleDTO.Skills); }
+        }
     }
 }
