@@ -68,4 +68,13 @@ public class UserInfo
     {
         ManagerName = managerName;
     }
+
+    /// <summary>The user's currencies and counters as the server sends them (regenerating ones with their time).</summary>
+    public void SetCountableItems(IEnumerable<Common.Operations.DataTransferObjects.CountableItemDTO> countableItems)
+    {
+        foreach (var item in countableItems)
+        {
+            items[item.BaseItemId] = item.RegeneratedAt.HasValue ? new RegeneratingItem(item.BaseItemId, item.Count, item.RegeneratedAt.Value) : new CountableItem(item.BaseItemId, item.Count);
+        }
+    }
 }

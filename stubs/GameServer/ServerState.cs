@@ -20,6 +20,8 @@ namespace GameServerStandIn
         public List<TrainingState> Trainings = new List<TrainingState>();
         public List<long> RestingFighters = new List<long>();
         public List<QuestState> Quests = new List<QuestState>();
+        // What the server pays for a gym item sold back: storage item id -> gold.
+        public Dictionary<short, int> ItemSellPrices = new Dictionary<short, int>();
         public DailyRewardState DailyReward;
         public int StorageVersion;
         // Grid key (StorageKeyType) -> row id -> the row's column values.
@@ -67,6 +69,17 @@ namespace GameServerStandIn
         public byte Nationality;
         // The client's own data (ClientData[0]: the tutorial step reached).
         public byte[] ClientData;
+        // The user's countable items: item id (1002 gold, 1004 gold stash, ...) -> count.
+        public Dictionary<short, int> Items = new Dictionary<short, int>();
+        // When the server last counted the gold stash; the client adds what members bring in since.
+        public int StashRegeneratedAt;
+
+        public int Item(short id)
+        {
+            int count;
+            Items.TryGetValue(id, out count);
+            return count;
+        }
     }
 
     public class GymState
@@ -86,6 +99,7 @@ namespace GameServerStandIn
     {
         public long Id;
         public short StorageItemId;
+        public bool Placed;
     }
 
     public class TrainingState

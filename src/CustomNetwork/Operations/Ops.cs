@@ -9,6 +9,7 @@ namespace CustomNetwork.Operations
     public class BuyGymOp : BaseOp<BuyGymOperation, BuyGymRequest, BuyGymResponse> { }
     public class CampaignFightOp : BaseOp<CampaignFightOperation, CampaignFightRequest, CampaignFightResponse> { }
     public class ClaimTournamentRewardsOp : BaseOp<ClaimTournamentRewardsOperation, ClaimTournamentRewardsRequest, ClaimTournamentRewardsResponse> { }
+    public class CollectQuestRewardOp : BaseOp<CollectQuestRewardOperation, CollectQuestRewardRequest, CollectQuestRewardResponse> { }
     public class FightDataOp : BaseOp<FightDataOperation, FightDataRequest, FightResponse> { }
     public class FightHistoryOp : BaseOp<FightHistoryOperation, FightHistoryRequest, FightHistoryResponse> { }
     public class FightOp : BaseOp<FightOperation, FightRequest, FightResponse> { }

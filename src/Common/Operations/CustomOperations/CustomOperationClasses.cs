@@ -73,7 +73,7 @@ namespace Common.Operations.CustomOperations
     public class ChatSendOperation : BaseOperation<ChatSendRequest, ChatSendResponse> { public ChatSendOperation() : base((byte)CustomOperationCode.ChatSend) { } }
     public class FriendsFightersOperation : BaseOperation<FriendsFightersRequest, FriendsFightersResponse> { public FriendsFightersOperation() : base((byte)CustomOperationCode.FriendsFighters) { } }
     public class UpdateFriendsFromSocialOperation : BaseOperation<UpdateFriendsFromSocialRequest, UpdateFriendsFromSocialResponse> { public UpdateFriendsFromSocialOperation() : base((byte)CustomOperationCode.UpdateFriendsFromSocial) { } }
-    public class CollectQuestRewardOperation : BaseOperation { public CollectQuestRewardOperation() : base((byte)CustomOperationCode.CollectQuestReward) { } }
+    public class CollectQuestRewardOperation : BaseOperation<CollectQuestRewardRequest, CollectQuestRewardResponse> { public CollectQuestRewardOperation() : base((byte)CustomOperationCode.CollectQuestReward) { } }
     public class GetUserQuestsOperation : BaseOperation { public GetUserQuestsOperation() : base((byte)CustomOperationCode.GetUserQuests) { } }
     public class FighterRecruitManuallyOperation : BaseOperation { public FighterRecruitManuallyOperation() : base((byte)CustomOperationCode.FighterRecruitManually) { } }
     public class GetHighscoreRanksOperation : BaseOperation<GetHighscoreRanksRequest, GetHighscoreRanksResponse> { public GetHighscoreRanksOperation() : base((byte)CustomOperationCode.GetHighscoreRanks) { } }

@@ -25,7 +25,7 @@ namespace Common.Operations.RequestAndResponse
         public List<Dictionary<byte, object>> CountableItems { get; private set; }
 
 
-        public IEnumerable<CountableItemDTO> GetItemsByType( ItemType itemType)
+        public IEnumerable<CountableItemDTO> GetItemsByType( Common.Types.ItemType itemType)
         {
             ItemRangeGRSI currencyRange = ItemRangeGSI.Instance.Get(itemType);
             foreach( CountableItemDTO item in this.GetCountableItems()){

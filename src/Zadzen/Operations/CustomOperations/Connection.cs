@@ -1,5 +1,6 @@
 using System;
 using Common.Operations.RequestAndResponse;
+using Common.Operations.RequestAndResponse.Interfaces;
 using Common.Types;
 using CustomNetwork.Operations;
 using Photon;
@@ -10,7 +11,7 @@ namespace Zadzen.Operations.CustomOperations
     /// <summary>
     /// The client's connection to the game server: connects the Photon peer to PhotonServerSettings.ServerAddress
     /// (the master), then enters the room by authenticating (AuthenticateRequest, then UserInfoRequest with the
-    /// secret the server gave). Once in the room, a lost connection is reported to the room's onFail.
+    /// secret the server gave, then the user's countable items). Once in the room, a lost connection is reported to the room's onFail.
     /// </summary>
     public class Connection
     {
@@ -81,7 +82,9 @@ namespace Zadzen.Operations.CustomOperations
                 CredentialsManager.IsAuthFailed = false;
                 CredentialsManager.IsConnectionBlocked = false;
                 operations.UserInfoOp.SendRequest(userInfo => { SignedInUser = userInfo; AccountState.User = new UserInfo(userInfo); }, new UserInfoRequest(authenticated.Secret, 0, (byte)DevicePlatformType.Unity, null),
-                    code => onFail(true, "UserInfo failed: " + code), onOk);
+                    code => onFail(true, "UserInfo failed: " + code),
+                    () => operations.UserCountableItemsOp.SendRequest(items => AccountState.User.SetCountableItems(items.GetCountableItems()), new UserCountableItemsRequest(),
+                        code => onFail(true, "UserCountableItems failed: " + code), onOk));
             }, request, code =>
             {
                 CredentialsManager.IsAuthFailed = true;

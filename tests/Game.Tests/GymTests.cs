@@ -1,0 +1,187 @@
+using System;
+using System.IO;
+using GameServerStandIn;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    [Collection("Engine")]
+    public class GymTests : IDisposable
+    {
+        private readonly GameServer server = new GameServer();
+
+        public GymTests()
+        {
+            EngineHost.Reset();
+            EngineSettings.PersistentDataPath = Path.Combine(Path.GetTempPath(), "mma-tests-" + Guid.NewGuid().ToString("N"));
+        }
+
+        public void Dispose()
+        {
+            EngineHost.FrameSeconds = 1f / 30f;
+            PhotonNetwork.Disconnect();
+            if (server.PhotonPort != 0) server.Stop();
+            EngineHost.Reset();
+        }
+
+        private void StartToMainScreen()
+        {
+            server.Start();
+            new GameObject("GameManager").AddComponent<GameManager>();
+            Assert.True(EngineHost.RunUntil(() =>
+            {
+                MMAScreen screen = Singleton<ScreensManager>.Instance.CurrentScreen;
+                return screen != null && screen.ScreenType == MMAScreen_Type.Main;
+            }, 20000));
+        }
+
+        private static GymMembersManager MembersOfTheGym()
+        {
+            return Singleton<GymDesignManager>.Instance.CurrentGym.GymMembersManager;
+        }
+
+        [Fact]
+        public void CollectGoldStashMovesTheStashToGoldAndResetsTheFakeStash()
+        {
+            StartToMainScreen();
+            Assert.Equal(300, AccountState.User.GoldStash.Count);
+            Assert.True(GoldStashManager.Instance.EnoughToCollectGold());
+            int told = 0;
+            GoldStashManager.Instance.UpdateCurrencyItemsNotifier += () => told++;
+            AccountState.User.FakeGoldStash = 40;
+            AccountState.User.FakePopularity = -3;
+            bool collected = false, failed = false;
+
+            GoldStashManager.Instance.CollectGoldStash(() => collected = true, () => failed = true);
+
+            Assert.True(EngineHost.RunUntil(() => collected || failed, 300));
+            Assert.True(collected);
+            Assert.Equal(1300, server.State.User.Item(GymHandlers.GoldId));
+            Assert.Equal(0, server.State.User.Item(GymHandlers.GoldStashId));
+            Assert.Equal(0, AccountState.User.FakeGoldStash);
+            Assert.Equal(0, AccountState.User.FakePopularity);
+            Assert.Equal(1, told);
+
+            GoldStashManager.Instance.CollectGoldStash(() => collected = false, () => failed = true);
+            Assert.True(EngineHost.RunUntil(() => failed, 300));
+            Assert.True(collected);
+        }
+
+        [Theory]
+        [InlineData(49, false)] // the threshold: 0.5 gold per member per minute x 20 members x 5 minutes
+        [InlineData(300, true)]
+        public void NoGoldToCollectBelowTheThresholdOrDuringTheTutorial(int stash, bool tutorial)
+        {
+            server.State.User.Items[GymHandlers.GoldStashId] = stash;
+            if (tutorial) server.State.User.ClientData = new byte[] { 3 };
+            server.Start();
+            new GameObject("GameManager").AddComponent<GameManager>();
+            Assert.True(EngineHost.RunUntil(() => Singleton<LoadingManager>.Instance.DoneLoading.Value, 20000));
+            EngineHost.RunFrames(2);
+
+            Assert.Equal(stash, AccountState.User.GoldStash.Count);
+            Assert.False(GoldStashManager.Instance.EnoughToCollectGold());
+        }
+
+        [Fact]
+        public void EveryTwoMinutesTheStashPrestigeAndMembersMoveBetweenSyncs()
+        {
+            StartToMainScreen();
+            int told = 0;
+            GoldStashManager.Instance.UpdateCurrencyItemsNotifier += () => told++;
+            EngineHost.FrameSeconds = 2f;
+
+            EngineHost.RunFrames(30);
+            Assert.Equal(0, told);
+            Assert.True(EngineHost.RunUntil(() => told > 0, 40));
+
+            // Since the server last counted (long ago): 60 minutes (the cap) of round(20 x 0.5) gold, up to the
+            // stash limit; 2 hours (the cap) of round(20 x 0.1) prestige; popularity above the required 0, so no
+            // member leaves.
+            Assert.Equal(600, AccountState.User.FakeGoldStash);
+            Assert.Equal(-4, AccountState.User.FakePopularity);
+            Assert.Equal(20, AccountState.User.Members.Count);
+            Assert.True(GoldStashManager.Instance.lastCalculation >= Zadzen.Common.CustomDate.Now - 120);
+        }
+
+        [Fact]
+        public void MembersWalkInAboutATenthOfThemAndWalkOutWhenTheyLeave()
+        {
+            StartToMainScreen();
+            GymMembersManager members = MembersOfTheGym();
+            GymGrid floor = members.GetComponent<GymGrid>();
+            floor.Width = 5;
+            floor.Height = 5;
+            floor.GymEntrance.Add(new GridVector(0, 0));
+            EngineHost.FrameSeconds = 0.5f;
+
+            members.StartSpawningMembers();
+            Assert.Single(members.GetGymMembers());
+
+            // A tenth of 20 members is 2: the second walks in by the entrance.
+            Assert.True(EngineHost.RunUntil(() => members.GetGymMembers().Count == 2, 200));
+            EngineHost.RunFrames(100);
+            Assert.Equal(2, members.GetGymMembers().Count);
+
+            AccountState.User.Members.Count = 5;
+            Assert.True(EngineHost.RunUntil(() => members.GetGymMembers().Exists(m => m.CurrentState == MemberGymState.exiting), 400));
+            Assert.True(EngineHost.RunUntil(() => members.GetGymMembers().Count == 1, 400));
+        }
+
+        [Fact]
+        public void GymItemsAreSoldPlacedAndRemovedOnTheServer()
+        {
+            StartToMainScreen();
+            bool sold = false;
+
+            GymManager.Instance.SellBoughtItem(7002, () => sold = true, null);
+            Assert.True(EngineHost.RunUntil(() => sold, 300));
+            Assert.Equal(1400, server.State.User.Item(GymHandlers.GoldId));
+            Assert.DoesNotContain(server.State.GymItems, i => i.Id == 7002);
+
+            // The item a fighter trains on can't be sold: the server refuses.
+            GymManager.Instance.SellBoughtItem(7001, () => sold = false, null);
+            EngineHost.RunFrames(100);
+            Assert.True(sold);
+            Assert.Contains(server.State.GymItems, i => i.Id == 7001);
+
+            int done = 0, failed = 0;
+            GymManager.Instance.PlaceItemsRequest(new System.Collections.Generic.List<Common.Operations.DataTransferObjects.PutGymItemDTO> { new Common.Operations.DataTransferObjects.PutGymItemDTO(7001) }, () => done++, () => failed++);
+            Assert.True(EngineHost.RunUntil(() => done == 1, 300));
+            Assert.True(server.State.GymItems.Find(i => i.Id == 7001).Placed);
+
+            GymManager.Instance.UnputItemsRequest(new long[] { 7001 }, () => done++, () => failed++);
+            Assert.True(EngineHost.RunUntil(() => done == 2, 300));
+            Assert.False(server.State.GymItems.Find(i => i.Id == 7001).Placed);
+
+            GymManager.Instance.UnputItemsRequest(new long[] { 7002 }, () => done++, () => failed++);
+            Assert.True(EngineHost.RunUntil(() => failed == 1, 300));
+            Assert.Equal(2, done);
+        }
+
+        [Fact]
+        public void FighterLevelCapsAndSkillPointLabels()
+        {
+            StartToMainScreen();
+            GymManager gym = GymManager.Instance;
+
+            Assert.Equal(3, gym.GetMaxLevel());
+            Assert.Equal(250, gym.LevelCaps[2]);
+            Assert.Equal("50/100", gym.SkillpointsLabel(50));
+            Assert.Equal("50/150", gym.SkillpointsLabel(150));
+            Assert.Equal("Max Level", gym.SkillpointsLabel(600));
+        }
+
+        [Fact]
+        public void GymVsGymNotificationsAreParsedFromTheirJson()
+        {
+            var notification = new GymVsGymNotificationsManager.GymVsGymNotification(
+                LitJson.JsonMapper.ToObject("{\"name\":\"RandomGymVsGymAccepted\",\"data\":{\"challengeId\":12}}"));
+
+            Assert.Equal(GymVsGymNotificationsManager.Type.RandomGymVsGymAccepted, notification.type);
+            Assert.Equal(12, notification.jsonData.ParseToInt("challengeId", 0));
+            Assert.Throws<ArgumentException>(() => new GymVsGymNotificationsManager.GymVsGymNotification(LitJson.JsonMapper.ToObject("{\"name\":\"Unknown\"}")));
+        }
+    }
+}
