@@ -77,4 +77,10 @@ public class UserInfo
             items[item.BaseItemId] = item.RegeneratedAt.HasValue ? new RegeneratingItem(item.BaseItemId, item.Count, item.RegeneratedAt.Value) : new CountableItem(item.BaseItemId, item.Count);
         }
     }
+
+    /// <summary>Whether the user holds at least the price's count of its item.</summary>
+    public bool CanBuy(Common.Types.ItemIdCount price)
+    {
+        return Item(price.ItemId).Count >= price.Count;
+    }
 }

@@ -17,7 +17,7 @@ namespace GameServerStandIn
         public static void Register(Dictionary<CustomOperationCode, OperationHandler> table)
         {
             table[CustomOperationCode.UserCountableItems] = (p, s) => Handlers.Ok(new UserCountableItemsResponse(
-                s.User.Items.Select(i => new CountableItemDTO(i.Key, i.Value, i.Key == GoldStashId ? s.User.StashRegeneratedAt : (int?)null))));
+                s.User.CountableItems.Select(i => new CountableItemDTO(i.Key, i.Value, i.Key == GoldStashId ? s.User.StashRegeneratedAt : (int?)null))));
             table[CustomOperationCode.GetFromStash] = GetFromStash;
             table[CustomOperationCode.SellGymItem] = SellGymItem;
             table[CustomOperationCode.PutGymItem] = PutGymItem;
@@ -32,8 +32,8 @@ namespace GameServerStandIn
             {
                 return Handlers.Error(CustomErrorCode.GetFromStashFailed, "The stash is empty");
             }
-            state.User.Items[GoldId] = state.User.Item(GoldId) + stash;
-            state.User.Items[GoldStashId] = 0;
+            state.User.CountableItems[GoldId] = state.User.Item(GoldId) + stash;
+            state.User.CountableItems[GoldStashId] = 0;
             state.User.StashRegeneratedAt = Handlers.Now();
             return Handlers.Ok(new GetFromStashResponse());
         }
@@ -50,7 +50,7 @@ namespace GameServerStandIn
             int price;
             state.ItemSellPrices.TryGetValue(item.StorageItemId, out price);
             state.GymItems.Remove(item);
-            state.User.Items[GoldId] = state.User.Item(GoldId) + price;
+            state.User.CountableItems[GoldId] = state.User.Item(GoldId) + price;
             return Handlers.Ok(new SellGymItemResponse());
         }
 

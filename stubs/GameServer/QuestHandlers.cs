@@ -32,7 +32,7 @@ namespace GameServerStandIn
             }
             foreach (ItemIdCount reward in Reward(state, id))
             {
-                state.User.Items[reward.ItemId] = state.User.Item(reward.ItemId) + reward.Count;
+                state.User.CountableItems[reward.ItemId] = state.User.Item(reward.ItemId) + reward.Count;
             }
             quest.QuestStatus = (byte)QuestStatus.Rewarded;
             return Handlers.Ok(new CollectQuestRewardResponse(new[] { new UserQuestDTO(quest.StorageQuestId, quest.QuestStatus, quest.Progress, quest.CompletedAt) }));

@@ -57,7 +57,7 @@ namespace Game.Tests
 
             Assert.True(EngineHost.RunUntil(() => collected || failed, 300));
             Assert.True(collected);
-            Assert.Equal(1300, server.State.User.Item(GymHandlers.GoldId));
+            Assert.Equal(20300, server.State.User.Item(GymHandlers.GoldId));
             Assert.Equal(0, server.State.User.Item(GymHandlers.GoldStashId));
             Assert.Equal(0, AccountState.User.FakeGoldStash);
             Assert.Equal(0, AccountState.User.FakePopularity);
@@ -73,7 +73,7 @@ namespace Game.Tests
         [InlineData(300, true)]
         public void NoGoldToCollectBelowTheThresholdOrDuringTheTutorial(int stash, bool tutorial)
         {
-            server.State.User.Items[GymHandlers.GoldStashId] = stash;
+            server.State.User.CountableItems[GymHandlers.GoldStashId] = stash;
             if (tutorial) server.State.User.ClientData = new byte[] { 3 };
             server.Start();
             new GameObject("GameManager").AddComponent<GameManager>();
@@ -137,7 +137,7 @@ namespace Game.Tests
 
             GymManager.Instance.SellBoughtItem(7002, () => sold = true, null);
             Assert.True(EngineHost.RunUntil(() => sold, 300));
-            Assert.Equal(1400, server.State.User.Item(GymHandlers.GoldId));
+            Assert.Equal(20400, server.State.User.Item(GymHandlers.GoldId));
             Assert.DoesNotContain(server.State.GymItems, i => i.Id == 7002);
 
             // The item a fighter trains on can't be sold: the server refuses.
