@@ -34,6 +34,7 @@ namespace GameServerStandIn
             // Each area's handlers register themselves here, one line each.
             GymHandlers.Register(table);
             QuestHandlers.Register(table);
+            TrainingHandlers.Register(table);
             TournamentHandlers.Register(table);
             return table;
         }

@@ -65,6 +65,7 @@ namespace GameServerStandIn
                 case JTokenType.Boolean: return token.Value<bool>();
                 case JTokenType.String: return token.Value<string>();
                 case JTokenType.Array: return token.Select(ToValue).ToArray();
+                case JTokenType.Object: return ((JObject)token).Properties().ToDictionary(p => long.Parse(p.Name), p => ToValue(p.Value));
                 case JTokenType.Null: return null;
             }
             throw new NotSupportedException("ServerData.json: no wire type for " + token.Type);
@@ -105,6 +106,7 @@ namespace GameServerStandIn
     {
         public long Id;
         public bool IsRecruited;
+        public Dictionary<byte, short> Skills = new Dictionary<byte, short>();
         public string Name;
         public int Level;
     }

@@ -167,10 +167,10 @@ namespace Game.Tests
             GymManager gym = GymManager.Instance;
 
             Assert.Equal(3, gym.GetMaxLevel());
-            Assert.Equal(250, gym.LevelCaps[2]);
-            Assert.Equal("50/100", gym.SkillpointsLabel(50));
-            Assert.Equal("50/150", gym.SkillpointsLabel(150));
-            Assert.Equal("Max Level", gym.SkillpointsLabel(600));
+            Assert.Equal(50, gym.LevelCaps[2]);
+            Assert.Equal("10/20", gym.SkillpointsLabel(10));
+            Assert.Equal("10/30", gym.SkillpointsLabel(30));
+            Assert.Equal("Max Level", gym.SkillpointsLabel(150));
         }
 
         [Fact]
