@@ -8,6 +8,7 @@ using UnityEngine;
 using Zadzen.Logger;
 using Zadzen.Operations.DataTransferObjects;
 using CustomNetwork;
+using Zadzen.Operations.Types;
 
 public class FeedManager : Singleton<FeedManager>
 {
@@ -20,6 +21,7 @@ public class FeedManager : Singleton<FeedManager>
 	void Awake () 
 	{
 		Zadzen.Operations.CustomOperations.PhotonPeerListener.Instance.AddEventSubscription(CustomEventCode.FeedEvent, ReceiveFlyData);
+		lens = Singleton<LiveEventNotifier>.Instance;
 	}
 
 	void ReceiveFlyData(Dictionary<byte, object> data)
@@ -92,6 +94,8 @@ public class FeedManager : Singleton<FeedManager>
 
 	public void DisplayLENSAndLog(FeedEntryData fed)
 	{
+		lens.Show(fed);
+		RefreshBackLog(new List<FeedEntryData> { fed });
 	}
 
 	public FeedEntryData StringToFeedData(string theString)

@@ -9,8 +9,28 @@ namespace LitJson
     public static class JsonMapper
     {
         public static JsonData ToObject(string json) { return new JsonData(JToken.Parse(json)); }
-        public static T ToObject<T>(string json) { return JsonConvert.DeserializeObject<T>(json); }
+        public static T ToObject<T>(string json) { return JsonConvert.DeserializeObject<T>(json, new PlainValues()); }
         public static string ToJson(object obj) { return JsonConvert.SerializeObject(obj); }
+    }
+
+    // Values read into an object field or element are plain as LitJson reads them: a whole number that fits an
+    // int is an int (so a stored enum unboxes again), others long, double, bool or string.
+    class PlainValues : JsonConverter
+    {
+        public override bool CanConvert(System.Type objectType) { return objectType == typeof(object); }
+        public override bool CanWrite { get { return false; } }
+        public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer) { throw new System.NotSupportedException(); }
+
+        public override object ReadJson(JsonReader reader, System.Type objectType, object existingValue, JsonSerializer serializer)
+        {
+            JToken token = JToken.ReadFrom(reader);
+            if (token.Type == JTokenType.Integer)
+            {
+                long number = token.Value<long>();
+                return number >= int.MinValue && number <= int.MaxValue ? (object)(int)number : number;
+            }
+            return token is JValue value ? value.Value : token;
+        }
     }
 
     // A parsed JSON value: an object (string keys), an array (int indexes) or a plain value.

@@ -79,7 +79,7 @@ namespace Common.Operations.DataTransferObjects.Feed
         [DataMember (Code = (byte) 120, IsOptional = false)]
         public override int FeedEventType
         {
-            get { return (int) EFeedEventType.AdvancingBracket; }
+            get { return (int) EFeedEventType.TournamentAdvancingBracket; }
             set {}
         }
     }
@@ -115,7 +115,7 @@ namespace Common.Operations.DataTransferObjects.Feed
         [DataMember (Code = (byte) 120, IsOptional = false)]
         public override int FeedEventType
         {
-            get { return (int) EFeedEventType.NextMatchup; }
+            get { return (int) EFeedEventType.TournamentNextMatchup; }
             set {}
         }
     }
@@ -151,7 +151,7 @@ namespace Common.Operations.DataTransferObjects.Feed
         [DataMember (Code = (byte) 120, IsOptional = false)]
         public override int FeedEventType
         {
-            get { return (int) EFeedEventType.Result; }
+            get { return (int) EFeedEventType.TournamentResult; }
             set {}
         }
     }
