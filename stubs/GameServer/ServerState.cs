@@ -27,6 +27,12 @@ namespace GameServerStandIn
         // Grid key (StorageKeyType) -> row id -> the row's column values.
         public Dictionary<byte, Dictionary<long, JArray>> Storage = new Dictionary<byte, Dictionary<long, JArray>>();
         public JArray News = new JArray();
+        // Fights: campaign fighters, the user's friends (among the Managers), fights fought.
+        public List<FighterState> CampaignFighters = new List<FighterState>();
+        public List<FriendState> Friends = new List<FriendState>();
+        public List<FightState> Fights = new List<FightState>();
+        // The opponent last found for each of the user's fighters.
+        [JsonIgnore] public Dictionary<long, long> FoundOpponents = new Dictionary<long, long>();
         [JsonIgnore] public List<string> UploadedLogs = new List<string>();
         // The secret of the last authentication; UserInfo must name it.
         [JsonIgnore] public string Secret;
@@ -82,15 +88,15 @@ namespace GameServerStandIn
         public byte[] ClientData;
         // Common.Enums.UserAuthorizationLevel: 0 Normal ... 3 Developer.
         public byte AuthorizationLevel;
-        // Countable item id (1000 points, 1002 gold...) -> count.
-        public Dictionary<short, int> CountableItems = new Dictionary<short, int>();
+        // Countable item id (currency) -> count.
+        public Dictionary<short, int> Items = new Dictionary<short, int>();
         // When the server last counted the gold stash; the client adds what members bring in since.
         public int StashRegeneratedAt;
 
         public int Item(short id)
         {
             int count;
-            CountableItems.TryGetValue(id, out count);
+            Items.TryGetValue(id, out count);
             return count;
         }
     }
@@ -106,9 +112,45 @@ namespace GameServerStandIn
     {
         public long Id;
         public bool IsRecruited;
-        public Dictionary<byte, short> Skills = new Dictionary<byte, short>();
         public string Name;
-        public int Level;
+        public Dictionary<byte, short> Skills = new Dictionary<byte, short>();
+        // Fights: the person (Name: first and last), fight stats, record and trophies, tactics (discipline -> value).
+        public int Age;
+        public int Weight;
+        public int Height;
+        public int MaxHealth = 100;
+        public int MaxEnergy = 100;
+        public string Association;
+        public int Wins;
+        public int Losses;
+        public int Draws;
+        public int KOWins;
+        public int PointsWins;
+        public int SubmissionWins;
+        public int Rank;
+        public byte CampaignTier;
+        public Dictionary<byte, byte> Tactics = new Dictionary<byte, byte>();
+    }
+
+    public class FriendState
+    {
+        // A manager's id; Status: FriendStatusType.
+        public long UserId;
+        public int Status;
+    }
+
+    public class FightState
+    {
+        public long Id;
+        public long RedId;
+        public long BlueId;
+        public byte Type;
+        public byte WinTypeId;
+        public byte Result;
+        public int Date;
+        // The whole fight (FightDTO parameters) and its rewards, kept for FightData.
+        [JsonIgnore] public Dictionary<byte, object> Fight;
+        [JsonIgnore] public List<KeyValuePair<short, int>> Rewards = new List<KeyValuePair<short, int>>();
     }
 
     public class GymItemState

@@ -67,7 +67,7 @@ namespace GameServerStandIn
                 {
                     return Handlers.Error(CustomErrorCode.FighterNotRecruited, "Fighter " + fighterId + " is not the user's");
                 }
-                if (fighter.Level < MinimumFighterLevel)
+                if (Level(state, fighter) < MinimumFighterLevel)
                 {
                     return Handlers.Error(CustomErrorCode.FighterIsInexperienced, "Fighter " + fighterId + " is under level " + MinimumFighterLevel);
                 }
@@ -186,8 +186,8 @@ namespace GameServerStandIn
             foreach (CountableItemDTO reward in rewards)
             {
                 int count;
-                state.User.CountableItems.TryGetValue(reward.BaseItemId, out count);
-                state.User.CountableItems[reward.BaseItemId] = count + reward.Count;
+                state.User.Items.TryGetValue(reward.BaseItemId, out count);
+                state.User.Items[reward.BaseItemId] = count + reward.Count;
             }
             team.HasClaimedRewards = true;
             return Handlers.Ok(new ClaimTournamentRewardsResponse(rewards));
@@ -410,8 +410,9 @@ namespace GameServerStandIn
         // of the two levels. True when the first fighter won.
         private static bool Fight(ServerState state, TournamentState tournament, BracketState bracket)
         {
-            int firstLevel = Math.Max(1, Level(state, bracket.FirstFighterId.Value));
-            int secondLevel = Math.Max(1, Level(state, bracket.SecondFighterId.Value));
+            var fighters = state.Fighters.Concat(state.Managers.SelectMany(m => m.Fighters)).ToList();
+            int firstLevel = Level(state, fighters.First(f => f.Id == bracket.FirstFighterId));
+            int secondLevel = Level(state, fighters.First(f => f.Id == bracket.SecondFighterId));
             int firstWins = 0, secondWins = 0, needed = bracket.TotalRounds / 2 + 1;
             while (firstWins < needed && secondWins < needed)
             {
@@ -431,10 +432,14 @@ namespace GameServerStandIn
             return firstWins > secondWins;
         }
 
-        private static int Level(ServerState state, long fighterId)
+        // The fighter's level as FighterSkillHelper reads it: the first level of the FighterLevels grid (level, skill
+        // points) whose skill points the fighter's skills have not reached, else the last level.
+        private static int Level(ServerState state, FighterState fighter)
         {
-            FighterState fighter = state.Fighters.Concat(state.Managers.SelectMany(m => m.Fighters)).FirstOrDefault(f => f.Id == fighterId);
-            return fighter == null ? 1 : fighter.Level;
+            int skillPoints = fighter.Skills.Values.Sum(points => points);
+            var levels = state.Storage[(byte)StorageKeyType.FighterLevels].OrderBy(row => row.Key).ToList();
+            var level = levels.FirstOrDefault(row => skillPoints < (int)row.Value[1]);
+            return (int)(level.Value ?? levels.Last().Value)[0];
         }
 
         // A feed event about the user's own fighter (FeedEventDTO's codes: type 120, created 35, tournament 2 and type 4).
@@ -458,7 +463,7 @@ namespace GameServerStandIn
             }
             foreach (var item in price)
             {
-                state.User.CountableItems[(short)item.Key] = Count(state, (short)item.Key) - item.Value;
+                state.User.Items[(short)item.Key] = Count(state, (short)item.Key) - item.Value;
             }
             return true;
         }
@@ -466,7 +471,7 @@ namespace GameServerStandIn
         private static int Count(ServerState state, short itemId)
         {
             int count;
-            state.User.CountableItems.TryGetValue(itemId, out count);
+            state.User.Items.TryGetValue(itemId, out count);
             return count;
         }
 

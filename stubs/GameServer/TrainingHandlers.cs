@@ -117,12 +117,12 @@ namespace GameServerStandIn
         private static bool Pay(ServerState state, ItemIdCount fee, ChangePropertiesDTO changes)
         {
             int count;
-            state.User.CountableItems.TryGetValue(fee.ItemId, out count);
+            state.User.Items.TryGetValue(fee.ItemId, out count);
             if (count < fee.Count)
             {
                 return false;
             }
-            state.User.CountableItems[fee.ItemId] = count - fee.Count;
+            state.User.Items[fee.ItemId] = count - fee.Count;
             changes.ChangedCountableItems = new[] { new CountableItemDTO(fee.ItemId, count - fee.Count) }.ToDictionaryList();
             return true;
         }

@@ -73,7 +73,7 @@ namespace Game.Tests
         [InlineData(300, true)]
         public void NoGoldToCollectBelowTheThresholdOrDuringTheTutorial(int stash, bool tutorial)
         {
-            server.State.User.CountableItems[GymHandlers.GoldStashId] = stash;
+            server.State.User.Items[GymHandlers.GoldStashId] = stash;
             if (tutorial) server.State.User.ClientData = new byte[] { 3 };
             server.Start();
             new GameObject("GameManager").AddComponent<GameManager>();
@@ -166,11 +166,11 @@ namespace Game.Tests
             StartToMainScreen();
             GymManager gym = GymManager.Instance;
 
-            Assert.Equal(3, gym.GetMaxLevel());
+            Assert.Equal(8, gym.GetMaxLevel());
             Assert.Equal(50, gym.LevelCaps[2]);
             Assert.Equal("10/20", gym.SkillpointsLabel(10));
             Assert.Equal("10/30", gym.SkillpointsLabel(30));
-            Assert.Equal("Max Level", gym.SkillpointsLabel(150));
+            Assert.Equal("Max Level", gym.SkillpointsLabel(450));
         }
 
         [Fact]
