@@ -32,6 +32,8 @@ namespace GameServerStandIn
                 { CustomOperationCode.UserFighters, (p, s) => Ok(new UserFightersResponse(s.Fighters.Select(FightHandlers.ToDTO))) }
             };
             // Each area's handlers register themselves here, one line each.
+            GymHandlers.Register(table);
+            QuestHandlers.Register(table);
             FightHandlers.Register(table);
             TournamentHandlers.Register(table);
             TrainingHandlers.Register(table);

@@ -79,7 +79,7 @@ namespace Game.Tests
             Assert.False(Gym.Items[7001].InUse);
             Assert.Empty(Singleton<TrainingHelper>.Instance.Trainings);
             Assert.Empty(server.State.Trainings);
-            Assert.Equal(5000, AccountState.User.Gold.Count);
+            Assert.Equal(20000, AccountState.User.Gold.Count);
         }
 
         [Fact]
@@ -116,10 +116,10 @@ namespace Game.Tests
             Assert.True(fighter.IsResting);
             Assert.Contains(502L, server.State.RestingFighters);
 
-            AccountState.User.Gold.Count = 5000;
+            AccountState.User.Gold.Count = 20000;
             Assert.True(RunUntilAnswered(done => TrainingCollectingFunctions.EarlyRecoverFighter(fighter, done)));
             Assert.False(fighter.IsResting);
-            Assert.Equal(4500, AccountState.User.Gold.Count);
+            Assert.Equal(19500, AccountState.User.Gold.Count);
             Assert.Empty(server.State.RestingFighters);
         }
 
