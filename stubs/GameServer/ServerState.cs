@@ -20,6 +20,8 @@ namespace GameServerStandIn
         public List<TrainingState> Trainings = new List<TrainingState>();
         public List<long> RestingFighters = new List<long>();
         public List<QuestState> Quests = new List<QuestState>();
+        // What the server pays for a gym item sold back: storage item id -> gold.
+        public Dictionary<short, int> ItemSellPrices = new Dictionary<short, int>();
         public DailyRewardState DailyReward;
         public int StorageVersion;
         // Grid key (StorageKeyType) -> row id -> the row's column values.
@@ -86,8 +88,17 @@ namespace GameServerStandIn
         public byte[] ClientData;
         // Common.Enums.UserAuthorizationLevel: 0 Normal ... 3 Developer.
         public byte AuthorizationLevel;
-        // Countable item id (1000 points, 1002 gold...) -> count.
+        // Countable item id (currency) -> count.
         public Dictionary<short, int> Items = new Dictionary<short, int>();
+        // When the server last counted the gold stash; the client adds what members bring in since.
+        public int StashRegeneratedAt;
+
+        public int Item(short id)
+        {
+            int count;
+            Items.TryGetValue(id, out count);
+            return count;
+        }
     }
 
     public class GymState
@@ -146,6 +157,7 @@ namespace GameServerStandIn
     {
         public long Id;
         public short StorageItemId;
+        public bool Placed;
     }
 
     public class TrainingState
@@ -206,20 +218,11 @@ namespace GameServerStandIn
         public string FirstFighterName, SecondFighterName;
         public string FirstManagerGymName, SecondManagerGymName;
         public long? WinnerFighterId, WinnerManagerId;
-        public List<TournamentFightState> Fights = new List<TournamentFightState>();
+        // The bracket's fights (Fights), in order.
+        public List<long> FightIds = new List<long>();
         public int Created;
         public int Changed;
         public int? Finished;
-    }
-
-    public class TournamentFightState
-    {
-        public long Id;
-        public long RedId;
-        public long BlueId;
-        public byte WinTypeId;
-        public byte FightResult;
-        public int Date;
     }
 
     /// <summary>A manager's entry in a tournament: its fighters and how far they came.</summary>
