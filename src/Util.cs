@@ -14,6 +14,12 @@ using UnityEngine;
 /// </summary>
 public static class Util
 {
+    /// <summary>The text with its first letter in upper case (a name as the labels show it).</summary>
+    public static string UppercaseFirst(this string text)
+    {
+        return string.IsNullOrEmpty(text) ? text : char.ToUpperInvariant(text[0]) + text.Substring(1);
+    }
+
     /// <summary>
     /// A duration in seconds as "h:mm:ss", or "mm:ss" under an hour; given a number of units, as its largest units
     /// in words, e.g. "1h 05m" (two units) or "3d" (one unit).
