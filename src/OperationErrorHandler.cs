@@ -3,7 +3,7 @@ using Common.Operations;
 
 /// <summary>
 /// What the game does with an operation's error code: writes it to the log, or also shows it to the player.
-/// The popups are PopupSystem's (screens issue); until they are hooked here the message goes to the log.
+/// The popups are PopupSystem's.
 /// </summary>
 public static class OperationErrorHandler
 {
@@ -20,6 +20,7 @@ public static class OperationErrorHandler
     public static void SimpleMessageShowPopup(short errorCode, Action onClose = null, float delay = 0f)
     {
         OnlyWriteLogs(errorCode);
+        Singleton<PopupSystem>.Instance.ShowMessagePopup(GetErrorMessage(errorCode), onClose);
     }
 
     public static void MessagePopupWithScreenBack(short errorCode)

@@ -36,6 +36,12 @@ namespace Game.Tests
             }, 20000));
         }
 
+        private static string MessageShown()
+        {
+            MessagePopup popup = UnityEngine.Object.FindObjectOfType<MessagePopup>();
+            return popup == null || !popup.IsActive ? null : System.Linq.Enumerable.First(popup.GetComponentsInChildren<UILabel>(), l => l.name == "textLabel").text;
+        }
+
         private static GymMembersManager MembersOfTheGym()
         {
             return Singleton<GymDesignManager>.Instance.CurrentGym.GymMembersManager;
@@ -142,9 +148,10 @@ namespace Game.Tests
 
             // The item a fighter trains on can't be sold: the server refuses.
             GymManager.Instance.SellBoughtItem(7001, () => sold = false, null);
-            EngineHost.RunFrames(100);
+            Assert.True(EngineHost.RunUntil(() => MessageShown() != null, 300));
             Assert.True(sold);
             Assert.Contains(server.State.GymItems, i => i.Id == 7001);
+            Assert.Equal(OperationErrorHandler.GetErrorMessage((short)Common.Operations.CustomErrorCode.SellGymItemFailed), MessageShown());
 
             int done = 0, failed = 0;
             GymManager.Instance.PlaceItemsRequest(new System.Collections.Generic.List<Common.Operations.DataTransferObjects.PutGymItemDTO> { new Common.Operations.DataTransferObjects.PutGymItemDTO(7001) }, () => done++, () => failed++);
