@@ -121,7 +121,7 @@ namespace GameServerStandIn
                 state.Trainings.Select(t => new TrainingDTO(t.FighterId, t.StorageTrainingId, t.GymItemId, t.StorageTrainerId, t.Created)),
                 state.RestingFighters.Select(f => new RestingFighterDTO(f)),
                 state.Quests.Select(q => new UserQuestDTO(q.StorageQuestId, q.QuestStatus, q.Progress, q.CompletedAt)),
-                state.DailyReward == null ? null : new UserDailyRewardDTO(state.DailyReward.Day, state.DailyReward.NextRewardTime, null, null)));
+                state.DailyReward == null ? null : new UserDailyRewardDTO(state.DailyReward.Day, state.DailyReward.NextRewardTime, state.DailyReward.Reward.Select(r => new CountableItemDTO(r.Key, r.Value)), null)));
         }
     }
 }

@@ -181,6 +181,8 @@ namespace GameServerStandIn
     {
         public byte Day;
         public int NextRewardTime;
+        // Today's reward: item id -> count.
+        public Dictionary<short, int> Reward = new Dictionary<short, int>();
     }
 
     public class ManagerState
