@@ -139,7 +139,11 @@ namespace GameServerStandIn
                 return Handlers.Error(CustomErrorCode.FighterAdditionalFailed, "No fighter");
             }
             var tactics = fighter.Tactics.ToDictionary(t => t.Key, t => (object)t.Value);
-            return Handlers.Ok(new FighterAdditionalResponse(ToDTO(fighter), new FighterAdditionalDTO(fighter.Id, tactics)));
+            var additional = new FighterAdditionalDTO(fighter.Id, tactics)
+            {
+                Skills = fighter.Skills.Select(k => new Common.Operations.DataTransferObjects.RequestAndResponse.FighterSkillDTO(k.Key, k.Value)).ToDictionaryList()
+            };
+            return Handlers.Ok(new FighterAdditionalResponse(ToDTO(fighter), additional));
         }
 
         private static OperationResponse FriendsFighters(Dictionary<byte, object> parameters, ServerState state)
@@ -220,7 +224,7 @@ namespace GameServerStandIn
             return Handlers.Ok(new CampaignFightResponse(fight.Fight.ToDTO<FightDTO>(), fight.Rewards.Select(r => new CountableItemDTO(r.Key, r.Value))));
         }
 
-        private static FightState Compute(ServerState state, FighterState red, FighterState blue, FightType type, IEnumerable<ItemIdCount> winReward)
+        internal static FightState Compute(ServerState state, FighterState red, FighterState blue, FightType type, IEnumerable<ItemIdCount> winReward)
         {
             long id = state.Fights.Select(f => f.Id).DefaultIfEmpty(9000).Max() + 1;
             var fight = new FightState { Id = id, RedId = red.Id, BlueId = blue.Id, Type = (byte)type, Date = Handlers.Now() };

@@ -32,6 +32,8 @@ namespace GameServerStandIn
                 { CustomOperationCode.UserFighters, (p, s) => Ok(new UserFightersResponse(s.Fighters.Select(FightHandlers.ToDTO))) }
             };
             // Each area's handlers register themselves here, one line each.
+            GymHandlers.Register(table);
+            QuestHandlers.Register(table);
             AccountHandlers.Register(table);
             ManagerHandlers.Register(table);
             FightHandlers.Register(table);
@@ -127,7 +129,7 @@ namespace GameServerStandIn
                 state.Trainings.Select(t => new TrainingDTO(t.FighterId, t.StorageTrainingId, t.GymItemId, t.StorageTrainerId, t.Created)),
                 state.RestingFighters.Select(f => new RestingFighterDTO(f)),
                 state.Quests.Select(q => new UserQuestDTO(q.StorageQuestId, q.QuestStatus, q.Progress, q.CompletedAt)),
-                state.DailyReward == null ? null : new UserDailyRewardDTO(state.DailyReward.Day, state.DailyReward.NextRewardTime, null, null)));
+                state.DailyReward == null ? null : new UserDailyRewardDTO(state.DailyReward.Day, state.DailyReward.NextRewardTime, state.DailyReward.Reward.Select(r => new CountableItemDTO(r.Key, r.Value)), null)));
         }
     }
 }

@@ -14,7 +14,14 @@ namespace Assets.Scripts.User
             this.fighterSimpleDTO = fighterSimpleDTO;
         }
 
+        public FighterInfo(FighterSimpleDTO fighterSimpleDTO, FighterAdditionalDTO fighterAdditionalDTO) : this(fighterSimpleDTO)
+        {
+            this.fighterAdditionalDTO = fighterAdditionalDTO;
+        }
+
         public FighterSimpleDTO fighterSimpleDTO { get; set; }
+
+        public FighterAdditionalDTO fighterAdditionalDTO { get; set; }
 
         public long ID
         {
@@ -43,6 +50,18 @@ namespace Assets.Scripts.User
             {
                 skill.SkillPoints = skillPoints;
             }
+        }
+
+        /// <summary>Free for a training or a fight: neither training nor resting.</summary>
+        public bool IsAvailable()
+        {
+            return !IsTraining && !IsResting;
+        }
+
+        /// <summary>The fighter's level: its skill points against the FighterLevels grid.</summary>
+        public byte Level
+        {
+            get { return global::Common.Helpers.FighterSkillHelper.GetFighterLevel(fighterSimpleDTO.Skills); }
         }
     }
 }
