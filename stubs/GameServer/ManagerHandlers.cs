@@ -1,6 +1,7 @@
 // Stand-in for the game's server: a manager's profile and gym, friend requests, and recruiting a fighter.
 using System.Collections.Generic;
 using System.Linq;
+using Common.Enums;
 using Common.Operations;
 using Common.Operations.DataTransferObjects;
 using Common.Operations.RequestAndResponse;
@@ -54,11 +55,11 @@ namespace GameServerStandIn
         private static OperationResponse FriendsRequest(Dictionary<byte, object> parameters, ServerState state)
         {
             long userId = parameters.ToDTO<FriendsRequestRequest>().UserId;
-            if (!state.Managers.Any(m => m.Id == userId) || state.FriendRequests.Contains(userId))
+            if (!state.Managers.Any(m => m.Id == userId) || state.Friends.Any(f => f.UserId == userId))
             {
                 return Handlers.Error(CustomErrorCode.FriendsRequestFailed, "Cannot ask manager " + userId);
             }
-            state.FriendRequests.Add(userId);
+            state.Friends.Add(new FriendState { UserId = userId, Status = (int)FriendStatusType.ReguestTo });
             return Handlers.Ok(new FriendsRequestResponse());
         }
 
@@ -72,7 +73,7 @@ namespace GameServerStandIn
                 return Handlers.Error(CustomErrorCode.FighterRecruitFailed, "No fighter to recruit " + fighterId);
             }
             fighter.IsRecruited = true;
-            return Handlers.Ok(new FighterRecruitResponse(new FighterSimpleDTO(fighter.Id, true)));
+            return Handlers.Ok(new FighterRecruitResponse(FightHandlers.ToDTO(fighter)));
         }
     }
 }

@@ -39,8 +39,6 @@ namespace GameServerStandIn
         // Other managers (profiles, gym visits, friend requests, accounts a sign-in may belong to); their fighters
         // fill a tournament's free places (AdminTournament AutoFill).
         public List<ManagerState> Managers = new List<ManagerState>();
-        // Managers the user asked to be friends with.
-        public List<long> FriendRequests = new List<long>();
         // The account the last authentication signed in: the user's, or another manager's.
         [JsonIgnore] public long SignedInId;
 

@@ -352,7 +352,7 @@ namespace Game.Tests
             Assert.True(EngineHost.RunUntil(() => PopupText() != null, 300));
 
             Assert.Equal("Friend request sent.", PopupText());
-            Assert.Equal(new[] { server.State.Managers[0].Id }, server.State.FriendRequests);
+            Assert.Contains(server.State.Friends, f => f.UserId == server.State.Managers[0].Id && f.Status == (int)Common.Enums.FriendStatusType.ReguestTo);
         }
 
         [Fact]
