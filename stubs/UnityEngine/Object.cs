@@ -185,7 +185,12 @@ namespace UnityEngine
 
         public Transform parent { get { return parentRef; } set { SetParent(value); } }
         public int childCount { get { return children.Count; } }
-        public Transform GetChild(int index) { return children[index]; }
+        // A missing child (a prefab's part there is no prefab for) is a blank placeholder added on demand.
+        public Transform GetChild(int index)
+        {
+            while (children.Count <= index) new GameObject(name + "_child" + children.Count).transform.SetParent(this, false);
+            return children[index];
+        }
         public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 
         public void SetParent(Transform p) { SetParent(p, true); }

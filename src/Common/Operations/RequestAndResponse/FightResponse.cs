@@ -28,4 +28,12 @@ namespace Common.Operations.RequestAndResponse
         [DataMember(Code = 39, IsOptional = true)]
         public int RankDifference { get; private set; }
     }
+
+    public static class FightResponseExt
+    {
+        public static FightDTO GetFight(this FightResponse response)
+        {
+            return response.Fight.ToDTO<FightDTO>();
+        }
+    }
 }
