@@ -81,7 +81,9 @@ namespace GameServerStandIn
                 return Handlers.Error(CustomErrorCode.InsufficientFunds, "Can't pay the entry fee");
             }
 
-            TournamentState tournament = state.Tournaments.FirstOrDefault(t => t.State == (byte)TournamentStatus.Recruitment && t.Type == request.TournamentType && t.Tier == request.TournamentTier)
+            // A recruiting tournament of the type and tier that has no team of the user's yet, else a new one.
+            TournamentState tournament = state.Tournaments.FirstOrDefault(t => t.State == (byte)TournamentStatus.Recruitment && t.Type == request.TournamentType && t.Tier == request.TournamentTier
+                    && t.Teams.All(team => team.ManagerId != state.User.Id))
                 ?? NewTournament(state, request.TournamentType, request.TournamentTier);
             tournament.Teams.Add(new TeamState { ManagerId = state.User.Id, FighterIds = request.FighterIds, PlacementStage = 1 });
             foreach (long fighterId in request.FighterIds)
