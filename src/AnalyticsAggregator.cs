@@ -18,4 +18,8 @@ public static class AnalyticsAggregator
     public static void RegisterUIEvent(MMAScreen_Type screenType, UIEvents uiEvent)
     {
     }
+
+    public static void RegisterCustomEvent(string eventName, Dictionary<string, float> eventData)
+    {
+    }
 }

@@ -12,4 +12,28 @@ public class ArenaFighterOutfitter : MonoBehaviour
     public void OutfitTutorialMembers()
     {
     }
+
+    // The arena's two fighters, made from the fighter prefab (the boss's for a campaign boss).
+    public GameObject PlayerFighterObject { get; private set; }
+    public GameObject OpponentFighterObject { get; private set; }
+
+    public void OutfitFighters(Common.Operations.DataTransferObjects.FighterSimpleDTO player, Common.Operations.DataTransferObjects.FighterSimpleDTO opponent, bool opponentIsBoss)
+    {
+        PlayerFighterObject = MakeFighter("Fighters/Fighter");
+        OpponentFighterObject = MakeFighter(opponentIsBoss ? "Fighters/Boss" : "Fighters/Fighter");
+    }
+
+    // The tutorial's fighters, by their appearance bytes.
+    public void OutfitFighters(byte[] playerAppearance, bool playerIsMale, byte[] opponentAppearance, bool opponentIsMale, bool opponentIsBoss = false)
+    {
+        PlayerFighterObject = MakeFighter("Fighters/Fighter");
+        OpponentFighterObject = MakeFighter(opponentIsBoss ? "Fighters/Boss" : "Fighters/Fighter");
+    }
+
+    private GameObject MakeFighter(string prefab)
+    {
+        GameObject fighter = Instantiate(Resources.Load<GameObject>(prefab));
+        fighter.GetComponent<FighterController>();
+        return fighter;
+    }
 }

@@ -37,4 +37,22 @@ public class AudioManager : Singleton<AudioManager>
     public void UIPlayOneShot(UIOneShots oneShot)
     {
     }
+
+    // The fight's sounds (the stand-in engine has no audio output): the arena's container, the situation played.
+    public AudioContainerFight FightContainer { get; private set; }
+    public AudioSituation Situation { get; private set; }
+
+    public void AssignAudioContainerFight(AudioContainerFight container)
+    {
+        FightContainer = container;
+    }
+
+    public void TransitionToSituation(AudioSituation situation)
+    {
+        Situation = situation;
+    }
+
+    public void SFXPlayOneShot(FightOneShots oneShot)
+    {
+    }
 }

@@ -12,6 +12,7 @@ using Assets.Scripts.Extensions;
 using Common.Enums;
 using Common.Operations.DataTransferObjects;
 using I2.Loc;
+using FightResultType = Common.Enums.FightResultTypesEnum;
 
 public class Fight : MonoBehaviour
 {
@@ -291,7 +292,7 @@ public class Fight : MonoBehaviour
         Time.timeScale = 1f;
         Singleton<FightManager>.Instance.arenaCameraManager.SwitchToCamera(ArenaCameras.STANDARD, skipCallToCamera: false);
 
-        if (fightData.FightRounds.Count - 1 > roundNum || fightData.WinTypeId == (int)FightResultType.TimeUp)
+        if (fightData.FightRounds.Count - 1 > roundNum || fightData.WinTypeId == (int)FightResultType.Points)
         {
             rom = ScreenElementsHelper.GetRoundOverMessage(RoundOverType.TIME_UP);
         }
@@ -560,7 +561,7 @@ public class Fight : MonoBehaviour
         rightFighterID = rightFighterData.ID;
     }
 
-    public void StartTutorialMovie(FakeFight fakeFight, Action completeFightAction, bool redWins)
+    public void StartTutorialMovie(FakeFight fakeFight, Action completeFightAction, bool redWins = false)
     {
         StartTutorialFight(fakeFight, completeFightAction, true, true);
 
@@ -579,7 +580,7 @@ public class Fight : MonoBehaviour
         Invoke("ShowUI", 28);
     }
 
-    public void StartTutorialFight(FakeFight fakeFight, Action completeFightAction, bool redWins, bool movie)
+    public void StartTutorialFight(FakeFight fakeFight, Action completeFightAction, bool redWins, bool movie = false)
     {
         uiActive = false;
         this.completeFightAction = completeFightAction;

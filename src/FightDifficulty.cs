@@ -9,6 +9,7 @@ using Zadzen.Storage;
 using Common.Models.StorageModels.GridStorageItems;
 using Common.Enums;
 using I2.Loc;
+using Assets.Scripts.User;
 
 public class FightDifficulty : MMAScreen
 {

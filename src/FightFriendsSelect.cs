@@ -55,7 +55,7 @@ public class FightFriendsSelect : InfiniteGridScreen {
 
                 foreach (FriendRelationDTO item in response.GetList())
                 {
-                    if (item.GetFriendInfo() != null && item.Status == FriendStatus.Friend)
+                    if (item.GetFriendInfo() != null && item.Status == Common.Enums.FriendStatusType.Accepted)
                     {
                         dtos.Add(new KeyValuePair<FriendRelationDTO, Action<long>>(item, FriendClicked));
                     }

@@ -17,6 +17,7 @@ using Zadzen.Logger;
 using Zadzen.Common;
 using Common;
 using CustomNetwork;
+using CustomNetwork.Operations;
 using Assets.Scripts.User;
 using I2.Loc;
 
@@ -190,7 +191,7 @@ public class FightManager : Singleton<FightManager> {
 
 		this.challengerID = challengerID;
 		List<CountableItemDTO> rewards = new List<CountableItemDTO>();
-		if(CurrentFightType == FightType.Quickfight) {
+		if(CurrentFightType == FightType.QuickFight) {
 
 			int ptAtBattleStart = AccountState.User.Points.Count;
 			QuickFightType _type = (QuickFightType)(fightOponentType - 1);
@@ -350,7 +351,7 @@ public class FightManager : Singleton<FightManager> {
 		completeAction();
 	}
 
-	public void ShowTutorialResult(Assets.Scripts.MMA.Screens.MMAScreen.ButtonAction finishCallback, TutorialJSONDTO.TutorialResultData resultData)
+	public void ShowTutorialResult(MMAScreen.ButtonAction finishCallback, TutorialJSONDTO.TutorialResultData resultData)
 	{
 		Singleton<AudioManager>.Instance.TransitionToSituation(AudioSituation.FIGHTMENUS);
 		Singleton<AudioManager>.Instance.SFXPlayOneShot(FightOneShots.WIN);
@@ -385,6 +386,15 @@ public class FightManager : Singleton<FightManager> {
 		if (completeFightAction != null)
 		{
 			completeFightAction ();
+		}
+	}
+
+	// The arena scenes hold the fight; the engine stand-in makes a loaded scene's root with these components.
+	static FightManager()
+	{
+		foreach (FightEnviromentScene scene in Enum.GetValues(typeof(FightEnviromentScene)))
+		{
+			UnityEngine.SceneManagement.SceneManager.SceneRoots[scene.ToString()] = new[] { typeof(Fight) };
 		}
 	}
 }

@@ -127,6 +127,7 @@ public class Gym
         {
             UpdateOrAddFighter(fighter, true);
         }
+        if (OnFighterUpdated != null) OnFighterUpdated();
     }
 
     /// <summary>A fighter's skills changed (the server's answer to a finished training).</summary>
@@ -220,4 +221,8 @@ public class Gym
     {
         get { return OwnedGyms.Select(g => Storage.GetGrid<GymTypeGSI>().Get(g).Tier).DefaultIfEmpty((byte)0).Max(); }
     }
+
+    /// <summary>The gym's fighters were refreshed from the server.</summary>
+    public delegate void FighterChanged();
+    public event FighterChanged OnFighterUpdated;
 }

@@ -57,6 +57,15 @@ public class GymBoughtItem
         IsTraining = true;
     }
 
+    // The item is in use by a running training.
+    public void ProvideTraining(Assets.Scripts.Helper.TrainingHelper.TimingModel training)
+    {
+        if (training.trainingDto != null)
+        {
+            StartTraining();
+        }
+    }
+
     public void StopTraining()
     {
         IsTraining = false;

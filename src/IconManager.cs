@@ -53,4 +53,24 @@ public class IconManager : Singleton<IconManager>
             loading.RequestResources();
         }
     }
+
+    private readonly Dictionary<string, UnityEngine.Texture2D> icons = new Dictionary<string, UnityEngine.Texture2D>();
+
+    /// <summary>The icon of a fighter or gym item (a blank texture here: the portraits are art), the same one each time.</summary>
+    public UnityEngine.Texture2D GetIcon(IconType type, long id)
+    {
+        string key = type + "/" + id;
+        UnityEngine.Texture2D icon;
+        if (!icons.TryGetValue(key, out icon))
+        {
+            icon = icons[key] = UnityEngine.Resources.Load<UnityEngine.Texture2D>("Icons/" + key);
+        }
+        return icon;
+    }
+
+    // The tutorial's recruits, by their appearance bytes.
+    public void PreloadFightersFromBytes(List<byte[]> appearances)
+    {
+        Preloaded();
+    }
 }

@@ -40,3 +40,28 @@ namespace Common.Operations.RequestAndResponse.Buying.Market
 namespace Common.Packages
 {
 }
+
+// Namespaces that the fight files import and take no type from.
+namespace Common.Operations.Request
+{
+}
+
+namespace Common.Operations.DataTransferObjects.Items
+{
+}
+
+namespace Common.Operations.DataTransferObjects.Bases
+{
+}
+
+namespace CustomNetwork.Operations.FriendOperations
+{
+}
+
+namespace Assets.Scripts.UI
+{
+}
+
+namespace Assets.Scripts.Helpers
+{
+}

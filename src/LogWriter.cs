@@ -23,7 +23,7 @@ public class LogWriter
         currentLogWritter = new LogWriter(upload, uploadUri);
     }
 
-    public void WriteLog(string title, string message, LogType logType)
+    public void WriteLog(string title, string message, LogType logType = LogType.Log)
     {
         string entry = string.Format("{0} [{1}] {2}: {3}", DateTime.UtcNow.ToString("o"), logType, title, message);
         Zadzen.Logger.Log.w("[LogWriter] " + entry);

@@ -38,7 +38,6 @@ public class MMAScreen : MonoBehaviour, ICanLoadResources
     public virtual void Open(bool shouldAnimate = true)
     {
         gameObject.SetActive(true);
-        RequestResources();
         RefreshScreen();
         if (bundleOpened != null) bundleOpened(this);
         if (OnScreenOpened != null) OnScreenOpened(this);
@@ -97,6 +96,9 @@ public class MMAScreen : MonoBehaviour, ICanLoadResources
     protected virtual void OnDestroy()
     {
     }
+
+    // A screen button's action (the fight result's continue button).
+    public delegate void ButtonAction();
 }
 
 public enum MMAScreen_Type

@@ -40,4 +40,12 @@ public static class ScreenElementsHelper
         tierStars.Init(tier, isItem, scale);
         return tierStars;
     }
+
+    // The round-over message over the arena, from its prefab.
+    public static RoundOverMessage GetRoundOverMessage(RoundOverType type)
+    {
+        RoundOverMessage message = Object.Instantiate(Resources.Load<GameObject>("GUI/Fight/RoundOverMessage")).GetComponent<RoundOverMessage>();
+        message.Init(type);
+        return message;
+    }
 }

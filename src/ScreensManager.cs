@@ -192,7 +192,8 @@ public class ScreensManager : Singleton<ScreensManager>
     // startsOpened false only loads the screen (it opens later).
     public MMAScreen OpenNewBundleScreen(MMAScreen_Type screenType, bool closeCurrent = true, bool addToBundle = false, bool openPrevious = false, bool closeAll = false, bool startsOpened = true, bool isForward = true)
     {
-        MMABundleScreens bundle = NewBundle(screenType.ToString(), closeCurrent, openPrevious, closeAll);
+        // A screen added to the bundle keeps the current one to come back to, as openPrevious does.
+        MMABundleScreens bundle = NewBundle(screenType.ToString(), closeCurrent, openPrevious || addToBundle, closeAll);
         MMAScreen screen = bundle.AddBundleScreens(new[] { screenType }, startsOpened, true, false, null);
         Zadzen.Logger.Log.i("[ScreensManager] Opened " + screenType);
         return screen;

@@ -41,4 +41,10 @@ public class TutorialManager : Singleton<TutorialManager>
     {
         if (onLoaded != null) onLoaded();
     }
+
+    // The tutorial's scripted data: its fights, fighters and breakdown.
+    public TutorialJSONDTO TutorialData = new TutorialJSONDTO();
+    public FighterSimpleDataJson PlayerFighterJsonData = new FighterSimpleDataJson();
+    public FighterSimpleDataJson OpponentFighterJsonData = new FighterSimpleDataJson();
+    public BreakdownScore BreakDownData = new BreakdownScore(new System.Collections.Generic.List<FighterStatisticsMoveEntryJson>());
 }

@@ -76,6 +76,7 @@ public class UserInfo
         {
             items[item.BaseItemId] = item.RegeneratedAt.HasValue ? new RegeneratingItem(item.BaseItemId, item.Count, item.RegeneratedAt.Value) : new CountableItem(item.BaseItemId, item.Count);
         }
+        if (UpdateCurrencyItemsNotifier != null) UpdateCurrencyItemsNotifier();
     }
 
     /// <summary>Whether the user holds at least the price's count of its item.</summary>
@@ -89,4 +90,7 @@ public class UserInfo
     {
         return Item(id);
     }
+
+    /// <summary>The user's currencies changed (the server sent them).</summary>
+    public event CurrencyItemsUpdateDelegate UpdateCurrencyItemsNotifier;
 }

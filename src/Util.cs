@@ -137,4 +137,16 @@ public static class Util
             OperationErrorHandler.SimpleMessageShowPopup(returnCode);
         });
     }
+
+    // The first transform of that name below the given one, at any depth.
+    public static Transform FindDeepChild(Transform parent, string name)
+    {
+        foreach (Transform child in parent)
+        {
+            if (child.name == name) return child;
+            Transform found = FindDeepChild(child, name);
+            if (found != null) return found;
+        }
+        return null;
+    }
 }

@@ -198,9 +198,9 @@ namespace GameServerStandIn
             }
             var fight = Compute(state, red, blue, FightType.QuickFight, Items(row[2]));
             int rank = 0;
-            if (request.DificultyId > 1)
+            if (request.DificultyId > 1 && request.WeightMode == 1)
             {
-                // Trophies: 10, plus a tenth of the rank gap the fighter overcame, at least 1.
+                // Trophies (weight-class fights): 10, plus a tenth of the rank gap the fighter overcame, at least 1.
                 int gain = Math.Max(1, 10 + (blue.Rank - red.Rank) / 10), loss = Math.Max(1, 10 + (red.Rank - blue.Rank) / 10);
                 rank = fight.Result == (byte)FightResult.RedWinner ? gain : fight.Result == (byte)FightResult.BlueWinner ? -loss : 0;
                 red.Rank += rank;

@@ -18,6 +18,7 @@ namespace UnityEngine
     {
         public float speed = 1f;
         public void Play(string stateName) { }
+        public void Play(string stateName, int layer) { }
         public void Play(string stateName, int layer, float normalizedTime) { }
         public void CrossFade(string stateName, float transitionDuration) { }
         public void CrossFade(string stateName, float transitionDuration, int layer, float normalizedTime) { }

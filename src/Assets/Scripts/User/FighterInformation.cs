@@ -17,5 +17,11 @@ namespace Assets.Scripts.User
             allowExternalActions = _allowExternalActions;
             RefreshScreen();
         }
+
+        // The tutorial's opponent, from the tutorial's data.
+        public void Init(FighterSimpleDataJson tutorialFighter, bool _playerOwned)
+        {
+            Init(new FighterInfo(new global::Common.Operations.DataTransferObjects.FighterSimpleDTO(tutorialFighter.ID, false)), _playerOwned, false);
+        }
     }
 }

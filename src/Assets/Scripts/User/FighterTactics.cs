@@ -1,0 +1,29 @@
+using System.Collections.Generic;
+
+namespace Assets.Scripts.User
+{
+    // A fighter's tactics page: the tactics (discipline id -> value) the fighter goes into the fight with.
+    public class FighterTactics : SwipingMMAScreen
+    {
+        private Dictionary<byte, object> tactics = new Dictionary<byte, object>();
+
+        public FighterInfo Fighter { get; private set; }
+
+        public void Init(FighterInfo fighter)
+        {
+            Fighter = fighter;
+            tactics = fighter.fighterAdditionalDTO != null && fighter.fighterAdditionalDTO.Tactics != null
+                ? new Dictionary<byte, object>(fighter.fighterAdditionalDTO.Tactics) : new Dictionary<byte, object>();
+        }
+
+        public void SetTactic(byte disciplineId, byte value)
+        {
+            tactics[disciplineId] = value;
+        }
+
+        public Dictionary<byte, object> GetTactics()
+        {
+            return new Dictionary<byte, object>(tactics);
+        }
+    }
+}

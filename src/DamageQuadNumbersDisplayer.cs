@@ -1,0 +1,25 @@
+using UnityEngine;
+
+// The damage number that rises over a hit fighter.
+public class DamageQuadNumbersDisplayer : MonoBehaviour
+{
+    [SerializeField] private UILabel numberLabel;
+
+    public int Shown { get; private set; }
+
+    public void Show()
+    {
+        gameObject.SetActive(true);
+    }
+
+    public void Hide()
+    {
+        gameObject.SetActive(false);
+    }
+
+    public void DisplayThis(int damage)
+    {
+        Shown = damage;
+        numberLabel.text = damage.ToString();
+    }
+}

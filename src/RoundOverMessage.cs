@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public enum RoundOverType
+{
+    TIME_UP,
+    SUBMISSION,
+    KO,
+    TKO
+}
+
+// The message shown over the arena when a round ends.
+public class RoundOverMessage : MonoBehaviour
+{
+    [SerializeField] private UILabel messageLabel;
+
+    public RoundOverType Type { get; private set; }
+
+    public void Init(RoundOverType type)
+    {
+        Type = type;
+        messageLabel.text = type.ToString().Replace("_", " ");
+    }
+
+    public void Destroy()
+    {
+        Object.Destroy(gameObject);
+    }
+}
