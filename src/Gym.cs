@@ -4,6 +4,7 @@ using Assets.Scripts.User;
 using Assets.Scripts.UserData;
 using Common.Models.StorageModels.GridStorageItems;
 using Common.Operations.DataTransferObjects;
+using Common.Operations.RequestAndResponse.Interfaces;
 using Zadzen.Storage;
 
 /// <summary>
@@ -119,6 +120,16 @@ public class Gym
         }
     }
 
+    /// <summary>The fighters the server sent (the user's fighters, or a recruited one) join or update the gym's.</summary>
+    public void RefreshFighters(IFightersResponse response)
+    {
+        foreach (FighterSimpleDTO fighter in response.GetFighters())
+        {
+            UpdateOrAddFighter(fighter, true);
+        }
+        if (OnFighterUpdated != null) OnFighterUpdated();
+    }
+
     /// <summary>A fighter's skills changed (the server's answer to a finished training).</summary>
     public event System.Action<FighterSkillFullDTO> OnChangedSkills;
 
@@ -146,12 +157,16 @@ public class Gym
     }
 
     /// <summary>Loads a fighter's additional data (and its current simple data) from the server.</summary>
-    public void LoadSingleAdditionalDTO(FighterInfo fighter, System.Action onSuccess, System.Action<short> onFail)
+    public void LoadSingleAdditionalDTO(FighterInfo fighter, System.Action onSuccess, System.Action<short> onFail = null)
     {
         CustomNetwork.Operations.OperationsRegistry.Instance.FighterAdditionalOp.SendRequest(response =>
         {
             fighter.fighterSimpleDTO = Zadzen.Operations.Types.DTOExt.ToDTO<FighterSimpleDTO>(response.Fighter);
             fighter.fighterAdditionalDTO = Zadzen.Operations.Types.DTOExt.ToDTO<FighterAdditionalDTO>(response.Additional);
+            if (fighter.fighterAdditionalDTO.Skills != null)
+            {
+                fighter.Skills = Zadzen.Operations.Types.DTOExt.ToDTOEnumerable<Common.Operations.DataTransferObjects.RequestAndResponse.FighterSkillDTO>(fighter.fighterAdditionalDTO.Skills).ToList();
+            }
             if (onSuccess != null) onSuccess();
         }, new Common.Operations.RequestAndResponse.FighterAdditionalRequest(fighter.ID), code =>
         {
@@ -206,4 +221,8 @@ public class Gym
     {
         get { return OwnedGyms.Select(g => Storage.GetGrid<GymTypeGSI>().Get(g).Tier).DefaultIfEmpty((byte)0).Max(); }
     }
+
+    /// <summary>The gym's fighters were refreshed from the server.</summary>
+    public delegate void FighterChanged();
+    public event FighterChanged OnFighterUpdated;
 }

@@ -14,6 +14,12 @@ using UnityEngine;
 /// </summary>
 public static class Util
 {
+    /// <summary>The text with its first letter in upper case (a name as the labels show it).</summary>
+    public static string UppercaseFirst(this string text)
+    {
+        return string.IsNullOrEmpty(text) ? text : char.ToUpperInvariant(text[0]) + text.Substring(1);
+    }
+
     /// <summary>
     /// A duration in seconds as "h:mm:ss", or "mm:ss" under an hour; given a number of units, as its largest units
     /// in words, e.g. "1h 05m" (two units) or "3d" (one unit).
@@ -130,5 +136,17 @@ public static class Util
             Singleton<PopupSystem>.Instance.HideLoadingAnimation(-0.001f);
             OperationErrorHandler.SimpleMessageShowPopup(returnCode);
         });
+    }
+
+    // The first transform of that name below the given one, at any depth.
+    public static Transform FindDeepChild(Transform parent, string name)
+    {
+        foreach (Transform child in parent)
+        {
+            if (child.name == name) return child;
+            Transform found = FindDeepChild(child, name);
+            if (found != null) return found;
+        }
+        return null;
     }
 }

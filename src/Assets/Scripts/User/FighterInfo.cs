@@ -52,6 +52,12 @@ namespace Assets.Scripts.User
             }
         }
 
+        /// <summary>Free for a training or a fight: neither training nor resting.</summary>
+        public bool IsAvailable()
+        {
+            return !IsTraining && !IsResting;
+        }
+
         /// <summary>The fighter's level: its skill points against the FighterLevels grid.</summary>
         public byte Level
         {
