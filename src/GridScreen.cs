@@ -43,4 +43,10 @@ public class GridScreen : MMAScreen
             item.gameObject.SetActive(true);
         }
     }
+
+    // The tiles' grid under the name the index screens use.
+    protected UIGrid Grid
+    {
+        get { return grid; }
+    }
 }

@@ -4,10 +4,17 @@ namespace UnityEngine.SceneManagement
 {
     public enum LoadSceneMode { Single }
 
+    public struct Scene { public string name; }
+
     public static class SceneManager
     {
         // Host API: the components of a scene's root object, made when the scene loads (there are no scene files here).
         public static readonly System.Collections.Generic.Dictionary<string, System.Type[]> SceneRoots = new System.Collections.Generic.Dictionary<string, System.Type[]>();
+
+        // The scene last loaded (a single-mode load replaces the one before).
+        private static string activeScene = "";
+
+        public static Scene GetActiveScene() { return new Scene { name = activeScene }; }
 
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
         {
@@ -21,6 +28,7 @@ namespace UnityEngine.SceneManagement
                     var root = new GameObject(sceneName);
                     foreach (var component in components) root.AddComponent(component);
                 }
+                activeScene = sceneName;
                 operation.isDone = true;
             });
             return operation;

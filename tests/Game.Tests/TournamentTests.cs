@@ -1,11 +1,17 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using Assets.Scripts.User;
 using Common.Enums;
 using Common.Helpers;
+using Common.Operations;
+using Common.Operations.DataTransferObjects.Tournament;
+using Common.Operations.RequestAndResponse.Tournaments;
 using GameServerStandIn;
 using UnityEngine;
 using Xunit;
+using Zadzen.Operations.Types;
 
 namespace Game.Tests
 {
@@ -13,6 +19,8 @@ namespace Game.Tests
     [Collection("Engine")]
     public class TournamentTests : IDisposable
     {
+        // Seeded fighters: 503 (Tom Hale) is level 6, 501 and 502 are level 2.
+        private const long Eligible = 503, Novice = 501;
         private readonly GameServer server = new GameServer();
 
         public TournamentTests()
@@ -26,6 +34,227 @@ namespace Game.Tests
             PhotonNetwork.Disconnect();
             if (server.PhotonPort != 0) server.Stop();
             EngineHost.Reset();
+        }
+
+        private static ScreensManager Screens
+        {
+            get { return Singleton<ScreensManager>.Instance; }
+        }
+
+        private GameServerStandIn.TournamentState Tournament
+        {
+            get { return server.State.Tournaments.Single(); }
+        }
+
+        private TeamState MyTeam
+        {
+            get { return Tournament.Teams.SingleOrDefault(t => t.ManagerId == server.State.User.Id); }
+        }
+
+        private void StartGame()
+        {
+            server.Start();
+            new GameObject("GameManager").AddComponent<GameManager>();
+            Assert.True(EngineHost.RunUntil(() => Screens.CurrentScreen != null && Screens.CurrentScreen.ScreenType == MMAScreen_Type.Main, 20000));
+        }
+
+        // Arranges the server's side as other players and its admin would: the fighter joined, the places filled, stages run.
+        private void ServerOp(CustomOperationCode code, Zadzen.Operations.DataTransferObjects.BaseDTO request)
+        {
+            var response = server.Handle((byte)code, request.ToDictionary());
+            Assert.True(response.ReturnCode == 0, response.DebugMessage);
+        }
+
+        private void ArrangeTournament(int stagesRun)
+        {
+            ServerOp(CustomOperationCode.JoinTournament, new JoinTournamentRequest(new[] { Eligible }, FightType.CompetitiveFighterVsFighter, TournamentTierType.Small));
+            byte level = server.State.User.AuthorizationLevel;
+            server.State.User.AuthorizationLevel = (byte)UserAuthorizationLevel.Developer;
+            ServerOp(CustomOperationCode.AdminTournament, new AdminTournamentRequest(Tournament.Id, AdminTournamentOperation.AutoFill));
+            ServerOp(CustomOperationCode.AdminTournament, new AdminTournamentRequest(Tournament.Id, AdminTournamentOperation.StartNow));
+            for (int i = 0; i < stagesRun; i++)
+            {
+                ServerOp(CustomOperationCode.AdminTournament, new AdminTournamentRequest(Tournament.Id, AdminTournamentOperation.Proceed));
+            }
+            server.State.User.AuthorizationLevel = level;
+        }
+
+        private static MessagePopup Popup(string text)
+        {
+            MessagePopup popup = UnityEngine.Object.FindObjectOfType<MessagePopup>();
+            return popup != null && popup.IsActive && Label(popup, "textLabel").text.StartsWith(text) ? popup : null;
+        }
+
+        private static MessagePopup WaitForPopup(string text)
+        {
+            Assert.True(EngineHost.RunUntil(() => Popup(text) != null, 300), "no popup " + text);
+            return Popup(text);
+        }
+
+        private static UILabel Label(Component owner, string name)
+        {
+            return owner.GetComponentsInChildren<UILabel>(true).First(l => l.name == name);
+        }
+
+        // The team list as the tournament menu gets it, and the tree view opened as a fighter row's bracket info opens it.
+        private static TournamentTeamDTO MyTeamOnTheClient()
+        {
+            List<KeyValuePair<FighterInfo, TournamentTeamDTO>> pairs = null;
+            Util.GetTournamentTeams(Singleton<GymManager>.Instance.Gym.OwnedFighters, p => pairs = p);
+            Assert.True(EngineHost.RunUntil(() => pairs != null, 300));
+            return pairs.Single(p => p.Key.ID == Eligible).Value;
+        }
+
+        private static TournamentTreeView OpenTree(TournamentTeamDTO team)
+        {
+            Screens.OpenNewNavigationPanel(MMANavigationPanel_Type.TitleWithCross);
+            var tree = (TournamentTreeView)Screens.OpenNewBundleScreen(MMAScreen_Type.Fight_Tournament_TreeView, true, true, true, true);
+            tree.Init(team.GetTournament(), team.HasClaimedRewards, team.TournamentPlacement);
+            Assert.True(EngineHost.RunUntil(() => Modules(tree).Count > 0, 300));
+            return tree;
+        }
+
+        private static List<Tournament_ModuleDisplay> Modules(TournamentTreeView tree)
+        {
+            return tree.GetComponentsInChildren<Tournament_ModuleDisplay>(true).Where(m => m.data != null && m.data.bracketDTO != null).ToList();
+        }
+
+        private static TournamentInformation OpenInformation(long fighterId)
+        {
+            var options = (TournamentOptionsScreen)Screens.OpenNewBundleScreen(MMAScreen_Type.Fight_Tournament_Options, isForward: true);
+            options.Init(new List<FighterInfo> { Singleton<GymManager>.Instance.Gym.OwnedFighters[fighterId] });
+            options.GetComponentsInChildren<TournamentOption>().First().OptionClicked();
+            return (TournamentInformation)Screens.CurrentScreen;
+        }
+
+        [Fact]
+        public void JoinFromTheOptionsPaysTheFeeAndOpensTheBracketTree()
+        {
+            StartGame();
+            int gold = server.State.User.Items[UserInfo.GoldId];
+
+            OpenInformation(Eligible).EnterPressed();
+            WaitForPopup(I2.Loc.ScriptLocalization.Screens_Tournament.Tournament_Joined).OkBtnClicked();
+
+            Assert.Equal(new[] { Eligible }, MyTeam.FighterIds);
+            Assert.Equal((byte)TournamentTierType.Small, Tournament.Tier);
+            Assert.Equal(gold - 5000, server.State.User.Items[UserInfo.GoldId]);
+            var tree = Assert.IsType<TournamentTreeView>(Screens.CurrentScreen);
+            Assert.True(EngineHost.RunUntil(() => Modules(tree).Count == 31, 300));
+            Assert.Contains(Modules(tree), m => Label(m, "topName").text == "Tom Hale");
+        }
+
+        [Fact]
+        public void JoinIsRefusedUnderLevelFiveOrWhenTheUserCannotPay()
+        {
+            StartGame();
+            OpenInformation(Novice).EnterPressed();
+            WaitForPopup("Requirements not met").OkBtnClicked();
+
+            AccountState.User.Gold.Count = 4999;
+            OpenInformation(Eligible).EnterPressed();
+            WaitForPopup("Requirements not met");
+
+            Assert.Empty(server.State.Tournaments);
+        }
+
+        [Fact]
+        public void LeaveFromABracketStillWaitingForAnOpponentPaysTheLeavingFee()
+        {
+            ServerOp(CustomOperationCode.JoinTournament, new JoinTournamentRequest(new[] { Eligible }, FightType.CompetitiveFighterVsFighter, TournamentTierType.Small));
+            StartGame();
+            int gold = server.State.User.Items[UserInfo.GoldId], points = server.State.User.Items[UserInfo.PointsId];
+            TournamentTreeView tree = OpenTree(MyTeamOnTheClient());
+
+            Modules(tree).Single(m => m.data.bracketDTO.FirstFighterId == Eligible).UpperFighterClicked();
+            tree.InfoClicked();
+            WaitForPopup("Leave the tournament? Leaving costs 5000 gold and 2000 points.").YesBtnClicked();
+            WaitForPopup("Tournament left.").OkBtnClicked();
+
+            Assert.Null(MyTeam);
+            Assert.DoesNotContain(Tournament.Brackets, b => b.FirstFighterId == Eligible || b.SecondFighterId == Eligible);
+            Assert.Equal(gold - 5000, server.State.User.Items[UserInfo.GoldId]);
+            Assert.Equal(points - 2000, server.State.User.Items[UserInfo.PointsId]);
+        }
+
+        [Fact]
+        public void BracketTreeShowsEveryStageWithItsFightersWinnersAndTheWinnersReward()
+        {
+            ArrangeTournament(1);
+            StartGame();
+            TournamentTreeView tree = OpenTree(MyTeamOnTheClient());
+
+            List<Tournament_ModuleDisplay> modules = Modules(tree);
+            Assert.Equal(new[] { 16, 8, 4, 2, 1 }, Enumerable.Range(1, 5).Select(stage => modules.Count(m => m.data.bracketDTO.TournamentStage == stage)));
+            // Stage 1 at the leaves (iteration 5), the final at the root; each in its stage's grid.
+            Assert.All(modules, m => Assert.Equal(6 - m.data.bracketDTO.TournamentStage, (int)m.iteration));
+            Assert.All(modules, m => Assert.Same(tree.GetStageGridTransform((int)m.iteration - 1), m.transform.parent));
+            BracketState decided = Tournament.Brackets.First(b => b.Stage == 1);
+            Tournament_ModuleDisplay module = modules.Single(m => m.data.bracketDTO.BracketId == decided.Id);
+            bool topWon = decided.WinnerFighterId == decided.FirstFighterId;
+            Assert.Equal(decided.FirstFighterName, Label(module, "topName").text);
+            // The loser's portrait greyed, the winner's white.
+            UITexture loser = module.GetComponentsInChildren<UITexture>(true).First(t => t.name == (topWon ? "botPortrait" : "topPortrait"));
+            UITexture winner = module.GetComponentsInChildren<UITexture>(true).First(t => t.name == (topWon ? "topPortrait" : "botPortrait"));
+            Assert.Equal(Color.white, winner.color);
+            Assert.NotEqual(Color.white, loser.color);
+
+            // The winner's path: from its module through the next stage's.
+            (topWon ? (Action)module.UpperFighterClicked : module.LowerFighterClicked)();
+            Assert.True(module.GetComponentsInChildren<Transform>(true).First(t => t.name == "parentTrail").gameObject.activeSelf);
+            Assert.True(tree.infoButton.activeSelf);
+            // The reward: what the winner of a Small tournament gets.
+            Assert.True(EngineHost.RunUntil(() => tree.GetComponentsInChildren<UILabel>().Any(l => l.name == UserInfo.GoldId.ToString()), 300));
+            Assert.Equal("20000", Label(tree, UserInfo.GoldId.ToString()).text);
+        }
+
+        [Fact]
+        public void BracketMatchShowsItsCountdownBeforeAndItsWinnerAfter()
+        {
+            ArrangeTournament(1);
+            StartGame();
+            TournamentTreeView tree = OpenTree(MyTeamOnTheClient());
+            List<Tournament_ModuleDisplay> modules = Modules(tree);
+
+            BracketState fought = Tournament.Brackets.First(b => b.Stage == 1);
+            modules.Single(m => m.data.bracketDTO.BracketId == fought.Id).UpperFighterClicked();
+            tree.InfoClicked();
+            var after = (TournamentBreakdown)Screens.CurrentScreen;
+            Assert.True(EngineHost.RunUntil(() => after.GetComponentsInChildren<Transform>(true).First(t => t.name == "postFightObject").gameObject.activeSelf, 300));
+            bool firstWon = fought.WinnerFighterId == fought.FirstFighterId;
+            Assert.Equal(firstWon, after.GetComponentsInChildren<Transform>(true).First(t => t.name == "redWinnerUI").gameObject.activeSelf);
+            Assert.Equal(fought.FirstFighterName, Label(after, "redName").text);
+
+            BracketState next = Tournament.Brackets.First(b => b.Stage == 2);
+            modules.Single(m => m.data.bracketDTO.BracketId == next.Id).UpperFighterClicked();
+            tree.InfoClicked();
+            var before = (TournamentBreakdown)Screens.CurrentScreen;
+            Assert.True(EngineHost.RunUntil(() => Label(before, "bestOfLabel").text != "", 300));
+            Assert.Equal("Round of 16", Label(before, "tierLabel").text);
+            Assert.Equal("Best of 1", Label(before, "bestOfLabel").text);
+            Assert.Equal(Util.IntToTimeString(Tournament.NextStagePeriod.Value - Zadzen.Common.CustomDate.Now), Label(before, "timeLeftLabel").text);
+        }
+
+        [Fact]
+        public void RewardsAreShownAndClaimedOnceAfterTheFightersLastFight()
+        {
+            ArrangeTournament(5);
+            StartGame();
+            TournamentTeamDTO team = MyTeamOnTheClient();
+            Assert.True(team.TournamentPlacement > 0);
+
+            OpenTree(team);
+            Assert.True(EngineHost.RunUntil(() => UnityEngine.Object.FindObjectOfType<SuccessPopup_Reward>() != null, 300));
+            UnityEngine.Object.FindObjectOfType<SuccessPopup_Reward>().CloseSuccess();
+            Assert.True(EngineHost.RunUntil(() => MyTeam.HasClaimedRewards, 300));
+
+            int gold = server.State.User.Items[UserInfo.GoldId];
+            OpenTree(MyTeamOnTheClient());
+            EngineHost.RunFrames(30);
+            Assert.Null(UnityEngine.Object.FindObjectOfType<SuccessPopup_Reward>());
+            var again = server.Handle((byte)CustomOperationCode.ClaimTournamentRewards, new ClaimTournamentRewardsRequest(Tournament.Id).ToDictionary());
+            Assert.Equal((short)CustomErrorCode.ClaimTournamentRewardsFailed, again.ReturnCode);
+            Assert.Equal(gold, server.State.User.Items[UserInfo.GoldId]);
         }
 
         [Fact]
