@@ -9,6 +9,8 @@ public class FightArenaFight : MMAScreen
 
     public Participant leftFighter;
     public Participant rightFighter;
+    // The drawer over the fight: sound, skip to the result.
+    public FightDrawerMenu drawerMenu;
 
     [SerializeField] private UILabel roundLabel;
     [SerializeField] private UILabel clockLabel;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Zadzen.Operations.CustomOperations;
 using Common.Operations.DataTransferObjects;
@@ -86,7 +87,7 @@ public class FightDifficulty : MMAScreen
         }
         else
         {
-            Singleton<ScreensManager>.Instance.OpenNewBundleScreen(MMAScreen_Type.Fight_Quick_FriendsSelect);
+            ((FightFriendsSelect)Singleton<ScreensManager>.Instance.OpenNewBundleScreen(MMAScreen_Type.Fight_Quick_FriendsSelect)).Init(Singleton<GymManager>.Instance.Gym.OwnedFighters.Values.First(f => f.IsAvailable()).ID);
         }
     }
 

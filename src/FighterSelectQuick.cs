@@ -66,6 +66,7 @@ public class FighterSelectQuick : FighterSelect
 
         if (currentMode == SelectMode.DifficultyMode)
         {
+            OpenOpponentFoundScreen();
         }
         else if (currentMode == SelectMode.FighterMode)
         {
@@ -90,6 +91,7 @@ public class FighterSelectQuick : FighterSelect
 
     private void OpenOpponentFoundScreen()
     {
+        ((FightOpponentFound)Singleton<ScreensManager>.Instance.OpenNewBundleScreen(MMAScreen_Type.Fight_Quick_Found)).Init(selectedFighter, FightOpponentType.openWeight);
     }
 
 

@@ -17,6 +17,8 @@ public class InfiniteGridScreen : MMAScreen
     protected bool isInited;
     protected bool isAlive = true;
     private bool waitingForData;
+    private int requestedCount;
+    private int resets;
 
     public bool ShowingNavigation { get; private set; }
     public short[] NavItemIDS { get; private set; }
@@ -45,12 +47,23 @@ public class InfiniteGridScreen : MMAScreen
     {
         gotAllTheData = false;
         waitingForData = false;
+        resets++;
         scrollViewManager.Clear();
         if (resetPosition)
         {
             scrollViewManager.mScrollView.ResetPosition();
         }
-        GetData(0, GetDataMaxIndex(getDataCount), TableDataReceived);
+        GetData(0, GetDataMaxIndex(getDataCount), PageReceiver());
+    }
+
+    // A page asked for before the list was reset is dropped when it comes.
+    private Action<List<object>> PageReceiver()
+    {
+        int reset = resets;
+        return data =>
+        {
+            if (reset == resets) TableDataReceived(data);
+        };
     }
 
     protected int GetDataMaxIndex(int count)
@@ -63,20 +76,22 @@ public class InfiniteGridScreen : MMAScreen
         int count = Mathf.Min(getDataCount, ScrollDataCount - scrollViewManager.itemDatas.Count);
         if (!gotAllTheData && !waitingForData && count > 0)
         {
-            GetData(scrollViewManager.itemDatas.Count, count, TableDataReceived);
+            GetData(scrollViewManager.itemDatas.Count, count, PageReceiver());
         }
     }
 
     public virtual void GetData(int startPlace, int count, Action<List<object>> receivedCallback)
     {
         waitingForData = true;
+        requestedCount = count;
     }
 
+    // A page shorter than asked for is the last one.
     protected void TableDataReceived(List<object> data)
     {
         waitingForData = false;
         scrollViewManager.AddData(data);
-        gotAllTheData = data.Count == 0 || scrollViewManager.itemDatas.Count >= ScrollDataCount;
+        gotAllTheData = data.Count == 0 || data.Count < requestedCount || scrollViewManager.itemDatas.Count >= ScrollDataCount;
     }
 
     protected virtual void TableCellCreated(GameObject theObject)
