@@ -36,7 +36,6 @@ public static class ScreenElementsManager
 
         foreach (var f in fighters.OrderBy((f)=>f.Key))
         {
-            if (f.Value.IsRecruited)
             {
                 var aux = NGUITools.AddChild(grid.gameObject, prefab);
                 var myIcon = IconManager.Instance.GetIcon(IconType.FighterFace, f.Value.ID);

@@ -369,6 +369,38 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void RecruitingListsTheFightersToRecruitAndTheConfirmedOneJoinsMyGym()
+        {
+            StartToMainScreen();
+            RecruitFighterScreen recruit = NGUITools.AddChild(Singleton<LoadingManager>.Instance.uiRoot.gameObject).AddComponent<RecruitFighterScreen>();
+            recruit.Init();
+            recruit.Open();
+            UIGrid grid = Field<UIGrid>(recruit, "fightersGrid");
+            Assert.True(EngineHost.RunUntil(() => grid.GetComponentsInChildren<FighterInformationElements>().Length > 0, 300));
+            EngineHost.RunFrames(10);
+
+            FighterInformationElements[] rows = grid.GetComponentsInChildren<FighterInformationElements>();
+            Assert.Equal(server.State.Fighters.Select(f => f.Id), rows.Select(r => r.FighterBase.ID));
+            rows.Single(r => !r.FighterBase.IsRecruited).OnClick();
+            Assert.Equal("Recruit Kenji?", PopupText());
+            Popup.YesBtnClicked();
+            Assert.True(EngineHost.RunUntil(() => PopupText() != null, 300));
+
+            Assert.Equal("Kenji joined your gym!", PopupText());
+            Assert.True(server.State.Fighters.Single(f => f.Id == 504).IsRecruited);
+            Assert.Contains(504L, Singleton<GymManager>.Instance.Gym.OwnedFighters.Keys);
+            Assert.False(Singleton<PopupSystem>.Instance.IsLoadingAnimationActive());
+
+            // A fighter already in the gym is refused.
+            Popup.OkBtnClicked();
+            rows.First().OnClick();
+            Popup.YesBtnClicked();
+            Assert.True(EngineHost.RunUntil(() => PopupText() != null, 300));
+            Assert.Equal("Something went wrong.", PopupText());
+            Assert.False(Singleton<PopupSystem>.Instance.IsLoadingAnimationActive());
+        }
+
+        [Fact]
         public void FinancesListTheCashIncomePosts()
         {
             StartToMainScreen();
