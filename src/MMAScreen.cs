@@ -38,7 +38,6 @@ public class MMAScreen : MonoBehaviour, ICanLoadResources
     public virtual void Open(bool shouldAnimate = true)
     {
         gameObject.SetActive(true);
-        RefreshScreen();
         if (bundleOpened != null) bundleOpened(this);
         if (OnScreenOpened != null) OnScreenOpened(this);
     }

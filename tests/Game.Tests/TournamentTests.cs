@@ -127,6 +127,123 @@ namespace Game.Tests
             return (TournamentInformation)Screens.CurrentScreen;
         }
 
+        // As an index tile opens its screen: under the title bar.
+        private static TournamentMenu OpenMenu()
+        {
+            Screens.OpenNewNavigationPanel(MMANavigationPanel_Type.TitleWithCross);
+            var menu = (TournamentMenu)Screens.OpenNewBundleScreen(MMAScreen_Type.Fight_Tournament_Menu);
+            Assert.True(EngineHost.RunUntil(() => menu.GetComponentsInChildren<GIBigSelect>().Length > 0, 300));
+            return menu;
+        }
+
+        private static List<TournamentFighterInformation> Rows(TournamentOverview overview)
+        {
+            return overview.GetComponentsInChildren<TournamentFighterInformation>(true).ToList();
+        }
+
+        private static TournamentOverview OpenOverview(TournamentMenu menu)
+        {
+            menu.OnOverview();
+            var overview = (TournamentOverview)Screens.CurrentScreen;
+            Assert.True(EngineHost.RunUntil(() => Rows(overview).Count == 3, 300));
+            return overview;
+        }
+
+        private static TournamentFighterInformation Row(TournamentOverview overview, long fighterId)
+        {
+            return Rows(overview).Single(r => r.FighterBase.ID == fighterId);
+        }
+
+        private static bool Active(Component owner, string name)
+        {
+            return owner.GetComponentsInChildren<Transform>(true).First(t => t.name == name).gameObject.activeSelf;
+        }
+
+        [Fact]
+        public void MenuAndOverviewShowEachFightersTournamentStageStatusAndNewMarker()
+        {
+            ServerOp(CustomOperationCode.JoinTournament, new JoinTournamentRequest(new[] { Eligible }, FightType.CompetitiveFighterVsFighter, TournamentTierType.Small));
+            StartGame();
+            TournamentMenu menu = OpenMenu();
+            Assert.Equal("Tom Hale", Label(menu, "fighterNameLabel").text);
+            Assert.Equal("Small tournament", Label(menu, "tournamentNameLabel").text);
+            Assert.Equal("Round of 32", Label(menu, "stageLabel").text);
+
+            TournamentOverview overview = OpenOverview(menu);
+            TournamentFighterInformation mine = Row(overview, Eligible);
+            Assert.Equal("Waiting", Label(mine, "actionLabel").text);
+            Assert.Equal("R32", Label(mine, "tierLabel").text);
+            Assert.True(mine.IsUnseen());
+            Assert.True(Active(mine, "newNotifObject"));
+            TournamentFighterInformation other = Row(overview, Novice);
+            Assert.False(other.IsEnlisted());
+            Assert.Equal(I2.Loc.ScriptLocalization.Screens_Tournament.Join, Label(other, "actionLabel").text);
+            Assert.Equal(I2.Loc.ScriptLocalization.Screens_Tournament.Join_Tournament, Label(other, "tournamentName").text);
+
+            // Seen once, the tournament is no longer new.
+            Assert.True(EngineHost.RunUntil(() => PlayerPrefs.GetInt("LastSeenTournaments") >= Tournament.Changed, 100));
+            overview.OnBack();
+            EngineHost.RunFrames(5);
+            Assert.False(Row(OpenOverview(OpenMenu()), Eligible).IsUnseen());
+        }
+
+        [Fact]
+        public void LeaveFromAWaitingFighterRowPaysTheLeavingFee()
+        {
+            ServerOp(CustomOperationCode.JoinTournament, new JoinTournamentRequest(new[] { Eligible }, FightType.CompetitiveFighterVsFighter, TournamentTierType.Small));
+            StartGame();
+            int gold = server.State.User.Items[UserInfo.GoldId];
+            TournamentOverview overview = OpenOverview(OpenMenu());
+
+            Row(overview, Eligible).ActionButtonPressed();
+            WaitForPopup(Util.GetTournamentLeavingStringWithCost()).YesBtnClicked();
+            WaitForPopup("Tournament left.").OkBtnClicked();
+
+            Assert.Null(MyTeam);
+            Assert.Equal(gold - 5000, server.State.User.Items[UserInfo.GoldId]);
+            Assert.True(EngineHost.RunUntil(() => Rows(overview).Count == 3 && !Row(overview, Eligible).IsEnlisted(), 300));
+        }
+
+        [Fact]
+        public void AdminToolsAreRefusedToANormalUser()
+        {
+            ServerOp(CustomOperationCode.JoinTournament, new JoinTournamentRequest(new[] { Eligible }, FightType.CompetitiveFighterVsFighter, TournamentTierType.Small));
+            StartGame();
+            OpenMenu().OpenAdminTools();
+            WaitForPopup("You're not authorized to do that.");
+            Assert.Equal((byte)Common.Enums.TournamentState.Recruitment, Tournament.State);
+        }
+
+        [Fact]
+        public void AdminToolsFillStartAndProceedTheTournamentForADeveloper()
+        {
+            server.State.User.AuthorizationLevel = (byte)UserAuthorizationLevel.Developer;
+            ServerOp(CustomOperationCode.JoinTournament, new JoinTournamentRequest(new[] { Eligible }, FightType.CompetitiveFighterVsFighter, TournamentTierType.Small));
+            StartGame();
+            var feed = new List<Dictionary<byte, object>>();
+            Zadzen.Operations.CustomOperations.PhotonPeerListener.Instance.AddEventSubscription(CustomNetwork.CustomEventCode.FeedEvent, feed.Add);
+            TournamentMenu menu = OpenMenu();
+            menu.OpenAdminTools();
+            Assert.Contains(Tournament.Id.ToString(), Label(menu, "selectedObjectLabel").text);
+
+            menu.AutofillPressed();
+            WaitForPopup("Success!").OkBtnClicked();
+            Assert.Equal((byte)Common.Enums.TournamentState.Standby, Tournament.State);
+            Assert.All(Tournament.Brackets.Where(b => b.Stage == 1), b => Assert.True(b.FirstFighterId.HasValue && b.SecondFighterId.HasValue));
+
+            menu.StartNowPressed();
+            WaitForPopup("Success!").OkBtnClicked();
+            Assert.Equal((byte)Common.Enums.TournamentState.Ongoing, Tournament.State);
+
+            menu.ProceedPressed();
+            WaitForPopup("Success!").OkBtnClicked();
+            Assert.Equal(2, Tournament.CurrentStage);
+            Assert.All(Tournament.Brackets.Where(b => b.Stage == 1), b => Assert.NotEmpty(b.FightIds));
+            // The user hears of the stage through the feed: its fighter advanced, or its result.
+            Assert.True(EngineHost.RunUntil(() => feed.Count > 0, 300));
+            Assert.Equal(Eligible, Convert.ToInt64(feed[0][142]));
+        }
+
         [Fact]
         public void JoinFromTheOptionsPaysTheFeeAndOpensTheBracketTree()
         {
