@@ -68,14 +68,24 @@ namespace Game.Tests
         private void ArrangeTournament(int stagesRun)
         {
             ServerOp(CustomOperationCode.JoinTournament, new JoinTournamentRequest(new[] { Eligible }, FightType.CompetitiveFighterVsFighter, TournamentTierType.Small));
-            byte level = server.State.User.AuthorizationLevel;
-            server.State.User.AuthorizationLevel = (byte)UserAuthorizationLevel.Developer;
-            ServerOp(CustomOperationCode.AdminTournament, new AdminTournamentRequest(Tournament.Id, AdminTournamentOperation.AutoFill));
-            ServerOp(CustomOperationCode.AdminTournament, new AdminTournamentRequest(Tournament.Id, AdminTournamentOperation.StartNow));
+            Admin(AdminTournamentOperation.AutoFill);
+            Admin(AdminTournamentOperation.StartNow);
+            ArrangeStages(stagesRun);
+        }
+
+        private void ArrangeStages(int stagesRun)
+        {
             for (int i = 0; i < stagesRun; i++)
             {
-                ServerOp(CustomOperationCode.AdminTournament, new AdminTournamentRequest(Tournament.Id, AdminTournamentOperation.Proceed));
+                Admin(AdminTournamentOperation.Proceed);
             }
+        }
+
+        private void Admin(AdminTournamentOperation operation)
+        {
+            byte level = server.State.User.AuthorizationLevel;
+            server.State.User.AuthorizationLevel = (byte)UserAuthorizationLevel.Developer;
+            ServerOp(CustomOperationCode.AdminTournament, new AdminTournamentRequest(Tournament.Id, operation));
             server.State.User.AuthorizationLevel = level;
         }
 
@@ -119,12 +129,13 @@ namespace Game.Tests
             return tree.GetComponentsInChildren<Tournament_ModuleDisplay>(true).Where(m => m.data != null && m.data.bracketDTO != null).ToList();
         }
 
+        // A fighter row's Join: the tournament options, of which the first (Small) opens its information.
         private static TournamentInformation OpenInformation(long fighterId)
         {
-            var options = (TournamentOptionsScreen)Screens.OpenNewBundleScreen(MMAScreen_Type.Fight_Tournament_Options, isForward: true);
-            options.Init(new List<FighterInfo> { Singleton<GymManager>.Instance.Gym.OwnedFighters[fighterId] });
+            Row(OpenOverview(OpenMenu()), fighterId).ActionButtonPressed();
+            var options = Assert.IsType<TournamentOptionsScreen>(Screens.CurrentScreen);
             options.GetComponentsInChildren<TournamentOption>().First().OptionClicked();
-            return (TournamentInformation)Screens.CurrentScreen;
+            return Assert.IsType<TournamentInformation>(Screens.CurrentScreen);
         }
 
         // As an index tile opens its screen: under the title bar.
@@ -188,6 +199,36 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void FighterRowCountsDownWhileCompetingAndOffersTheRewardsWhenOut()
+        {
+            ArrangeTournament(0);
+            StartGame();
+            TournamentFighterInformation mine = Row(OpenOverview(OpenMenu()), Eligible);
+            Assert.False(mine.IsLive());
+            Assert.InRange(mine.TimeLeft(), 3500, 3600);
+            Assert.Equal(Util.IntToTimeString(mine.TimeLeft()), Label(mine, "actionLabel").text);
+
+            ArrangeStages(5);
+            mine = Row(OpenOverview(OpenMenu()), Eligible);
+            Assert.True(MyTeam.IsEliminated);
+            Assert.True(Active(mine, "eliminatedLabel"));
+            Assert.Equal("Claim", Label(mine, "actionLabel").text);
+        }
+
+        [Fact]
+        public void FighterRowOfTheWinnerShowsTheWinnerAndOffersTheRewards()
+        {
+            server.State.Fighters.Single(f => f.Id == Eligible).Skills = new Dictionary<byte, short> { { 1, 3000 }, { 2, 3000 }, { 3, 3000 } };
+            ArrangeTournament(5);
+            StartGame();
+            TournamentFighterInformation mine = Row(OpenOverview(OpenMenu()), Eligible);
+            Assert.Equal(server.State.User.Id, Tournament.Winner);
+            Assert.True(Active(mine, "winnerFX"));
+            Assert.False(Active(mine, "tierLabel"));
+            Assert.Equal("Claim", Label(mine, "actionLabel").text);
+        }
+
+        [Fact]
         public void LeaveFromAWaitingFighterRowPaysTheLeavingFee()
         {
             ServerOp(CustomOperationCode.JoinTournament, new JoinTournamentRequest(new[] { Eligible }, FightType.CompetitiveFighterVsFighter, TournamentTierType.Small));
@@ -242,6 +283,25 @@ namespace Game.Tests
             // The user hears of the stage through the feed: its fighter advanced, or its result.
             Assert.True(EngineHost.RunUntil(() => feed.Count > 0, 300));
             Assert.Equal(Eligible, Convert.ToInt64(feed[0][142]));
+        }
+
+        [Fact]
+        public void GoingLiveCountsDownToMyMatchAndReplaysIt()
+        {
+            ArrangeTournament(0);
+            int start = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds() + 2;
+            Tournament.NextStagePeriod = start;
+            StartGame();
+            TournamentFighterInformation mine = Row(OpenOverview(OpenMenu()), Eligible);
+            Assert.True(mine.IsLive());
+
+            mine.ActionButtonPressed();
+            Assert.True(EngineHost.RunUntil(() => Screens.CurrentScreen is FighterInformation, 300));
+            // The match starts at the stage's time; the countdown runs out after it and the replay of the fight plays.
+            while (DateTimeOffset.UtcNow.ToUnixTimeSeconds() <= start) System.Threading.Thread.Sleep(100);
+            Assert.True(EngineHost.RunUntil(() => UnityEngine.Object.FindObjectOfType<Fight>() != null && UnityEngine.Object.FindObjectOfType<Fight>().fightData.ID != 0, 3000));
+            BracketState match = Tournament.Brackets.Single(b => b.Stage == 1 && (b.FirstFighterId == Eligible || b.SecondFighterId == Eligible));
+            Assert.Equal(match.FightIds.Last(), UnityEngine.Object.FindObjectOfType<Fight>().fightData.ID);
         }
 
         [Fact]
@@ -341,6 +401,8 @@ namespace Game.Tests
             bool firstWon = fought.WinnerFighterId == fought.FirstFighterId;
             Assert.Equal(firstWon, after.GetComponentsInChildren<Transform>(true).First(t => t.name == "redWinnerUI").gameObject.activeSelf);
             Assert.Equal(fought.FirstFighterName, Label(after, "redName").text);
+            // The breakdown scores of the fight, move group by group.
+            Assert.True(EngineHost.RunUntil(() => after.Rows != null && after.Rows.Count > 0, 100));
 
             BracketState next = Tournament.Brackets.First(b => b.Stage == 2);
             modules.Single(m => m.data.bracketDTO.BracketId == next.Id).UpperFighterClicked();
