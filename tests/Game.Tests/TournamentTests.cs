@@ -305,7 +305,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void JoinFromTheOptionsPaysTheFeeAndOpensTheBracketTree()
+        public void JoinFromAFighterRowPaysTheFeeAndOpensTheBracketTree()
         {
             StartGame();
             int gold = server.State.User.Items[UserInfo.GoldId];
