@@ -11,6 +11,11 @@ namespace Common.Operations.DataTransferObjects
             return info == null ? new FighterInfoDTO() : info.ToDTO<FighterInfoDTO>();
         }
 
+        public static FighterInfoDTO FighterInfo(this FighterSimpleDTO dto)
+        {
+            return dto.Info.GetFighterInfo();
+        }
+
         public static int KoTkoWins(this FighterSimpleDTO dto)
         {
             return dto.KOWinsCount;
@@ -48,12 +53,6 @@ namespace Common.Operations.DataTransferObjects
                 case FightResult.Tie: draws--; break;
             }
             return System.Math.Max(wins, 0) + "-" + System.Math.Max(losses, 0) + "-" + System.Math.Max(draws, 0);
-        }
-
-        // The fighter's names and data (the Info the server sends).
-        public static FighterInfoDTO FighterInfo(this FighterSimpleDTO dto)
-        {
-            return dto.Info.GetFighterInfo();
         }
     }
 }
