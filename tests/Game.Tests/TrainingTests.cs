@@ -177,6 +177,7 @@ namespace Game.Tests
 
             element.OnGridElementClicked();
             Assert.True(EngineHost.RunUntil(() => reset.HasValue, 600));
+            Assert.Equal("Rafael has finished training with Mike Boxer.", Label(Popup, "textLabel"));
 
             // Sparring trains skills 1-3; trainer 1 adds up to 4 points, up to his values (20, 30, 9), fight skills within 60.
             Assert.Equal(new short[] { 14, 14, 9 }, new byte[] { 1, 2, 3 }.Select(id => fighter.Skills.Single(s => s.SkillId == id).SkillPoints));

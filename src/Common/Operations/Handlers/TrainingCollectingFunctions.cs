@@ -54,12 +54,15 @@ namespace Common.Operations.Handlers
         /// <summary>Collects a finished training: the server raises the fighter's skills and frees the trainer and item.</summary>
         public static void ShowCompletedTraining(TimingModel training, Action<bool> callback)
         {
+            FighterInfo fighter = Singleton<GymManager>.Instance.Gym.AllFighters[training.trainingDto.FighterId];
+            string message = string.Format(ScriptLocalization.Game_Fighter.completedTraining, fighter.fighterSimpleDTO.FighterInfo().FirstName,
+                Storage.GetGrid<TrainerGSI>().Get(training.trainingDto.StorageTrainerId).Name);
             Singleton<PopupSystem>.Instance.ShowLoadingAnimation();
             FinishTrainingOp.SendRequest(response =>
             {
                 Singleton<PopupSystem>.Instance.HideLoadingAnimation();
                 ApplyChanges(response.ChangeProperties);
-                Singleton<PopupSystem>.Instance.ShowMessagePopup(ScriptLocalization.Game_Common.completed);
+                Singleton<PopupSystem>.Instance.ShowMessagePopup(message);
                 callback(true);
             }, new FinishTrainingRequest(training.trainingDto.FighterId), code => Failed(code, callback));
         }
