@@ -32,6 +32,10 @@ namespace GameServerStandIn
                 { CustomOperationCode.UserFighters, (p, s) => Ok(new UserFightersResponse(s.Fighters.Select(FightHandlers.ToDTO))) }
             };
             // Each area's handlers register themselves here, one line each.
+            GymHandlers.Register(table);
+            QuestHandlers.Register(table);
+            AccountHandlers.Register(table);
+            ManagerHandlers.Register(table);
             FightHandlers.Register(table);
             TournamentHandlers.Register(table);
             TrainingHandlers.Register(table);
@@ -61,11 +65,12 @@ namespace GameServerStandIn
             {
                 return Error(CustomErrorCode.AppAuthFailedDeviceIdIsEmpty, "No user id");
             }
-            if (string.IsNullOrEmpty(state.User.DeviceId))
+            if (string.IsNullOrEmpty(state.User.DeviceId) && state.AccountOf(request.UserId) == 0)
             {
                 state.User.DeviceId = request.UserId;
             }
-            if (state.User.DeviceId != request.UserId)
+            state.SignedInId = state.AccountOf(request.UserId);
+            if (state.SignedInId == 0)
             {
                 return Error(CustomErrorCode.AppAuthFailedNoUser, "No user for " + request.UserId);
             }
@@ -78,6 +83,11 @@ namespace GameServerStandIn
             if (state.Secret == null || parameters.ToDTO<UserInfoRequest>().Secret != state.Secret)
             {
                 return Error(CustomErrorCode.InvalidAuthentication, "Not authenticated");
+            }
+            ManagerState manager = state.Managers.FirstOrDefault(m => m.Id == state.SignedInId);
+            if (manager != null)
+            {
+                return Ok(new UserInfoResponse(manager.Id, manager.Name, 0, null, new LoginInfoDTO[0], manager.Nationality));
             }
             return Ok(new UserInfoResponse(state.User.Id, state.User.Name, state.User.AuthorizationLevel, null, new LoginInfoDTO[0], state.User.Nationality));
         }
@@ -119,7 +129,7 @@ namespace GameServerStandIn
                 state.Trainings.Select(t => new TrainingDTO(t.FighterId, t.StorageTrainingId, t.GymItemId, t.StorageTrainerId, t.Created)),
                 state.RestingFighters.Select(f => new RestingFighterDTO(f)),
                 state.Quests.Select(q => new UserQuestDTO(q.StorageQuestId, q.QuestStatus, q.Progress, q.CompletedAt)),
-                state.DailyReward == null ? null : new UserDailyRewardDTO(state.DailyReward.Day, state.DailyReward.NextRewardTime, null, null)));
+                state.DailyReward == null ? null : new UserDailyRewardDTO(state.DailyReward.Day, state.DailyReward.NextRewardTime, state.DailyReward.Reward.Select(r => new CountableItemDTO(r.Key, r.Value)), null)));
         }
     }
 }

@@ -20,6 +20,8 @@ namespace GameServerStandIn
         public List<TrainingState> Trainings = new List<TrainingState>();
         public List<long> RestingFighters = new List<long>();
         public List<QuestState> Quests = new List<QuestState>();
+        // What the server pays for a gym item sold back: storage item id -> gold.
+        public Dictionary<short, int> ItemSellPrices = new Dictionary<short, int>();
         public DailyRewardState DailyReward;
         public int StorageVersion;
         // Grid key (StorageKeyType) -> row id -> the row's column values.
@@ -34,9 +36,37 @@ namespace GameServerStandIn
         [JsonIgnore] public List<string> UploadedLogs = new List<string>();
         // The secret of the last authentication; UserInfo must name it.
         [JsonIgnore] public string Secret;
-        public List<TournamentState> Tournaments = new List<TournamentState>();
-        // Other managers, whose fighters fill a tournament's free places (AdminTournament AutoFill).
+        // Other managers (profiles, gym visits, friend requests, accounts a sign-in may belong to); their fighters
+        // fill a tournament's free places (AdminTournament AutoFill).
         public List<ManagerState> Managers = new List<ManagerState>();
+        // Managers the user asked to be friends with.
+        public List<long> FriendRequests = new List<long>();
+        // The account the last authentication signed in: the user's, or another manager's.
+        [JsonIgnore] public long SignedInId;
+
+        /// <summary>The account (the user or another manager) a sign-in id belongs to; 0 if none.</summary>
+        public long AccountOf(string loginId)
+        {
+            if (loginId == User.DeviceId || User.Logins.Contains(loginId))
+            {
+                return User.Id;
+            }
+            ManagerState manager = Managers.FirstOrDefault(m => m.Logins.Contains(loginId));
+            return manager == null ? 0 : manager.Id;
+        }
+
+        /// <summary>A sign-in joins an account, leaving the one it belonged to.</summary>
+        public void Link(string loginId, long accountId)
+        {
+            User.Logins.Remove(loginId);
+            Managers.ForEach(m => m.Logins.Remove(loginId));
+            if (User.DeviceId == loginId)
+            {
+                User.DeviceId = "";
+            }
+            (accountId == User.Id ? User.Logins : Managers.First(m => m.Id == accountId).Logins).Add(loginId);
+        }
+        public List<TournamentState> Tournaments = new List<TournamentState>();
         // Seconds from a full tournament to its first stage, and between its stages.
         public int TournamentStartDelay = 600;
         public int TournamentStagePeriod = 3600;
@@ -84,10 +114,21 @@ namespace GameServerStandIn
         public byte Nationality;
         // The client's own data (ClientData[0]: the tutorial step reached).
         public byte[] ClientData;
+        // Sign-in ids (Facebook, game service, other devices) that also belong to this user.
+        public List<string> Logins = new List<string>();
         // Common.Enums.UserAuthorizationLevel: 0 Normal ... 3 Developer.
         public byte AuthorizationLevel;
-        // Countable item id (1000 points, 1002 gold...) -> count.
+        // Countable item id (currency) -> count.
         public Dictionary<short, int> Items = new Dictionary<short, int>();
+        // When the server last counted the gold stash; the client adds what members bring in since.
+        public int StashRegeneratedAt;
+
+        public int Item(short id)
+        {
+            int count;
+            Items.TryGetValue(id, out count);
+            return count;
+        }
     }
 
     public class GymState
@@ -146,6 +187,7 @@ namespace GameServerStandIn
     {
         public long Id;
         public short StorageItemId;
+        public bool Placed;
     }
 
     public class TrainingState
@@ -169,6 +211,8 @@ namespace GameServerStandIn
     {
         public byte Day;
         public int NextRewardTime;
+        // Today's reward: item id -> count.
+        public Dictionary<short, int> Reward = new Dictionary<short, int>();
     }
 
     public class ManagerState
@@ -177,6 +221,16 @@ namespace GameServerStandIn
         public string Name;
         public string GymName;
         public List<FighterState> Fighters = new List<FighterState>();
+        public byte Nationality;
+        public byte GymType;
+        public int Trophies;
+        public int MaxTrophies;
+        public int Cash;
+        public int Prestige;
+        public int Members;
+        public List<GymItemState> GymItems = new List<GymItemState>();
+        // Sign-in ids that belong to this manager's account.
+        public List<string> Logins = new List<string>();
     }
 
     public class TournamentState

@@ -57,5 +57,11 @@ namespace Assets.Scripts.User
         {
             return !IsTraining && !IsResting;
         }
+
+        /// <summary>The fighter's level: its skill points against the FighterLevels grid.</summary>
+        public byte Level
+        {
+            get { return global::Common.Helpers.FighterSkillHelper.GetFighterLevel(fighterSimpleDTO.Skills); }
+        }
     }
 }

@@ -12,7 +12,7 @@ namespace Common.Operations.CustomOperations
     public class UserCountableItemsOperation : BaseOperation<UserCountableItemsRequest, UserCountableItemsResponse> { public UserCountableItemsOperation() : base((byte)CustomOperationCode.UserCountableItems) { } }
     public class UserInfoOperation : BaseOperation<UserInfoRequest, UserInfoResponse> { public UserInfoOperation() : base((byte)CustomOperationCode.UserInfo) { } }
     public class RegenerateItemsOperation : BaseOperation { public RegenerateItemsOperation() : base((byte)CustomOperationCode.RegenerateItems) { } }
-    public class FighterRecruitOperation : BaseOperation { public FighterRecruitOperation() : base((byte)CustomOperationCode.FighterRecruit) { } }
+    public class FighterRecruitOperation : BaseOperation<FighterRecruitRequest, FighterRecruitResponse> { public FighterRecruitOperation() : base((byte)CustomOperationCode.FighterRecruit) { } }
     public class GymTrainersOperation : BaseOperation { public GymTrainersOperation() : base((byte)CustomOperationCode.GymTrainers) { } }
     public class HireGymTrainerOperation : BaseOperation { public HireGymTrainerOperation() : base((byte)CustomOperationCode.HireGymTrainer) { } }
     public class GetUserGymInfoOperation : BaseOperation<GetUserGymInfoRequest, GetUserGymInfoResponse> { public GetUserGymInfoOperation() : base((byte)CustomOperationCode.GetUserGymInfo) { } }
@@ -73,7 +73,7 @@ namespace Common.Operations.CustomOperations
     public class ChatSendOperation : BaseOperation<ChatSendRequest, ChatSendResponse> { public ChatSendOperation() : base((byte)CustomOperationCode.ChatSend) { } }
     public class FriendsFightersOperation : BaseOperation<FriendsFightersRequest, FriendsFightersResponse> { public FriendsFightersOperation() : base((byte)CustomOperationCode.FriendsFighters) { } }
     public class UpdateFriendsFromSocialOperation : BaseOperation<UpdateFriendsFromSocialRequest, UpdateFriendsFromSocialResponse> { public UpdateFriendsFromSocialOperation() : base((byte)CustomOperationCode.UpdateFriendsFromSocial) { } }
-    public class CollectQuestRewardOperation : BaseOperation { public CollectQuestRewardOperation() : base((byte)CustomOperationCode.CollectQuestReward) { } }
+    public class CollectQuestRewardOperation : BaseOperation<CollectQuestRewardRequest, CollectQuestRewardResponse> { public CollectQuestRewardOperation() : base((byte)CustomOperationCode.CollectQuestReward) { } }
     public class GetUserQuestsOperation : BaseOperation { public GetUserQuestsOperation() : base((byte)CustomOperationCode.GetUserQuests) { } }
     public class FighterRecruitManuallyOperation : BaseOperation { public FighterRecruitManuallyOperation() : base((byte)CustomOperationCode.FighterRecruitManually) { } }
     public class GetHighscoreRanksOperation : BaseOperation<GetHighscoreRanksRequest, GetHighscoreRanksResponse> { public GetHighscoreRanksOperation() : base((byte)CustomOperationCode.GetHighscoreRanks) { } }
@@ -94,8 +94,8 @@ namespace Common.Operations.CustomOperations
     public class ClanMemberListOperation : BaseOperation { public ClanMemberListOperation() : base((byte)CustomOperationCode.ClanMemberList) { } }
     public class ClanMemberRestrictionListOperation : BaseOperation { public ClanMemberRestrictionListOperation() : base((byte)CustomOperationCode.ClanMemberRestrictionList) { } }
     public class ClanListOperation : BaseOperation { public ClanListOperation() : base((byte)CustomOperationCode.ClanList) { } }
-    public class GetAccountInfoOperation : BaseOperation { public GetAccountInfoOperation() : base((byte)CustomOperationCode.GetAccountInfo) { } }
-    public class SyncAccountOperation : BaseOperation { public SyncAccountOperation() : base((byte)CustomOperationCode.SyncAccount) { } }
+    public class GetAccountInfoOperation : BaseOperation<GetAccountInfoRequest, GetAccountInfoResponse> { public GetAccountInfoOperation() : base((byte)CustomOperationCode.GetAccountInfo) { } }
+    public class SyncAccountOperation : BaseOperation<SyncAccountRequest, SyncAccountResponse> { public SyncAccountOperation() : base((byte)CustomOperationCode.SyncAccount) { } }
     public class FightDataOperation : BaseOperation<FightDataRequest, FightResponse> { public FightDataOperation() : base((byte)CustomOperationCode.FightData) { } }
     public class GymInfoOperation : BaseOperation<GymInfoRequest, GymInfoResponse> { public GymInfoOperation() : base((byte)CustomOperationCode.GymInfo) { } }
     public class AdminTournamentOperation : BaseOperation<AdminTournamentRequest, AdminTournamentResponse> { public AdminTournamentOperation() : base((byte)CustomOperationCode.AdminTournament) { } }
