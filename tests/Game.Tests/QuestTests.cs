@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using Common.Operations.DataTransferObjects;
 using Common.Enums;
 using GameServerStandIn;
 using UnityEngine;
@@ -55,6 +56,93 @@ namespace Game.Tests
             Assert.Equal(new short[] { 2 }, Quests.GetClaimableAchievements().Select(q => q.StorageQuestId));
             Assert.Equal(new short[] { 11 }, Quests.GetProgressQuestItemIDs(QuestAction.PlaceItem));
             Assert.Empty(Quests.GetProgressQuestItemIDs(QuestAction.BuyGym));
+        }
+
+        // A quest row as the achievements list makes it for a quest of the user's.
+        private static AchievementElement Row(short questId)
+        {
+            var row = new GameObject("AchievementElement").AddComponent<AchievementElement>();
+            row.UpdateData(Quests.UserQuests.Single(q => q.StorageQuestId == questId));
+            return row;
+        }
+
+        private static T Part<T>(Component row, string name) where T : Component
+        {
+            return row.GetComponentsInChildren<T>(true).First(c => c.name == name);
+        }
+
+        private static GameObject Group(Component row, string name)
+        {
+            return Part<Transform>(row, name).gameObject;
+        }
+
+        private static string MessageShown()
+        {
+            MessagePopup popup = UnityEngine.Object.FindObjectOfType<MessagePopup>();
+            return popup == null || !popup.IsActive ? null : Part<UILabel>(popup, "textLabel").text;
+        }
+
+        [Fact]
+        public void RowsShowProgressRewardsAndStates()
+        {
+            StartToMainScreen();
+
+            AchievementElement pending = Row(1);
+            Assert.Equal("Place an item", Part<UILabel>(pending, "titleLabel").text);
+            Assert.Equal("2/5", Part<UILabel>(pending, "progressLabel").text);
+            Assert.Equal("50", Part<UILabel>(pending, "cashRewardLabel").text);
+            Assert.True(Group(pending, "rewardsGroup").activeSelf);
+            Assert.True(Group(pending, "navigateButton").activeSelf);
+
+            AchievementElement claimable = Row(2);
+            Assert.Equal(I2.Loc.ScriptLocalization.Game_Common.completed + "!", Part<UILabel>(claimable, "progressLabel").text);
+            Assert.True(Group(claimable, "claimableGroup").activeSelf);
+            Assert.False(Group(claimable, "rewardsGroup").activeSelf);
+            Assert.False(Group(claimable, "navigateButton").activeSelf);
+
+            AchievementElement done = Row(3);
+            Assert.True(Group(done, "completedGroup").activeSelf);
+            Assert.Equal(Zadzen.Common.CustomDate.DateTimeFromSeconds(1488000000).ToShortDateString(), Part<UILabel>(done, "dateLabel").text);
+        }
+
+        [Fact]
+        public void CompletedQuestRewardIsClaimedOnce()
+        {
+            StartToMainScreen();
+            AchievementElement row = Row(2);
+            int claimed = 0;
+            row.Init(element => claimed++);
+
+            // Two taps before the server answers: the reward is given once, the second claim is refused.
+            row.TryClaim();
+            row.TryClaim();
+
+            Assert.True(EngineHost.RunUntil(() => claimed == 1 && MessageShown() != null, 300));
+            Assert.Equal(20100, server.State.User.Item(GymHandlers.GoldId));
+            Assert.Equal(505, server.State.User.Item(1003));
+            Assert.Equal((byte)QuestStatus.Rewarded, server.State.Quests.Single(q => q.StorageQuestId == 2).QuestStatus);
+            Assert.Equal((byte)QuestStatus.Rewarded, row.questData.QuestStatus);
+            Assert.Equal(OperationErrorHandler.GetErrorMessage((short)Common.Operations.CustomErrorCode.CollectQuestRewardFailed), MessageShown());
+            Assert.Empty(Quests.GetClaimableAchievements());
+        }
+
+        [Fact]
+        public void QuestNotCompletedIsNotClaimedButCanBeGoneTo()
+        {
+            StartToMainScreen();
+            AchievementElement row = Row(1);
+
+            row.TryClaim();
+            Assert.Equal(I2.Loc.ScriptLocalization.Screens_Popup.reward_cantClaim, MessageShown());
+
+            Singleton<ScreensManager>.Instance.OpenNewBundleScreen(MMAScreen_Type.Manager_Index);
+            row.ActivateNavigation();
+            Assert.Equal(3, NavigationQuestsManager.Instance.NavigationId);
+            Assert.Equal(QuestAction.PlaceItem, NavigationQuestsManager.Instance.Action);
+            Assert.Equal(new short[] { 11 }, NavigationQuestsManager.Instance.NavigationValues);
+            Assert.Equal(MMAScreen_Type.Main, Singleton<ScreensManager>.Instance.CurrentScreen.ScreenType);
+            EngineHost.RunFrames(30);
+            Assert.Equal((byte)QuestStatus.InProgress, server.State.Quests.Single(q => q.StorageQuestId == 1).QuestStatus);
         }
 
         [Fact]
