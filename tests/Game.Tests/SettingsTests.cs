@@ -166,6 +166,208 @@ namespace Game.Tests
             Assert.Equal("English", Text(settings, "languageLabel"));
         }
 
+        private static string FacebookButton(MMASettingsScreen settings)
+        {
+            return Field<UISprite>(settings, "facebookButton").GetComponentInChildren<UILabel>().text;
+        }
+
+        /// <summary>Taps OK on the reload popup and runs the reload until the settings screen is open again.</summary>
+        private static MMASettingsScreen ConfirmReload()
+        {
+            Assert.True(EngineHost.RunUntil(() => PopupText() == "Reload the game?", 300));
+            Popup.OkBtnClicked();
+            Assert.True(EngineHost.RunUntil(() => !Singleton<LoadingManager>.Instance.DoneLoading.Value, 300));
+            Assert.True(EngineHost.RunUntil(() => Singleton<LoadingManager>.Instance.DoneLoading.Value && Singleton<ScreensManager>.Instance.CurrentScreen is MMASettingsScreen, 20000));
+            EngineHost.RunFrames(2);
+            return (MMASettingsScreen)Singleton<ScreensManager>.Instance.CurrentScreen;
+        }
+
+        [Fact]
+        public void FacebookConnectsTheGuestsProgressAndDisconnectLogsBackInAsGuest()
+        {
+            StartToMainScreen();
+            MMASettingsScreen settings = OpenSettings();
+            Assert.Equal("Disconnected", FacebookButton(settings));
+
+            settings.FacebookClicked();
+            settings = ConfirmReload();
+
+            Assert.Equal("Connected", FacebookButton(settings));
+            Assert.Equal(Common.Types.LoginInfoKind.Facebook, CredentialsManager.ActiveInfoKind);
+            Assert.Equal(server.State.User.Id, AccountState.User.Id);
+            Assert.Contains(Facebook.Unity.FB.UserId, server.State.User.Logins);
+
+            settings.FacebookClicked();
+            settings = ConfirmReload();
+
+            Assert.Equal("Disconnected", FacebookButton(settings));
+            Assert.Equal(Common.Types.LoginInfoKind.Guest, CredentialsManager.ActiveInfoKind);
+            Assert.Equal(server.State.User.Id, AccountState.User.Id);
+        }
+
+        [Fact]
+        public void FacebookOfAnotherAccountSwitchesToThatProgress()
+        {
+            ManagerState other = server.State.Managers[0];
+            other.Logins.Add("fb-" + SystemInfo.deviceUniqueIdentifier);
+            StartToMainScreen();
+            MMASettingsScreen settings = OpenSettings();
+
+            settings.FacebookClicked();
+            Assert.True(EngineHost.RunUntil(() => Singleton<ScreensManager>.Instance.CurrentScreen is ChooseProgressScreen, 300));
+            var choose = (ChooseProgressScreen)Singleton<ScreensManager>.Instance.CurrentScreen;
+            Assert.Equal("Anna Kowal", Text(choose, "managerNameLabel"));
+            choose.OnSwitchProgress();
+            Assert.True(EngineHost.RunUntil(() => !Singleton<LoadingManager>.Instance.DoneLoading.Value, 300));
+            Assert.True(EngineHost.RunUntil(() => Singleton<LoadingManager>.Instance.DoneLoading.Value && Singleton<ScreensManager>.Instance.CurrentScreen is MMASettingsScreen, 20000));
+            EngineHost.RunFrames(2);
+            settings = (MMASettingsScreen)Singleton<ScreensManager>.Instance.CurrentScreen;
+
+            Assert.Equal("Connected", FacebookButton(settings));
+            Assert.Equal(other.Id, AccountState.User.Id);
+            // The guest's device joins the progress switched to.
+            Assert.Equal(other.Id, server.State.AccountOf(SystemInfo.deviceUniqueIdentifier));
+        }
+
+        [Fact]
+        public void GameServiceOfAnotherAccountKeepsThisProgress()
+        {
+            ManagerState other = server.State.Managers[0];
+            string serviceId = "gs-" + SystemInfo.deviceUniqueIdentifier;
+            other.Logins.Add(serviceId);
+            StartToMainScreen();
+            MMASettingsScreen settings = OpenSettings();
+            Assert.Equal("Disconnected", Text(settings, "gamePlayButtonLabel"));
+
+            settings.OnServiceSignIn();
+            Assert.True(EngineHost.RunUntil(() => Singleton<ScreensManager>.Instance.CurrentScreen is ChooseProgressScreen, 300));
+            ((ChooseProgressScreen)Singleton<ScreensManager>.Instance.CurrentScreen).OnKeepProgress();
+            settings = ConfirmReload();
+
+            Assert.Equal("Connected", Text(settings, "gamePlayButtonLabel"));
+            Assert.Equal(server.State.User.Id, AccountState.User.Id);
+            Assert.Equal(server.State.User.Id, server.State.AccountOf(serviceId));
+        }
+
+        [Fact]
+        public void RefusedSignInLeavesTheGuestAsItWas()
+        {
+            StartToMainScreen();
+            MMASettingsScreen settings = OpenSettings();
+            Facebook.Unity.FB.RefuseLogIn = true;
+
+            settings.FacebookClicked();
+            EngineHost.RunFrames(10);
+
+            Assert.Equal("Could not connect to Facebook.", PopupText());
+            Assert.Equal("Disconnected", FacebookButton(settings));
+            Assert.Equal(Common.Types.LoginInfoKind.Guest, CredentialsManager.ActiveInfoKind);
+            Assert.False(Singleton<PopupSystem>.Instance.IsLoadingAnimationActive());
+            Assert.Empty(server.State.User.Logins);
+        }
+
+        [Fact]
+        public void SettingsShowTheAccountAndVersionLinkTheDeviceClearIconsAndOpenHelp()
+        {
+            StartToMainScreen();
+            MMASettingsScreen settings = OpenSettings();
+            Assert.Equal(server.State.User.Id.ToString(), Text(settings, "idLabel"));
+            Assert.Equal("Manager", Text(settings, "userNameLabel"));
+            Assert.Equal(Common.Constants.VersionConstants.DisplayVersion, Text(settings, "versionLabel"));
+
+            settings.LinkClicked();
+            Assert.Single(settings.GetComponentsInChildren<Common.Utils.LinkDevice>());
+
+            string icons = Path.Combine(Application.persistentDataPath, "Icons");
+            Directory.CreateDirectory(icons);
+            settings.ClearIcons();
+            Assert.True(Directory.Exists(icons));
+            Popup.YesBtnClicked();
+            Assert.False(Directory.Exists(icons));
+
+            settings.OnHelp();
+            Assert.Equal(MMAScreen_Type.Help_HelpScreen, Singleton<ScreensManager>.Instance.CurrentScreen.ScreenType);
+        }
+
+        [Fact]
+        public void TestPurchaseAnswersUnpaid()
+        {
+            StartToMainScreen();
+            MMASettingsScreen settings = OpenSettings();
+
+            settings.OnTestPurchase();
+
+            Assert.Equal("PurchaseFailed", PopupText());
+        }
+
+        // The profile shows over a screen with a title bar (as the highscore lists have).
+        private static ManagerProfile OpenProfile(long userId)
+        {
+            Singleton<ScreensManager>.Instance.OpenNewNavigationPanel(MMANavigationPanel_Type.TitleWithCross);
+            ManagerProfile profile = NGUITools.AddChild(Singleton<LoadingManager>.Instance.uiRoot.gameObject).AddComponent<ManagerProfile>();
+            profile.Init(userId);
+            return profile;
+        }
+
+        [Fact]
+        public void ManagerProfileShowsThatManagersGymAndCareer()
+        {
+            StartToMainScreen();
+            ManagerState other = server.State.Managers[0];
+
+            ManagerProfile profile = OpenProfile(other.Id);
+            Assert.True(EngineHost.RunUntil(() => Text(profile, "managerNameLabel") != "", 300));
+
+            Assert.Equal(new[] { "Anna Kowal", "Northside MMA", "340", "(410)", "52000", "180", "36", other.Fighters.Count.ToString() },
+                new[] { "managerNameLabel", "gymNameLabel", "currentRankLabel", "bestRankLabel", "cashLabel", "prestigeLabel", "membersLabel", "fightersLabel" }.Select(label => Text(profile, label)));
+            Assert.Equal(Singleton<Assets.Common.Helpers.FighterHelper>.Instance.GetFlagSpriteName(other.Nationality), Field<UISprite>(profile, "flag").spriteName);
+            Assert.Equal("GymPreRenders_2", Field<UISprite>(profile, "gymType").spriteName);
+        }
+
+        [Fact]
+        public void VisitingAManagersGymLoadsItWithItsItems()
+        {
+            StartToMainScreen();
+            ManagerProfile profile = OpenProfile(server.State.Managers[0].Id);
+            Assert.True(EngineHost.RunUntil(() => Text(profile, "managerNameLabel") != "", 300));
+
+            profile.VisitPressed();
+            Assert.True(EngineHost.RunUntil(() => Singleton<ScreensManager>.Instance.CurrentScreen is GymVisitScreen, 300));
+
+            var visit = (GymVisitScreen)Singleton<ScreensManager>.Instance.CurrentScreen;
+            Assert.Equal("Anna Kowal", Text(visit, "managerNameLabel"));
+            Assert.Equal("Northside MMA", Text(visit, "gymNameLabel"));
+            GymType gym = Singleton<GymDesignManager>.Instance.CurrentGym;
+            Assert.Equal(new[] { 8001L }, gym.ItemsInGym);
+            Assert.True(profile == null);
+        }
+
+        [Fact]
+        public void FriendRequestIsSentToTheManager()
+        {
+            StartToMainScreen();
+            ManagerProfile profile = OpenProfile(server.State.Managers[0].Id);
+
+            profile.AddFriend();
+            Assert.True(EngineHost.RunUntil(() => PopupText() != null, 300));
+
+            Assert.Equal("Friend request sent.", PopupText());
+            Assert.Contains(server.State.Friends, f => f.UserId == server.State.Managers[0].Id && f.Status == (int)Common.Enums.FriendStatusType.ReguestTo);
+        }
+
+        [Fact]
+        public void UnknownManagerShowsTheErrorAndClosesTheProfile()
+        {
+            StartToMainScreen();
+            ManagerProfile profile = OpenProfile(999);
+            Assert.True(EngineHost.RunUntil(() => PopupText() != null, 300));
+
+            Assert.Equal("ManagerProfileInfoFailed", PopupText());
+            Popup.OkBtnClicked();
+            EngineHost.RunFrames(1);
+            Assert.True(profile == null);
+        }
+
         [Fact]
         public void FinancesListTheCashIncomePosts()
         {
