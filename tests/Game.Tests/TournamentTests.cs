@@ -289,9 +289,10 @@ namespace Game.Tests
         public void GoingLiveCountsDownToMyMatchAndReplaysIt()
         {
             ArrangeTournament(0);
-            int start = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds() + 2;
-            Tournament.NextStagePeriod = start;
             StartGame();
+            // The stage's fights are due in a moment.
+            int start = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds() + 3;
+            lock (server.State) Tournament.NextStagePeriod = start;
             TournamentFighterInformation mine = Row(OpenOverview(OpenMenu()), Eligible);
             Assert.True(mine.IsLive());
 
