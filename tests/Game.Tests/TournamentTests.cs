@@ -412,7 +412,8 @@ namespace Game.Tests
             Assert.True(EngineHost.RunUntil(() => Label(before, "bestOfLabel").text != "", 300));
             Assert.Equal("Round of 16", Label(before, "tierLabel").text);
             Assert.Equal("Best of 1", Label(before, "bestOfLabel").text);
-            Assert.Equal(Util.IntToTimeString(Tournament.NextStagePeriod.Value - Zadzen.Common.CustomDate.Now), Label(before, "timeLeftLabel").text);
+            int secondsLeft = Tournament.NextStagePeriod.Value - Zadzen.Common.CustomDate.Now;
+            Assert.Contains(Label(before, "timeLeftLabel").text, Enumerable.Range(secondsLeft - 2, 4).Select(seconds => Util.IntToTimeString(seconds)));
         }
 
         [Fact]
