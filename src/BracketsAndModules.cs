@@ -19,16 +19,16 @@ public class BracketsAndModules : MonoBehaviour
     public TournamentBracketDTO selectedBracket;
 
     private TournamentTreeView treeView;
+    private readonly List<Tournament_ModuleDisplay> modules = new List<Tournament_ModuleDisplay>();
 
     // The module prefabs hold their module classes (the engine stand-in's Resources gives them from this map).
     static BracketsAndModules()
     {
-        Resources.PrefabComponents["GUI/ScreenElements/TournamentMidModule_Single"] = typeof(Tournament_Module_Single);
+        Resources.PrefabComponents[motherModulePath] = typeof(Tournament_Module_Single);
         Resources.PrefabComponents["GUI/ScreenElements/TournamentEndModule_Single"] = typeof(Tournament_Module_Single);
         Resources.PrefabComponents["GUI/ScreenElements/TournamentMidModule_Team"] = typeof(Tournament_Module_Team);
         Resources.PrefabComponents["GUI/ScreenElements/TournamentEndModule_Team"] = typeof(Tournament_Module_Team);
     }
-    private readonly List<Tournament_ModuleDisplay> modules = new List<Tournament_ModuleDisplay>();
 
     public void Init()
     {
