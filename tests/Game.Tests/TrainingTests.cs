@@ -120,8 +120,10 @@ namespace Game.Tests
             coaches.Init(true);
             Assert.Equal(new short[] { 3 }, Rows(coaches).Select(r => r.TrainerId));
 
-            var staff = (ShopTrainers)Singleton<ScreensManager>.Instance.OpenNewBundleScreen(MMAScreen_Type.Shop_Trainers);
-            staff.InitOverview();
+            // The manager index's staff tile.
+            Singleton<ScreensManager>.Instance.OpenNewBundleScreen(MMAScreen_Type.Manager_Index);
+            Singleton<ScreensManager>.Instance.CurrentScreen.GetComponentsInChildren<GIBigSelect>()[2].OnGridElementClicked();
+            ShopTrainers staff = Assert.IsType<ShopTrainers>(Singleton<ScreensManager>.Instance.CurrentScreen);
             List<TrainerElements> rows = Rows(staff);
             Assert.Equal(new short[] { 1, 2 }, rows.Select(r => r.TrainerId));
             Assert.Equal("", Label(rows[0], "trainingCost"));
