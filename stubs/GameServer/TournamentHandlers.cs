@@ -3,6 +3,8 @@
 // free places of stage 1, leaving (before the start) pays the leaving fee. A full tournament starts after
 // TournamentStartDelay; each stage's brackets fight when its NextStagePeriod comes (or on AdminTournament Proceed),
 // the winners move to the next stage's bracket (TournamentHelper's next seed) and the user hears of it by a feed event.
+// Rewards go by placement (1 the winner, 2 the final's loser, then one more than the brackets of the stage lost in),
+// claimed once; AdminTournament (AutoFill with other managers' fighters, StartNow, Proceed) only for a Developer user.
 using System;
 using System.Collections.Generic;
 using System.Linq;
