@@ -194,6 +194,10 @@ namespace Game.Tests
             Assert.Equal(611, fight.BlueId);
             // Difficulty 1: no trophies change hands.
             Assert.Equal(ranks, new[] { Fighter(fight.RedId).Rank, Fighter(611).Rank });
+
+            server.State.Friends.Clear();
+            var none = (FightFriendsSelect)Screens.OpenNewBundleScreen(MMAScreen_Type.Fight_Quick_FriendsSelect);
+            Assert.True(EngineHost.RunUntil(() => Label<GameObject>(none, "noFriendsSection").activeSelf, 600));
         }
 
         [Fact]
@@ -313,6 +317,23 @@ namespace Game.Tests
             Assert.Contains("[local missing] - clinch_knee_crit_clinch", logs);
             Assert.Contains("[MISSING SERVER MOVES] - 1", logs);
             Assert.Contains("[server missing] - standing_spinningbackfist_success_standing", logs);
+        }
+
+        [Fact]
+        public void TournamentBracketReplayRetriesUntilTheBracketHasAFight()
+        {
+            var bracket = new BracketState { Id = 77, TotalRounds = 1, FirstFighterId = 503, SecondFighterId = 605 };
+            server.State.Tournaments.Add(new TournamentState { Id = 7, State = 1, Type = (byte)Common.Enums.FightType.CompetitiveFighterVsFighter, Brackets = { bracket } });
+            StartGame();
+
+            Singleton<FightManager>.Instance.FetchReplay(503, 605, 77, Common.Enums.FightType.CompetitiveFighterVsFighter);
+            Assert.True(EngineHost.RunUntil(() => MessageShown() == I2.Loc.ScriptLocalization.Game_Fight.CantFetch, 600));
+
+            var fight = server.Handlers[Common.Operations.CustomOperationCode.Fight](new Common.Operations.RequestAndResponse.FightRequest(503, 2, 0, 605).ToDictionary(), server.State);
+            bracket.FightIds.Add(server.State.Fights.Last().Id);
+            UnityEngine.Object.FindObjectOfType<MessagePopup>().YesBtnClicked();
+            FightArenaResult result = PlayToResult();
+            Assert.Equal(server.State.Fights.Last().Result == (byte)FightResult.RedWinner, result.IsWinner);
         }
     }
 }
