@@ -206,6 +206,6 @@ public class HighscoreScreen : InfiniteGridScreen {
 
 	protected void CloseAllDropdowns ()
 	{
-		allDropdowns.FindAll(o => o.isUp).ForEach(o => o.ToggleOpen());
+		if (allDropdowns != null) allDropdowns.FindAll(o => o.isUp).ForEach(o => o.ToggleOpen());
 	}
 }

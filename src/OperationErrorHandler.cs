@@ -2,8 +2,8 @@ using System;
 using Common.Operations;
 
 /// <summary>
-/// What the game does with an operation's error code: writes it to the log, or also shows it to the player.
-/// The popups are PopupSystem's (screens issue); until they are hooked here the message goes to the log.
+/// What the game does with an operation's error code: writes it to the log, or also shows it to the player
+/// (and goes back from the screen when the popup is closed).
 /// </summary>
 public static class OperationErrorHandler
 {
@@ -20,10 +20,11 @@ public static class OperationErrorHandler
     public static void SimpleMessageShowPopup(short errorCode, Action onClose = null, float delay = 0f)
     {
         OnlyWriteLogs(errorCode);
+        Singleton<PopupSystem>.Instance.ShowMessagePopup(GetErrorMessage(errorCode), onClose);
     }
 
     public static void MessagePopupWithScreenBack(short errorCode)
     {
-        OnlyWriteLogs(errorCode);
+        SimpleMessageShowPopup(errorCode, () => Singleton<ScreensManager>.Instance.CurrentScreen.OnBack());
     }
 }

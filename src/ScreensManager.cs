@@ -188,8 +188,8 @@ public class ScreensManager : Singleton<ScreensManager>
         if (onOpened != null) onOpened();
     }
 
-    // closeCurrent hides the current bundle (kept to come back to when openPrevious, else destroyed); closeAll destroys every bundle;
-    // startsOpened false only loads the screen (it opens later).
+    // closeCurrent closes the current bundle, closeAll every bundle: hidden and kept to come back to when openPrevious,
+    // else destroyed; startsOpened false only loads the screen (it opens later).
     public MMAScreen OpenNewBundleScreen(MMAScreen_Type screenType, bool closeCurrent = true, bool addToBundle = false, bool openPrevious = false, bool closeAll = false, bool startsOpened = true, bool isForward = true)
     {
         MMABundleScreens bundle = NewBundle(screenType.ToString(), closeCurrent, openPrevious, closeAll);
@@ -207,7 +207,11 @@ public class ScreensManager : Singleton<ScreensManager>
     private MMABundleScreens NewBundle(string bundleName, bool closeCurrent, bool openPrevious, bool closeAll)
     {
         MMABundleScreens current = CurrentBundleScreens;
-        if (closeAll)
+        if (closeAll && openPrevious)
+        {
+            bundles.FindAll(b => b.gameObject.activeSelf).ForEach(b => b.CloseOnReturn(false));
+        }
+        else if (closeAll)
         {
             CloseAllScreens(true);
         }

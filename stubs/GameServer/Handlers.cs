@@ -32,6 +32,7 @@ namespace GameServerStandIn
                 { CustomOperationCode.UserFighters, (p, s) => Ok(new UserFightersResponse(s.Fighters.Select(f => new FighterSimpleDTO(f.Id, f.IsRecruited)))) }
             };
             // Each area's handlers register themselves here, one line each.
+            HighscoreHandlers.Register(table);
             return table;
         }
 

@@ -25,6 +25,8 @@ namespace GameServerStandIn
         // Grid key (StorageKeyType) -> row id -> the row's column values.
         public Dictionary<byte, Dictionary<long, JArray>> Storage = new Dictionary<byte, Dictionary<long, JArray>>();
         public JArray News = new JArray();
+        // The managers in the highscores (the user among them, by Id), with their points, gym prestige and fighters.
+        public List<ManagerState> Managers = new List<ManagerState>();
         [JsonIgnore] public List<string> UploadedLogs = new List<string>();
         // The secret of the last authentication; UserInfo must name it.
         [JsonIgnore] public string Secret;
@@ -80,6 +82,23 @@ namespace GameServerStandIn
     {
         public long Id;
         public bool IsRecruited;
+    }
+
+    public class ManagerState
+    {
+        public long Id;
+        public byte Nationality;
+        public int Points;
+        public int Prestige;
+        public bool Friend;
+        public List<RankedFighterState> Fighters = new List<RankedFighterState>();
+    }
+
+    public class RankedFighterState
+    {
+        public long Id;
+        public byte Gender;
+        public byte WeightClass;
     }
 
     public class GymItemState

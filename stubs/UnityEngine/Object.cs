@@ -113,7 +113,7 @@ namespace UnityEngine
             if (found != null || type.IsAbstract || type.IsInterface || !typeof(Component).IsAssignableFrom(type)) return found;
             return AddComponent(type);
         }
-        public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>().Concat(new[] { GetComponent<T>() }).FirstOrDefault(); }
+        public T GetComponentInChildren<T>() { var found = GetComponentsInChildren<T>(); return found.Length > 0 ? found[0] : GetComponent<T>(); }
         public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {

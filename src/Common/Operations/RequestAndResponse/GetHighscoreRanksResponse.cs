@@ -9,6 +9,16 @@ namespace Common.Operations.RequestAndResponse
         {
         }
 
+        public GetHighscoreRanksResponse(int topManagerRank, int topRegionManagerRank, int topLocalManagerRank, int topGymRank, int topRegionGymRank, int topLocalGymRank)
+        {
+            TopManagerRank = topManagerRank;
+            TopRegionManagerRank = topRegionManagerRank;
+            TopLocalManagerRank = topLocalManagerRank;
+            TopGymRank = topGymRank;
+            TopRegionGymRank = topRegionGymRank;
+            TopLocalGymRank = topLocalGymRank;
+        }
+
         [DataMember(Code = 177)]
         public int TopManagerRank { get; private set; }
 

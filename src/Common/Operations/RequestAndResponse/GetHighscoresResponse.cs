@@ -11,6 +11,11 @@ namespace Common.Operations.RequestAndResponse
         {
         }
 
+        public GetHighscoresResponse(List<Dictionary<byte, object>> list)
+        {
+            List = list;
+        }
+
         [DataMember(Code = 151)]
         public List<Dictionary<byte, object>> List { get; private set; }
     }
