@@ -5,7 +5,7 @@ using UnityEngine;
 
 /// <summary>
 /// A screen with a long list (highscores, histories, trainers): GetData pages the rows in, a page at a time,
-/// as the list is scrolled to its end; an empty page ends the list.
+/// as the list is scrolled to its end; a page shorter than asked for ends the list.
 /// </summary>
 public class InfiniteGridScreen : MMAScreen
 {
@@ -17,6 +17,7 @@ public class InfiniteGridScreen : MMAScreen
     protected bool isInited;
     protected bool isAlive = true;
     private bool waitingForData;
+    private int requestedCount;
 
     public bool ShowingNavigation { get; private set; }
     public short[] NavItemIDS { get; private set; }
@@ -50,7 +51,8 @@ public class InfiniteGridScreen : MMAScreen
         {
             scrollViewManager.mScrollView.ResetPosition();
         }
-        GetData(0, GetDataMaxIndex(getDataCount), TableDataReceived);
+        requestedCount = GetDataMaxIndex(getDataCount);
+        GetData(0, requestedCount, TableDataReceived);
     }
 
     protected int GetDataMaxIndex(int count)
@@ -63,6 +65,7 @@ public class InfiniteGridScreen : MMAScreen
         int count = Mathf.Min(getDataCount, ScrollDataCount - scrollViewManager.itemDatas.Count);
         if (!gotAllTheData && !waitingForData && count > 0)
         {
+            requestedCount = count;
             GetData(scrollViewManager.itemDatas.Count, count, TableDataReceived);
         }
     }
@@ -76,7 +79,7 @@ public class InfiniteGridScreen : MMAScreen
     {
         waitingForData = false;
         scrollViewManager.AddData(data);
-        gotAllTheData = data.Count == 0 || scrollViewManager.itemDatas.Count >= ScrollDataCount;
+        gotAllTheData = data.Count < requestedCount || scrollViewManager.itemDatas.Count >= ScrollDataCount;
     }
 
     protected virtual void TableCellCreated(GameObject theObject)

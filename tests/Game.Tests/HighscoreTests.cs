@@ -147,8 +147,21 @@ namespace Game.Tests
         public void ScrollingAsksForTheNextPageAndStopsWhenTheRanksGoBackwards()
         {
             HighScoreFighter screen = OpenTile<HighScoreFighter>(0);
-            Assert.Equal(20, Rows(screen).Length);
             LoopScrollViewManager list = screen.GetComponentInChildren<LoopScrollViewManager>();
+
+            Rows(screen);
+
+            // a short page is the whole list
+            Choose(screen, "regionDropdown", "Europe");
+            Assert.Equal(13, Rows(screen).Length);
+            int asked = requests.Count;
+            list.mScrollView.MoveRelative(new Vector3(0, 12 * list.mGrid.cellHeight, 0));
+            list.mScrollView.Press(false);
+            EngineHost.RunFrames(10);
+            Assert.Equal(asked, requests.Count);
+
+            Choose(screen, "regionDropdown", I2.Loc.ScriptLocalization.Game_Common.region_global);
+            Assert.Equal(20, Rows(screen).Length);
 
             list.mScrollView.MoveRelative(new Vector3(0, 19 * list.mGrid.cellHeight, 0));
             list.mScrollView.Press(false);
