@@ -4,6 +4,7 @@ using Assets.Scripts.User;
 using Assets.Scripts.UserData;
 using Common.Models.StorageModels.GridStorageItems;
 using Common.Operations.DataTransferObjects;
+using Common.Operations.RequestAndResponse.Interfaces;
 using Zadzen.Storage;
 
 /// <summary>
@@ -115,7 +116,108 @@ public class Gym
         TrainerGSI trainerGrid = Storage.GetGrid<TrainerGSI>();
         foreach (GymTrainerDTO gymTrainer in gymTrainers)
         {
-            HiredTrainersDetailed[gymTrainer.StorageTrainerId] = new TrainerGRSIDetailed(trainerGrid.Get((byte)gymTrainer.StorageTrainerId));
+            HiredTrainersDetailed[gymTrainer.StorageTrainerId] = new TrainerGRSIDetailed(trainerGrid.Get(gymTrainer.StorageTrainerId));
         }
+    }
+
+    /// <summary>The fighters the server sent (the user's fighters, or a recruited one) join or update the gym's.</summary>
+    public void RefreshFighters(IFightersResponse response)
+    {
+        foreach (FighterSimpleDTO fighter in response.GetFighters())
+        {
+            UpdateOrAddFighter(fighter, true);
+        }
+    }
+
+    /// <summary>A fighter's skills changed (the server's answer to a finished training).</summary>
+    public event System.Action<FighterSkillFullDTO> OnChangedSkills;
+
+    public void ChangedSkills(FighterSkillFullDTO skills)
+    {
+        if (OnChangedSkills != null) OnChangedSkills(skills);
+    }
+
+    /// <summary>The trainers the gym has hired, by storage id.</summary>
+    public Dictionary<short, TrainerGRSI> HiredTrainers
+    {
+        get { return HiredTrainersDetailed.ToDictionary(t => t.Key, t => t.Value.trainerGRSI); }
+    }
+
+    /// <summary>The trainers of the trainer grid that the gym has not hired.</summary>
+    public Dictionary<short, TrainerGRSI> AvailableTrainers
+    {
+        get { return Storage.GetGrid<TrainerGSI>().Values.Where(t => !HiredTrainersDetailed.ContainsKey(t.Key)).ToDictionary(t => t.Key, t => t.Value); }
+    }
+
+    public GymBoughtItem GetBoughtItem(long boughtId)
+    {
+        GymBoughtItem item;
+        return Items.TryGetValue(boughtId, out item) ? item : null;
+    }
+
+    /// <summary>Loads a fighter's additional data (and its current simple data) from the server.</summary>
+    public void LoadSingleAdditionalDTO(FighterInfo fighter, System.Action onSuccess, System.Action<short> onFail = null)
+    {
+        CustomNetwork.Operations.OperationsRegistry.Instance.FighterAdditionalOp.SendRequest(response =>
+        {
+            fighter.fighterSimpleDTO = Zadzen.Operations.Types.DTOExt.ToDTO<FighterSimpleDTO>(response.Fighter);
+            fighter.fighterAdditionalDTO = Zadzen.Operations.Types.DTOExt.ToDTO<FighterAdditionalDTO>(response.Additional);
+            if (fighter.fighterAdditionalDTO.Skills != null)
+            {
+                fighter.Skills = Zadzen.Operations.Types.DTOExt.ToDTOEnumerable<Common.Operations.DataTransferObjects.RequestAndResponse.FighterSkillDTO>(fighter.fighterAdditionalDTO.Skills).ToList();
+            }
+            if (onSuccess != null) onSuccess();
+        }, new Common.Operations.RequestAndResponse.FighterAdditionalRequest(fighter.ID), code =>
+        {
+            if (onFail != null) onFail(code);
+        }, null);
+    }
+
+    /// <summary>Loads the additional data of those fighters that lack it; done once all have it, fail at the first error.</summary>
+    public void BatchLoadAdditionals(Dictionary<long, FighterInfo> fighters, System.Action onDone, System.Action<short> onFail)
+    {
+        var missing = fighters.Values.Where(f => f.fighterAdditionalDTO == null).ToList();
+        if (missing.Count == 0)
+        {
+            if (onDone != null) onDone();
+            return;
+        }
+        LoadSingleAdditionalDTO(missing[0], () => BatchLoadAdditionals(fighters, onDone, onFail), onFail);
+    }
+
+    /// <summary>A fighter with its additional data, by id: the gym's own, or as the server knows it.</summary>
+    public void CompleteFighterFromID(long fighterId, System.Action<FighterInfo> onDone, System.Action<short> onFail)
+    {
+        FighterInfo fighter;
+        if (!AllFighters.TryGetValue(fighterId, out fighter))
+        {
+            fighter = new FighterInfo(new FighterSimpleDTO(fighterId, false));
+        }
+        if (fighter.fighterAdditionalDTO != null)
+        {
+            if (onDone != null) onDone(fighter);
+            return;
+        }
+        LoadSingleAdditionalDTO(fighter, () => { if (onDone != null) onDone(fighter); }, onFail);
+    }
+
+    public FighterInfo GetOwnedFighter(long fighterId)
+    {
+        FighterInfo fighter;
+        return OwnedFighters.TryGetValue(fighterId, out fighter) ? fighter : null;
+    }
+
+    /// <summary>The opponent found for the next quick fight.</summary>
+    public FighterInfo FightersOpponent { get; private set; }
+
+    public void RefreshFightersOpponent(FighterInfo opponent)
+    {
+        FightersOpponent = opponent;
+    }
+
+    /// <summary>The highest tier among the gyms the user owns.</summary>
+    public byte HighestGymTier
+    {
+        get { return OwnedGyms.Select(g => Storage.GetGrid<GymTypeGSI>().Get(g).Tier).DefaultIfEmpty((byte)0).Max(); }
     }
 }

@@ -68,4 +68,25 @@ public class UserInfo
     {
         ManagerName = managerName;
     }
+
+    /// <summary>The user's currencies and counters as the server sends them (regenerating ones with their time).</summary>
+    public void SetCountableItems(IEnumerable<Common.Operations.DataTransferObjects.CountableItemDTO> countableItems)
+    {
+        foreach (var item in countableItems)
+        {
+            items[item.BaseItemId] = item.RegeneratedAt.HasValue ? new RegeneratingItem(item.BaseItemId, item.Count, item.RegeneratedAt.Value) : new CountableItem(item.BaseItemId, item.Count);
+        }
+    }
+
+    /// <summary>Whether the user holds at least the price's count of its item.</summary>
+    public bool CanBuy(Common.Types.ItemIdCount price)
+    {
+        return Item(price.ItemId).Count >= price.Count;
+    }
+
+    /// <summary>The user's count of a countable item (a currency) by its id.</summary>
+    public CountableItem GetItem(short id)
+    {
+        return Item(id);
+    }
 }

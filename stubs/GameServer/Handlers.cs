@@ -29,9 +29,16 @@ namespace GameServerStandIn
                 { CustomOperationCode.BuyGym, BuyGym },
                 { CustomOperationCode.LoginBatch, LoginBatch },
                 { CustomOperationCode.Time, (p, s) => Ok(new TimeResponse(Now() - p.ToDTO<TimeRequest>().ClientTime)) },
-                { CustomOperationCode.UserFighters, (p, s) => Ok(new UserFightersResponse(s.Fighters.Select(f => new FighterSimpleDTO(f.Id, f.IsRecruited)))) }
+                { CustomOperationCode.UserFighters, (p, s) => Ok(new UserFightersResponse(s.Fighters.Select(FightHandlers.ToDTO))) }
             };
             // Each area's handlers register themselves here, one line each.
+            GymHandlers.Register(table);
+            QuestHandlers.Register(table);
+            AccountHandlers.Register(table);
+            ManagerHandlers.Register(table);
+            FightHandlers.Register(table);
+            TournamentHandlers.Register(table);
+            TrainingHandlers.Register(table);
             HighscoreHandlers.Register(table);
             return table;
         }
@@ -59,11 +66,12 @@ namespace GameServerStandIn
             {
                 return Error(CustomErrorCode.AppAuthFailedDeviceIdIsEmpty, "No user id");
             }
-            if (string.IsNullOrEmpty(state.User.DeviceId))
+            if (string.IsNullOrEmpty(state.User.DeviceId) && state.AccountOf(request.UserId) == 0)
             {
                 state.User.DeviceId = request.UserId;
             }
-            if (state.User.DeviceId != request.UserId)
+            state.SignedInId = state.AccountOf(request.UserId);
+            if (state.SignedInId == 0)
             {
                 return Error(CustomErrorCode.AppAuthFailedNoUser, "No user for " + request.UserId);
             }
@@ -77,7 +85,12 @@ namespace GameServerStandIn
             {
                 return Error(CustomErrorCode.InvalidAuthentication, "Not authenticated");
             }
-            return Ok(new UserInfoResponse(state.User.Id, state.User.Name, 0, null, new LoginInfoDTO[0], state.User.Nationality));
+            ManagerState manager = state.Managers.FirstOrDefault(m => m.Id == state.SignedInId);
+            if (manager != null)
+            {
+                return Ok(new UserInfoResponse(manager.Id, manager.Name, 0, null, new LoginInfoDTO[0], manager.Nationality));
+            }
+            return Ok(new UserInfoResponse(state.User.Id, state.User.Name, state.User.AuthorizationLevel, null, new LoginInfoDTO[0], state.User.Nationality));
         }
 
         private static OperationResponse UpdateUserInfo(Dictionary<byte, object> parameters, ServerState state)
@@ -111,13 +124,13 @@ namespace GameServerStandIn
         private static OperationResponse LoginBatch(Dictionary<byte, object> parameters, ServerState state)
         {
             return Ok(new LoginBatchResponse(
-                state.Fighters.Select(f => new FighterSimpleDTO(f.Id, f.IsRecruited)),
+                state.Fighters.Select(FightHandlers.ToDTO),
                 state.GymItems.Select(i => new GymItemDTO(i.Id, i.StorageItemId)),
                 state.Trainers.Select(t => new GymTrainerDTO(t)),
                 state.Trainings.Select(t => new TrainingDTO(t.FighterId, t.StorageTrainingId, t.GymItemId, t.StorageTrainerId, t.Created)),
                 state.RestingFighters.Select(f => new RestingFighterDTO(f)),
                 state.Quests.Select(q => new UserQuestDTO(q.StorageQuestId, q.QuestStatus, q.Progress, q.CompletedAt)),
-                state.DailyReward == null ? null : new UserDailyRewardDTO(state.DailyReward.Day, state.DailyReward.NextRewardTime, null, null)));
+                state.DailyReward == null ? null : new UserDailyRewardDTO(state.DailyReward.Day, state.DailyReward.NextRewardTime, state.DailyReward.Reward.Select(r => new CountableItemDTO(r.Key, r.Value)), null)));
         }
     }
 }

@@ -1,5 +1,5 @@
-// Stand-in for the game's server: the highscore lists (fighters by rating, managers by points, gyms by prestige) of
-// its managers, filtered as the request asks and paged, and the user's own ranks.
+// Stand-in for the game's server: the highscore lists of the user and the other managers (fighters, managers by
+// points, gyms by prestige), filtered as the request asks and paged, and the user's own ranks.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -21,9 +21,30 @@ namespace GameServerStandIn
             table[CustomOperationCode.GetHighscoreRanks] = GetHighscoreRanks;
         }
 
-        private static byte Nationality(ManagerState manager, ServerState state)
+        // A manager of the highscores: its country, points, gym prestige, fighters and whether it is the user's friend.
+        private class Entry
         {
-            return manager.Id == state.User.Id ? state.User.Nationality : manager.Nationality;
+            public long Id;
+            public byte Nationality;
+            public int Points;
+            public int Prestige;
+            public bool Friend;
+            public IEnumerable<FighterState> Fighters;
+        }
+
+        private static List<Entry> Entries(ServerState state)
+        {
+            var entries = state.Managers.Select(m => new Entry
+            {
+                Id = m.Id, Nationality = m.Nationality, Points = m.Trophies, Prestige = m.Prestige, Fighters = m.Fighters,
+                Friend = state.Friends.Any(f => f.UserId == m.Id && f.Status == (int)FriendStatusType.Accepted)
+            }).ToList();
+            entries.Add(new Entry
+            {
+                Id = state.User.Id, Nationality = state.User.Nationality, Points = state.User.Item(UserInfo.PointsId), Prestige = state.Gym.Prestige,
+                Friend = true, Fighters = state.Fighters.Where(f => f.IsRecruited)
+            });
+            return entries;
         }
 
         // A nationality's region: column 1 of its row in the Nationalities grid.
@@ -34,53 +55,51 @@ namespace GameServerStandIn
             return state.Storage.TryGetValue((byte)StorageKeyType.Nationalities, out grid) && grid.TryGetValue(nationality, out row) ? (byte)row[1] : (byte)0;
         }
 
-        // The managers the request's region, nationality, local (the user's country) and friends choices leave.
-        private static IEnumerable<ManagerState> Managers(GetHighscoresRequest request, ServerState state)
+        // A fighter's weight class: the row of the WeightClasses grid named as the fighter's weight's class.
+        private static byte WeightClass(FighterState fighter, ServerState state)
         {
-            return state.Managers.Where(m =>
-                (request.Region == null || Region(Nationality(m, state), state) == request.Region) &&
-                (request.NationalityId == null || Nationality(m, state) == request.NationalityId) &&
-                (!request.Local || Nationality(m, state) == state.User.Nationality) &&
-                (!request.Friends || m.Friend || m.Id == state.User.Id));
+            string name = new FighterInfoDTO { Weight = fighter.Weight }.WeightClass();
+            Dictionary<long, Newtonsoft.Json.Linq.JArray> grid;
+            return state.Storage.TryGetValue((byte)StorageKeyType.WeightClasses, out grid) ? (byte)grid.FirstOrDefault(row => (string)row.Value[0] == name).Key : (byte)0;
         }
 
         private static OperationResponse GetHighscores(Dictionary<byte, object> parameters, ServerState state)
         {
             var request = parameters.ToDTO<GetHighscoresRequest>();
-            IEnumerable<ManagerState> managers = Managers(request, state);
+            var managers = Entries(state).Where(m =>
+                (request.Region == null || Region(m.Nationality, state) == request.Region) &&
+                (request.NationalityId == null || m.Nationality == request.NationalityId) &&
+                (!request.Local || m.Nationality == state.User.Nationality) &&
+                (!request.Friends || m.Friend)).ToList();
             int count;
             switch ((HighscoreType)request.Type)
             {
                 case HighscoreType.TopFighters:
                     count = managers.SelectMany(m => m.Fighters)
-                        .Count(f => (request.Gender == null || f.Gender == request.Gender) && (request.Weight == null || f.WeightClass == request.Weight));
+                        .Count(f => (request.Gender == null || f.Gender == request.Gender) && (request.Weight == null || WeightClass(f, state) == request.Weight));
                     break;
                 case HighscoreType.TopManagers:
                 case HighscoreType.TopGyms:
-                    count = managers.Count();
+                    count = managers.Count;
                     break;
                 default:
                     return Handlers.Error(CustomErrorCode.InvalidOperation, "No highscore type " + request.Type);
             }
-            // A page past the end of the list is its last page.
+            // The rows are ranked places; a page past the end of the list is its last page.
             int skip = request.Skip >= count ? Math.Max(0, count - request.Take) : request.Skip;
-            int take = Math.Min(request.Take, count - skip);
-            var rows = Enumerable.Range(skip + 1, Math.Max(0, take)).Select(rank => new HighscoreDTO(rank).ToDictionary()).ToList();
+            int take = Math.Max(0, Math.Min(request.Take, count - skip));
+            var rows = Enumerable.Range(skip + 1, take).Select(rank => new HighscoreDTO(rank).ToDictionary()).ToList();
             return Handlers.Ok(new GetHighscoresResponse(rows));
         }
 
         // The user's rank among all managers, those of its region and those of its country, by points and by prestige.
         private static OperationResponse GetHighscoreRanks(Dictionary<byte, object> parameters, ServerState state)
         {
-            ManagerState me = state.Managers.FirstOrDefault(m => m.Id == state.User.Id);
-            if (me == null)
-            {
-                return Handlers.Error(CustomErrorCode.OperationFailed, "The user has no highscore");
-            }
-            byte nationality = state.User.Nationality;
-            Func<ManagerState, bool> region = m => Region(Nationality(m, state), state) == Region(nationality, state);
-            Func<ManagerState, bool> country = m => Nationality(m, state) == nationality;
-            Func<Func<ManagerState, int>, Func<ManagerState, bool>, int> rank = (score, among) => 1 + state.Managers.Count(m => among(m) && score(m) > score(me));
+            List<Entry> entries = Entries(state);
+            Entry me = entries.Last();
+            Func<Entry, bool> region = m => Region(m.Nationality, state) == Region(me.Nationality, state);
+            Func<Entry, bool> country = m => m.Nationality == me.Nationality;
+            Func<Func<Entry, int>, Func<Entry, bool>, int> rank = (score, among) => 1 + entries.Count(m => among(m) && score(m) > score(me));
             return Handlers.Ok(new GetHighscoreRanksResponse(
                 rank(m => m.Points, m => true), rank(m => m.Points, region), rank(m => m.Points, country),
                 rank(m => m.Prestige, m => true), rank(m => m.Prestige, region), rank(m => m.Prestige, country)));

@@ -20,16 +20,60 @@ namespace GameServerStandIn
         public List<TrainingState> Trainings = new List<TrainingState>();
         public List<long> RestingFighters = new List<long>();
         public List<QuestState> Quests = new List<QuestState>();
+        // What the server pays for a gym item sold back: storage item id -> gold.
+        public Dictionary<short, int> ItemSellPrices = new Dictionary<short, int>();
         public DailyRewardState DailyReward;
         public int StorageVersion;
         // Grid key (StorageKeyType) -> row id -> the row's column values.
         public Dictionary<byte, Dictionary<long, JArray>> Storage = new Dictionary<byte, Dictionary<long, JArray>>();
         public JArray News = new JArray();
-        // The managers in the highscores (the user among them, by Id), with their points, gym prestige and fighters.
-        public List<ManagerState> Managers = new List<ManagerState>();
+        // Fights: campaign fighters, the user's friends (among the Managers), fights fought.
+        public List<FighterState> CampaignFighters = new List<FighterState>();
+        public List<FriendState> Friends = new List<FriendState>();
+        public List<FightState> Fights = new List<FightState>();
+        // The opponent last found for each of the user's fighters.
+        [JsonIgnore] public Dictionary<long, long> FoundOpponents = new Dictionary<long, long>();
         [JsonIgnore] public List<string> UploadedLogs = new List<string>();
         // The secret of the last authentication; UserInfo must name it.
         [JsonIgnore] public string Secret;
+        // Other managers (profiles, gym visits, friend requests, accounts a sign-in may belong to); their fighters
+        // fill a tournament's free places (AdminTournament AutoFill).
+        public List<ManagerState> Managers = new List<ManagerState>();
+        // Managers the user asked to be friends with.
+        public List<long> FriendRequests = new List<long>();
+        // The account the last authentication signed in: the user's, or another manager's.
+        [JsonIgnore] public long SignedInId;
+
+        /// <summary>The account (the user or another manager) a sign-in id belongs to; 0 if none.</summary>
+        public long AccountOf(string loginId)
+        {
+            if (loginId == User.DeviceId || User.Logins.Contains(loginId))
+            {
+                return User.Id;
+            }
+            ManagerState manager = Managers.FirstOrDefault(m => m.Logins.Contains(loginId));
+            return manager == null ? 0 : manager.Id;
+        }
+
+        /// <summary>A sign-in joins an account, leaving the one it belonged to.</summary>
+        public void Link(string loginId, long accountId)
+        {
+            User.Logins.Remove(loginId);
+            Managers.ForEach(m => m.Logins.Remove(loginId));
+            if (User.DeviceId == loginId)
+            {
+                User.DeviceId = "";
+            }
+            (accountId == User.Id ? User.Logins : Managers.First(m => m.Id == accountId).Logins).Add(loginId);
+        }
+        public List<TournamentState> Tournaments = new List<TournamentState>();
+        // Seconds from a full tournament to its first stage, and between its stages.
+        public int TournamentStartDelay = 600;
+        public int TournamentStagePeriod = 3600;
+        // Placement (1 = winner) -> the countable items (id, count) a Small tournament gives; Large and Grand give twice and thrice.
+        public Dictionary<short, int[][]> TournamentRewards = new Dictionary<short, int[][]>();
+        // Sends an event (code, parameters) to the connected user; set by the GameServer.
+        [JsonIgnore] public Action<byte, Dictionary<byte, object>> PushEvent = (code, parameters) => { };
 
         public static ServerState Load(string path)
         {
@@ -55,6 +99,7 @@ namespace GameServerStandIn
                 case JTokenType.Boolean: return token.Value<bool>();
                 case JTokenType.String: return token.Value<string>();
                 case JTokenType.Array: return token.Select(ToValue).ToArray();
+                case JTokenType.Object: return ((JObject)token).Properties().ToDictionary(p => long.Parse(p.Name), p => ToValue(p.Value));
                 case JTokenType.Null: return null;
             }
             throw new NotSupportedException("ServerData.json: no wire type for " + token.Type);
@@ -69,6 +114,21 @@ namespace GameServerStandIn
         public byte Nationality;
         // The client's own data (ClientData[0]: the tutorial step reached).
         public byte[] ClientData;
+        // Sign-in ids (Facebook, game service, other devices) that also belong to this user.
+        public List<string> Logins = new List<string>();
+        // Common.Enums.UserAuthorizationLevel: 0 Normal ... 3 Developer.
+        public byte AuthorizationLevel;
+        // Countable item id (currency) -> count.
+        public Dictionary<short, int> Items = new Dictionary<short, int>();
+        // When the server last counted the gold stash; the client adds what members bring in since.
+        public int StashRegeneratedAt;
+
+        public int Item(short id)
+        {
+            int count;
+            Items.TryGetValue(id, out count);
+            return count;
+        }
     }
 
     public class GymState
@@ -76,35 +136,62 @@ namespace GameServerStandIn
         public string Name;
         public int CurrentGymType;
         public List<int> OwnedGymTypes = new List<int>();
+        // Highscores: the gym's prestige.
+        public int Prestige;
     }
 
     public class FighterState
     {
         public long Id;
         public bool IsRecruited;
+        public string Name;
+        public Dictionary<byte, short> Skills = new Dictionary<byte, short>();
+        // Fights: the person (Name: first and last), fight stats, record and trophies, tactics (discipline -> value).
+        public int Age;
+        public int Weight;
+        public int Height;
+        public int MaxHealth = 100;
+        public int MaxEnergy = 100;
+        public string Association;
+        public int Wins;
+        public int Losses;
+        public int Draws;
+        public int KOWins;
+        public int PointsWins;
+        public int SubmissionWins;
+        public int Rank;
+        public byte CampaignTier;
+        public Dictionary<byte, byte> Tactics = new Dictionary<byte, byte>();
+        // Highscores: the fighter's gender group (1 men, 2 women).
+        public byte Gender = 1;
     }
 
-    public class ManagerState
+    public class FriendState
     {
-        public long Id;
-        public byte Nationality;
-        public int Points;
-        public int Prestige;
-        public bool Friend;
-        public List<RankedFighterState> Fighters = new List<RankedFighterState>();
+        // A manager's id; Status: FriendStatusType.
+        public long UserId;
+        public int Status;
     }
 
-    public class RankedFighterState
+    public class FightState
     {
         public long Id;
-        public byte Gender;
-        public byte WeightClass;
+        public long RedId;
+        public long BlueId;
+        public byte Type;
+        public byte WinTypeId;
+        public byte Result;
+        public int Date;
+        // The whole fight (FightDTO parameters) and its rewards, kept for FightData.
+        [JsonIgnore] public Dictionary<byte, object> Fight;
+        [JsonIgnore] public List<KeyValuePair<short, int>> Rewards = new List<KeyValuePair<short, int>>();
     }
 
     public class GymItemState
     {
         public long Id;
         public short StorageItemId;
+        public bool Placed;
     }
 
     public class TrainingState
@@ -128,5 +215,70 @@ namespace GameServerStandIn
     {
         public byte Day;
         public int NextRewardTime;
+        // Today's reward: item id -> count.
+        public Dictionary<short, int> Reward = new Dictionary<short, int>();
+    }
+
+    public class ManagerState
+    {
+        public long Id;
+        public string Name;
+        public string GymName;
+        public List<FighterState> Fighters = new List<FighterState>();
+        public byte Nationality;
+        public byte GymType;
+        public int Trophies;
+        public int MaxTrophies;
+        public int Cash;
+        public int Prestige;
+        public int Members;
+        public List<GymItemState> GymItems = new List<GymItemState>();
+        // Sign-in ids that belong to this manager's account.
+        public List<string> Logins = new List<string>();
+    }
+
+    public class TournamentState
+    {
+        public long Id;
+        public byte State;
+        public byte Type;
+        public byte Tier;
+        public short CurrentStage;
+        public int? NextStagePeriod;
+        public short TotalStages;
+        public long? Winner;
+        public int Created;
+        public int Changed;
+        public List<BracketState> Brackets = new List<BracketState>();
+        public List<TeamState> Teams = new List<TeamState>();
+    }
+
+    public class BracketState
+    {
+        public long Id;
+        public short Stage;
+        public int Seed;
+        public byte TotalRounds;
+        public long? FirstFighterId, SecondFighterId;
+        public long? FirstManagerId, SecondManagerId;
+        public string FirstFighterName, SecondFighterName;
+        public string FirstManagerGymName, SecondManagerGymName;
+        public long? WinnerFighterId, WinnerManagerId;
+        // The bracket's fights (Fights), in order.
+        public List<long> FightIds = new List<long>();
+        public int Created;
+        public int Changed;
+        public int? Finished;
+    }
+
+    /// <summary>A manager's entry in a tournament: its fighters and how far they came.</summary>
+    public class TeamState
+    {
+        public long ManagerId;
+        public long[] FighterIds;
+        public short Placement;
+        public short PlacementStage;
+        public bool IsEliminated;
+        public bool HasClaimedRewards;
     }
 }

@@ -13,6 +13,8 @@ namespace UnityEngine
         // Folder of Application.persistentDataPath (PlayerPrefs file); env MMA_DATA_PATH.
         public static string PersistentDataPath = Environment.GetEnvironmentVariable("MMA_DATA_PATH")
             ?? Path.Combine(Path.GetTempPath(), "mma-gym-data");
+        // The device's memory in MB (SystemInfo.systemMemorySize); this machine's unless a host sets another.
+        public static int SystemMemorySize = (int)(GC.GetGCMemoryInfo().TotalAvailableMemoryBytes / (1024 * 1024));
     }
 
     public static class Time
@@ -89,7 +91,7 @@ namespace UnityEngine
 
     public static class SystemInfo
     {
-        public static int systemMemorySize { get { return (int)(GC.GetGCMemoryInfo().TotalAvailableMemoryBytes / (1024 * 1024)); } }
+        public static int systemMemorySize { get { return EngineSettings.SystemMemorySize; } }
         // This machine stands for the device.
         public static string deviceUniqueIdentifier { get { return "device-" + Environment.MachineName.ToLowerInvariant(); } }
     }
@@ -127,11 +129,19 @@ namespace UnityEngine
                 if (PrefabComponents.TryGetValue(path, out var component)) prefab.AddComponent(component);
                 return (T)(Object)prefab;
             }
+            // A text asset the game ships (under Resources/ beside the program) is read; any other is blank.
+            var textFile = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".txt");
+            if (typeof(T) == typeof(TextAsset)) return (T)(Object)new TextAsset { name = path, text = File.Exists(textFile) ? File.ReadAllText(textFile) : "" };
             var blank = (T)EngineHost.Blank(typeof(T), path, null);
             if (blank != null) blank.name = path;
             return blank;
         }
         public static Object GetBuiltinResource(Type type, string path) { var o = (Object)EngineHost.Blank(type, path, null); if (o != null) o.name = path; return o; }
+    }
+
+    public class TextAsset : Object
+    {
+        public string text { get; internal set; }
     }
 
     public class YieldInstruction { }

@@ -70,18 +70,28 @@ namespace Game.Tests
             return Enumerable.Range(from, to - from + 1).ToArray();
         }
 
-        private int Fighters(Func<ManagerState, bool> manager, Func<RankedFighterState, bool> fighter)
+        // The fighters of the highscores (the user's recruited ones and the other managers'), with their manager's country.
+        private int Fighters(Func<byte, bool> nationality, Func<FighterState, bool> fighter)
         {
-            return server.State.Managers.Where(manager).SelectMany(m => m.Fighters).Count(fighter);
+            return server.State.Managers.SelectMany(m => m.Fighters.Select(f => new KeyValuePair<byte, FighterState>(m.Nationality, f)))
+                .Concat(server.State.Fighters.Where(f => f.IsRecruited).Select(f => new KeyValuePair<byte, FighterState>(server.State.User.Nationality, f)))
+                .Count(p => nationality(p.Key) && fighter(p.Value));
+        }
+
+        private void Scroll(LoopScrollViewManager list)
+        {
+            list.mScrollView.MoveRelative(new Vector3(0, list.itemDatas.Count * list.mGrid.cellHeight, 0));
+            list.mScrollView.Press(false);
+            EngineHost.RunFrames(10);
         }
 
         [Fact]
         public void FighterListFollowsRegionGenderAndWeightClass()
         {
             HighScoreFighter screen = OpenTile<HighScoreFighter>(0);
-            Func<ManagerState, bool> europe = m => m.Id == server.State.User.Id || m.Nationality == 1 || m.Nationality == 2;
+            Func<byte, bool> europe = n => n == 1 || n == 2;
 
-            Assert.Equal(Ranks(1, Fighters(m => true, f => true)), Rows(screen));
+            Assert.Equal(Ranks(1, 20), Rows(screen));
 
             Choose(screen, "regionDropdown", "Europe");
             Assert.Equal(Ranks(1, Fighters(europe, f => true)), Rows(screen));
@@ -91,11 +101,11 @@ namespace Game.Tests
 
             Choose(screen, "genderDropdown", I2.Loc.ScriptLocalization.Screens_Highscore.anyGender);
             Assert.Equal(Ranks(1, Fighters(europe, f => true)), Rows(screen));
-            Choose(screen, "weightClassDropdown", "Lightweight");
-            Assert.Equal(Ranks(1, Fighters(europe, f => f.Gender == 1 && f.WeightClass == 1)), Rows(screen));
+            Choose(screen, "weightClassDropdown", "Welterweight");
+            Assert.Equal(Ranks(1, Fighters(europe, f => f.Gender == 1 && new FighterInfoDTO { Weight = f.Weight }.WeightClass() == "Welterweight")), Rows(screen));
             Assert.Equal("Men", screen.GetComponentsInChildren<UILabel>(true).First(l => l.name == "genderLabel").text);
             GetHighscoresRequest last = requests.Last();
-            Assert.Equal(new byte?[] { 1, 1, 1 }, new[] { last.Region, last.Gender, last.Weight });
+            Assert.Equal(new byte?[] { 1, 1, 5 }, new[] { last.Region, last.Gender, last.Weight });
             Assert.True(HighscoreFighterFiller.restrictedWeight);
         }
 
@@ -103,16 +113,16 @@ namespace Game.Tests
         public void ManagerListStartsUnderMyRankAndSwitchesToGymsAndBack()
         {
             HighScoreManager screen = OpenTile<HighScoreManager>(1);
-            Assert.Equal(Ranks(1, server.State.Managers.Count), Rows(screen));
+            Assert.Equal(Ranks(1, server.State.Managers.Count + 1), Rows(screen));
 
-            // my points rank is 6 of 9: "Your Rank" starts three above, at skip 3
+            // my points rank is 6 of 8: "Your Rank" starts three above, at skip 3
             Choose(screen, "filterDropdown", "Your Rank");
-            Assert.Equal(Ranks(4, server.State.Managers.Count), Rows(screen));
+            Assert.Equal(Ranks(4, server.State.Managers.Count + 1), Rows(screen));
             Assert.Equal(3, requests.Last().Skip);
 
             screen.GoToPrestigeMode();
             HighScoreGym gyms = Assert.IsType<HighScoreGym>(Screens.CurrentScreen);
-            Assert.Equal(Ranks(1, server.State.Managers.Count), Rows(gyms));
+            Assert.Equal(Ranks(1, server.State.Managers.Count + 1), Rows(gyms));
             Assert.Equal(Common.Enums.HighscoreType.TopGyms, (Common.Enums.HighscoreType)requests.Last().Type);
 
             gyms.GoToPointsMode();
@@ -129,17 +139,17 @@ namespace Game.Tests
             HighScoreManager screen = OpenTile<HighScoreManager>(1);
             Rows(screen);
 
-            // in Europe I am 5th of 6: skip 2
+            // in Europe I am 4th of 5: skip 1
             Choose(screen, "regionDropdown", "Europe");
-            Assert.Equal(Ranks(1, 6), Rows(screen));
+            Assert.Equal(Ranks(1, 5), Rows(screen));
             Choose(screen, "filterDropdown", "Your Rank");
-            Assert.Equal(Ranks(3, 6), Rows(screen));
-            Assert.Equal(new object[] { 2, (byte?)1, null }, new object[] { requests.Last().Skip, requests.Last().Region, requests.Last().NationalityId });
+            Assert.Equal(Ranks(2, 5), Rows(screen));
+            Assert.Equal(new object[] { 1, (byte?)1, null }, new object[] { requests.Last().Skip, requests.Last().Region, requests.Last().NationalityId });
 
-            // in my country I am 3rd of 4: skip 0, and the country goes as the nationality
+            // in my country I am 3rd of 3: skip 0, and the country goes as the nationality
             string country = Zadzen.Storage.Storage.GetGrid<Common.Models.StorageModels.GridStorageItems.NationalityGSI>().Get(AccountState.User.NationalityID).Name;
             Choose(screen, "regionDropdown", country);
-            Assert.Equal(Ranks(1, 4), Rows(screen));
+            Assert.Equal(Ranks(1, 3), Rows(screen));
             Assert.Equal(new object[] { 0, null, (byte?)AccountState.User.NationalityID }, new object[] { requests.Last().Skip, requests.Last().Region, requests.Last().NationalityId });
         }
 
@@ -148,31 +158,25 @@ namespace Game.Tests
         {
             HighScoreFighter screen = OpenTile<HighScoreFighter>(0);
             LoopScrollViewManager list = screen.GetComponentInChildren<LoopScrollViewManager>();
+            Assert.Equal(Ranks(1, 20), Rows(screen));
 
-            Rows(screen);
-
-            // a short page is the whole list
-            Choose(screen, "regionDropdown", "Europe");
-            Assert.Equal(13, Rows(screen).Length);
+            // the next page, shorter than a page, ends the list
+            Scroll(list);
+            Assert.Equal(20, requests.Last().Skip);
+            Assert.Equal(Ranks(1, Fighters(n => true, f => true)), list.itemDatas.Cast<HighscoreDTO>().Select(r => r.Rank));
             int asked = requests.Count;
-            list.mScrollView.MoveRelative(new Vector3(0, 12 * list.mGrid.cellHeight, 0));
-            list.mScrollView.Press(false);
-            EngineHost.RunFrames(10);
+            Scroll(list);
             Assert.Equal(asked, requests.Count);
 
-            Choose(screen, "regionDropdown", I2.Loc.ScriptLocalization.Game_Common.region_global);
-            Assert.Equal(20, Rows(screen).Length);
-
-            list.mScrollView.MoveRelative(new Vector3(0, 19 * list.mGrid.cellHeight, 0));
-            list.mScrollView.Press(false);
-            Assert.True(EngineHost.RunUntil(() => requests.Count(r => r.Skip == 20) == 1, 2000));
-            EngineHost.RunFrames(10);
+            // a full list of 20: the page after it comes back with ranks from the start, and the list stops there
+            Choose(screen, "genderDropdown", "Men");
+            Assert.Equal(Ranks(1, 20), Rows(screen));
+            Scroll(list);
+            Assert.Equal(20, requests.Last().Skip);
             Assert.Equal(Ranks(1, 20), list.itemDatas.Cast<HighscoreDTO>().Select(r => r.Rank));
-
-            int sent = requests.Count;
-            list.mScrollView.Press(false);
-            EngineHost.RunFrames(10);
-            Assert.Equal(sent, requests.Count);
+            asked = requests.Count;
+            Scroll(list);
+            Assert.Equal(asked, requests.Count);
         }
 
         [Fact]

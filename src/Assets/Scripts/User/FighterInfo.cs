@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using Common.Operations.DataTransferObjects;
+using Common.Operations.DataTransferObjects.RequestAndResponse;
 
 namespace Assets.Scripts.User
 {
@@ -12,7 +14,14 @@ namespace Assets.Scripts.User
             this.fighterSimpleDTO = fighterSimpleDTO;
         }
 
+        public FighterInfo(FighterSimpleDTO fighterSimpleDTO, FighterAdditionalDTO fighterAdditionalDTO) : this(fighterSimpleDTO)
+        {
+            this.fighterAdditionalDTO = fighterAdditionalDTO;
+        }
+
         public FighterSimpleDTO fighterSimpleDTO { get; set; }
+
+        public FighterAdditionalDTO fighterAdditionalDTO { get; set; }
 
         public long ID
         {
@@ -26,5 +35,33 @@ namespace Assets.Scripts.User
 
         public bool IsTraining { get; set; }
         public bool IsResting { get; set; }
+
+        /// <summary>The fighter's skills as the server reported them.</summary>
+        public List<FighterSkillDTO> Skills = new List<FighterSkillDTO>();
+
+        public void SetSkill(byte skillId, short skillPoints)
+        {
+            FighterSkillDTO skill = Skills.Find(s => s.SkillId == skillId);
+            if (skill == null)
+            {
+                Skills.Add(new FighterSkillDTO(skillId, skillPoints));
+            }
+            else
+            {
+                skill.SkillPoints = skillPoints;
+            }
+        }
+
+        /// <summary>Free for a training or a fight: neither training nor resting.</summary>
+        public bool IsAvailable()
+        {
+            return !IsTraining && !IsResting;
+        }
+
+        /// <summary>The fighter's level: its skill points against the FighterLevels grid.</summary>
+        public byte Level
+        {
+            get { return global::Common.Helpers.FighterSkillHelper.GetFighterLevel(fighterSimpleDTO.Skills); }
+        }
     }
 }

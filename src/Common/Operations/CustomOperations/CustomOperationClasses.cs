@@ -12,12 +12,12 @@ namespace Common.Operations.CustomOperations
     public class UserCountableItemsOperation : BaseOperation<UserCountableItemsRequest, UserCountableItemsResponse> { public UserCountableItemsOperation() : base((byte)CustomOperationCode.UserCountableItems) { } }
     public class UserInfoOperation : BaseOperation<UserInfoRequest, UserInfoResponse> { public UserInfoOperation() : base((byte)CustomOperationCode.UserInfo) { } }
     public class RegenerateItemsOperation : BaseOperation { public RegenerateItemsOperation() : base((byte)CustomOperationCode.RegenerateItems) { } }
-    public class FighterRecruitOperation : BaseOperation { public FighterRecruitOperation() : base((byte)CustomOperationCode.FighterRecruit) { } }
+    public class FighterRecruitOperation : BaseOperation<FighterRecruitRequest, FighterRecruitResponse> { public FighterRecruitOperation() : base((byte)CustomOperationCode.FighterRecruit) { } }
     public class GymTrainersOperation : BaseOperation { public GymTrainersOperation() : base((byte)CustomOperationCode.GymTrainers) { } }
     public class HireGymTrainerOperation : BaseOperation { public HireGymTrainerOperation() : base((byte)CustomOperationCode.HireGymTrainer) { } }
     public class GetUserGymInfoOperation : BaseOperation<GetUserGymInfoRequest, GetUserGymInfoResponse> { public GetUserGymInfoOperation() : base((byte)CustomOperationCode.GetUserGymInfo) { } }
     public class UserFightersOperation : BaseOperation<UserFightersRequest, UserFightersResponse> { public UserFightersOperation() : base((byte)CustomOperationCode.UserFighters) { } }
-    public class FighterAdditionalOperation : BaseOperation { public FighterAdditionalOperation() : base((byte)CustomOperationCode.FighterAdditional) { } }
+    public class FighterAdditionalOperation : BaseOperation<FighterAdditionalRequest, FighterAdditionalResponse> { public FighterAdditionalOperation() : base((byte)CustomOperationCode.FighterAdditional) { } }
     public class GetGymItemsOperation : BaseOperation { public GetGymItemsOperation() : base((byte)CustomOperationCode.GetGymItems) { } }
     public class GetGymMembersOperation : BaseOperation { public GetGymMembersOperation() : base((byte)CustomOperationCode.GetGymMembers) { } }
     public class FighterRemoveOperation : BaseOperation { public FighterRemoveOperation() : base((byte)CustomOperationCode.FighterRemove) { } }
@@ -32,7 +32,7 @@ namespace Common.Operations.CustomOperations
     public class GetFighterOpponentOperation : BaseOperation<GetFighterOpponentRequest, GetFighterOpponentResponse> { public GetFighterOpponentOperation() : base((byte)CustomOperationCode.GetFighterOpponent) { } }
     public class TrainingsOperation : BaseOperation<TrainingsRequest, TrainingsResponse> { public TrainingsOperation() : base((byte)CustomOperationCode.Trainings) { } }
     public class StartTrainingOperation : BaseOperation { public StartTrainingOperation() : base((byte)CustomOperationCode.StartTraining) { } }
-    public class FinishTrainingOperation : BaseOperation { public FinishTrainingOperation() : base((byte)CustomOperationCode.FinishTraining) { } }
+    public class FinishTrainingOperation : BaseOperation<FinishTrainingRequest, FinishTrainingResponse> { public FinishTrainingOperation() : base((byte)CustomOperationCode.FinishTraining) { } }
     public class UpdateFighterTacticOperation : BaseOperation<UpdateFighterTacticRequest, UpdateFighterTacticResponse> { public UpdateFighterTacticOperation() : base((byte)CustomOperationCode.UpdateFighterTactic) { } }
     public class GymVsGymMatchingOperation : BaseOperation { public GymVsGymMatchingOperation() : base((byte)CustomOperationCode.GymVsGymMatching) { } }
     public class GetGymVsGymOpponentOperation : BaseOperation { public GetGymVsGymOpponentOperation() : base((byte)CustomOperationCode.GetGymVsGymOpponent) { } }
@@ -41,9 +41,9 @@ namespace Common.Operations.CustomOperations
     public class GymVsGymChallengeOperation : BaseOperation<GymVsGymChallengeRequest, GymVsGymChallengeResponse> { public GymVsGymChallengeOperation() : base((byte)CustomOperationCode.GymVsGymChallenge) { } }
     public class GymItemGenerateOperation : BaseOperation { public GymItemGenerateOperation() : base((byte)CustomOperationCode.GymItemGenerate) { } }
     public class ChangeTalentOperation : BaseOperation<ChangeTalentRequest, ChangeTalentResponse> { public ChangeTalentOperation() : base((byte)CustomOperationCode.ChangeTalent) { } }
-    public class CompleteTrainingOperation : BaseOperation { public CompleteTrainingOperation() : base((byte)CustomOperationCode.CompleteTraining) { } }
-    public class CompleteRestingOperation : BaseOperation { public CompleteRestingOperation() : base((byte)CustomOperationCode.CompleteResting) { } }
-    public class RestingFightersOperation : BaseOperation { public RestingFightersOperation() : base((byte)CustomOperationCode.RestingFighters) { } }
+    public class CompleteTrainingOperation : BaseOperation<CompleteTrainingRequest, CompleteTrainingResponse> { public CompleteTrainingOperation() : base((byte)CustomOperationCode.CompleteTraining) { } }
+    public class CompleteRestingOperation : BaseOperation<CompleteRestingRequest, CompleteRestingResponse> { public CompleteRestingOperation() : base((byte)CustomOperationCode.CompleteResting) { } }
+    public class RestingFightersOperation : BaseOperation<RestingFightersRequest, RestingFightersResponse> { public RestingFightersOperation() : base((byte)CustomOperationCode.RestingFighters) { } }
     public class NextFighterOpponentOperation : BaseOperation<NextFighterOpponentRequest, NextFighterOpponentResponse> { public NextFighterOpponentOperation() : base((byte)CustomOperationCode.NextFighterOpponent) { } }
     public class FighterGuestCoachesOperation : BaseOperation { public FighterGuestCoachesOperation() : base((byte)CustomOperationCode.FighterGuestCoaches) { } }
     public class HireGuestCoachOperation : BaseOperation { public HireGuestCoachOperation() : base((byte)CustomOperationCode.HireGuestCoach) { } }
@@ -73,7 +73,7 @@ namespace Common.Operations.CustomOperations
     public class ChatSendOperation : BaseOperation<ChatSendRequest, ChatSendResponse> { public ChatSendOperation() : base((byte)CustomOperationCode.ChatSend) { } }
     public class FriendsFightersOperation : BaseOperation<FriendsFightersRequest, FriendsFightersResponse> { public FriendsFightersOperation() : base((byte)CustomOperationCode.FriendsFighters) { } }
     public class UpdateFriendsFromSocialOperation : BaseOperation<UpdateFriendsFromSocialRequest, UpdateFriendsFromSocialResponse> { public UpdateFriendsFromSocialOperation() : base((byte)CustomOperationCode.UpdateFriendsFromSocial) { } }
-    public class CollectQuestRewardOperation : BaseOperation { public CollectQuestRewardOperation() : base((byte)CustomOperationCode.CollectQuestReward) { } }
+    public class CollectQuestRewardOperation : BaseOperation<CollectQuestRewardRequest, CollectQuestRewardResponse> { public CollectQuestRewardOperation() : base((byte)CustomOperationCode.CollectQuestReward) { } }
     public class GetUserQuestsOperation : BaseOperation { public GetUserQuestsOperation() : base((byte)CustomOperationCode.GetUserQuests) { } }
     public class FighterRecruitManuallyOperation : BaseOperation { public FighterRecruitManuallyOperation() : base((byte)CustomOperationCode.FighterRecruitManually) { } }
     public class GetHighscoreRanksOperation : BaseOperation<GetHighscoreRanksRequest, GetHighscoreRanksResponse> { public GetHighscoreRanksOperation() : base((byte)CustomOperationCode.GetHighscoreRanks) { } }
@@ -94,8 +94,8 @@ namespace Common.Operations.CustomOperations
     public class ClanMemberListOperation : BaseOperation { public ClanMemberListOperation() : base((byte)CustomOperationCode.ClanMemberList) { } }
     public class ClanMemberRestrictionListOperation : BaseOperation { public ClanMemberRestrictionListOperation() : base((byte)CustomOperationCode.ClanMemberRestrictionList) { } }
     public class ClanListOperation : BaseOperation { public ClanListOperation() : base((byte)CustomOperationCode.ClanList) { } }
-    public class GetAccountInfoOperation : BaseOperation { public GetAccountInfoOperation() : base((byte)CustomOperationCode.GetAccountInfo) { } }
-    public class SyncAccountOperation : BaseOperation { public SyncAccountOperation() : base((byte)CustomOperationCode.SyncAccount) { } }
+    public class GetAccountInfoOperation : BaseOperation<GetAccountInfoRequest, GetAccountInfoResponse> { public GetAccountInfoOperation() : base((byte)CustomOperationCode.GetAccountInfo) { } }
+    public class SyncAccountOperation : BaseOperation<SyncAccountRequest, SyncAccountResponse> { public SyncAccountOperation() : base((byte)CustomOperationCode.SyncAccount) { } }
     public class FightDataOperation : BaseOperation<FightDataRequest, FightResponse> { public FightDataOperation() : base((byte)CustomOperationCode.FightData) { } }
     public class GymInfoOperation : BaseOperation<GymInfoRequest, GymInfoResponse> { public GymInfoOperation() : base((byte)CustomOperationCode.GymInfo) { } }
     public class AdminTournamentOperation : BaseOperation<AdminTournamentRequest, AdminTournamentResponse> { public AdminTournamentOperation() : base((byte)CustomOperationCode.AdminTournament) { } }
