@@ -5,7 +5,7 @@ using UnityEngine;
 
 /// <summary>
 /// A screen with a long list (highscores, histories, trainers): GetData pages the rows in, a page at a time,
-/// as the list is scrolled to its end; an empty page ends the list.
+/// as the list is scrolled to its end; a page shorter than asked for ends the list.
 /// </summary>
 public class InfiniteGridScreen : MMAScreen
 {
@@ -53,7 +53,8 @@ public class InfiniteGridScreen : MMAScreen
         {
             scrollViewManager.mScrollView.ResetPosition();
         }
-        GetData(0, GetDataMaxIndex(getDataCount), PageReceiver());
+        requestedCount = GetDataMaxIndex(getDataCount);
+        GetData(0, requestedCount, PageReceiver());
     }
 
     // A page asked for before the list was reset is dropped when it comes.
@@ -76,6 +77,7 @@ public class InfiniteGridScreen : MMAScreen
         int count = Mathf.Min(getDataCount, ScrollDataCount - scrollViewManager.itemDatas.Count);
         if (!gotAllTheData && !waitingForData && count > 0)
         {
+            requestedCount = count;
             GetData(scrollViewManager.itemDatas.Count, count, PageReceiver());
         }
     }

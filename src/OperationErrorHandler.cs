@@ -2,8 +2,8 @@ using System;
 using Common.Operations;
 
 /// <summary>
-/// What the game does with an operation's error code: writes it to the log, or also shows it to the player.
-/// The popups are PopupSystem's.
+/// What the game does with an operation's error code: writes it to the log, or also shows it to the player
+/// (and goes back from the screen when the popup is closed).
 /// </summary>
 public static class OperationErrorHandler
 {
@@ -25,6 +25,6 @@ public static class OperationErrorHandler
 
     public static void MessagePopupWithScreenBack(short errorCode)
     {
-        OnlyWriteLogs(errorCode);
+        SimpleMessageShowPopup(errorCode, () => Singleton<ScreensManager>.Instance.CurrentScreen.OnBack());
     }
 }
