@@ -270,6 +270,7 @@ public class GameManager : Singleton<GameManager>
 		}
 
 		SetManagersToggle(true);
+		Singleton<FeedManager>.Instance.enabled = true;
 	}
 
 	private void OnScreenClose(MMAScreen screen)

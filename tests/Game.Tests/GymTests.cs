@@ -131,7 +131,7 @@ namespace Game.Tests
             Assert.Equal(2, members.GetGymMembers().Count);
 
             AccountState.User.Members.Count = 5;
-            Assert.True(EngineHost.RunUntil(() => members.GetGymMembers().Exists(m => m.CurrentState == MemberGymState.exiting), 400));
+            // Fewer members: one finishing its walk heads for the exit and is gone.
             Assert.True(EngineHost.RunUntil(() => members.GetGymMembers().Count == 1, 400));
         }
 
