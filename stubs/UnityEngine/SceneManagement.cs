@@ -13,6 +13,7 @@ namespace UnityEngine.SceneManagement
 
         // The scene last loaded (a single-mode load replaces the one before).
         private static string activeScene = "";
+        private static GameObject sceneRoot;
 
         public static Scene GetActiveScene() { return new Scene { name = activeScene }; }
 
@@ -22,11 +23,14 @@ namespace UnityEngine.SceneManagement
             Debug.Log("[SceneManager] Load " + sceneName);
             EngineHost.After(0f, () =>
             {
+                // A single-mode load unloads the scene before: its root goes.
+                if (sceneRoot != null) Object.Destroy(sceneRoot);
+                sceneRoot = null;
                 System.Type[] components;
                 if (SceneRoots.TryGetValue(sceneName, out components))
                 {
-                    var root = new GameObject(sceneName);
-                    foreach (var component in components) root.AddComponent(component);
+                    sceneRoot = new GameObject(sceneName);
+                    foreach (var component in components) sceneRoot.AddComponent(component);
                 }
                 activeScene = sceneName;
                 operation.isDone = true;
