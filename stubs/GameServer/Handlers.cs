@@ -39,6 +39,7 @@ namespace GameServerStandIn
             FightHandlers.Register(table);
             TournamentHandlers.Register(table);
             TrainingHandlers.Register(table);
+            HighscoreHandlers.Register(table);
             return table;
         }
 

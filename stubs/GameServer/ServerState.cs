@@ -39,8 +39,6 @@ namespace GameServerStandIn
         // Other managers (profiles, gym visits, friend requests, accounts a sign-in may belong to); their fighters
         // fill a tournament's free places (AdminTournament AutoFill).
         public List<ManagerState> Managers = new List<ManagerState>();
-        // Managers the user asked to be friends with.
-        public List<long> FriendRequests = new List<long>();
         // The account the last authentication signed in: the user's, or another manager's.
         [JsonIgnore] public long SignedInId;
 
@@ -136,6 +134,8 @@ namespace GameServerStandIn
         public string Name;
         public int CurrentGymType;
         public List<int> OwnedGymTypes = new List<int>();
+        // Highscores: the gym's prestige.
+        public int Prestige;
     }
 
     public class FighterState
@@ -160,6 +160,8 @@ namespace GameServerStandIn
         public int Rank;
         public byte CampaignTier;
         public Dictionary<byte, byte> Tactics = new Dictionary<byte, byte>();
+        // Highscores: the fighter's gender group (1 men, 2 women).
+        public byte Gender = 1;
     }
 
     public class FriendState
