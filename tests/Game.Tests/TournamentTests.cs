@@ -68,14 +68,24 @@ namespace Game.Tests
         private void ArrangeTournament(int stagesRun)
         {
             ServerOp(CustomOperationCode.JoinTournament, new JoinTournamentRequest(new[] { Eligible }, FightType.CompetitiveFighterVsFighter, TournamentTierType.Small));
-            byte level = server.State.User.AuthorizationLevel;
-            server.State.User.AuthorizationLevel = (byte)UserAuthorizationLevel.Developer;
-            ServerOp(CustomOperationCode.AdminTournament, new AdminTournamentRequest(Tournament.Id, AdminTournamentOperation.AutoFill));
-            ServerOp(CustomOperationCode.AdminTournament, new AdminTournamentRequest(Tournament.Id, AdminTournamentOperation.StartNow));
+            Admin(AdminTournamentOperation.AutoFill);
+            Admin(AdminTournamentOperation.StartNow);
+            ArrangeStages(stagesRun);
+        }
+
+        private void ArrangeStages(int stagesRun)
+        {
             for (int i = 0; i < stagesRun; i++)
             {
-                ServerOp(CustomOperationCode.AdminTournament, new AdminTournamentRequest(Tournament.Id, AdminTournamentOperation.Proceed));
+                Admin(AdminTournamentOperation.Proceed);
             }
+        }
+
+        private void Admin(AdminTournamentOperation operation)
+        {
+            byte level = server.State.User.AuthorizationLevel;
+            server.State.User.AuthorizationLevel = (byte)UserAuthorizationLevel.Developer;
+            ServerOp(CustomOperationCode.AdminTournament, new AdminTournamentRequest(Tournament.Id, operation));
             server.State.User.AuthorizationLevel = level;
         }
 
@@ -119,16 +129,184 @@ namespace Game.Tests
             return tree.GetComponentsInChildren<Tournament_ModuleDisplay>(true).Where(m => m.data != null && m.data.bracketDTO != null).ToList();
         }
 
+        // A fighter row's Join: the tournament options, of which the first (Small) opens its information.
         private static TournamentInformation OpenInformation(long fighterId)
         {
-            var options = (TournamentOptionsScreen)Screens.OpenNewBundleScreen(MMAScreen_Type.Fight_Tournament_Options, isForward: true);
-            options.Init(new List<FighterInfo> { Singleton<GymManager>.Instance.Gym.OwnedFighters[fighterId] });
+            Row(OpenOverview(OpenMenu()), fighterId).ActionButtonPressed();
+            var options = Assert.IsType<TournamentOptionsScreen>(Screens.CurrentScreen);
             options.GetComponentsInChildren<TournamentOption>().First().OptionClicked();
-            return (TournamentInformation)Screens.CurrentScreen;
+            return Assert.IsType<TournamentInformation>(Screens.CurrentScreen);
+        }
+
+        // As an index tile opens its screen: under the title bar.
+        private static TournamentMenu OpenMenu()
+        {
+            Screens.OpenNewNavigationPanel(MMANavigationPanel_Type.TitleWithCross);
+            var menu = (TournamentMenu)Screens.OpenNewBundleScreen(MMAScreen_Type.Fight_Tournament_Menu);
+            Assert.True(EngineHost.RunUntil(() => menu.GetComponentsInChildren<GIBigSelect>().Length > 0, 300));
+            return menu;
+        }
+
+        private static List<TournamentFighterInformation> Rows(TournamentOverview overview)
+        {
+            return overview.GetComponentsInChildren<TournamentFighterInformation>(true).ToList();
+        }
+
+        private static TournamentOverview OpenOverview(TournamentMenu menu)
+        {
+            menu.OnOverview();
+            var overview = (TournamentOverview)Screens.CurrentScreen;
+            Assert.True(EngineHost.RunUntil(() => Rows(overview).Count == 3, 300));
+            return overview;
+        }
+
+        private static TournamentFighterInformation Row(TournamentOverview overview, long fighterId)
+        {
+            return Rows(overview).Single(r => r.FighterBase.ID == fighterId);
+        }
+
+        private static bool Active(Component owner, string name)
+        {
+            return owner.GetComponentsInChildren<Transform>(true).First(t => t.name == name).gameObject.activeSelf;
         }
 
         [Fact]
-        public void JoinFromTheOptionsPaysTheFeeAndOpensTheBracketTree()
+        public void MenuAndOverviewShowEachFightersTournamentStageStatusAndNewMarker()
+        {
+            ServerOp(CustomOperationCode.JoinTournament, new JoinTournamentRequest(new[] { Eligible }, FightType.CompetitiveFighterVsFighter, TournamentTierType.Small));
+            StartGame();
+            TournamentMenu menu = OpenMenu();
+            Assert.Equal("Tom Hale", Label(menu, "fighterNameLabel").text);
+            Assert.Equal("Small tournament", Label(menu, "tournamentNameLabel").text);
+            Assert.Equal("Round of 32", Label(menu, "stageLabel").text);
+
+            TournamentOverview overview = OpenOverview(menu);
+            TournamentFighterInformation mine = Row(overview, Eligible);
+            Assert.Equal("Waiting", Label(mine, "actionLabel").text);
+            Assert.Equal("R32", Label(mine, "tierLabel").text);
+            Assert.True(mine.IsUnseen());
+            Assert.True(Active(mine, "newNotifObject"));
+            TournamentFighterInformation other = Row(overview, Novice);
+            Assert.False(other.IsEnlisted());
+            Assert.Equal(I2.Loc.ScriptLocalization.Screens_Tournament.Join, Label(other, "actionLabel").text);
+            Assert.Equal(I2.Loc.ScriptLocalization.Screens_Tournament.Join_Tournament, Label(other, "tournamentName").text);
+
+            // Seen once, the tournament is no longer new.
+            Assert.True(EngineHost.RunUntil(() => PlayerPrefs.GetInt("LastSeenTournaments") >= Tournament.Changed, 100));
+            overview.OnBack();
+            EngineHost.RunFrames(5);
+            Assert.False(Row(OpenOverview(OpenMenu()), Eligible).IsUnseen());
+        }
+
+        [Fact]
+        public void FighterRowCountsDownWhileCompetingAndOffersTheRewardsWhenOut()
+        {
+            ArrangeTournament(0);
+            StartGame();
+            TournamentFighterInformation mine = Row(OpenOverview(OpenMenu()), Eligible);
+            Assert.False(mine.IsLive());
+            Assert.InRange(mine.TimeLeft(), 3500, 3600);
+            Assert.Equal(Util.IntToTimeString(mine.TimeLeft()), Label(mine, "actionLabel").text);
+
+            ArrangeStages(5);
+            mine = Row(OpenOverview(OpenMenu()), Eligible);
+            Assert.True(MyTeam.IsEliminated);
+            Assert.True(Active(mine, "eliminatedLabel"));
+            Assert.Equal("Claim", Label(mine, "actionLabel").text);
+        }
+
+        [Fact]
+        public void FighterRowOfTheWinnerShowsTheWinnerAndOffersTheRewards()
+        {
+            server.State.Fighters.Single(f => f.Id == Eligible).Skills = new Dictionary<byte, short> { { 1, 3000 }, { 2, 3000 }, { 3, 3000 } };
+            ArrangeTournament(5);
+            StartGame();
+            TournamentFighterInformation mine = Row(OpenOverview(OpenMenu()), Eligible);
+            Assert.Equal(server.State.User.Id, Tournament.Winner);
+            Assert.True(Active(mine, "winnerFX"));
+            Assert.False(Active(mine, "tierLabel"));
+            Assert.Equal("Claim", Label(mine, "actionLabel").text);
+        }
+
+        [Fact]
+        public void LeaveFromAWaitingFighterRowPaysTheLeavingFee()
+        {
+            ServerOp(CustomOperationCode.JoinTournament, new JoinTournamentRequest(new[] { Eligible }, FightType.CompetitiveFighterVsFighter, TournamentTierType.Small));
+            StartGame();
+            int gold = server.State.User.Items[UserInfo.GoldId];
+            TournamentOverview overview = OpenOverview(OpenMenu());
+
+            Row(overview, Eligible).ActionButtonPressed();
+            WaitForPopup(Util.GetTournamentLeavingStringWithCost()).YesBtnClicked();
+            WaitForPopup("Tournament left.").OkBtnClicked();
+
+            Assert.Null(MyTeam);
+            Assert.Equal(gold - 5000, server.State.User.Items[UserInfo.GoldId]);
+            Assert.True(EngineHost.RunUntil(() => Rows(overview).Count == 3 && !Row(overview, Eligible).IsEnlisted(), 300));
+        }
+
+        [Fact]
+        public void AdminToolsAreRefusedToANormalUser()
+        {
+            ServerOp(CustomOperationCode.JoinTournament, new JoinTournamentRequest(new[] { Eligible }, FightType.CompetitiveFighterVsFighter, TournamentTierType.Small));
+            StartGame();
+            OpenMenu().OpenAdminTools();
+            WaitForPopup("You're not authorized to do that.");
+            Assert.Equal((byte)Common.Enums.TournamentState.Recruitment, Tournament.State);
+        }
+
+        [Fact]
+        public void AdminToolsFillStartAndProceedTheTournamentForADeveloper()
+        {
+            server.State.User.AuthorizationLevel = (byte)UserAuthorizationLevel.Developer;
+            ServerOp(CustomOperationCode.JoinTournament, new JoinTournamentRequest(new[] { Eligible }, FightType.CompetitiveFighterVsFighter, TournamentTierType.Small));
+            StartGame();
+            var feed = new List<Dictionary<byte, object>>();
+            Zadzen.Operations.CustomOperations.PhotonPeerListener.Instance.AddEventSubscription(CustomNetwork.CustomEventCode.FeedEvent, feed.Add);
+            TournamentMenu menu = OpenMenu();
+            menu.OpenAdminTools();
+            Assert.Contains(Tournament.Id.ToString(), Label(menu, "selectedObjectLabel").text);
+
+            menu.AutofillPressed();
+            WaitForPopup("Success!").OkBtnClicked();
+            Assert.Equal((byte)Common.Enums.TournamentState.Standby, Tournament.State);
+            Assert.All(Tournament.Brackets.Where(b => b.Stage == 1), b => Assert.True(b.FirstFighterId.HasValue && b.SecondFighterId.HasValue));
+
+            menu.StartNowPressed();
+            WaitForPopup("Success!").OkBtnClicked();
+            Assert.Equal((byte)Common.Enums.TournamentState.Ongoing, Tournament.State);
+
+            menu.ProceedPressed();
+            WaitForPopup("Success!").OkBtnClicked();
+            Assert.Equal(2, Tournament.CurrentStage);
+            Assert.All(Tournament.Brackets.Where(b => b.Stage == 1), b => Assert.NotEmpty(b.FightIds));
+            // The user hears of the stage through the feed: its fighter advanced, or its result.
+            Assert.True(EngineHost.RunUntil(() => feed.Count > 0, 300));
+            Assert.Equal(Eligible, Convert.ToInt64(feed[0][142]));
+        }
+
+        [Fact]
+        public void GoingLiveCountsDownToMyMatchAndReplaysIt()
+        {
+            ArrangeTournament(0);
+            StartGame();
+            // The stage's fights are due in a moment.
+            int start = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds() + 3;
+            lock (server.State) Tournament.NextStagePeriod = start;
+            TournamentFighterInformation mine = Row(OpenOverview(OpenMenu()), Eligible);
+            Assert.True(mine.IsLive());
+
+            mine.ActionButtonPressed();
+            Assert.True(EngineHost.RunUntil(() => Screens.CurrentScreen is FighterInformation, 300));
+            // The match starts at the stage's time; the countdown runs out after it and the replay of the fight plays.
+            while (DateTimeOffset.UtcNow.ToUnixTimeSeconds() <= start) System.Threading.Thread.Sleep(100);
+            Assert.True(EngineHost.RunUntil(() => UnityEngine.Object.FindObjectOfType<Fight>() != null && UnityEngine.Object.FindObjectOfType<Fight>().fightData.ID != 0, 3000));
+            BracketState match = Tournament.Brackets.Single(b => b.Stage == 1 && (b.FirstFighterId == Eligible || b.SecondFighterId == Eligible));
+            Assert.Equal(match.FightIds.Last(), UnityEngine.Object.FindObjectOfType<Fight>().fightData.ID);
+        }
+
+        [Fact]
+        public void JoinFromAFighterRowPaysTheFeeAndOpensTheBracketTree()
         {
             StartGame();
             int gold = server.State.User.Items[UserInfo.GoldId];
@@ -224,6 +402,8 @@ namespace Game.Tests
             bool firstWon = fought.WinnerFighterId == fought.FirstFighterId;
             Assert.Equal(firstWon, after.GetComponentsInChildren<Transform>(true).First(t => t.name == "redWinnerUI").gameObject.activeSelf);
             Assert.Equal(fought.FirstFighterName, Label(after, "redName").text);
+            // The breakdown scores of the fight, move group by group.
+            Assert.True(EngineHost.RunUntil(() => after.Rows != null && after.Rows.Count > 0, 100));
 
             BracketState next = Tournament.Brackets.First(b => b.Stage == 2);
             modules.Single(m => m.data.bracketDTO.BracketId == next.Id).UpperFighterClicked();
@@ -232,7 +412,8 @@ namespace Game.Tests
             Assert.True(EngineHost.RunUntil(() => Label(before, "bestOfLabel").text != "", 300));
             Assert.Equal("Round of 16", Label(before, "tierLabel").text);
             Assert.Equal("Best of 1", Label(before, "bestOfLabel").text);
-            Assert.Equal(Util.IntToTimeString(Tournament.NextStagePeriod.Value - Zadzen.Common.CustomDate.Now), Label(before, "timeLeftLabel").text);
+            int secondsLeft = Tournament.NextStagePeriod.Value - Zadzen.Common.CustomDate.Now;
+            Assert.Contains(Label(before, "timeLeftLabel").text, Enumerable.Range(secondsLeft - 2, 4).Select(seconds => Util.IntToTimeString(seconds)));
         }
 
         [Fact]
