@@ -251,7 +251,7 @@ public static class CredentialsManager
         PlayerPrefs.SetInt(SyncOnLoadKey, (int)loginInfoKind);
     }
 
-    /// <summary>The sign-in services stand-ins have no profile pictures: the default picture stays.</summary>
+    /// <summary>A sign-in's profile picture; none is loaded, so the default picture stays.</summary>
     public static void GetUserImage(LoginInfoKind loginInfoKind, Action<Texture2D> onImage)
     {
     }
