@@ -38,18 +38,13 @@ public class AudioManager : Singleton<AudioManager>
     {
     }
 
-    // The fight's sounds (the stand-in engine has no audio output): the arena's container, the situation played.
-    public AudioContainerFight FightContainer { get; private set; }
-    public AudioSituation Situation { get; private set; }
-
+    // The fight's sounds: the arena's container, the situation's music (the stand-in engine has no audio output).
     public void AssignAudioContainerFight(AudioContainerFight container)
     {
-        FightContainer = container;
     }
 
     public void TransitionToSituation(AudioSituation situation)
     {
-        Situation = situation;
     }
 
     public void SFXPlayOneShot(FightOneShots oneShot)

@@ -5,8 +5,6 @@ public class DamageQuadNumbersDisplayer : MonoBehaviour
 {
     [SerializeField] private UILabel numberLabel;
 
-    public int Shown { get; private set; }
-
     public void Show()
     {
         gameObject.SetActive(true);
@@ -19,7 +17,6 @@ public class DamageQuadNumbersDisplayer : MonoBehaviour
 
     public void DisplayThis(int damage)
     {
-        Shown = damage;
         numberLabel.text = damage.ToString();
     }
 }

@@ -17,11 +17,8 @@ public class FightArenaResult : MMAScreen
 
     private ButtonAction buttonAction;
 
-    public bool IsWinner { get; private set; }
-
     public void SetResult(bool isWinner, int loserHealth)
     {
-        IsWinner = isWinner;
         resultLabel.text = isWinner ? "WIN" : "LOSS";
     }
 

@@ -14,8 +14,6 @@ public class FighterSelect : MMAScreen
     protected Action<FighterInfo> FighterClickCallback;
     protected Action<FighterInfo, bool> FighterTickClickCallback;
 
-    public MMAScreen_Type NavScreen { get; private set; }
-
     public void Init(Dictionary<long, FighterInfo> fighters, Action<FighterInfo> fighterClickCallback, Action<FighterInfo, bool> fighterTickClickCallback,
         bool _ignoreCD, bool isRecruit, bool isGymFighters, MMAScreen_Type navScreen)
     {
@@ -23,7 +21,6 @@ public class FighterSelect : MMAScreen
         showRecruit = isRecruit;
         FighterClickCallback = fighterClickCallback;
         FighterTickClickCallback = fighterTickClickCallback;
-        NavScreen = navScreen;
         if (FightersTable == null)
         {
             FightersTable = NGUITools.AddChild(gameObject, FightersTablePrefab.gameObject).GetComponent<FightersTable>();

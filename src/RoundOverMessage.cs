@@ -13,11 +13,8 @@ public class RoundOverMessage : MonoBehaviour
 {
     [SerializeField] private UILabel messageLabel;
 
-    public RoundOverType Type { get; private set; }
-
     public void Init(RoundOverType type)
     {
-        Type = type;
         messageLabel.text = type.ToString().Replace("_", " ");
     }
 

@@ -13,13 +13,11 @@ public class ShopEquipmentElements : MonoBehaviour
 
     private Action<ShopEquipmentElements, bool> onClick;
 
-    public short ItemId { get; private set; }
     public ItemGRSI myItem { get; private set; }
     public bool isLocked { get; private set; }
 
     public void Init(short itemId, Action<ShopEquipmentElements, bool> onClickAction, Texture itemIcon, bool unlocked, bool highlighted, bool selected)
     {
-        ItemId = itemId;
         myItem = Storage.GetGrid<ItemGSI>().Get(itemId);
         onClick = onClickAction;
         icon.mainTexture = itemIcon;

@@ -133,7 +133,7 @@ namespace Game.Tests
             FightState fight = server.State.Fights.Last();
             Assert.Equal(new[] { 503L, opponentId }, new[] { fight.RedId, fight.BlueId });
             FightDTO dto = fight.Fight.ToDTO<FightDTO>();
-            Assert.Equal(fight.Result == (byte)FightResult.RedWinner, result.IsWinner);
+            Assert.Equal(fight.Result == (byte)FightResult.RedWinner ? "WIN" : "LOSS", Label<UILabel>(result, "resultLabel").text);
             Assert.Equal(Fighter(503).Name, result.FighterName.text);
             var rounds = dto.GetRounds().ToArray();
             Assert.Equal(string.Concat(Enumerable.Range(0, 3).Select(j => "(" + rounds.Sum(r => r.RedScore[j]) + "-" + rounds.Sum(r => r.BlueScore[j]) + ") ")), result.Score.text);
@@ -231,7 +231,7 @@ namespace Game.Tests
             FightArenaResult result = PlayToResult();
 
             var rounds = fight.Fight.ToDTO<FightDTO>().GetRounds().ToArray();
-            Assert.Equal(fight.Result == (byte)FightResult.RedWinner, result.IsWinner);
+            Assert.Equal(fight.Result == (byte)FightResult.RedWinner ? "WIN" : "LOSS", Label<UILabel>(result, "resultLabel").text);
             Assert.Equal(string.Concat(Enumerable.Range(0, 3).Select(j => "(" + rounds.Sum(r => r.RedScore[j]) + "-" + rounds.Sum(r => r.BlueScore[j]) + ") ")), result.Score.text);
             Assert.Equal(fight, server.State.Fights.Last());
         }
@@ -333,7 +333,7 @@ namespace Game.Tests
             bracket.FightIds.Add(server.State.Fights.Last().Id);
             UnityEngine.Object.FindObjectOfType<MessagePopup>().YesBtnClicked();
             FightArenaResult result = PlayToResult();
-            Assert.Equal(server.State.Fights.Last().Result == (byte)FightResult.RedWinner, result.IsWinner);
+            Assert.Equal(server.State.Fights.Last().Result == (byte)FightResult.RedWinner ? "WIN" : "LOSS", Label<UILabel>(result, "resultLabel").text);
         }
     }
 }

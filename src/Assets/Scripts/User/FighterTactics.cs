@@ -16,11 +16,6 @@ namespace Assets.Scripts.User
                 ? new Dictionary<byte, object>(fighter.fighterAdditionalDTO.Tactics) : new Dictionary<byte, object>();
         }
 
-        public void SetTactic(byte disciplineId, byte value)
-        {
-            tactics[disciplineId] = value;
-        }
-
         public Dictionary<byte, object> GetTactics()
         {
             return new Dictionary<byte, object>(tactics);
