@@ -120,8 +120,9 @@ namespace Game.Tests
         public void QuickFightFindsAnOpponentAndPlaysTheFightToTheResultAndBackToTheGym()
         {
             StartGame();
-            FightOpponentFound found = FindOpponent(503, FightOpponentType.openWeight);
+            FightOpponentFound found = FindOpponent(503, FightOpponentType.restrictedWeight);
             long opponentId = server.State.FoundOpponents[503];
+            int rank = Fighter(503).Rank;
             Assert.Equal(opponentId, Table(found).Fighter.ID);
             Assert.Equal(Fighter(opponentId).Name, Label<UILabel>(Table(found), "nameLabel").text);
 
@@ -139,6 +140,11 @@ namespace Game.Tests
             Assert.Equal(string.Concat(Enumerable.Range(0, 3).Select(j => "(" + rounds.Sum(r => r.RedScore[j]) + "-" + rounds.Sum(r => r.BlueScore[j]) + ") ")), result.Score.text);
             Assert.Equal("Win by " + (Common.Enums.FightResultTypesEnum)fight.WinTypeId + " Round " + rounds.Length + "/3", result.ResultCondition.text);
             Assert.Equal(fight.Rewards.Where(r => r.Key == 1002).Sum(r => r.Value).ToString(), Label<UILabel>(result, "goldLabel").text);
+            // A weight-class fight moves trophies: the result shows the change.
+            int change = Fighter(503).Rank - rank;
+            Assert.NotEqual(0, change);
+            Assert.Equal((change > 0 ? "+" : "") + change, Label<UILabel>(result, "trophiesLabel").text);
+            Assert.True(Label<GameObject>(result, "trophiesSection").activeSelf);
 
             // The whole fight's breakdown: the red fighter's punches, of the steps it had the initiative in.
             result.OnButton();
