@@ -176,6 +176,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void FighterPickedAfterADifficultyFindsAnOpponent()
+        {
+            StartGame();
+            var difficulty = (FightDifficulty)Screens.OpenNewBundleScreen(MMAScreen_Type.Fight_Campaign_Index);
+            Until(() => difficulty.GetComponentsInChildren<Difficulty>().FirstOrDefault(d => d.difficultyId == 2)).OnClick();
+            Row(Current<FighterSelectQuick>(), 503).OnClick();
+
+            var found = Current<FightOpponentFound>();
+            Assert.True(EngineHost.RunUntil(() => Table(found) != null, 600));
+            Assert.Equal(server.State.FoundOpponents[503], Table(found).Fighter.ID);
+        }
+
+        [Fact]
         public void FriendlyFightAgainstAFriendsFighter()
         {
             StartGame();
