@@ -329,7 +329,13 @@ namespace Game.Tests
             Assert.Equal("1.000", Label<UnityEngine.UI.Text>(tool, "animationLength").text);
             tool.OnPlayMove();
             Assert.Contains("standing_jab_success_standing_attacker  standing_jab_success_standing_defender", logs);
+            // Ragdoll: the defender leaves its animation for physics, with the forces typed in.
+            Label<UnityEngine.UI.InputField>(tool, "UpForce").text = "5";
+            Label<UnityEngine.UI.InputField>(tool, "PunchForce").text = "80";
+            tool.OnRagdoll();
+            Assert.False(Label<TestFight>(tool, "testFight").TestDeffender.GetComponent<Animator>().enabled);
             tool.OnReset();
+            Assert.True(Label<TestFight>(tool, "testFight").TestDeffender.GetComponent<Animator>().enabled);
 
             tool.OnGetAllMoveCombinations();
             Assert.Contains("[MISSING ANIMATION MOVES] - 2", logs);
