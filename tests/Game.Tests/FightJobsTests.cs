@@ -120,8 +120,9 @@ namespace Game.Tests
         public void QuickFightFindsAnOpponentAndPlaysTheFightToTheResultAndBackToTheGym()
         {
             StartGame();
-            FightOpponentFound found = FindOpponent(503, FightOpponentType.openWeight);
+            FightOpponentFound found = FindOpponent(503, FightOpponentType.restrictedWeight);
             long opponentId = server.State.FoundOpponents[503];
+            int rank = Fighter(503).Rank;
             Assert.Equal(opponentId, Table(found).Fighter.ID);
             Assert.Equal(Fighter(opponentId).Name, Label<UILabel>(Table(found), "nameLabel").text);
 
@@ -133,12 +134,17 @@ namespace Game.Tests
             FightState fight = server.State.Fights.Last();
             Assert.Equal(new[] { 503L, opponentId }, new[] { fight.RedId, fight.BlueId });
             FightDTO dto = fight.Fight.ToDTO<FightDTO>();
-            Assert.Equal(fight.Result == (byte)FightResult.RedWinner, result.IsWinner);
+            Assert.Equal(fight.Result == (byte)FightResult.RedWinner ? "WIN" : "LOSS", Label<UILabel>(result, "resultLabel").text);
             Assert.Equal(Fighter(503).Name, result.FighterName.text);
             var rounds = dto.GetRounds().ToArray();
             Assert.Equal(string.Concat(Enumerable.Range(0, 3).Select(j => "(" + rounds.Sum(r => r.RedScore[j]) + "-" + rounds.Sum(r => r.BlueScore[j]) + ") ")), result.Score.text);
             Assert.Equal("Win by " + (Common.Enums.FightResultTypesEnum)fight.WinTypeId + " Round " + rounds.Length + "/3", result.ResultCondition.text);
             Assert.Equal(fight.Rewards.Where(r => r.Key == 1002).Sum(r => r.Value).ToString(), Label<UILabel>(result, "goldLabel").text);
+            // A weight-class fight moves trophies: the result shows the change.
+            int change = Fighter(503).Rank - rank;
+            Assert.NotEqual(0, change);
+            Assert.Equal((change > 0 ? "+" : "") + change, Label<UILabel>(result, "trophiesLabel").text);
+            Assert.True(Label<GameObject>(result, "trophiesSection").activeSelf);
 
             // The whole fight's breakdown: the red fighter's punches, of the steps it had the initiative in.
             result.OnButton();
@@ -167,6 +173,19 @@ namespace Game.Tests
             found.NextOpponent();
             Assert.Equal(I2.Loc.ScriptLocalization.Screens_Popup.fight_changeOpponentNoCash, MessageShown());
             Assert.Equal(gold - 50, server.State.User.Items[UserInfo.GoldId]);
+        }
+
+        [Fact]
+        public void FighterPickedAfterADifficultyFindsAnOpponent()
+        {
+            StartGame();
+            var difficulty = (FightDifficulty)Screens.OpenNewBundleScreen(MMAScreen_Type.Fight_Campaign_Index);
+            Until(() => difficulty.GetComponentsInChildren<Difficulty>().FirstOrDefault(d => d.difficultyId == 2)).OnClick();
+            Row(Current<FighterSelectQuick>(), 503).OnClick();
+
+            var found = Current<FightOpponentFound>();
+            Assert.True(EngineHost.RunUntil(() => Table(found) != null, 600));
+            Assert.Equal(server.State.FoundOpponents[503], Table(found).Fighter.ID);
         }
 
         [Fact]
@@ -231,7 +250,7 @@ namespace Game.Tests
             FightArenaResult result = PlayToResult();
 
             var rounds = fight.Fight.ToDTO<FightDTO>().GetRounds().ToArray();
-            Assert.Equal(fight.Result == (byte)FightResult.RedWinner, result.IsWinner);
+            Assert.Equal(fight.Result == (byte)FightResult.RedWinner ? "WIN" : "LOSS", Label<UILabel>(result, "resultLabel").text);
             Assert.Equal(string.Concat(Enumerable.Range(0, 3).Select(j => "(" + rounds.Sum(r => r.RedScore[j]) + "-" + rounds.Sum(r => r.BlueScore[j]) + ") ")), result.Score.text);
             Assert.Equal(fight, server.State.Fights.Last());
         }
@@ -310,7 +329,13 @@ namespace Game.Tests
             Assert.Equal("1.000", Label<UnityEngine.UI.Text>(tool, "animationLength").text);
             tool.OnPlayMove();
             Assert.Contains("standing_jab_success_standing_attacker  standing_jab_success_standing_defender", logs);
+            // Ragdoll: the defender leaves its animation for physics, with the forces typed in.
+            Label<UnityEngine.UI.InputField>(tool, "UpForce").text = "5";
+            Label<UnityEngine.UI.InputField>(tool, "PunchForce").text = "80";
+            tool.OnRagdoll();
+            Assert.False(Label<TestFight>(tool, "testFight").TestDeffender.GetComponent<Animator>().enabled);
             tool.OnReset();
+            Assert.True(Label<TestFight>(tool, "testFight").TestDeffender.GetComponent<Animator>().enabled);
 
             tool.OnGetAllMoveCombinations();
             Assert.Contains("[MISSING ANIMATION MOVES] - 2", logs);
@@ -333,7 +358,7 @@ namespace Game.Tests
             bracket.FightIds.Add(server.State.Fights.Last().Id);
             UnityEngine.Object.FindObjectOfType<MessagePopup>().YesBtnClicked();
             FightArenaResult result = PlayToResult();
-            Assert.Equal(server.State.Fights.Last().Result == (byte)FightResult.RedWinner, result.IsWinner);
+            Assert.Equal(server.State.Fights.Last().Result == (byte)FightResult.RedWinner ? "WIN" : "LOSS", Label<UILabel>(result, "resultLabel").text);
         }
     }
 }
