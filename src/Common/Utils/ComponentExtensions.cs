@@ -7,8 +7,7 @@ namespace Common.Utils
         /// <summary>The component of type T on the same GameObject, added when it has none.</summary>
         public static T GetOrAddComponent<T>(this Component component) where T : Component
         {
-            T found = component.GetComponent<T>();
-            return found != null ? found : component.gameObject.AddComponent<T>();
+            return component.gameObject.GetOrAddComponent<T>();
         }
     }
 }
