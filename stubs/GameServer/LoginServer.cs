@@ -50,7 +50,11 @@ namespace GameServerStandIn
                 while (true)
                 {
                     var context = http.GetContext();
-                    ThreadPool.QueueUserWorkItem(_ => Answer(context));
+                    ThreadPool.QueueUserWorkItem(_ =>
+                    {
+                        try { Answer(context); }
+                        catch (Exception) when (!http.IsListening) { } // the listener was closed while answering
+                    });
                 }
             }
             catch (Exception)

@@ -3,6 +3,7 @@ using UnityEngine;
 using Xunit;
 
 // TextureCombiner's jobs: an overlay composed at the centre of a background, at once or spread over frames.
+[Xunit.Collection("Engine")]
 public class EngineJobsTests : IDisposable
 {
     public EngineJobsTests() { EngineHost.Reset(); }

@@ -17,6 +17,7 @@ using Zadzen.Storage;
 namespace Game.Tests
 {
     // Operations through the pipeline, the Photon stand-in and the server stand-in; the login server's HTTP calls.
+    [Xunit.Collection("Engine")]
     public class OperationsTests : IDisposable
     {
         private readonly GameServer server = new GameServer();
