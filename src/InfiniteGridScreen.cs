@@ -5,7 +5,7 @@ using UnityEngine;
 
 /// <summary>
 /// A screen with a long list (highscores, histories, trainers): GetData pages the rows in, a page at a time,
-/// as the list is scrolled to its end; an empty page ends the list.
+/// as the list is scrolled to its end; a page shorter than asked for ends the list.
 /// </summary>
 public class InfiniteGridScreen : MMAScreen
 {

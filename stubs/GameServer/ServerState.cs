@@ -134,6 +134,8 @@ namespace GameServerStandIn
         public string Name;
         public int CurrentGymType;
         public List<int> OwnedGymTypes = new List<int>();
+        // Highscores: the gym's prestige.
+        public int Prestige;
     }
 
     public class FighterState
@@ -158,6 +160,8 @@ namespace GameServerStandIn
         public int Rank;
         public byte CampaignTier;
         public Dictionary<byte, byte> Tactics = new Dictionary<byte, byte>();
+        // Highscores: the fighter's gender group (1 men, 2 women).
+        public byte Gender = 1;
     }
 
     public class FriendState

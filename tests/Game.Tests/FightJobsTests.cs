@@ -120,8 +120,9 @@ namespace Game.Tests
         public void QuickFightFindsAnOpponentAndPlaysTheFightToTheResultAndBackToTheGym()
         {
             StartGame();
-            FightOpponentFound found = FindOpponent(503, FightOpponentType.openWeight);
+            FightOpponentFound found = FindOpponent(503, FightOpponentType.restrictedWeight);
             long opponentId = server.State.FoundOpponents[503];
+            int rank = Fighter(503).Rank;
             Assert.Equal(opponentId, Table(found).Fighter.ID);
             Assert.Equal(Fighter(opponentId).Name, Label<UILabel>(Table(found), "nameLabel").text);
 
@@ -133,12 +134,17 @@ namespace Game.Tests
             FightState fight = server.State.Fights.Last();
             Assert.Equal(new[] { 503L, opponentId }, new[] { fight.RedId, fight.BlueId });
             FightDTO dto = fight.Fight.ToDTO<FightDTO>();
-            Assert.Equal(fight.Result == (byte)FightResult.RedWinner, result.IsWinner);
+            Assert.Equal(fight.Result == (byte)FightResult.RedWinner ? "WIN" : "LOSS", Label<UILabel>(result, "resultLabel").text);
             Assert.Equal(Fighter(503).Name, result.FighterName.text);
             var rounds = dto.GetRounds().ToArray();
             Assert.Equal(string.Concat(Enumerable.Range(0, 3).Select(j => "(" + rounds.Sum(r => r.RedScore[j]) + "-" + rounds.Sum(r => r.BlueScore[j]) + ") ")), result.Score.text);
             Assert.Equal("Win by " + (Common.Enums.FightResultTypesEnum)fight.WinTypeId + " Round " + rounds.Length + "/3", result.ResultCondition.text);
             Assert.Equal(fight.Rewards.Where(r => r.Key == 1002).Sum(r => r.Value).ToString(), Label<UILabel>(result, "goldLabel").text);
+            // A weight-class fight moves trophies: the result shows the change.
+            int change = Fighter(503).Rank - rank;
+            Assert.NotEqual(0, change);
+            Assert.Equal((change > 0 ? "+" : "") + change, Label<UILabel>(result, "trophiesLabel").text);
+            Assert.True(Label<GameObject>(result, "trophiesSection").activeSelf);
 
             // The whole fight's breakdown: the red fighter's punches, of the steps it had the initiative in.
             result.OnButton();
@@ -170,6 +176,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void FighterPickedAfterADifficultyFindsAnOpponent()
+        {
+            StartGame();
+            var difficulty = (FightDifficulty)Screens.OpenNewBundleScreen(MMAScreen_Type.Fight_Campaign_Index);
+            Until(() => difficulty.GetComponentsInChildren<Difficulty>().FirstOrDefault(d => d.difficultyId == 2)).OnClick();
+            Row(Current<FighterSelectQuick>(), 503).OnClick();
+
+            var found = Current<FightOpponentFound>();
+            Assert.True(EngineHost.RunUntil(() => Table(found) != null, 600));
+            Assert.Equal(server.State.FoundOpponents[503], Table(found).Fighter.ID);
+        }
+
+        [Fact]
         public void FriendlyFightAgainstAFriendsFighter()
         {
             StartGame();
@@ -194,6 +213,10 @@ namespace Game.Tests
             Assert.Equal(611, fight.BlueId);
             // Difficulty 1: no trophies change hands.
             Assert.Equal(ranks, new[] { Fighter(fight.RedId).Rank, Fighter(611).Rank });
+
+            server.State.Friends.Clear();
+            var none = (FightFriendsSelect)Screens.OpenNewBundleScreen(MMAScreen_Type.Fight_Quick_FriendsSelect);
+            Assert.True(EngineHost.RunUntil(() => Label<GameObject>(none, "noFriendsSection").activeSelf, 600));
         }
 
         [Fact]
@@ -227,7 +250,7 @@ namespace Game.Tests
             FightArenaResult result = PlayToResult();
 
             var rounds = fight.Fight.ToDTO<FightDTO>().GetRounds().ToArray();
-            Assert.Equal(fight.Result == (byte)FightResult.RedWinner, result.IsWinner);
+            Assert.Equal(fight.Result == (byte)FightResult.RedWinner ? "WIN" : "LOSS", Label<UILabel>(result, "resultLabel").text);
             Assert.Equal(string.Concat(Enumerable.Range(0, 3).Select(j => "(" + rounds.Sum(r => r.RedScore[j]) + "-" + rounds.Sum(r => r.BlueScore[j]) + ") ")), result.Score.text);
             Assert.Equal(fight, server.State.Fights.Last());
         }
@@ -306,13 +329,36 @@ namespace Game.Tests
             Assert.Equal("1.000", Label<UnityEngine.UI.Text>(tool, "animationLength").text);
             tool.OnPlayMove();
             Assert.Contains("standing_jab_success_standing_attacker  standing_jab_success_standing_defender", logs);
+            // Ragdoll: the defender leaves its animation for physics, with the forces typed in.
+            Label<UnityEngine.UI.InputField>(tool, "UpForce").text = "5";
+            Label<UnityEngine.UI.InputField>(tool, "PunchForce").text = "80";
+            tool.OnRagdoll();
+            Assert.False(Label<TestFight>(tool, "testFight").TestDeffender.GetComponent<Animator>().enabled);
             tool.OnReset();
+            Assert.True(Label<TestFight>(tool, "testFight").TestDeffender.GetComponent<Animator>().enabled);
 
             tool.OnGetAllMoveCombinations();
             Assert.Contains("[MISSING ANIMATION MOVES] - 2", logs);
             Assert.Contains("[local missing] - clinch_knee_crit_clinch", logs);
             Assert.Contains("[MISSING SERVER MOVES] - 1", logs);
             Assert.Contains("[server missing] - standing_spinningbackfist_success_standing", logs);
+        }
+
+        [Fact]
+        public void TournamentBracketReplayRetriesUntilTheBracketHasAFight()
+        {
+            var bracket = new BracketState { Id = 77, TotalRounds = 1, FirstFighterId = 503, SecondFighterId = 605 };
+            server.State.Tournaments.Add(new TournamentState { Id = 7, State = 1, Type = (byte)Common.Enums.FightType.CompetitiveFighterVsFighter, Brackets = { bracket } });
+            StartGame();
+
+            Singleton<FightManager>.Instance.FetchReplay(503, 605, 77, Common.Enums.FightType.CompetitiveFighterVsFighter);
+            Assert.True(EngineHost.RunUntil(() => MessageShown() == I2.Loc.ScriptLocalization.Game_Fight.CantFetch, 600));
+
+            var fight = server.Handlers[Common.Operations.CustomOperationCode.Fight](new Common.Operations.RequestAndResponse.FightRequest(503, 2, 0, 605).ToDictionary(), server.State);
+            bracket.FightIds.Add(server.State.Fights.Last().Id);
+            UnityEngine.Object.FindObjectOfType<MessagePopup>().YesBtnClicked();
+            FightArenaResult result = PlayToResult();
+            Assert.Equal(server.State.Fights.Last().Result == (byte)FightResult.RedWinner ? "WIN" : "LOSS", Label<UILabel>(result, "resultLabel").text);
         }
     }
 }
