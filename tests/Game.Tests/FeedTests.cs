@@ -1,6 +1,4 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
 using Common.Operations.DataTransferObjects.Feed;
 using CustomNetwork;
 using GameServerStandIn;
@@ -13,34 +11,8 @@ namespace Game.Tests
 {
     /// <summary>The live feed: events the server stand-in pushes reach FeedManager, the notifier and the backlog.</summary>
     [Collection("Engine")]
-    public class FeedTests : IDisposable
+    public class FeedTests : GameTest
     {
-        private GameServer server = new GameServer();
-
-        public FeedTests()
-        {
-            EngineHost.Reset();
-            EngineSettings.PersistentDataPath = Path.Combine(Path.GetTempPath(), "mma-tests-" + Guid.NewGuid().ToString("N"));
-        }
-
-        public void Dispose()
-        {
-            PhotonNetwork.Disconnect();
-            if (server.PhotonPort != 0) server.Stop();
-            EngineHost.Reset();
-        }
-
-        private void StartToMainScreen()
-        {
-            server.Start();
-            new GameObject("GameManager").AddComponent<GameManager>();
-            Assert.True(EngineHost.RunUntil(() =>
-            {
-                MMAScreen screen = Singleton<ScreensManager>.Instance.CurrentScreen;
-                return screen != null && screen.ScreenType == MMAScreen_Type.Main;
-            }, 20000));
-        }
-
         private void Push(FeedEventDTO feedEvent)
         {
             server.PushEvent((byte)CustomEventCode.FeedEvent, feedEvent.ToDictionary());
@@ -54,7 +26,7 @@ namespace Game.Tests
         [Fact]
         public void TournamentResultIsShownWithItsSentenceKeptInTheBacklogAndFollowed()
         {
-            StartToMainScreen();
+            StartGame();
 
             Push(new TournamentResultFeedEventDTO { Created = CustomDate.Now, FighterId = 501, TournamentType = 1, TournamentId = 1, Placement = 1 });
 
@@ -70,7 +42,7 @@ namespace Game.Tests
         [Fact]
         public void BacklogKeepsTheEntriesAcrossARestartInTheOrderTheyWereMade()
         {
-            StartToMainScreen();
+            StartGame();
             Push(new TournamentNextMatchupFeedEventDTO { Created = CustomDate.Now - 60, FighterId = 502, TournamentType = 1, TournamentId = 1, MatchupStart = CustomDate.Now + 3600 });
             Assert.True(EngineHost.RunUntil(() => Backlog(0) != "", 300));
 
@@ -79,7 +51,7 @@ namespace Game.Tests
             server.Stop();
             EngineHost.Reset();
             server = new GameServer();
-            StartToMainScreen();
+            StartGame();
             Push(new StartFightFeedEventDTO { Created = CustomDate.Now - 120, FighterId = 501, OpponentId = 601, OpponentName = "Rico Vega", MatchType = 0 });
             Assert.True(EngineHost.RunUntil(() => Backlog(1) != "", 300));
 
@@ -93,7 +65,7 @@ namespace Game.Tests
         [Fact]
         public void UnknownEventTypeIsRefusedAndABracketEventLeadsToTheTournament()
         {
-            StartToMainScreen();
+            StartGame();
 
             server.PushEvent((byte)CustomEventCode.FeedEvent, new Dictionary<byte, object> { { (byte)DtoCode.FlyEventType, 9 }, { 35, CustomDate.Now } });
             EngineHost.RunFrames(60);

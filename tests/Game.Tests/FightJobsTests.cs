@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using Assets.Scripts.User;
 using Common.Operations.DataTransferObjects;
@@ -13,40 +12,8 @@ namespace Game.Tests
 {
     /// <summary>The fight jobs: the game started against the server stand-in, then the calls its buttons' taps make.</summary>
     [Collection("Engine")]
-    public class FightJobsTests : IDisposable
+    public class FightJobsTests : GameTest
     {
-        private readonly GameServer server = new GameServer();
-
-        public FightJobsTests()
-        {
-            EngineHost.Reset();
-            EngineSettings.PersistentDataPath = Path.Combine(Path.GetTempPath(), "mma-tests-" + Guid.NewGuid().ToString("N"));
-        }
-
-        public void Dispose()
-        {
-            PhotonNetwork.Disconnect();
-            if (server.PhotonPort != 0) server.Stop();
-            EngineHost.Reset();
-        }
-
-        private static ScreensManager Screens
-        {
-            get { return Singleton<ScreensManager>.Instance; }
-        }
-
-        private static bool MainScreenOpen()
-        {
-            return Screens.CurrentScreen != null && Screens.CurrentScreen.ScreenType == MMAScreen_Type.Main;
-        }
-
-        private void StartGame()
-        {
-            server.Start();
-            new GameObject("GameManager").AddComponent<GameManager>();
-            Assert.True(EngineHost.RunUntil(MainScreenOpen, 20000));
-        }
-
         private static T Until<T>(Func<T> find, int frames = 600) where T : class
         {
             T found = null;
@@ -103,12 +70,6 @@ namespace Game.Tests
         {
             Assert.True(EngineHost.RunUntil(() => Screens.CurrentScreen is FighterInformation && Screens.CurrentTitleWithCross != null, 600));
             Screens.CurrentTitleWithCross.InterruptTimer();
-        }
-
-        private static string MessageShown()
-        {
-            MessagePopup popup = UnityEngine.Object.FindObjectOfType<MessagePopup>();
-            return popup == null || !popup.IsActive ? null : popup.GetComponentsInChildren<UILabel>().First(l => l.name == "textLabel").text;
         }
 
         private FighterState Fighter(long id)

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using GameServerStandIn;
 using UnityEngine;
 using Xunit;
@@ -7,39 +6,12 @@ using Xunit;
 namespace Game.Tests
 {
     [Collection("Engine")]
-    public class GymTests : IDisposable
+    public class GymTests : GameTest
     {
-        private readonly GameServer server = new GameServer();
-
-        public GymTests()
-        {
-            EngineHost.Reset();
-            EngineSettings.PersistentDataPath = Path.Combine(Path.GetTempPath(), "mma-tests-" + Guid.NewGuid().ToString("N"));
-        }
-
-        public void Dispose()
+        public override void Dispose()
         {
             EngineHost.FrameSeconds = 1f / 30f;
-            PhotonNetwork.Disconnect();
-            if (server.PhotonPort != 0) server.Stop();
-            EngineHost.Reset();
-        }
-
-        private void StartToMainScreen()
-        {
-            server.Start();
-            new GameObject("GameManager").AddComponent<GameManager>();
-            Assert.True(EngineHost.RunUntil(() =>
-            {
-                MMAScreen screen = Singleton<ScreensManager>.Instance.CurrentScreen;
-                return screen != null && screen.ScreenType == MMAScreen_Type.Main;
-            }, 20000));
-        }
-
-        private static string MessageShown()
-        {
-            MessagePopup popup = UnityEngine.Object.FindObjectOfType<MessagePopup>();
-            return popup == null || !popup.IsActive ? null : System.Linq.Enumerable.First(popup.GetComponentsInChildren<UILabel>(), l => l.name == "textLabel").text;
+            base.Dispose();
         }
 
         private static GymMembersManager MembersOfTheGym()
@@ -50,7 +22,7 @@ namespace Game.Tests
         [Fact]
         public void CollectGoldStashMovesTheStashToGoldAndResetsTheFakeStash()
         {
-            StartToMainScreen();
+            StartGame();
             Assert.Equal(300, AccountState.User.GoldStash.Count);
             Assert.True(GoldStashManager.Instance.EnoughToCollectGold());
             int told = 0;
@@ -81,9 +53,7 @@ namespace Game.Tests
         {
             server.State.User.Items[GymHandlers.GoldStashId] = stash;
             if (tutorial) server.State.User.ClientData = new byte[] { 3 };
-            server.Start();
-            new GameObject("GameManager").AddComponent<GameManager>();
-            Assert.True(EngineHost.RunUntil(() => Singleton<LoadingManager>.Instance.DoneLoading.Value, 20000));
+            Assert.True(Start(() => Singleton<LoadingManager>.Instance.DoneLoading.Value));
             EngineHost.RunFrames(2);
 
             Assert.Equal(stash, AccountState.User.GoldStash.Count);
@@ -93,7 +63,7 @@ namespace Game.Tests
         [Fact]
         public void EveryTwoMinutesTheStashPrestigeAndMembersMoveBetweenSyncs()
         {
-            StartToMainScreen();
+            StartGame();
             int told = 0;
             GoldStashManager.Instance.UpdateCurrencyItemsNotifier += () => told++;
             EngineHost.FrameSeconds = 2f;
@@ -114,7 +84,7 @@ namespace Game.Tests
         [Fact]
         public void MembersWalkInAboutATenthOfThemAndWalkOutWhenTheyLeave()
         {
-            StartToMainScreen();
+            StartGame();
             GymMembersManager members = MembersOfTheGym();
             GymGrid floor = members.GetComponent<GymGrid>();
             floor.Width = 5;
@@ -138,7 +108,7 @@ namespace Game.Tests
         [Fact]
         public void GymItemsAreSoldPlacedAndRemovedOnTheServer()
         {
-            StartToMainScreen();
+            StartGame();
             bool sold = false;
 
             GymManager.Instance.SellBoughtItem(7002, () => sold = true, null);
@@ -170,7 +140,7 @@ namespace Game.Tests
         [Fact]
         public void FighterLevelCapsAndSkillPointLabels()
         {
-            StartToMainScreen();
+            StartGame();
             GymManager gym = GymManager.Instance;
 
             Assert.Equal(8, gym.GetMaxLevel());

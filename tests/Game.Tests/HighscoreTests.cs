@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using Common.Operations;
 using Common.Operations.DataTransferObjects;
@@ -14,35 +13,21 @@ namespace Game.Tests
 {
     /// <summary>The highscore jobs from the highscore menu's tiles, with the rows read back from the list's grid.</summary>
     [Collection("Engine")]
-    public class HighscoreTests : IDisposable
+    public class HighscoreTests : GameTest
     {
-        private readonly GameServer server = new GameServer();
         private readonly List<GetHighscoresRequest> requests = new List<GetHighscoresRequest>();
 
         public HighscoreTests()
         {
-            EngineHost.Reset();
-            EngineSettings.PersistentDataPath = Path.Combine(Path.GetTempPath(), "mma-tests-" + Guid.NewGuid().ToString("N"));
-            server.Start();
             OperationHandler highscores = server.Handlers[CustomOperationCode.GetHighscores];
             server.Handlers[CustomOperationCode.GetHighscores] = (request, state) =>
             {
                 lock (requests) requests.Add(request.ToDTO<GetHighscoresRequest>());
                 return highscores(request, state);
             };
-            new GameObject("GameManager").AddComponent<GameManager>();
-            Assert.True(EngineHost.RunUntil(() => Screens.CurrentScreen != null && Screens.CurrentScreen.ScreenType == MMAScreen_Type.Main, 20000));
+            StartGame();
             Screens.OpenNewBundleScreen(MMAScreen_Type.Manager_HighScore_Index);
         }
-
-        public void Dispose()
-        {
-            PhotonNetwork.Disconnect();
-            server.Stop();
-            EngineHost.Reset();
-        }
-
-        private static ScreensManager Screens { get { return Singleton<ScreensManager>.Instance; } }
 
         private static T OpenTile<T>(int tile) where T : MMAScreen
         {

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Linq;
 using System.Threading;
 using Assets.Scripts.Tools.ServerStatus;
@@ -8,7 +6,6 @@ using Common.Operations;
 using Common.Operations.RequestAndResponse;
 using Common.Operations.RequestAndResponse.Interfaces;
 using CustomNetwork.Operations;
-using GameServerStandIn;
 using UnityEngine;
 using Xunit;
 using Zadzen.Operations.CustomOperations;
@@ -17,26 +14,21 @@ using Zadzen.Storage;
 namespace Game.Tests
 {
     // Operations through the pipeline, the Photon stand-in and the server stand-in; the login server's HTTP calls.
-    public class OperationsTests : IDisposable
+    public class OperationsTests : GameTest
     {
-        private readonly GameServer server = new GameServer();
         private readonly ManualResetEventSlim gate = new ManualResetEventSlim();
         private string lost;
 
         public OperationsTests()
         {
-            EngineHost.Reset();
-            EngineSettings.PersistentDataPath = Path.Combine(Path.GetTempPath(), "mma-tests-" + Guid.NewGuid().ToString("N"));
             server.Start();
             PhotonNetwork.PhotonServerSettings.ServerAddress = server.PhotonAddress;
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
             gate.Set();
-            PhotonNetwork.Disconnect();
-            server.Stop();
-            EngineHost.Reset();
+            base.Dispose();
         }
 
         private bool EnterRoom()

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Linq;
 using Common.Operations.DataTransferObjects;
 using Common.Enums;
@@ -11,40 +9,14 @@ namespace Game.Tests
 {
     /// <summary>Quests, achievements and daily rewards as the server stand-in hands them to the game at start-up.</summary>
     [Collection("Engine")]
-    public class QuestTests : IDisposable
+    public class QuestTests : GameTest
     {
-        private readonly GameServer server = new GameServer();
-
-        public QuestTests()
-        {
-            EngineHost.Reset();
-            EngineSettings.PersistentDataPath = Path.Combine(Path.GetTempPath(), "mma-tests-" + Guid.NewGuid().ToString("N"));
-        }
-
-        public void Dispose()
-        {
-            PhotonNetwork.Disconnect();
-            if (server.PhotonPort != 0) server.Stop();
-            EngineHost.Reset();
-        }
-
         private static AchievementManager Quests { get { return Singleton<AchievementManager>.Instance; } }
-
-        private void StartToMainScreen()
-        {
-            server.Start();
-            new GameObject("GameManager").AddComponent<GameManager>();
-            Assert.True(EngineHost.RunUntil(() =>
-            {
-                MMAScreen screen = Singleton<ScreensManager>.Instance.CurrentScreen;
-                return screen != null && screen.ScreenType == MMAScreen_Type.Main;
-            }, 20000));
-        }
 
         [Fact]
         public void QuestsAreSortedShownOnceAndCountedUntilSeen()
         {
-            StartToMainScreen();
+            StartGame();
 
             // Completed first, then in progress by progress (4/5 before 2/5), then rewarded.
             Assert.Equal(new short[] { 2, 4, 1, 3 }, Quests.UserQuests.Select(q => q.StorageQuestId));
@@ -76,16 +48,10 @@ namespace Game.Tests
             return Part<Transform>(row, name).gameObject;
         }
 
-        private static string MessageShown()
-        {
-            MessagePopup popup = UnityEngine.Object.FindObjectOfType<MessagePopup>();
-            return popup == null || !popup.IsActive ? null : Part<UILabel>(popup, "textLabel").text;
-        }
-
         [Fact]
         public void RowsShowProgressRewardsAndStates()
         {
-            StartToMainScreen();
+            StartGame();
 
             AchievementElement pending = Row(1);
             Assert.Equal("Place an item", Part<UILabel>(pending, "titleLabel").text);
@@ -108,7 +74,7 @@ namespace Game.Tests
         [Fact]
         public void CompletedQuestRewardIsClaimedOnce()
         {
-            StartToMainScreen();
+            StartGame();
             AchievementElement row = Row(2);
             int claimed = 0;
             row.Init(element => claimed++);
@@ -129,7 +95,7 @@ namespace Game.Tests
         [Fact]
         public void QuestNotCompletedIsNotClaimedButCanBeGoneTo()
         {
-            StartToMainScreen();
+            StartGame();
             AchievementElement row = Row(1);
 
             row.TryClaim();
@@ -148,7 +114,7 @@ namespace Game.Tests
         [Fact]
         public void DailyRewardsAreShownOnce()
         {
-            StartToMainScreen();
+            StartGame();
 
             Assert.Equal(2, Quests.daylyRewardsData.Day);
             Assert.True(Quests.ShouldShowDaylyRewards());

@@ -1,8 +1,5 @@
-using System;
-using System.IO;
 using System.Linq;
 using Assets.Scripts.User;
-using GameServerStandIn;
 using UnityEngine;
 using Xunit;
 
@@ -10,27 +7,12 @@ namespace Game.Tests
 {
     /// <summary>The screens issue's jobs on the running game: bundles and swiping, the title bar, the index screens, the popups, the screen graph.</summary>
     [Collection("Engine")]
-    public class ScreensTests : IDisposable
+    public class ScreensTests : GameTest
     {
-        private readonly GameServer server = new GameServer();
-
         public ScreensTests()
         {
-            EngineHost.Reset();
-            EngineSettings.PersistentDataPath = Path.Combine(Path.GetTempPath(), "mma-tests-" + Guid.NewGuid().ToString("N"));
-            server.Start();
-            new GameObject("GameManager").AddComponent<GameManager>();
-            Assert.True(EngineHost.RunUntil(() => Screens.CurrentScreen != null && Screens.CurrentScreen.ScreenType == MMAScreen_Type.Main, 20000));
+            StartGame();
         }
-
-        public void Dispose()
-        {
-            PhotonNetwork.Disconnect();
-            server.Stop();
-            EngineHost.Reset();
-        }
-
-        private static ScreensManager Screens { get { return Singleton<ScreensManager>.Instance; } }
 
         private static T Find<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectOfType<T>(); }
 

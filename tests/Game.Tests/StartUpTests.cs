@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using System.Linq;
 using GameServerStandIn;
@@ -9,36 +8,8 @@ namespace Game.Tests
 {
     /// <summary>The start-up jobs, run as the Player runs them: GameManager on a new GameObject, frames, server stand-in.</summary>
     [Collection("Engine")]
-    public class StartUpTests : IDisposable
+    public class StartUpTests : GameTest
     {
-        private readonly GameServer server = new GameServer();
-
-        public StartUpTests()
-        {
-            EngineHost.Reset();
-            EngineSettings.PersistentDataPath = Path.Combine(Path.GetTempPath(), "mma-tests-" + Guid.NewGuid().ToString("N"));
-        }
-
-        public void Dispose()
-        {
-            PhotonNetwork.Disconnect();
-            if (server.PhotonPort != 0) server.Stop();
-            EngineHost.Reset();
-        }
-
-        private bool Start(Func<bool> until)
-        {
-            server.Start();
-            new GameObject("GameManager").AddComponent<GameManager>();
-            return EngineHost.RunUntil(until, 20000);
-        }
-
-        private static bool MainScreenOpen()
-        {
-            MMAScreen screen = Singleton<ScreensManager>.Instance.CurrentScreen;
-            return screen != null && screen.ScreenType == MMAScreen_Type.Main;
-        }
-
         [Fact]
         public void StartReachesMainScreenWithTheServersGymAndSyncsTheClock()
         {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using Assets.Scripts.User;
 using Common.Enums;
@@ -17,29 +16,10 @@ namespace Game.Tests
 {
     /// <summary>Tournaments: the game started against the server stand-in, then the calls the tournament screens' taps make.</summary>
     [Collection("Engine")]
-    public class TournamentTests : IDisposable
+    public class TournamentTests : GameTest
     {
         // Seeded fighters: 503 (Tom Hale) is level 6, 501 and 502 are level 2.
         private const long Eligible = 503, Novice = 501;
-        private readonly GameServer server = new GameServer();
-
-        public TournamentTests()
-        {
-            EngineHost.Reset();
-            EngineSettings.PersistentDataPath = Path.Combine(Path.GetTempPath(), "mma-tests-" + Guid.NewGuid().ToString("N"));
-        }
-
-        public void Dispose()
-        {
-            PhotonNetwork.Disconnect();
-            if (server.PhotonPort != 0) server.Stop();
-            EngineHost.Reset();
-        }
-
-        private static ScreensManager Screens
-        {
-            get { return Singleton<ScreensManager>.Instance; }
-        }
 
         private GameServerStandIn.TournamentState Tournament
         {
@@ -49,13 +29,6 @@ namespace Game.Tests
         private TeamState MyTeam
         {
             get { return Tournament.Teams.SingleOrDefault(t => t.ManagerId == server.State.User.Id); }
-        }
-
-        private void StartGame()
-        {
-            server.Start();
-            new GameObject("GameManager").AddComponent<GameManager>();
-            Assert.True(EngineHost.RunUntil(() => Screens.CurrentScreen != null && Screens.CurrentScreen.ScreenType == MMAScreen_Type.Main, 20000));
         }
 
         // Arranges the server's side as other players and its admin would: the fighter joined, the places filled, stages run.

@@ -1,6 +1,4 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using Assets.Common.Helpers;
 using Assets.Scripts.Helper;
@@ -20,38 +18,17 @@ namespace Game.Tests
 {
     /// <summary>Training and trainers: the game started against the server stand-in, then the calls the training screen's taps make.</summary>
     [Collection("Engine")]
-    public class TrainingTests : IDisposable
+    public class TrainingTests : GameTest
     {
-        private readonly GameServer server = new GameServer();
-
-        public TrainingTests()
-        {
-            EngineHost.Reset();
-            EngineSettings.PersistentDataPath = Path.Combine(Path.GetTempPath(), "mma-tests-" + Guid.NewGuid().ToString("N"));
-        }
-
-        public void Dispose()
-        {
-            PhotonNetwork.Disconnect();
-            if (server.PhotonPort != 0) server.Stop();
-            EngineHost.Reset();
-        }
-
         private static Gym Gym
         {
             get { return Singleton<GymManager>.Instance.Gym; }
         }
 
         // The game at its main screen; the user's cash as the server holds it.
-        private void StartGame()
+        private void StartWithServerCash()
         {
-            server.Start();
-            new GameObject("GameManager").AddComponent<GameManager>();
-            Assert.True(EngineHost.RunUntil(() =>
-            {
-                MMAScreen screen = Singleton<ScreensManager>.Instance.CurrentScreen;
-                return screen != null && screen.ScreenType == MMAScreen_Type.Main;
-            }, 20000));
+            StartGame();
             foreach (var item in server.State.User.Items)
             {
                 AccountState.User.GetItem(item.Key).Count = item.Value;
@@ -82,7 +59,7 @@ namespace Game.Tests
         [Fact]
         public void TrainersToHireSortedByTierWithPricesComparedWithAFighterAndOpened()
         {
-            StartGame();
+            StartWithServerCash();
             var shop = (ShopTrainers)Singleton<ScreensManager>.Instance.OpenNewBundleScreen(MMAScreen_Type.Shop_Trainers);
             shop.Init(false);
             EngineHost.RunFrames(10);
@@ -115,7 +92,7 @@ namespace Game.Tests
         [Fact]
         public void CoachesAndMyStaffWithoutPrices()
         {
-            StartGame();
+            StartWithServerCash();
             var coaches = (ShopTrainers)Singleton<ScreensManager>.Instance.OpenNewBundleScreen(MMAScreen_Type.Shop_Trainers);
             coaches.Init(true);
             Assert.Equal(new short[] { 3 }, Rows(coaches).Select(r => r.TrainerId));
@@ -134,7 +111,7 @@ namespace Game.Tests
         public void TrainingElementsShowTimeCostFeeCopiesAndStates()
         {
             server.State.GymItems.Add(new GymItemState { Id = 7003, StorageItemId = 11 });
-            StartGame();
+            StartWithServerCash();
 
             var training = Element<TrainingScreen_Training>();
             training.Init(2, Storage.GetGrid<TrainingTypeGSI>().Get(2), null, item => { });
@@ -170,7 +147,7 @@ namespace Game.Tests
         [Fact]
         public void FinishedTrainingIsCollectedAndRaisesTheFightersSkills()
         {
-            StartGame();
+            StartWithServerCash();
             FighterInfo fighter = Gym.AllFighters[501];
             Assert.True(fighter.IsTraining);
             bool? reset = null;
@@ -195,7 +172,7 @@ namespace Game.Tests
         public void RunningTrainingFinishedEarlyTakesTheFeeForTheTimeLeft()
         {
             server.State.Trainings[0].Created = CustomDate.Now - 60;
-            StartGame();
+            StartWithServerCash();
             FighterInfo fighter = Gym.AllFighters[501];
             // 60 minutes of sparring + 20 of the trainer, less the heavy bag's 50%: 40 minutes, one gone.
             Assert.InRange(Singleton<TrainingHelper>.Instance.GetTimeToFinish(501), 2300, 2340);
@@ -222,7 +199,7 @@ namespace Game.Tests
         [Fact]
         public void RestingFinishedEarlyOrRefusedWithoutCash()
         {
-            StartGame();
+            StartWithServerCash();
             FighterInfo fighter = Gym.AllFighters[502];
             Assert.True(fighter.IsResting);
             bool? reset = null;
@@ -253,7 +230,7 @@ namespace Game.Tests
         {
             // Trainer 1's training (40 minutes) has 20 seconds left.
             server.State.Trainings[0].Created = CustomDate.Now - 2400 + 20;
-            StartGame();
+            StartWithServerCash();
             var element = Element<TrainingScreen_Trainer>();
             element.Init(1, item => { }, (e, r) => { }, null, null);
             TrainerStatusUpdateWidget widget = element.GetComponent<TrainerStatusUpdateWidget>();
@@ -268,7 +245,7 @@ namespace Game.Tests
         [Fact]
         public void TrainingRestingAndSuspensionEventsBecomeUnreadMessages()
         {
-            StartGame();
+            StartWithServerCash();
             EventsManager events = Singleton<EventsManager>.Instance;
             int heard = 0;
             events.OnEventOccured += data => heard++;
@@ -287,7 +264,7 @@ namespace Game.Tests
         [Fact]
         public void TrainerHelperGivesTrainingTypesAndTheTrainersOfferingThem()
         {
-            StartGame();
+            StartWithServerCash();
 
             Assert.Equal(new[] { "Sparring", "Wrestling" }, TrainerHelper.GetTrainingTypes(Gym.HiredTrainers[2]).Select(t => t.Name));
             Assert.Equal(90, TrainerHelper.GetTrainingTypes(Gym.HiredTrainers[2])[1].DurationInMinutes);
