@@ -53,7 +53,7 @@ namespace GameServerStandIn
                     ThreadPool.QueueUserWorkItem(_ =>
                     {
                         try { Answer(context); }
-                        catch (Exception) when (!http.IsListening) { } // the listener was closed while answering
+                        catch (Exception) { } // the listener was closed, or the caller went away, while answering
                     });
                 }
             }

@@ -91,6 +91,8 @@ namespace Game.Tests
             floor.Height = 5;
             floor.GymEntrance.Add(new GridVector(0, 0));
             EngineHost.FrameSeconds = 0.5f;
+            // The members count stays the test's own: no stash tick (every 120 s) moves it meanwhile.
+            GoldStashManager.Instance.enabled = false;
 
             members.StartSpawningMembers();
             Assert.Single(members.GetGymMembers());

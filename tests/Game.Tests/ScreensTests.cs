@@ -120,6 +120,13 @@ namespace Game.Tests
             tiles[1].OnGridElementClicked();
             Assert.Equal(MMAScreen_Type.Manager_HighScore_TopManager, Screens.CurrentScreen.ScreenType);
 
+            Screens.OpenNewBundleScreen(MMAScreen_Type.Manager_Index);
+            tiles = Screens.CurrentScreen.GetComponentsInChildren<GIBigSelect>();
+            Assert.Equal(new[] { MMAScreen_Type.NotReady, MMAScreen_Type.Manager_HighScore_Index, MMAScreen_Type.Shop_TrainerCategories, MMAScreen_Type.Manager_Achievements },
+                tiles.Select(t => t.GetComponent<NavigationScreenElement>().ScreenNavigateTo));
+            tiles[3].OnGridElementClicked();
+            Assert.Equal(MMAScreen_Type.Manager_Achievements, Screens.CurrentScreen.ScreenType);
+
             Screens.OpenNewBundleScreen(MMAScreen_Type.Social_Index);
             Assert.IsType<SocialIndex>(Screens.CurrentScreen);
             Screens.CurrentScreen.GetComponentsInChildren<GIBigSelect>()[2].OnGridElementClicked();

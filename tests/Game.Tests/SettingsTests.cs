@@ -9,22 +9,13 @@ namespace Game.Tests
 {
     /// <summary>Settings, account, manager profile and recruit jobs, reached from the main screen as the player reaches them.</summary>
     [Collection("Engine")]
-    public class SettingsTests : IDisposable
+    public class SettingsTests : GameTest
     {
-        private readonly GameServer server = new GameServer();
-
-        public SettingsTests()
-        {
-            NewDevice();
-        }
-
-        public void Dispose()
+        public override void Dispose()
         {
             I2.Loc.LocalizationManager.CurrentLanguage = "English";
             Facebook.Unity.FB.RefuseLogIn = false;
-            PhotonNetwork.Disconnect();
-            if (server.PhotonPort != 0) server.Stop();
-            EngineHost.Reset();
+            base.Dispose();
         }
 
         private static void NewDevice()
@@ -37,13 +28,7 @@ namespace Game.Tests
         {
             if (server.PhotonPort == 0) server.Start();
             new GameObject("GameManager").AddComponent<GameManager>();
-            Assert.True(EngineHost.RunUntil(MainScreenOpen, 20000));
-        }
-
-        private static bool MainScreenOpen()
-        {
-            MMAScreen screen = Singleton<ScreensManager>.Instance.CurrentScreen;
-            return screen != null && screen.ScreenType == MMAScreen_Type.Main && Singleton<LoadingManager>.Instance.DoneLoading.Value;
+            Assert.True(EngineHost.RunUntil(() => MainScreenOpen() && Singleton<LoadingManager>.Instance.DoneLoading.Value, 20000));
         }
 
         private void Restart()
