@@ -267,6 +267,25 @@ namespace GameServerStandIn
         public int Created;
         public int Changed;
         public int? Finished;
+
+        /// <summary>Seats a fighter in the bracket's first or second place.</summary>
+        public void Seat(bool first, long? fighterId, string fighterName, long? managerId, string gymName)
+        {
+            if (first)
+            {
+                FirstFighterId = fighterId;
+                FirstFighterName = fighterName;
+                FirstManagerId = managerId;
+                FirstManagerGymName = gymName;
+            }
+            else
+            {
+                SecondFighterId = fighterId;
+                SecondFighterName = fighterName;
+                SecondManagerId = managerId;
+                SecondManagerGymName = gymName;
+            }
+        }
     }
 
     /// <summary>A manager's entry in a tournament: its fighters and how far they came.</summary>

@@ -122,14 +122,12 @@ namespace GameServerStandIn
             {
                 if (bracket.FirstFighterId.HasValue && leaving.Contains(bracket.FirstFighterId.Value))
                 {
-                    bracket.FirstFighterId = bracket.FirstManagerId = null;
-                    bracket.FirstFighterName = bracket.FirstManagerGymName = null;
+                    bracket.Seat(true, null, null, null, null);
                     bracket.Changed = Handlers.Now();
                 }
                 if (bracket.SecondFighterId.HasValue && leaving.Contains(bracket.SecondFighterId.Value))
                 {
-                    bracket.SecondFighterId = bracket.SecondManagerId = null;
-                    bracket.SecondFighterName = bracket.SecondManagerGymName = null;
+                    bracket.Seat(false, null, null, null, null);
                     bracket.Changed = Handlers.Now();
                 }
             }
@@ -294,20 +292,7 @@ namespace GameServerStandIn
         private static void Enlist(ServerState state, TournamentState tournament, long managerId, string gymName, FighterState fighter)
         {
             BracketState bracket = tournament.Brackets.Where(b => b.Stage == 1 && (b.FirstFighterId == null || b.SecondFighterId == null)).OrderBy(b => b.Seed).First();
-            if (bracket.FirstFighterId == null)
-            {
-                bracket.FirstFighterId = fighter.Id;
-                bracket.FirstFighterName = fighter.Name;
-                bracket.FirstManagerId = managerId;
-                bracket.FirstManagerGymName = gymName;
-            }
-            else
-            {
-                bracket.SecondFighterId = fighter.Id;
-                bracket.SecondFighterName = fighter.Name;
-                bracket.SecondManagerId = managerId;
-                bracket.SecondManagerGymName = gymName;
-            }
+            bracket.Seat(bracket.FirstFighterId == null, fighter.Id, fighter.Name, managerId, gymName);
             bracket.Changed = tournament.Changed = Handlers.Now();
             if (tournament.Brackets.Where(b => b.Stage == 1).All(b => b.FirstFighterId != null && b.SecondFighterId != null))
             {
@@ -375,20 +360,7 @@ namespace GameServerStandIn
                 bool upper = (bracket.Seed - TournamentHelper.GetBracketBaseSeedForRoundAndType(tournament.Type, stage)) % 2 == 0;
                 string name = firstWins ? bracket.FirstFighterName : bracket.SecondFighterName;
                 string gym = firstWins ? bracket.FirstManagerGymName : bracket.SecondManagerGymName;
-                if (upper)
-                {
-                    next.FirstFighterId = bracket.WinnerFighterId;
-                    next.FirstManagerId = bracket.WinnerManagerId;
-                    next.FirstFighterName = name;
-                    next.FirstManagerGymName = gym;
-                }
-                else
-                {
-                    next.SecondFighterId = bracket.WinnerFighterId;
-                    next.SecondManagerId = bracket.WinnerManagerId;
-                    next.SecondFighterName = name;
-                    next.SecondManagerGymName = gym;
-                }
+                next.Seat(upper, bracket.WinnerFighterId, name, bracket.WinnerManagerId, gym);
                 next.Changed = Handlers.Now();
                 winner.PlacementStage = (short)(stage + 1);
                 Notify(state, tournament, winner, new Dictionary<byte, object>
