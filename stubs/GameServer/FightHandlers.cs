@@ -58,12 +58,12 @@ namespace GameServerStandIn
             return (name ?? "").Substring(First(name).Length).Trim();
         }
 
-        private static int SkillPoints(FighterState f)
+        internal static int SkillPoints(FighterState f)
         {
             return f.Skills.Values.Sum(points => points);
         }
 
-        private static FighterState Fighter(ServerState state, long id)
+        internal static FighterState Fighter(ServerState state, long id)
         {
             return state.Fighters.Concat(state.CampaignFighters).Concat(state.Managers.SelectMany(m => m.Fighters)).FirstOrDefault(f => f.Id == id);
         }
@@ -79,20 +79,7 @@ namespace GameServerStandIn
             return state.Fighters.FirstOrDefault(f => f.Id == id && f.IsRecruited);
         }
 
-        private static int Count(ServerState state, short itemId)
-        {
-            int count;
-            return state.User.Items.TryGetValue(itemId, out count) ? count : 0;
-        }
-
-        private static JArray Row(ServerState state, StorageKeyType grid, long id)
-        {
-            Dictionary<long, JArray> rows;
-            JArray row;
-            return state.Storage.TryGetValue((byte)grid, out rows) && rows.TryGetValue(id, out row) ? row : null;
-        }
-
-        private static IEnumerable<ItemIdCount> Items(JToken column)
+        internal static IEnumerable<ItemIdCount> Items(JToken column)
         {
             return column == null || column.Type != JTokenType.String ? new ItemIdCount[0]
                 : ((string)column).Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries).Select(i => new ItemIdCount(i));
@@ -110,12 +97,10 @@ namespace GameServerStandIn
             }
             if (next)
             {
-                var prices = Items(state.Storage[(byte)StorageKeyType.QuickFight].Values.First()[1]).ToList();
-                if (prices.Any(p => Count(state, p.ItemId) < p.Count))
+                if (!state.User.Pay(Items(state.Storage[(byte)StorageKeyType.QuickFight].Values.First()[1]).ToList()))
                 {
                     return Handlers.Error(code, "Not enough to pay for the next opponent");
                 }
-                prices.ForEach(p => state.User.Items[p.ItemId] = Count(state, p.ItemId) - p.Count);
             }
             long last;
             state.FoundOpponents.TryGetValue(fighter.Id, out last);
@@ -191,7 +176,7 @@ namespace GameServerStandIn
         {
             var request = parameters.ToDTO<FightRequest>();
             FighterState red = OwnFighter(state, request.FighterId), blue = Fighter(state, request.OpponentId);
-            var row = Row(state, StorageKeyType.QuickFight, request.DificultyId);
+            var row = state.Row(StorageKeyType.QuickFight, request.DificultyId);
             if (red == null || blue == null || Owner(state, blue.Id) == null || row == null)
             {
                 return Handlers.Error(CustomErrorCode.FightFailed, "Bad fighters or difficulty");
@@ -219,7 +204,7 @@ namespace GameServerStandIn
             {
                 return Handlers.Error(CustomErrorCode.CampaignFightFailed, "Bad fighters");
             }
-            var row = Row(state, StorageKeyType.CampaignTiers, blue.CampaignTier);
+            var row = state.Row(StorageKeyType.CampaignTiers, blue.CampaignTier);
             var fight = Compute(state, red, blue, FightType.Campaign, row == null ? new ItemIdCount[0] : Items(row[1]));
             return Handlers.Ok(new CampaignFightResponse(fight.Fight.ToDTO<FightDTO>(), fight.Rewards.Select(r => new CountableItemDTO(r.Key, r.Value))));
         }
@@ -235,7 +220,7 @@ namespace GameServerStandIn
             foreach (var item in winReward)
             {
                 int count = won ? item.Count : item.Count / 2;
-                state.User.Items[item.ItemId] = Count(state, item.ItemId) + count;
+                state.User.Add(item.ItemId, count);
                 fight.Rewards.Add(new KeyValuePair<short, int>(item.ItemId, count));
             }
             Record(red, fight.Result == (byte)FightResult.RedWinner, fight.Result == (byte)FightResult.BlueWinner, fight.WinTypeId);
@@ -263,7 +248,7 @@ namespace GameServerStandIn
         private static List<FightRoundDTO> Simulate(ServerState state, long seed, FighterState red, FighterState blue, FightState fight)
         {
             var random = new Random((int)seed);
-            var config = Row(state, StorageKeyType.Configs, (byte)ConfigTypes.round_max_time);
+            var config = state.Row(StorageKeyType.Configs, (byte)ConfigTypes.round_max_time);
             float roundTime = config == null ? 30f : (float)config[0];
             int[] power = { SkillPoints(red) + 10, SkillPoints(blue) + 10 };
             float[] health = { red.MaxHealth, blue.MaxHealth };
@@ -369,10 +354,10 @@ namespace GameServerStandIn
         // The executable moves of the attacker's situation: those both its allowed and its target lists name.
         private static List<KeyValuePair<long, JArray>> Moves(ServerState state, byte attacker)
         {
-            JArray from = Row(state, StorageKeyType.Situations, attacker);
+            JArray from = state.Row(StorageKeyType.Situations, attacker);
             if (from == null) return new List<KeyValuePair<long, JArray>>();
             var allowed = from[1].Select(m => (long)m).Intersect(from[2].Select(m => (long)m));
-            return allowed.Select(m => new KeyValuePair<long, JArray>(m, Row(state, StorageKeyType.Moves, m)))
+            return allowed.Select(m => new KeyValuePair<long, JArray>(m, state.Row(StorageKeyType.Moves, m)))
                 .Where(m => m.Value != null && (bool)m.Value[3]).ToList();
         }
     }

@@ -32,7 +32,7 @@ namespace GameServerStandIn
             {
                 return Handlers.Error(CustomErrorCode.GetFromStashFailed, "The stash is empty");
             }
-            state.User.Items[GoldId] = state.User.Item(GoldId) + stash;
+            state.User.Add(GoldId, stash);
             state.User.Items[GoldStashId] = 0;
             state.User.StashRegeneratedAt = Handlers.Now();
             return Handlers.Ok(new GetFromStashResponse());
@@ -50,7 +50,7 @@ namespace GameServerStandIn
             int price;
             state.ItemSellPrices.TryGetValue(item.StorageItemId, out price);
             state.GymItems.Remove(item);
-            state.User.Items[GoldId] = state.User.Item(GoldId) + price;
+            state.User.Add(GoldId, price);
             return Handlers.Ok(new SellGymItemResponse());
         }
 

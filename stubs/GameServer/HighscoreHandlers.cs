@@ -50,9 +50,8 @@ namespace GameServerStandIn
         // A nationality's region: column 1 of its row in the Nationalities grid.
         private static byte Region(byte nationality, ServerState state)
         {
-            Dictionary<long, Newtonsoft.Json.Linq.JArray> grid;
-            Newtonsoft.Json.Linq.JArray row;
-            return state.Storage.TryGetValue((byte)StorageKeyType.Nationalities, out grid) && grid.TryGetValue(nationality, out row) ? (byte)row[1] : (byte)0;
+            Newtonsoft.Json.Linq.JArray row = state.Row(StorageKeyType.Nationalities, nationality);
+            return row == null ? (byte)0 : (byte)row[1];
         }
 
         // A fighter's weight class: the row of the WeightClasses grid named as the fighter's weight's class.

@@ -20,13 +20,14 @@ namespace GameServerStandIn
             table[CustomOperationCode.FighterRecruit] = FighterRecruit;
         }
 
-        // The user's own profile has what the stand-in keeps of it (no trophies, cash, prestige or members).
+        // The user's own profile: points as trophies, gold as cash, the gym's prestige, the members item (no best trophies kept).
         private static OperationResponse ManagerProfileInfo(Dictionary<byte, object> parameters, ServerState state)
         {
             long userId = parameters.ToDTO<ManagerProfileInfoRequest>().UserId;
             if (userId == state.User.Id)
             {
-                return Handlers.Ok(new ManagerProfileInfoResponse(state.User.Name, state.Gym.Name, 0, 0, 0, 0, 0,
+                return Handlers.Ok(new ManagerProfileInfoResponse(state.User.Name, state.Gym.Name, state.User.Item(UserInfo.PointsId), 0,
+                    state.User.Item(UserInfo.GoldId), state.Gym.Prestige, state.User.Item(UserInfo.MembersId),
                     state.Fighters.Count(f => f.IsRecruited), state.User.Nationality, (byte)state.Gym.CurrentGymType));
             }
             ManagerState m = state.Managers.FirstOrDefault(x => x.Id == userId);

@@ -32,24 +32,16 @@ namespace GameServerStandIn
             }
             foreach (ItemIdCount reward in Reward(state, id))
             {
-                state.User.Items[reward.ItemId] = state.User.Item(reward.ItemId) + reward.Count;
+                state.User.Add(reward.ItemId, reward.Count);
             }
             quest.QuestStatus = (byte)QuestStatus.Rewarded;
             return Handlers.Ok(new CollectQuestRewardResponse(new[] { new UserQuestDTO(quest.StorageQuestId, quest.QuestStatus, quest.Progress, quest.CompletedAt) }));
         }
 
-        private static ItemIdCount[] Reward(ServerState state, short id)
+        private static IEnumerable<ItemIdCount> Reward(ServerState state, short id)
         {
-            Dictionary<long, JArray> grid;
-            JArray row;
-            foreach (byte key in new[] { (byte)StorageKeyType.Quests, (byte)StorageKeyType.QuestItems })
-            {
-                if (state.Storage.TryGetValue(key, out grid) && grid.TryGetValue(id, out row) && row.Count > RewardColumn)
-                {
-                    return ((string)row[RewardColumn]).Split(';').Select(reward => new ItemIdCount(reward)).ToArray();
-                }
-            }
-            return new ItemIdCount[0];
+            JArray row = state.Row(StorageKeyType.Quests, id) ?? state.Row(StorageKeyType.QuestItems, id);
+            return row != null && row.Count > RewardColumn ? FightHandlers.Items(row[RewardColumn]) : new ItemIdCount[0];
         }
     }
 }

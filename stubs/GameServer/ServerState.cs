@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using Common.Types;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
@@ -78,6 +79,14 @@ namespace GameServerStandIn
             return JsonConvert.DeserializeObject<ServerState>(File.ReadAllText(path));
         }
 
+        /// <summary>A storage grid's row; null if the grid or the row is missing.</summary>
+        public JArray Row(StorageKeyType grid, long id)
+        {
+            Dictionary<long, JArray> rows;
+            JArray row;
+            return Storage.TryGetValue((byte)grid, out rows) && rows.TryGetValue(id, out row) ? row : null;
+        }
+
         /// <summary>The storage grids as the SyncStorageResponse's Updated: storage key (grid key, row id) → row values.</summary>
         public Dictionary<long, object> StorageGrids()
         {
@@ -126,6 +135,25 @@ namespace GameServerStandIn
             int count;
             Items.TryGetValue(id, out count);
             return count;
+        }
+
+        public void Add(short id, int count)
+        {
+            Items[id] = Item(id) + count;
+        }
+
+        /// <summary>Takes the price from the items; false, taking nothing, when one falls short.</summary>
+        public bool Pay(IEnumerable<ItemIdCount> price)
+        {
+            if (price.Any(p => Item(p.ItemId) < p.Count))
+            {
+                return false;
+            }
+            foreach (ItemIdCount p in price)
+            {
+                Add(p.ItemId, -p.Count);
+            }
+            return true;
         }
     }
 

@@ -185,12 +185,7 @@ namespace GameServerStandIn
                 return Handlers.Error(CustomErrorCode.ClaimTournamentRewardsFailed, team.HasClaimedRewards ? "Already claimed" : "Still competing");
             }
             List<CountableItemDTO> rewards = Rewards(state, tournament, team.Placement);
-            foreach (CountableItemDTO reward in rewards)
-            {
-                int count;
-                state.User.Items.TryGetValue(reward.BaseItemId, out count);
-                state.User.Items[reward.BaseItemId] = count + reward.Count;
-            }
+            rewards.ForEach(reward => state.User.Add(reward.BaseItemId, reward.Count));
             team.HasClaimedRewards = true;
             return Handlers.Ok(new ClaimTournamentRewardsResponse(rewards));
         }
@@ -386,8 +381,7 @@ namespace GameServerStandIn
         // a draw is fought again (ten fights at most, then the one ahead goes through). True when the first fighter won.
         private static bool Fight(ServerState state, BracketState bracket)
         {
-            var fighters = state.Fighters.Concat(state.Managers.SelectMany(m => m.Fighters)).ToList();
-            FighterState first = fighters.First(f => f.Id == bracket.FirstFighterId), second = fighters.First(f => f.Id == bracket.SecondFighterId);
+            FighterState first = FightHandlers.Fighter(state, bracket.FirstFighterId.Value), second = FightHandlers.Fighter(state, bracket.SecondFighterId.Value);
             int firstWins = 0, secondWins = 0, needed = bracket.TotalRounds / 2 + 1;
             while (firstWins < needed && secondWins < needed && bracket.FightIds.Count < 10)
             {
@@ -403,7 +397,7 @@ namespace GameServerStandIn
         // points) whose skill points the fighter's skills have not reached, else the last level.
         private static int Level(ServerState state, FighterState fighter)
         {
-            int skillPoints = fighter.Skills.Values.Sum(points => points);
+            int skillPoints = FightHandlers.SkillPoints(fighter);
             var levels = state.Storage[(byte)StorageKeyType.FighterLevels].OrderBy(row => row.Key).ToList();
             var level = levels.FirstOrDefault(row => skillPoints < (int)row.Value[1]);
             return (int)(level.Value ?? levels.Last().Value)[0];
@@ -424,22 +418,7 @@ namespace GameServerStandIn
 
         private static bool Pay(ServerState state, Dictionary<CurrencyType, int> price)
         {
-            if (price.Any(item => Count(state, (short)item.Key) < item.Value))
-            {
-                return false;
-            }
-            foreach (var item in price)
-            {
-                state.User.Items[(short)item.Key] = Count(state, (short)item.Key) - item.Value;
-            }
-            return true;
-        }
-
-        private static int Count(ServerState state, short itemId)
-        {
-            int count;
-            state.User.Items.TryGetValue(itemId, out count);
-            return count;
+            return state.User.Pay(price.Select(item => new ItemIdCount(item.Key, item.Value)));
         }
 
         private static List<CountableItemDTO> Rewards(ServerState state, TournamentState tournament, short placement)

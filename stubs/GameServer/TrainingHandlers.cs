@@ -21,16 +21,11 @@ namespace GameServerStandIn
     {
         public static void Register(Dictionary<CustomOperationCode, OperationHandler> table)
         {
-            table[CustomOperationCode.Trainings] = (p, s) => Ok(new TrainingsResponse(s.Trainings.Select(t => new TrainingDTO(t.FighterId, t.StorageTrainingId, t.GymItemId, t.StorageTrainerId, t.Created))));
-            table[CustomOperationCode.RestingFighters] = (p, s) => Ok(new RestingFightersResponse(s.RestingFighters.Select(f => new RestingFighterDTO(f))));
+            table[CustomOperationCode.Trainings] = (p, s) => Handlers.Ok(new TrainingsResponse(s.Trainings.Select(t => new TrainingDTO(t.FighterId, t.StorageTrainingId, t.GymItemId, t.StorageTrainerId, t.Created))));
+            table[CustomOperationCode.RestingFighters] = (p, s) => Handlers.Ok(new RestingFightersResponse(s.RestingFighters.Select(f => new RestingFighterDTO(f))));
             table[CustomOperationCode.FinishTraining] = FinishTraining;
             table[CustomOperationCode.CompleteTraining] = CompleteTraining;
             table[CustomOperationCode.CompleteResting] = CompleteResting;
-        }
-
-        private static OperationResponse Ok(Zadzen.Operations.DataTransferObjects.BaseDTO response)
-        {
-            return Handlers.Ok(response);
         }
 
         // Collect a finished training.
@@ -45,7 +40,7 @@ namespace GameServerStandIn
             {
                 return Handlers.Error(CustomErrorCode.CanNotFinishTrainingInProgress, "Training in progress");
             }
-            return Ok(new FinishTrainingResponse(EndTraining(state, training, new ChangePropertiesDTO())));
+            return Handlers.Ok(new FinishTrainingResponse(EndTraining(state, training, new ChangePropertiesDTO())));
         }
 
         // Finish a running training now for the fee of the seconds it has left.
@@ -57,14 +52,14 @@ namespace GameServerStandIn
                 return Handlers.Error(CustomErrorCode.CanNotFindTraining, "No training");
             }
             int secondsLeft = Math.Max(0, FinishAt(state, training) - Handlers.Now());
-            var type = Row(state, StorageKeyType.TrainingTypes, training.StorageTrainingId);
+            var type = state.Row(StorageKeyType.TrainingTypes, training.StorageTrainingId);
             var fee = new ItemIdCount(type[1].Value<short>(), CompleteFee(state, secondsLeft));
             var changes = new ChangePropertiesDTO();
             if (!Pay(state, fee, changes))
             {
                 return Handlers.Error(CustomErrorCode.InsufficientFunds, "Cannot pay " + fee);
             }
-            return Ok(new CompleteTrainingResponse(EndTraining(state, training, changes)));
+            return Handlers.Ok(new CompleteTrainingResponse(EndTraining(state, training, changes)));
         }
 
         // End a fighter's rest now for the resting fee.
@@ -82,20 +77,15 @@ namespace GameServerStandIn
                 return Handlers.Error(CustomErrorCode.InsufficientFunds, "Cannot pay " + fee);
             }
             state.RestingFighters.Remove(fighterId);
-            return Ok(new CompleteRestingResponse(changes));
-        }
-
-        private static JArray Row(ServerState state, StorageKeyType grid, long id)
-        {
-            return state.Storage[(byte)grid][id];
+            return Handlers.Ok(new CompleteRestingResponse(changes));
         }
 
         private static int FinishAt(ServerState state, TrainingState training)
         {
-            int minutes = Row(state, StorageKeyType.TrainingTypes, training.StorageTrainingId)[3].Value<int>()
-                + Row(state, StorageKeyType.Trainers, training.StorageTrainerId)[7].Value<int>();
+            int minutes = state.Row(StorageKeyType.TrainingTypes, training.StorageTrainingId)[3].Value<int>()
+                + state.Row(StorageKeyType.Trainers, training.StorageTrainerId)[7].Value<int>();
             GymItemState item = state.GymItems.FirstOrDefault(i => i.Id == training.GymItemId);
-            int reduce = item == null ? 0 : Row(state, StorageKeyType.Items, item.StorageItemId)[3].Value<int>();
+            int reduce = item == null ? 0 : state.Row(StorageKeyType.Items, item.StorageItemId)[3].Value<int>();
             return training.Created + (int)(minutes * (100 - reduce) / 100.0f * 60);
         }
 
@@ -116,14 +106,11 @@ namespace GameServerStandIn
 
         private static bool Pay(ServerState state, ItemIdCount fee, ChangePropertiesDTO changes)
         {
-            int count;
-            state.User.Items.TryGetValue(fee.ItemId, out count);
-            if (count < fee.Count)
+            if (!state.User.Pay(new[] { fee }))
             {
                 return false;
             }
-            state.User.Items[fee.ItemId] = count - fee.Count;
-            changes.ChangedCountableItems = new[] { new CountableItemDTO(fee.ItemId, count - fee.Count) }.ToDictionaryList();
+            changes.ChangedCountableItems = new[] { new CountableItemDTO(fee.ItemId, state.User.Item(fee.ItemId)) }.ToDictionaryList();
             return true;
         }
 
@@ -132,8 +119,8 @@ namespace GameServerStandIn
         private static ChangePropertiesDTO EndTraining(ServerState state, TrainingState training, ChangePropertiesDTO changes)
         {
             FighterState fighter = state.Fighters.First(f => f.Id == training.FighterId);
-            JArray trainer = Row(state, StorageKeyType.Trainers, training.StorageTrainerId);
-            var trainedSkills = Row(state, StorageKeyType.TrainingTypes, training.StorageTrainingId)[0].Values<int>().ToList();
+            JArray trainer = state.Row(StorageKeyType.Trainers, training.StorageTrainerId);
+            var trainedSkills = state.Row(StorageKeyType.TrainingTypes, training.StorageTrainingId)[0].Values<int>().ToList();
             var skillRows = state.Storage[(byte)StorageKeyType.Skills];
             Func<byte, bool> isFightSkill = id => skillRows.ContainsKey(id) && skillRows[id][0].Value<bool>();
             int cap = state.Storage[(byte)StorageKeyType.Configs][(long)ConfigTypes.maximum_total_skills][0].Value<int>();

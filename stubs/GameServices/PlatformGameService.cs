@@ -1,5 +1,5 @@
 // Stand-in for the platform game service sign-in (Google Play Games / Game Center): no network. A sign-in
-// succeeds with a stand-in account id derived from the device id, unless a host refuses it (RefuseSignIn).
+// succeeds with a stand-in account id derived from the device id.
 using System;
 
 namespace GameServices
@@ -8,13 +8,10 @@ namespace GameServices
     {
         public static string UserId { get; private set; }
 
-        // Set by a host to stand for a refused or failed sign-in.
-        public static bool RefuseSignIn;
-
         public static void Authenticate(Action<bool> callback)
         {
-            UserId = RefuseSignIn ? null : "gs-" + UnityEngine.SystemInfo.deviceUniqueIdentifier;
-            if (callback != null) callback(!RefuseSignIn);
+            UserId = "gs-" + UnityEngine.SystemInfo.deviceUniqueIdentifier;
+            if (callback != null) callback(true);
         }
 
         public static void SignOut()
