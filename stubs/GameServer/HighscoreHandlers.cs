@@ -24,7 +24,6 @@ namespace GameServerStandIn
         // A manager of the highscores: its country, points, gym prestige, fighters and whether it is the user's friend.
         private class Entry
         {
-            public long Id;
             public byte Nationality;
             public int Points;
             public int Prestige;
@@ -36,12 +35,12 @@ namespace GameServerStandIn
         {
             var entries = state.Managers.Select(m => new Entry
             {
-                Id = m.Id, Nationality = m.Nationality, Points = m.Trophies, Prestige = m.Prestige, Fighters = m.Fighters,
+                Nationality = m.Nationality, Points = m.Trophies, Prestige = m.Prestige, Fighters = m.Fighters,
                 Friend = state.Friends.Any(f => f.UserId == m.Id && f.Status == (int)FriendStatusType.Accepted)
             }).ToList();
             entries.Add(new Entry
             {
-                Id = state.User.Id, Nationality = state.User.Nationality, Points = state.User.Item(UserInfo.PointsId), Prestige = state.Gym.Prestige,
+                Nationality = state.User.Nationality, Points = state.User.Item(UserInfo.PointsId), Prestige = state.Gym.Prestige,
                 Friend = true, Fighters = state.Fighters.Where(f => f.IsRecruited)
             });
             return entries;
