@@ -202,14 +202,15 @@ namespace GameServerStandIn
             {
                 return Handlers.Error(CustomErrorCode.TournamentNotFound, "No tournament " + request.TournamentId);
             }
-            bool recruiting = tournament.State == (byte)TournamentStatus.Recruitment || tournament.State == (byte)TournamentStatus.Standby;
-            switch ((AdminTournamentOperation)request.Operation)
+            var operation = (AdminTournamentOperation)request.Operation;
+            if ((operation == AdminTournamentOperation.AutoFill || operation == AdminTournamentOperation.StartNow)
+                && tournament.State != (byte)TournamentStatus.Recruitment && tournament.State != (byte)TournamentStatus.Standby)
+            {
+                return Handlers.Error(CustomErrorCode.TournamentIsNotRecruiting, "Tournament " + tournament.Id + " has started");
+            }
+            switch (operation)
             {
                 case AdminTournamentOperation.AutoFill:
-                    if (!recruiting)
-                    {
-                        return Handlers.Error(CustomErrorCode.TournamentIsNotRecruiting, "Tournament " + tournament.Id + " has started");
-                    }
                     var enlisted = tournament.Brackets.SelectMany(b => new[] { b.FirstFighterId, b.SecondFighterId }).ToList();
                     foreach (ManagerState manager in state.Managers)
                     {
@@ -224,10 +225,6 @@ namespace GameServerStandIn
                     }
                     break;
                 case AdminTournamentOperation.StartNow:
-                    if (!recruiting)
-                    {
-                        return Handlers.Error(CustomErrorCode.TournamentIsNotRecruiting, "Tournament " + tournament.Id + " has started");
-                    }
                     Start(state, tournament);
                     break;
                 case AdminTournamentOperation.Proceed:
