@@ -1,20 +1,14 @@
-using Zadzen.Operations.RequestAndResponse;
-using Zadzen.Operations.Types;
-
 namespace Common.Operations.RequestAndResponse
 {
-    public class CompleteRestingRequest : BaseRequest
+    // The fighter, as in FinishTrainingRequest.
+    public class CompleteRestingRequest : FinishTrainingRequest
     {
         public CompleteRestingRequest()
         {
         }
 
-        public CompleteRestingRequest(long fighterId)
+        public CompleteRestingRequest(long fighterId) : base(fighterId)
         {
-            FighterId = fighterId;
         }
-
-        [DataMember(Code = (byte)142, IsOptional = false)]
-        public long FighterId { get; set; }
     }
 }

@@ -1,20 +1,14 @@
-using Zadzen.Operations.RequestAndResponse;
-using Zadzen.Operations.Types;
-
 namespace Common.Operations.RequestAndResponse
 {
-    public class CompleteTrainingRequest : BaseRequest
+    // The fighter, as in FinishTrainingRequest.
+    public class CompleteTrainingRequest : FinishTrainingRequest
     {
         public CompleteTrainingRequest()
         {
         }
 
-        public CompleteTrainingRequest(long fighterId)
+        public CompleteTrainingRequest(long fighterId) : base(fighterId)
         {
-            FighterId = fighterId;
         }
-
-        [DataMember(Code = (byte)142, IsOptional = false)]
-        public long FighterId { get; set; }
     }
 }

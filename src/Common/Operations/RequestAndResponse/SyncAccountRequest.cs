@@ -1,25 +1,16 @@
 using Common.Types;
-using Zadzen.Operations.RequestAndResponse;
-using Zadzen.Operations.Types;
 
 namespace Common.Operations.RequestAndResponse
 {
-    public class SyncAccountRequest : BaseRequest
+    // Sent with the same fields as GetAccountInfoRequest: the sign-in whose account joins this one.
+    public class SyncAccountRequest : GetAccountInfoRequest
     {
         public SyncAccountRequest()
         {
         }
 
-        public SyncAccountRequest(LoginInfoKind loginInfoKind, string loginUserId)
+        public SyncAccountRequest(LoginInfoKind loginInfoKind, string loginUserId) : base(loginInfoKind, loginUserId)
         {
-            LoginInfoKind = (byte)loginInfoKind;
-            LoginUserId = loginUserId;
         }
-
-        [DataMember(Code = 199)]
-        public byte LoginInfoKind { get; private set; }
-
-        [DataMember(Code = 225)]
-        public string LoginUserId { get; private set; }
     }
 }

@@ -3,13 +3,7 @@ using Zadzen.Storage;
 
 namespace Common.Models.StorageModels.GridStorageItems
 {
-    public class DisciplineGRSI : GridRowStorageItem
-    {
-        [Data(Index = 0, Desc = "Name")]
-        public string Name { get { return GetLocalized(0); } }
-    }
-
-    public class DisciplineGSI : ByteStaticGSI<DisciplineGRSI>
+    public class DisciplineGSI : ByteStaticGSI<NameGRSI>
     {
         public override byte GridKey
         {

@@ -3,13 +3,14 @@ using Zadzen.Storage;
 
 namespace Common.Models.StorageModels.GridStorageItems
 {
-    public class RegionGRSI : GridRowStorageItem
+    // A row holding only a localized name (regions, gender groups, weight classes, disciplines, tactics).
+    public class NameGRSI : GridRowStorageItem
     {
         [Data(Index = 0, Desc = "Name")]
         public string Name { get { return GetLocalized(0); } }
     }
 
-    public class RegionGSI : ByteStaticGSI<RegionGRSI>
+    public class RegionGSI : ByteStaticGSI<NameGRSI>
     {
         public override byte GridKey
         {
@@ -34,13 +35,7 @@ namespace Common.Models.StorageModels.GridStorageItems
         }
     }
 
-    public class GenderGroupGRSI : GridRowStorageItem
-    {
-        [Data(Index = 0, Desc = "Name")]
-        public string Name { get { return GetLocalized(0); } }
-    }
-
-    public class GenderGroupGSI : ByteStaticGSI<GenderGroupGRSI>
+    public class GenderGroupGSI : ByteStaticGSI<NameGRSI>
     {
         public override byte GridKey
         {
@@ -48,13 +43,7 @@ namespace Common.Models.StorageModels.GridStorageItems
         }
     }
 
-    public class WeightClassGRSI : GridRowStorageItem
-    {
-        [Data(Index = 0, Desc = "Name")]
-        public string Name { get { return GetLocalized(0); } }
-    }
-
-    public class WeightClassGSI : ByteStaticGSI<WeightClassGRSI>
+    public class WeightClassGSI : ByteStaticGSI<NameGRSI>
     {
         public override byte GridKey
         {
