@@ -208,12 +208,9 @@ public class Gym
         return OwnedFighters.TryGetValue(fighterId, out fighter) ? fighter : null;
     }
 
-    /// <summary>The opponent found for the next quick fight.</summary>
-    public FighterInfo FightersOpponent { get; private set; }
-
+    // The opponent found for the next quick fight: nothing on the client reads it back.
     public void RefreshFightersOpponent(FighterInfo opponent)
     {
-        FightersOpponent = opponent;
     }
 
     /// <summary>The highest tier among the gyms the user owns.</summary>

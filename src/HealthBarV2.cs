@@ -8,11 +8,10 @@ public class HealthBarV2 : MonoBehaviour
 
     public float MaxValue { get; private set; }
     public float Value { get; private set; }
-    public bool Left { get; private set; }
 
+    // The bar's side is the prefab's; nothing here is drawn.
     public void Align(bool left)
     {
-        Left = left;
     }
 
     public void Reset()

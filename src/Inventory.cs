@@ -15,13 +15,8 @@ public class InventoryItem : MonoBehaviour
 
     private Action<InventoryItem> onPress;
 
-    public Inventory Owner { get; private set; }
-    public List<long> Items { get; private set; }
-
     public void Init(Inventory inventory, List<long> items, Action<InventoryItem> onPressAction, Texture2D itemIcon)
     {
-        Owner = inventory;
-        Items = items;
         onPress = onPressAction;
         icon.mainTexture = itemIcon;
         countLabel.text = items.Count.ToString();
