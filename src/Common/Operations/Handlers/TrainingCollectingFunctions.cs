@@ -7,6 +7,7 @@ using Common.Operations.RequestAndResponse;
 using Common.Types;
 using CustomNetwork.Operations;
 using I2.Loc;
+using Zadzen.Operations.CustomOperations;
 using Zadzen.Operations.Types;
 using Zadzen.Storage;
 using TimingModel = Assets.Scripts.Helper.TrainingHelper.TimingModel;
@@ -58,13 +59,8 @@ namespace Common.Operations.Handlers
             string message = string.Format(ScriptLocalization.Game_Fighter.completedTraining, fighter.fighterSimpleDTO.FighterInfo().FirstName,
                 Storage.GetGrid<TrainerGSI>().Get(training.trainingDto.StorageTrainerId).Name);
             Singleton<PopupSystem>.Instance.ShowLoadingAnimation();
-            FinishTrainingOp.SendRequest(response =>
-            {
-                Singleton<PopupSystem>.Instance.HideLoadingAnimation();
-                ApplyChanges(response.ChangeProperties);
-                Singleton<PopupSystem>.Instance.ShowMessagePopup(message);
-                callback(true);
-            }, new FinishTrainingRequest(training.trainingDto.FighterId), code => Failed(code, callback));
+            FinishTrainingOp.SendRequest(Applied<FinishTrainingResponse>(callback, () => Singleton<PopupSystem>.Instance.ShowMessagePopup(message)),
+                new FinishTrainingRequest(training.trainingDto.FighterId), code => Failed(code, callback));
         }
 
         /// <summary>Ends the fighter's training (its cost by the time left) or rest (the resting fee) now, if the user can pay.</summary>
@@ -80,23 +76,25 @@ namespace Common.Operations.Handlers
             Singleton<PopupSystem>.Instance.ShowLoadingAnimation();
             if (fighter.IsTraining)
             {
-                CompleteTrainingOp.SendRequest(response =>
-                {
-                    Singleton<PopupSystem>.Instance.HideLoadingAnimation();
-                    ApplyChanges(response.ChangeProperties);
-                    callback(true);
-                }, new CompleteTrainingRequest(fighter.ID), code => Failed(code, callback));
+                CompleteTrainingOp.SendRequest(Applied<CompleteTrainingResponse>(callback, null), new CompleteTrainingRequest(fighter.ID), code => Failed(code, callback));
             }
             else
             {
-                CompleteRestingOp.SendRequest(response =>
-                {
-                    Singleton<PopupSystem>.Instance.HideLoadingAnimation();
-                    ApplyChanges(response.ChangeProperties);
-                    Singleton<Assets.Scripts.Helper.RestingHelper>.Instance.RemoveFighter(fighter.ID);
-                    callback(true);
-                }, new CompleteRestingRequest(fighter.ID), code => Failed(code, callback));
+                CompleteRestingOp.SendRequest(Applied<CompleteRestingResponse>(callback, () => Singleton<Assets.Scripts.Helper.RestingHelper>.Instance.RemoveFighter(fighter.ID)),
+                    new CompleteRestingRequest(fighter.ID), code => Failed(code, callback));
             }
+        }
+
+        // A training or rest ended on the server: its changes are applied, then the step of the caller, then the callback.
+        private static OperationResponseHandler<T> Applied<T>(Action<bool> callback, Action then) where T : FinishTrainingResponse
+        {
+            return response =>
+            {
+                Singleton<PopupSystem>.Instance.HideLoadingAnimation();
+                ApplyChanges(response.ChangeProperties);
+                if (then != null) then();
+                callback(true);
+            };
         }
 
         private static void Failed(short code, Action<bool> callback)
