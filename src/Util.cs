@@ -21,8 +21,8 @@ public static class Util
     }
 
     /// <summary>
-    /// A duration in seconds as "h:mm:ss", or "mm:ss" under an hour; given a number of units, as its largest units
-    /// in words, e.g. "1h 05m" (two units) or "3d" (one unit).
+    /// A duration in seconds as "h:mm:ss", or "mm:ss" under an hour; given units (the feed's 1), as its largest unit
+    /// in words, e.g. "3d" or "5m".
     /// </summary>
     public static string IntToTimeString(int seconds, int units = 0)
     {
@@ -33,18 +33,9 @@ public static class Util
             return time.TotalHours >= 1 ? string.Format("{0}:{1:00}:{2:00}", (int)time.TotalHours, time.Minutes, time.Seconds) : string.Format("{0:00}:{1:00}", time.Minutes, time.Seconds);
         }
         int[] amounts = { seconds / 86400, seconds / 3600 % 24, seconds / 60 % 60, seconds % 60 };
-        string[] names = { "d", "h", "m", "s" };
-        int first = 0;
-        while (first < amounts.Length - 1 && amounts[first] == 0)
-        {
-            first++;
-        }
-        List<string> parts = new List<string>();
-        for (int i = first; i < amounts.Length && parts.Count < units; i++)
-        {
-            parts.Add((parts.Count == 0 ? amounts[i].ToString() : amounts[i].ToString("00")) + names[i]);
-        }
-        return string.Join(" ", parts.ToArray());
+        int first = Array.FindIndex(amounts, amount => amount > 0);
+        first = first < 0 ? amounts.Length - 1 : first;
+        return amounts[first] + "dhms".Substring(first, 1);
     }
 
     /// <summary>The name cut to maxLength characters, its end marked with "..".</summary>
