@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Common.Operations.DataTransferObjects;
 using Common.Types;
 using UnityEngine;
@@ -16,25 +17,15 @@ public class MultiCurrencyDisplay : MonoBehaviour
 
     public void Init(ItemIdCount[] items)
     {
-        List<KeyValuePair<short, int>> counts = new List<KeyValuePair<short, int>>();
-        foreach (ItemIdCount item in items)
-        {
-            counts.Add(new KeyValuePair<short, int>(item.ItemId, item.Count));
-        }
-        Show(counts);
+        Show(items.Select(item => new KeyValuePair<short, int>(item.ItemId, item.Count)));
     }
 
     public void Init(IEnumerable<CountableItemDTO> items)
     {
-        List<KeyValuePair<short, int>> counts = new List<KeyValuePair<short, int>>();
-        foreach (CountableItemDTO item in items)
-        {
-            counts.Add(new KeyValuePair<short, int>(item.BaseItemId, item.Count));
-        }
-        Show(counts);
+        Show(items.Select(item => new KeyValuePair<short, int>(item.BaseItemId, item.Count)));
     }
 
-    private void Show(List<KeyValuePair<short, int>> counts)
+    private void Show(IEnumerable<KeyValuePair<short, int>> counts)
     {
         foreach (Transform child in grid.transform)
         {
