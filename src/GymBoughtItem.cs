@@ -19,7 +19,8 @@ public class GymBoughtItem
         get { return GymItemDTO.Id; }
     }
 
-    public bool IsTraining { get; private set; }
+    // A running training uses the item.
+    public bool InUse { get; private set; }
 
     // The item's storage id and its row in the item grid.
     public short ID
@@ -37,11 +38,6 @@ public class GymBoughtItem
         get { return Storage.GetGrid<ItemGSI>().Get(ID).Tier; }
     }
 
-    public bool InUse
-    {
-        get { return IsTraining; }
-    }
-
     public GymSceneItem GymSceneItem
     {
         get { return new GymSceneItem(BoughtID); }
@@ -54,7 +50,7 @@ public class GymBoughtItem
 
     public void StartTraining()
     {
-        IsTraining = true;
+        InUse = true;
     }
 
     // The item is in use by a running training.
@@ -68,7 +64,7 @@ public class GymBoughtItem
 
     public void StopTraining()
     {
-        IsTraining = false;
+        InUse = false;
     }
 }
 

@@ -4,33 +4,29 @@ using Common.Operations.DataTransferObjects;
 namespace Assets.Scripts.Helper
 {
     /// <summary>
-    /// The client's resting fighters, as the server reported them; marks them resting in the gym.
+    /// The client's resting fighters, as the server reported them: marks them resting in the gym.
     /// </summary>
     public class RestingHelper : Singleton<RestingHelper>
     {
-        public Dictionary<long, RestingFighterDTO> RestingFighters = new Dictionary<long, RestingFighterDTO>();
-
         public void SetNewFighterDTO(IEnumerable<RestingFighterDTO> restingFighters)
         {
-            RestingFighters.Clear();
             foreach (RestingFighterDTO resting in restingFighters)
             {
-                RestingFighters[resting.FighterId] = resting;
-                Assets.Scripts.User.FighterInfo fighter;
-                if (Singleton<GymManager>.Instance.Gym.AllFighters.TryGetValue(resting.FighterId, out fighter))
-                {
-                    fighter.IsResting = true;
-                }
+                SetResting(resting.FighterId, true);
             }
         }
 
         public void RemoveFighter(long fighterId)
         {
-            RestingFighters.Remove(fighterId);
+            SetResting(fighterId, false);
+        }
+
+        private static void SetResting(long fighterId, bool resting)
+        {
             Assets.Scripts.User.FighterInfo fighter;
             if (Singleton<GymManager>.Instance.Gym.AllFighters.TryGetValue(fighterId, out fighter))
             {
-                fighter.IsResting = false;
+                fighter.IsResting = resting;
             }
         }
     }
