@@ -46,23 +46,12 @@ public class UserInfo
 
     private readonly Dictionary<short, CountableItem> items = new Dictionary<short, CountableItem>();
 
-    public CountableItem Points { get { return Item(PointsId); } }
-    public CountableItem Tokens { get { return Item(TokensId); } }
-    public CountableItem Gold { get { return Item(GoldId); } }
-    public CountableItem Popularity { get { return Item(PopularityId); } }
-    public CountableItem Members { get { return Item(MembersId); } }
-    public RegeneratingItem GoldStash { get { return Item(GoldStashId) as RegeneratingItem ?? new RegeneratingItem(GoldStashId, 0); } }
-
-    private CountableItem Item(short id)
-    {
-        CountableItem item;
-        if (!items.TryGetValue(id, out item))
-        {
-            item = new CountableItem(id, 0);
-            items[id] = item;
-        }
-        return item;
-    }
+    public CountableItem Points { get { return GetItem(PointsId); } }
+    public CountableItem Tokens { get { return GetItem(TokensId); } }
+    public CountableItem Gold { get { return GetItem(GoldId); } }
+    public CountableItem Popularity { get { return GetItem(PopularityId); } }
+    public CountableItem Members { get { return GetItem(MembersId); } }
+    public RegeneratingItem GoldStash { get { return GetItem(GoldStashId) as RegeneratingItem ?? new RegeneratingItem(GoldStashId, 0); } }
 
     public void SetManagerName(string managerName)
     {
@@ -82,13 +71,19 @@ public class UserInfo
     /// <summary>Whether the user holds at least the price's count of its item.</summary>
     public bool CanBuy(Common.Types.ItemIdCount price)
     {
-        return Item(price.ItemId).Count >= price.Count;
+        return GetItem(price.ItemId).Count >= price.Count;
     }
 
     /// <summary>The user's count of a countable item (a currency) by its id.</summary>
     public CountableItem GetItem(short id)
     {
-        return Item(id);
+        CountableItem item;
+        if (!items.TryGetValue(id, out item))
+        {
+            item = new CountableItem(id, 0);
+            items[id] = item;
+        }
+        return item;
     }
 
     /// <summary>The user's currencies changed (the server sent them).</summary>
