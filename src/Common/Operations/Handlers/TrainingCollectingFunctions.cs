@@ -85,7 +85,7 @@ namespace Common.Operations.Handlers
             }
         }
 
-        // A training or rest ended on the server: its changes are applied, then the step of the caller, then the callback.
+        // The server ended a training or rest: its changes, then the caller's step.
         private static OperationResponseHandler<T> Applied<T>(Action<bool> callback, Action then) where T : FinishTrainingResponse
         {
             return response =>
