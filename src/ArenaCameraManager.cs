@@ -13,7 +13,7 @@ public enum ArenaCameras
 }
 
 // The arena's cameras: one active at a time. The intro (INTROPLAYER) shows the fighters' names and ends, by its
-// own time or a tap on its fast-forward button, with the versus screen.
+// own time with the versus screen.
 public class ArenaCameraManager : MonoBehaviour
 {
     [SerializeField] private float introDuration = 4f;
@@ -24,12 +24,10 @@ public class ArenaCameraManager : MonoBehaviour
     [SerializeField] private UILabel opponentAssociationLabel;
 
     private readonly Dictionary<ArenaCameras, Camera> cameras = new Dictionary<ArenaCameras, Camera>();
-    private Coroutine intro;
     private bool locked;
 
     public ArenaCameras activeEnum { get; private set; }
     public Camera activeCamera { get; private set; }
-    public Transform FloorCamTarget { get; private set; }
 
     public void SwitchToCamera(ArenaCameras cameraType, bool transition = false, bool skipCallToCamera = false)
     {
@@ -55,23 +53,13 @@ public class ArenaCameraManager : MonoBehaviour
         activeEnum = cameraType;
         if (cameraType == ArenaCameras.INTROPLAYER && !skipCallToCamera)
         {
-            intro = StartCoroutine(Intro());
+            StartCoroutine(Intro());
         }
     }
 
     private IEnumerator Intro()
     {
         yield return new WaitForSeconds(introDuration);
-        EndIntro();
-    }
-
-    private void EndIntro()
-    {
-        if (intro != null)
-        {
-            StopCoroutine(intro);
-        }
-        intro = null;
         HideFFbutton();
         Singleton<FightManager>.Instance.fightObject.ShowVersusScreen();
     }
@@ -84,19 +72,10 @@ public class ArenaCameraManager : MonoBehaviour
         opponentAssociationLabel.text = opponentAssociation;
     }
 
-    // The intro's fast-forward button listens for a tap.
+    // The intro's fast-forward button shows.
     public void ListenInterupClick()
     {
         ffButton.SetActive(true);
-    }
-
-    // The fast-forward button's tap.
-    public void OnInteruptClick()
-    {
-        if (intro != null)
-        {
-            EndIntro();
-        }
     }
 
     public void HideFFbutton()
@@ -104,9 +83,9 @@ public class ArenaCameraManager : MonoBehaviour
         ffButton.SetActive(false);
     }
 
+    // The floor camera follows the target: nothing is drawn here.
     public void SetFloorCamTarget(Transform target)
     {
-        FloorCamTarget = target;
     }
 
     public void SetLockCamera(bool lockCamera)

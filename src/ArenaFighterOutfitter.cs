@@ -19,21 +19,18 @@ public class ArenaFighterOutfitter : MonoBehaviour
 
     public void OutfitFighters(Common.Operations.DataTransferObjects.FighterSimpleDTO player, Common.Operations.DataTransferObjects.FighterSimpleDTO opponent, bool opponentIsBoss)
     {
-        PlayerFighterObject = MakeFighter("Fighters/Fighter");
-        OpponentFighterObject = MakeFighter(opponentIsBoss ? "Fighters/Boss" : "Fighters/Fighter");
+        MakeFighters(opponentIsBoss);
     }
 
     // The tutorial's fighters, by their appearance bytes.
     public void OutfitFighters(byte[] playerAppearance, bool playerIsMale, byte[] opponentAppearance, bool opponentIsMale, bool opponentIsBoss = false)
     {
-        PlayerFighterObject = MakeFighter("Fighters/Fighter");
-        OpponentFighterObject = MakeFighter(opponentIsBoss ? "Fighters/Boss" : "Fighters/Fighter");
+        MakeFighters(opponentIsBoss);
     }
 
-    private GameObject MakeFighter(string prefab)
+    private void MakeFighters(bool opponentIsBoss)
     {
-        GameObject fighter = Instantiate(Resources.Load<GameObject>(prefab));
-        fighter.GetComponent<FighterController>();
-        return fighter;
+        PlayerFighterObject = Instantiate(Resources.Load<GameObject>("Fighters/Fighter"));
+        OpponentFighterObject = Instantiate(Resources.Load<GameObject>(opponentIsBoss ? "Fighters/Boss" : "Fighters/Fighter"));
     }
 }

@@ -3,11 +3,9 @@ using UnityEngine;
 // The submission bar over a fighter in a submission hold: the Submissionbar, aligned to its side.
 public class ArenaSubmissionBar : Submissionbar
 {
-    public bool Left { get; private set; }
-
+    // The side is the prefab's: nothing is drawn here.
     public void Align(bool left)
     {
-        Left = left;
     }
 
     public float GetMaxValue()

@@ -25,11 +25,6 @@ public class FightArenaFight : MMAScreen
         get { return !clockRunning; }
     }
 
-    public int ClockSeconds
-    {
-        get { return (int)System.Math.Ceiling(clockSeconds); }
-    }
-
     public void Init(ParticipantData left, ParticipantData right, GameObject leftModel, GameObject rightModel)
     {
         leftFighter.playerFighter = true;
@@ -105,6 +100,6 @@ public class FightArenaFight : MMAScreen
 
     private void ShowClock()
     {
-        clockLabel.text = FighterParser.IntToMMSS(ClockSeconds);
+        clockLabel.text = FighterParser.IntToMMSS((int)System.Math.Ceiling(clockSeconds));
     }
 }

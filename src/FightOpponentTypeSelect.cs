@@ -9,11 +9,8 @@ public class FightOpponentTypeSelect : MMAScreen
     [SerializeField] private UIGrid typesGrid;
     [SerializeField] private GameObject typeItem;
 
-    public FighterInfo Fighter { get; private set; }
-
     public void Init(FighterInfo fighter)
     {
-        Fighter = fighter;
         var types = new List<FightTypeSelectData>
         {
             new FightTypeSelectData { fightOpponentType = FightOpponentType.openWeight, textureResourceName = "openWeight", titleColor = Color.white, titleText = "Open weight" },

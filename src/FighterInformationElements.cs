@@ -4,7 +4,7 @@ using Assets.Scripts.User;
 using Common.Operations.DataTransferObjects;
 using UnityEngine;
 
-// A fighter's row in a fighters list: portrait, name and status; a tap selects it, the tick marks it.
+// A fighter's row in a fighters list: portrait, name and status; a tap selects it.
 public class FighterInformationElements : MonoBehaviour
 {
     [SerializeField] protected UITexture portrait;
@@ -43,16 +43,5 @@ public class FighterInformationElements : MonoBehaviour
         {
             OnClickAction(this);
         }
-    }
-
-    // The row's tick box.
-    public void OnTick()
-    {
-        if (!isSelectable || OnTickAction == null)
-        {
-            return;
-        }
-        isSelected = !isSelected;
-        OnTickAction(this, isSelected);
     }
 }

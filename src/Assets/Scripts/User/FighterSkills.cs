@@ -5,13 +5,8 @@ namespace Assets.Scripts.User
     /// </summary>
     public class FighterSkills : SwipingMMAScreen
     {
-        private FighterInfo fighter;
-        private bool allowExternalActions;
-
         public void Init(FighterInfo _fighter, bool _allowExternalActions = true)
         {
-            fighter = _fighter;
-            allowExternalActions = _allowExternalActions;
             RefreshScreen();
         }
     }

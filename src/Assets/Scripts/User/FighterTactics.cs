@@ -7,11 +7,8 @@ namespace Assets.Scripts.User
     {
         private Dictionary<byte, object> tactics = new Dictionary<byte, object>();
 
-        public FighterInfo Fighter { get; private set; }
-
         public void Init(FighterInfo fighter)
         {
-            Fighter = fighter;
             tactics = fighter.fighterAdditionalDTO != null && fighter.fighterAdditionalDTO.Tactics != null
                 ? new Dictionary<byte, object>(fighter.fighterAdditionalDTO.Tactics) : new Dictionary<byte, object>();
         }
