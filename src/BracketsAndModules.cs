@@ -21,13 +21,11 @@ public class BracketsAndModules : MonoBehaviour
     private TournamentTreeView treeView;
     private readonly List<Tournament_ModuleDisplay> modules = new List<Tournament_ModuleDisplay>();
 
-    // The module prefabs hold their module classes (the engine stand-in's Resources gives them from this map).
+    // The single module prefabs hold their module class (the engine stand-in's Resources gives it from this map).
     static BracketsAndModules()
     {
         Resources.PrefabComponents[motherModulePath] = typeof(Tournament_Module_Single);
         Resources.PrefabComponents["GUI/ScreenElements/TournamentEndModule_Single"] = typeof(Tournament_Module_Single);
-        Resources.PrefabComponents["GUI/ScreenElements/TournamentMidModule_Team"] = typeof(Tournament_Module_Team);
-        Resources.PrefabComponents["GUI/ScreenElements/TournamentEndModule_Team"] = typeof(Tournament_Module_Team);
     }
 
     public void Init()
