@@ -7,35 +7,7 @@ namespace Common.Models.TemplateModels.Tournaments
 {
 }
 
-namespace Common.Packages
-{
-}
-
 namespace Common.Resources
-{
-}
-
-namespace Common.Operations.Handlers
-{
-}
-
-namespace Common.Operations.DataTransferObjects.RequestAndResponse
-{
-}
-
-namespace Zadzen.Common.Tasks
-{
-}
-
-namespace Zadzen.DataModels
-{
-}
-
-namespace Zadzen.Paralax
-{
-}
-
-namespace Zadzen.Operations.Message
 {
 }
 
