@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Common.Operations.DataTransferObjects;
 using Common.Operations.RequestAndResponse.Interfaces;
-using Zadzen.Operations.DataTransferObjects;
 using Zadzen.Operations.RequestAndResponse;
 using Zadzen.Operations.Types;
 

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using Common.Operations.DataTransferObjects;
-using Zadzen.Common.Unity3d;
-using Zadzen.Operations.DataTransferObjects;
 using Zadzen.Operations.RequestAndResponse;
 using Zadzen.Operations.Types;
 
