@@ -41,7 +41,7 @@ namespace Common.Models.StorageModels.GridStorageItems
         [Data(Index = 11, Desc = "GoldUpkeep")]
         public int GoldUpkeep { get { return Get<int>(11); } }
 
-        public LocationGRSI LocationGRSI { get { return Storage.GetGrid<LocationGSI>().Get(LocationId); } }
+        public NameGRSI LocationGRSI { get { return Storage.GetGrid<LocationGSI>().Get(LocationId); } }
     }
 
     public class GymTypeGSI : ByteStaticGSI<GymTypeGRSI>

@@ -3,7 +3,7 @@ using Zadzen.Storage;
 
 namespace Common.Models.StorageModels.GridStorageItems
 {
-    // A row holding only a localized name (regions, gender groups, weight classes, disciplines, tactics).
+    // A row holding only a localized name (locations, regions, gender groups, weight classes, disciplines, tactics).
     public class NameGRSI : GridRowStorageItem
     {
         [Data(Index = 0, Desc = "Name")]

@@ -3,13 +3,7 @@ using Zadzen.Storage;
 
 namespace Common.Models.StorageModels.GridStorageItems
 {
-    public class LocationGRSI : GridRowStorageItem
-    {
-        [Data(Index = 0, Desc = "Name")]
-        public string Name { get { return GetLocalized(0); } }
-    }
-
-    public class LocationGSI : ByteStaticGSI<LocationGRSI>
+    public class LocationGSI : ByteStaticGSI<NameGRSI>
     {
         public override byte GridKey
         {
