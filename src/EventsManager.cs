@@ -89,6 +89,12 @@ public class EventsManager : Singleton<EventsManager>
 
     public Action<JsonData> OnEventOccured;
 
+    void Awake()
+    {
+        Zadzen.Operations.CustomOperations.PhotonPeerListener.Instance.AddEventSubscription(CustomNetwork.CustomEventCode.FighterStatusFinished,
+            parameters => EventOccured(JsonMapper.ToObject((string)parameters[(byte)Common.Operations.CustomParameterCode.CustomEventContent])));
+    }
+
     public void EventOccured(JsonData data)
     {
         this.Messages.Add(new Message(data));

@@ -2,7 +2,8 @@ using UnityEngine;
 using Zadzen.DataModels;
 
 /// <summary>
-/// A big tile of an index screen: its title and picture; a tap runs its action (which opens the screen type it names).
+/// A big tile of an index screen: its title and picture, and the count of its notification type's news (the unseen
+/// quests); a tap runs its action (which opens the screen type it names).
 /// </summary>
 public class GIBigSelect : GridItem
 {
@@ -11,6 +12,11 @@ public class GIBigSelect : GridItem
 
     [SerializeField]
     private UISprite picture;
+
+    [SerializeField]
+    private UILabel notificationLabel;
+
+    private NotificationTypes notificationType;
 
     private EventDelegate onSelect;
     private bool disabled;
@@ -23,8 +29,17 @@ public class GIBigSelect : GridItem
         picture.transform.localScale = Vector3.one * scale;
         onSelect = onClick;
         disabled = _disabled;
+        notificationType = notification;
+        UpdateNotification();
         (GetComponent<NavigationScreenElement>() ?? gameObject.AddComponent<NavigationScreenElement>()).SetScreenNavigateTo(screenType);
         SetState(disabled ? State.inactive : State.normal);
+    }
+
+    public void UpdateNotification()
+    {
+        int count = Singleton<NotificationManager>.Instance.GetCount(notificationType);
+        notificationLabel.text = count.ToString();
+        notificationLabel.gameObject.SetActive(count > 0);
     }
 
     public override void OnGridElementClicked()

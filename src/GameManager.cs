@@ -271,6 +271,7 @@ public class GameManager : Singleton<GameManager>
 
 		SetManagersToggle(true);
 		Singleton<FeedManager>.Instance.enabled = true;
+		Singleton<EventsManager>.Instance.enabled = true;
 	}
 
 	private void OnScreenClose(MMAScreen screen)

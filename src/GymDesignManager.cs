@@ -26,6 +26,8 @@ public class GymDesignManager : Singleton<GymDesignManager>
             Instantiate(prefab, CurrentGym.transform).name = "GymItem_" + item.BoughtID;
             CurrentGym.ItemsInGym.Add(item.BoughtID);
         }
+        CurrentGym.UpdateItemsShadowSystem(Singleton<GameManager>.Instance.UseDynamicShadowsOnGym());
+        Singleton<GameManager>.Instance.SetLightShadowType(CameraManager.GymLight);
     }
 
     public void StopDesign()

@@ -1,5 +1,7 @@
 using System.Collections.Generic;
+using Common.Models.StorageModels.GridStorageItems;
 using UnityEngine;
+using Zadzen.Storage;
 
 /// <summary>A cell of the gym's floor grid; x == int.MaxValue stands for "no cell".</summary>
 public struct GridVector
@@ -37,6 +39,12 @@ public class GymGrid : MonoBehaviour
 
     public void UpdatePathGrid()
     {
+        // A blank gym prefab gives no floor: a plain one as wide and deep as the gym type's space, entered at a corner.
+        if (Width == 0 && GymEntrance.Count == 0)
+        {
+            Width = Height = Storage.GetGrid<GymTypeGSI>().Get((byte)Singleton<GymManager>.Instance.Gym.Player.GymData.CurrentGymType).SpaceLimit;
+            if (Width > 0) GymEntrance.Add(new GridVector(0, 0));
+        }
         cells = new PathGridType[Width, Height];
         foreach (GridVector blocked in BlockedCells)
         {

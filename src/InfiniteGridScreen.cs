@@ -114,6 +114,7 @@ public class InfiniteGridScreen : MMAScreen
         {
             ShowingNavigation = false;
             NavItemIDS = null;
+            Singleton<NavigationQuestsManager>.Instance.ActivateQuestNavigation(0, QuestAction.None, null);
         }
     }
 

@@ -20,6 +20,8 @@ namespace GameServerStandIn
         private readonly List<TcpClient> peers = new List<TcpClient>();
         private TcpListener listener;
         private LoginServer loginServer;
+        private Timer endsTimer;
+        private int endsCheckedUntil;
 
         public GameServer(string dataFile = null)
         {
@@ -50,10 +52,24 @@ namespace GameServerStandIn
             HttpPort = loginServer.Start(httpPort);
             StandInSettings.PhotonPort = PhotonPort;
             StandInSettings.HttpPort = HttpPort;
+            endsCheckedUntil = GameServerStandIn.Handlers.Now();
+            endsTimer = new Timer(_ => PushEnded(), null, 250, 250);
+        }
+
+        // Pushes the events of the trainings and rests that ended since the last look.
+        private void PushEnded()
+        {
+            lock (State)
+            {
+                int now = GameServerStandIn.Handlers.Now();
+                TrainingHandlers.PushEnded(State, endsCheckedUntil, now);
+                endsCheckedUntil = now;
+            }
         }
 
         public void Stop()
         {
+            endsTimer.Dispose();
             listener.Stop();
             loginServer.Stop();
             DropConnections();
@@ -77,7 +93,10 @@ namespace GameServerStandIn
                 {
                     try
                     {
-                        Protocol.WriteMessage(peer.GetStream(), Protocol.Event, eventCode, parameters);
+                        lock (peer)
+                        {
+                            Protocol.WriteMessage(peer.GetStream(), Protocol.Event, eventCode, parameters);
+                        }
                     }
                     catch (Exception)
                     {
@@ -146,7 +165,10 @@ namespace GameServerStandIn
                         continue;
                     }
                     var response = Handle((byte)message[1], (Dictionary<byte, object>)message[2]);
-                    Protocol.WriteMessage(stream, Protocol.Response, response.OperationCode, response.ReturnCode, response.DebugMessage, response.Parameters);
+                    lock (peer)
+                    {
+                        Protocol.WriteMessage(stream, Protocol.Response, response.OperationCode, response.ReturnCode, response.DebugMessage, response.Parameters);
+                    }
                 }
             }
             catch (Exception)

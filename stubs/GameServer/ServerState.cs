@@ -20,6 +20,8 @@ namespace GameServerStandIn
         public List<short> Trainers = new List<short>();
         public List<TrainingState> Trainings = new List<TrainingState>();
         public List<long> RestingFighters = new List<long>();
+        // When a resting fighter's rest ends (fighter id -> time); a rest not listed lasts until it is completed.
+        public Dictionary<long, int> RestsEnd = new Dictionary<long, int>();
         public List<QuestState> Quests = new List<QuestState>();
         // What the server pays for a gym item sold back: storage item id -> gold.
         public Dictionary<short, int> ItemSellPrices = new Dictionary<short, int>();

@@ -10,6 +10,7 @@ using Common.Operations;
 using Common.Operations.DataTransferObjects;
 using Common.Operations.RequestAndResponse;
 using Common.Types;
+using CustomNetwork;
 using Newtonsoft.Json.Linq;
 using Photon;
 using Zadzen.Common.Unity3d;
@@ -78,6 +79,25 @@ namespace GameServerStandIn
             }
             state.RestingFighters.Remove(fighterId);
             return Handlers.Ok(new CompleteRestingResponse(changes));
+        }
+
+        // Tells the user of the trainings and rests whose end time is in (from, to]; a rest that ends is over.
+        public static void PushEnded(ServerState state, int from, int to)
+        {
+            foreach (TrainingState training in state.Trainings.Where(t => FinishAt(state, t) > from && FinishAt(state, t) <= to))
+            {
+                PushFinished(state, "Training", new JObject { { "fighter_id", training.FighterId }, { "trainer_id", training.StorageTrainerId } });
+            }
+            foreach (long fighterId in state.RestsEnd.Where(r => r.Value > from && r.Value <= to).Select(r => r.Key))
+            {
+                state.RestingFighters.Remove(fighterId);
+                PushFinished(state, "Resting", new JObject { { "fighter_id", fighterId } });
+            }
+        }
+
+        private static void PushFinished(ServerState state, string name, JObject data)
+        {
+            state.PushEvent((byte)CustomEventCode.FighterStatusFinished, new Dictionary<byte, object> { { (byte)CustomParameterCode.CustomEventContent, new JObject { { "name", name }, { "data", data } }.ToString() } });
         }
 
         private static int FinishAt(ServerState state, TrainingState training)

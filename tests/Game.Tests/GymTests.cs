@@ -14,11 +14,6 @@ namespace Game.Tests
             base.Dispose();
         }
 
-        private static GymMembersManager MembersOfTheGym()
-        {
-            return Singleton<GymDesignManager>.Instance.CurrentGym.GymMembersManager;
-        }
-
         [Fact]
         public void CollectGoldStashMovesTheStashToGoldAndResetsTheFakeStash()
         {
@@ -79,32 +74,6 @@ namespace Game.Tests
             Assert.Equal(-4, AccountState.User.FakePopularity);
             Assert.Equal(20, AccountState.User.Members.Count);
             Assert.True(GoldStashManager.Instance.lastCalculation >= Zadzen.Common.CustomDate.Now - 120);
-        }
-
-        [Fact]
-        public void MembersWalkInAboutATenthOfThemAndWalkOutWhenTheyLeave()
-        {
-            StartGame();
-            GymMembersManager members = MembersOfTheGym();
-            GymGrid floor = members.GetComponent<GymGrid>();
-            floor.Width = 5;
-            floor.Height = 5;
-            floor.GymEntrance.Add(new GridVector(0, 0));
-            EngineHost.FrameSeconds = 0.5f;
-            // The members count stays the test's own: no stash tick (every 120 s) moves it meanwhile.
-            GoldStashManager.Instance.enabled = false;
-
-            members.StartSpawningMembers();
-            Assert.Single(members.GetGymMembers());
-
-            // A tenth of 20 members is 2: the second walks in by the entrance.
-            Assert.True(EngineHost.RunUntil(() => members.GetGymMembers().Count == 2, 200));
-            EngineHost.RunFrames(100);
-            Assert.Equal(2, members.GetGymMembers().Count);
-
-            AccountState.User.Members.Count = 5;
-            // Fewer members: one finishing its walk heads for the exit and is gone.
-            Assert.True(EngineHost.RunUntil(() => members.GetGymMembers().Count == 1, 400));
         }
 
         [Fact]

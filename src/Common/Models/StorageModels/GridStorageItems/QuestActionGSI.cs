@@ -6,7 +6,7 @@ namespace Common.Models.StorageModels.GridStorageItems
 {
     public class QuestActionGRSI : GridRowStorageItem
     {
-        // Where the player is taken to do the quest (NavigationQuestsManager); 0 = nowhere.
+        // Where the player is taken to do the quest (NavigationQuestsManager): the screen type; 0 (Main) = nowhere.
         [Data(Index = 0, Desc = "NavigationId")]
         public short NavigationId { get { return Get<short>(0); } }
     }

@@ -1,0 +1,139 @@
+using System.Linq;
+using System.Threading;
+using Common.Enums;
+using Common.Types;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+using Xunit;
+using Zadzen.Common;
+
+namespace Game.Tests
+{
+    /// <summary>Server events of finished trainings and rests, gym members and light as the gym loads, quest navigation and the quests badge.</summary>
+    [Collection("Engine")]
+    public class EventsTests : GameTest
+    {
+        public override void Dispose()
+        {
+            EngineHost.FrameSeconds = 1f / 30f;
+            base.Dispose();
+        }
+
+        [Fact]
+        public void TrainingAndRestEndingWhileTheGameRunsBecomeUnreadMessages()
+        {
+            StartGame();
+            EventsManager events = Singleton<EventsManager>.Instance;
+            lock (server.State)
+            {
+                // Rafael's training with Mike Boxer (40 minutes) and Ivan's rest end in a second.
+                server.State.Trainings[0].Created = CustomDate.Now - 2400 + 1;
+                server.State.RestsEnd[502] = CustomDate.Now + 1;
+            }
+
+            Assert.True(EngineHost.RunUntil(() => { Thread.Sleep(10); return events.Messages.Count == 2; }, 500));
+            Assert.Equal(new[] { "Rafael has finished training with Mike Boxer.", "Ivan has finished resting." }, events.Messages.Select(m => m.text).OrderByDescending(t => t.Length));
+            Assert.Equal(2, events.UnreadMessages.Count);
+            Assert.DoesNotContain(502L, server.State.RestingFighters);
+        }
+
+        [Fact]
+        public void MembersWalkInTheLoadedGymAboutATenthOfThem()
+        {
+            StartGame();
+            GymMembersManager members = Singleton<GymDesignManager>.Instance.CurrentGym.GymMembersManager;
+            EngineHost.FrameSeconds = 0.5f;
+            // The members count stays the test's own: no stash tick moves it meanwhile.
+            GoldStashManager.Instance.enabled = false;
+
+            // A tenth of 20 members is 2: half of them are there as the gym loads, the other walks in.
+            EngineHost.RunFrames(1);
+            Assert.Single(members.GetGymMembers());
+            Assert.True(EngineHost.RunUntil(() => members.GetGymMembers().Count == 2, 200));
+            EngineHost.RunFrames(100);
+            Assert.Equal(2, members.GetGymMembers().Count);
+
+            AccountState.User.Members.Count = 5;
+            Assert.True(EngineHost.RunUntil(() => members.GetGymMembers().Count == 1, 400));
+        }
+
+        // The game started anew on this device (its PlayerPrefs kept).
+        private void Restart()
+        {
+            PhotonNetwork.Disconnect();
+            EngineHost.Reset();
+            new GameObject("GameManager").AddComponent<GameManager>();
+            Assert.True(EngineHost.RunUntil(() => MainScreenOpen() && Singleton<LoadingManager>.Instance.DoneLoading.Value, 20000));
+        }
+
+        private static void AssertGymLight(bool on, LightShadows shadows)
+        {
+            Light light = Singleton<GymDesignManager>.Instance.CameraManager.GymLight;
+            Assert.Equal(on, light.enabled);
+            Assert.Equal(shadows, light.shadows);
+        }
+
+        [Fact]
+        public void GymLightAndShadowsFollowTheQualityAsTheGymLoads()
+        {
+            server.Start();
+            PlayerPrefs.SetInt("QualitySettings", (int)QualitySettingLevels.LOW);
+            Restart();
+            AssertGymLight(false, LightShadows.None);
+
+            // Changed to HIGH in Settings: the next start's gym has it.
+            var settings = (MMASettingsScreen)Screens.OpenNewBundleScreen(MMAScreen_Type.Settings_Settings);
+            EngineHost.RunFrames(2);
+            settings.GetComponentsInChildren<UISlider>(true).First(s => s.name == "qualitySlider").value = 1f;
+            settings.OnQuality();
+            Screens.OpenMainScreen();
+            Restart();
+            AssertGymLight(true, LightShadows.Soft);
+
+            PlayerPrefs.SetInt("QualitySettings", (int)QualitySettingLevels.MEDIUM);
+            Restart();
+            AssertGymLight(false, LightShadows.None);
+        }
+
+        [Fact]
+        public void QuestNavigationHighlightsTheQuestsTrainersWhenTheShopOpens()
+        {
+            // A quest to recruit Kim Striker for free, its navigation leading to the trainer shop; the coach is hired.
+            server.State.Storage[(byte)StorageKeyType.Quests][5] = JArray.Parse("[1, 'Free trainer', 'Recruit a free trainer.', 1, [4], [], '1002,50', " + (int)QuestAction.RecruitFreeTrainer + "]");
+            server.State.Storage[(byte)StorageKeyType.QuestActions][(long)QuestAction.RecruitFreeTrainer] = new JArray((int)MMAScreen_Type.Shop_Trainers);
+            server.State.Quests.Add(new GameServerStandIn.QuestState { StorageQuestId = 5, QuestStatus = (byte)QuestStatus.InProgress });
+            server.State.Trainers.Add(3);
+            StartGame();
+            var row = new GameObject("AchievementElement").AddComponent<AchievementElement>();
+            row.UpdateData(Singleton<AchievementManager>.Instance.UserQuests.Single(q => q.StorageQuestId == 5));
+
+            row.ActivateNavigation();
+            Assert.True(MainScreenOpen());
+            var shop = (ShopTrainers)Screens.OpenNewBundleScreen(MMAScreen_Type.Shop_Trainers);
+            shop.Init(false);
+
+            var rows = shop.GetComponentsInChildren<TrainerElements>(true).ToDictionary(r => r.TrainerId);
+            Assert.True(rows[4].highlighting.gameObject.activeSelf);
+            Assert.Equal("Free", rows[4].transform.Find("trainingCost").GetComponent<UILabel>().text);
+            Assert.False(rows[5].highlighting.gameObject.activeSelf);
+            Assert.Equal("3000", rows[5].transform.Find("trainingCost").GetComponent<UILabel>().text);
+        }
+
+        [Fact]
+        public void QuestsTileCountsTheQuestsNotSeenYet()
+        {
+            StartGame();
+            Screens.OpenNewBundleScreen(MMAScreen_Type.Manager_Index);
+            GIBigSelect[] tiles = Screens.CurrentScreen.GetComponentsInChildren<GIBigSelect>();
+            UILabel[] badges = tiles.Select(t => t.transform.Find("notificationLabel").GetComponent<UILabel>()).ToArray();
+            Assert.Equal(new[] { false, false, false, true }, badges.Select(b => b.gameObject.activeSelf));
+            Assert.Equal("2", badges[3].text);
+
+            // The quests list shows them: seen.
+            Singleton<AchievementManager>.Instance.GetShowableQuests();
+            Screens.OpenMainScreen();
+            Screens.OpenNewBundleScreen(MMAScreen_Type.Manager_Index);
+            Assert.False(Screens.CurrentScreen.GetComponentsInChildren<GIBigSelect>()[3].transform.Find("notificationLabel").gameObject.activeSelf);
+        }
+    }
+}
