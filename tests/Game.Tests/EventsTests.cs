@@ -95,14 +95,13 @@ namespace Game.Tests
             AssertGymLight(false, LightShadows.None);
         }
 
-        [Fact]
-        public void QuestNavigationHighlightsTheQuestsTrainersWhenTheShopOpens()
+        // A quest of the action, to recruit Kim Striker, whose navigation leads to the trainer shop: its navigate
+        // button tapped, then the shop opened.
+        private ShopTrainers NavigateToTheShop(QuestAction action)
         {
-            // A quest to recruit Kim Striker for free, its navigation leading to the trainer shop; the coach is hired.
-            server.State.Storage[(byte)StorageKeyType.Quests][5] = JArray.Parse("[1, 'Free trainer', 'Recruit a free trainer.', 1, [4], [], '1002,50', " + (int)QuestAction.RecruitFreeTrainer + "]");
-            server.State.Storage[(byte)StorageKeyType.QuestActions][(long)QuestAction.RecruitFreeTrainer] = new JArray((int)MMAScreen_Type.Shop_Trainers);
+            server.State.Storage[(byte)StorageKeyType.Quests][5] = JArray.Parse("[1, 'Trainer', 'Recruit a trainer.', 1, [4], [], '1002,50', " + (int)action + "]");
+            server.State.Storage[(byte)StorageKeyType.QuestActions][(long)action] = new JArray((int)MMAScreen_Type.Shop_Trainers);
             server.State.Quests.Add(new GameServerStandIn.QuestState { StorageQuestId = 5, QuestStatus = (byte)QuestStatus.InProgress });
-            server.State.Trainers.Add(3);
             StartGame();
             var row = new GameObject("AchievementElement").AddComponent<AchievementElement>();
             row.UpdateData(Singleton<AchievementManager>.Instance.UserQuests.Single(q => q.StorageQuestId == 5));
@@ -111,12 +110,31 @@ namespace Game.Tests
             Assert.True(MainScreenOpen());
             var shop = (ShopTrainers)Screens.OpenNewBundleScreen(MMAScreen_Type.Shop_Trainers);
             shop.Init(false);
+            return shop;
+        }
+
+        [Fact]
+        public void QuestNavigationHighlightsTheQuestsTrainersWhenTheShopOpens()
+        {
+            // The coach is hired: no coach to recruit.
+            server.State.Trainers.Add(3);
+            ShopTrainers shop = NavigateToTheShop(QuestAction.RecruitFreeTrainer);
 
             var rows = shop.GetComponentsInChildren<TrainerElements>(true).ToDictionary(r => r.TrainerId);
             Assert.True(rows[4].highlighting.gameObject.activeSelf);
             Assert.Equal("Free", rows[4].transform.Find("trainingCost").GetComponent<UILabel>().text);
             Assert.False(rows[5].highlighting.gameObject.activeSelf);
             Assert.Equal("3000", rows[5].transform.Find("trainingCost").GetComponent<UILabel>().text);
+        }
+
+        [Fact]
+        public void QuestNavigationEndsWhenTheShopHasACoachToRecruit()
+        {
+            ShopTrainers shop = NavigateToTheShop(QuestAction.RecruitTrainer);
+
+            Assert.False(shop.ShowingNavigation);
+            Assert.All(shop.GetComponentsInChildren<TrainerElements>(true), r => Assert.False(r.highlighting.gameObject.activeSelf));
+            Assert.Equal(0, NavigationQuestsManager.Instance.NavigationId);
         }
 
         [Fact]
