@@ -45,7 +45,7 @@ namespace Game.Tests
                 { Key(StorageKeyType.CurseWords, 2), new object[] { "heck" } },
                 { Key(StorageKeyType.Quests, 1), new object[] { 1, "quest_one", "quest_one_desc", 3, "", "", "1000,10", 2 } },
                 { Key(StorageKeyType.Quests, 2), new object[] { 2 } },
-                { Key(StorageKeyType.QuestItems, 3), new object[] { 1 } }
+                { Key(StorageKeyType.QuestItems, 10003), new object[] { 1 } }
             };
             // Quest rows a game run left behind go, so that the quest grids hold these rows only.
             var deleted = Storage.GetGrid<QuestGSI>().Keys.Select(id => Key(StorageKeyType.Quests, id))
@@ -151,9 +151,9 @@ namespace Game.Tests
         public void QuestsRestingRewardsAndCurseWords()
         {
             Assert.IsType<QuestGRSI>(QuestHelper.GetGrid(1));
-            Assert.IsType<QuestItemsGRSI>(QuestHelper.GetGrid(3));
+            Assert.IsType<QuestItemsGRSI>(QuestHelper.GetGrid(10003));
             Assert.Null(QuestHelper.GetGrid(9));
-            Assert.Equal(new short[] { 1, 2, 3 }, QuestHelper.QuestIds().OrderBy(i => i));
+            Assert.Equal(new short[] { 1, 2, 10003 }, QuestHelper.QuestIds().OrderBy(i => i));
 
             Assert.Equal(new[] { new ItemIdCount(1000, 25) }, RestingHelper.CompleteFee());
 
