@@ -5,7 +5,6 @@ using Common.Types;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
-using Zadzen.Common;
 
 namespace Game.Tests
 {
@@ -24,15 +23,16 @@ namespace Game.Tests
         {
             StartGame();
             EventsManager events = Singleton<EventsManager>.Instance;
+            int serverNow = (int)System.DateTimeOffset.UtcNow.ToUnixTimeSeconds();
             lock (server.State)
             {
                 // Rafael's training with Mike Boxer (40 minutes) and Ivan's rest end in a second.
-                server.State.Trainings[0].Created = CustomDate.Now - 2400 + 1;
-                server.State.RestsEnd[502] = CustomDate.Now + 1;
+                server.State.Trainings[0].Created = serverNow - 2400 + 1;
+                server.State.RestsEnd[502] = serverNow + 1;
             }
 
             Assert.True(EngineHost.RunUntil(() => { Thread.Sleep(10); return events.Messages.Count == 2; }, 500));
-            Assert.Equal(new[] { "Rafael has finished training with Mike Boxer.", "Ivan has finished resting." }, events.Messages.Select(m => m.text).OrderByDescending(t => t.Length));
+            Assert.Equal(new[] { "Rafael has finished training with Mike Boxer.", "Ivan has finished resting." }, events.Messages.Select(m => m.text));
             Assert.Equal(2, events.UnreadMessages.Count);
             Assert.DoesNotContain(502L, server.State.RestingFighters);
         }
