@@ -31,10 +31,8 @@ namespace GameServerStandIn
                 accountId = state.SignedInId;
                 state.Link(request.LoginUserId, accountId);
             }
-            ManagerState manager = state.Managers.FirstOrDefault(m => m.Id == accountId);
-            return manager == null
-                ? Handlers.Ok(new GetAccountInfoResponse(state.User.Id, state.User.Name, state.Gym.Name))
-                : Handlers.Ok(new GetAccountInfoResponse(manager.Id, manager.Name, manager.GymName));
+            AccountData account = state.Account(accountId);
+            return Handlers.Ok(new GetAccountInfoResponse(account.User.Id, account.User.Name, account.Gym.Name));
         }
 
         private static OperationResponse SyncAccount(Dictionary<byte, object> parameters, ServerState state)

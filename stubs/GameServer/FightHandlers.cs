@@ -76,7 +76,7 @@ namespace GameServerStandIn
 
         private static FighterState OwnFighter(ServerState state, long id)
         {
-            return state.Fighters.FirstOrDefault(f => f.Id == id && f.IsRecruited);
+            return state.SignedIn.Fighters.FirstOrDefault(f => f.Id == id && f.IsRecruited);
         }
 
         internal static IEnumerable<ItemIdCount> Items(JToken column)
@@ -97,7 +97,7 @@ namespace GameServerStandIn
             }
             if (next)
             {
-                if (!state.User.Pay(Items(state.Storage[(byte)StorageKeyType.QuickFight].Values.First()[1]).ToList()))
+                if (!state.SignedIn.User.Pay(Items(state.Storage[(byte)StorageKeyType.QuickFight].Values.First()[1]).ToList()))
                 {
                     return Handlers.Error(code, "Not enough to pay for the next opponent");
                 }
@@ -220,7 +220,7 @@ namespace GameServerStandIn
             foreach (var item in winReward)
             {
                 int count = won ? item.Count : item.Count / 2;
-                state.User.Add(item.ItemId, count);
+                state.SignedIn.User.Add(item.ItemId, count);
                 fight.Rewards.Add(new KeyValuePair<short, int>(item.ItemId, count));
             }
             Record(red, fight.Result == (byte)FightResult.RedWinner, fight.Result == (byte)FightResult.BlueWinner, fight.WinTypeId);

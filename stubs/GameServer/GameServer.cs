@@ -101,7 +101,12 @@ namespace GameServerStandIn
                 {
                     lock (State)
                     {
+                        var changes = new Changes(State);
                         response = handler(request ?? new Dictionary<byte, object>(), State);
+                        if (response.ReturnCode == 0)
+                        {
+                            changes.AddTo(State, response.Parameters);
+                        }
                     }
                 }
                 catch (Exception e)

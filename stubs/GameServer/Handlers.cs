@@ -22,14 +22,14 @@ namespace GameServerStandIn
             {
                 { CustomOperationCode.Authenticate, Authenticate },
                 { CustomOperationCode.UserInfo, UserInfo },
-                { CustomOperationCode.GetClientData, (p, s) => Ok(new GetClientDataResponse(s.User.ClientData)) },
-                { CustomOperationCode.GetUserGymInfo, (p, s) => Ok(new GetUserGymInfoResponse(s.Gym.CurrentGymType == 0 ? (byte?)null : (byte)s.Gym.CurrentGymType)) },
+                { CustomOperationCode.GetClientData, (p, s) => Ok(new GetClientDataResponse(s.SignedIn.User.ClientData)) },
+                { CustomOperationCode.GetUserGymInfo, (p, s) => Ok(new GetUserGymInfoResponse(s.SignedIn.Gym.CurrentGymType == 0 ? (byte?)null : (byte)s.SignedIn.Gym.CurrentGymType)) },
                 { CustomOperationCode.UpdateUserInfo, UpdateUserInfo },
-                { CustomOperationCode.GetGyms, (p, s) => Ok(new GetGymsResponse(s.Gym.OwnedGymTypes.Select(t => (byte)t).ToArray())) },
+                { CustomOperationCode.GetGyms, (p, s) => Ok(new GetGymsResponse(s.SignedIn.Gym.OwnedGymTypes.Select(t => (byte)t).ToArray())) },
                 { CustomOperationCode.BuyGym, BuyGym },
                 { CustomOperationCode.LoginBatch, LoginBatch },
                 { CustomOperationCode.Time, (p, s) => Ok(new TimeResponse(Now() - p.ToDTO<TimeRequest>().ClientTime)) },
-                { CustomOperationCode.UserFighters, (p, s) => Ok(new UserFightersResponse(s.Fighters.Select(FightHandlers.ToDTO))) }
+                { CustomOperationCode.UserFighters, (p, s) => Ok(new UserFightersResponse(s.SignedIn.Fighters.Select(FightHandlers.ToDTO))) }
             };
             // Each area's handlers register themselves here, one line each.
             GymHandlers.Register(table);
@@ -85,12 +85,8 @@ namespace GameServerStandIn
             {
                 return Error(CustomErrorCode.InvalidAuthentication, "Not authenticated");
             }
-            ManagerState manager = state.Managers.FirstOrDefault(m => m.Id == state.SignedInId);
-            if (manager != null)
-            {
-                return Ok(new UserInfoResponse(manager.Id, manager.Name, 0, null, new LoginInfoDTO[0], manager.Nationality));
-            }
-            return Ok(new UserInfoResponse(state.User.Id, state.User.Name, state.User.AuthorizationLevel, null, new LoginInfoDTO[0], state.User.Nationality));
+            UserState user = state.SignedIn.User;
+            return Ok(new UserInfoResponse(user.Id, user.Name, user.AuthorizationLevel, null, new LoginInfoDTO[0], user.Nationality));
         }
 
         private static OperationResponse UpdateUserInfo(Dictionary<byte, object> parameters, ServerState state)
@@ -100,8 +96,9 @@ namespace GameServerStandIn
             {
                 return Error(CustomErrorCode.UpdateUserInfoFailed, "Nothing to update");
             }
-            state.User.Name = request.ManagerName ?? state.User.Name;
-            state.Gym.Name = request.GymName ?? state.Gym.Name;
+            AccountData account = state.SignedIn;
+            account.User.Name = request.ManagerName ?? account.User.Name;
+            account.Gym.Name = request.GymName ?? account.Gym.Name;
             return Ok(new UpdateUserInfoResponse());
         }
 
@@ -112,25 +109,27 @@ namespace GameServerStandIn
             {
                 return Error(CustomErrorCode.BuyGymFailed, "No gym type " + gymType);
             }
-            if (state.Gym.OwnedGymTypes.Contains(gymType))
+            GymState gym = state.SignedIn.Gym;
+            if (gym.OwnedGymTypes.Contains(gymType))
             {
                 return Error(CustomErrorCode.GymAlreadyBought, "Gym type " + gymType + " already owned");
             }
-            state.Gym.OwnedGymTypes.Add(gymType);
-            state.Gym.CurrentGymType = gymType;
+            gym.OwnedGymTypes.Add(gymType);
+            gym.CurrentGymType = gymType;
             return Ok(new BuyGymResponse());
         }
 
         private static OperationResponse LoginBatch(Dictionary<byte, object> parameters, ServerState state)
         {
+            AccountData account = state.SignedIn;
             return Ok(new LoginBatchResponse(
-                state.Fighters.Select(FightHandlers.ToDTO),
-                state.GymItems.Select(i => new GymItemDTO(i.Id, i.StorageItemId)),
-                state.Trainers.Select(t => new GymTrainerDTO(t)),
-                state.Trainings.Select(t => new TrainingDTO(t.FighterId, t.StorageTrainingId, t.GymItemId, t.StorageTrainerId, t.Created)),
-                state.RestingFighters.Select(f => new RestingFighterDTO(f)),
-                state.Quests.Select(q => new UserQuestDTO(q.StorageQuestId, q.QuestStatus, q.Progress, q.CompletedAt)),
-                state.DailyReward == null ? null : new UserDailyRewardDTO(state.DailyReward.Day, state.DailyReward.NextRewardTime, state.DailyReward.Reward.Select(r => new CountableItemDTO(r.Key, r.Value)), null)));
+                account.Fighters.Select(FightHandlers.ToDTO),
+                account.GymItems.Select(i => new GymItemDTO(i.Id, i.StorageItemId)),
+                account.Trainers.Select(t => new GymTrainerDTO(t)),
+                account.Trainings.Select(t => new TrainingDTO(t.FighterId, t.StorageTrainingId, t.GymItemId, t.StorageTrainerId, t.Created)),
+                account.RestingFighters.Select(f => new RestingFighterDTO(f)),
+                account.Quests.Select(q => new UserQuestDTO(q.StorageQuestId, q.QuestStatus, q.Progress, q.CompletedAt)),
+                account.DailyReward == null ? null : new UserDailyRewardDTO(account.DailyReward.Day, account.DailyReward.NextRewardTime, account.DailyReward.Reward.Select(r => new CountableItemDTO(r.Key, r.Value)), null)));
         }
     }
 }

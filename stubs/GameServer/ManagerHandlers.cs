@@ -20,37 +20,29 @@ namespace GameServerStandIn
             table[CustomOperationCode.FighterRecruit] = FighterRecruit;
         }
 
-        // The user's own profile: points as trophies, gold as cash, the gym's prestige, the members item (no best trophies kept).
+        // A manager's profile: points as trophies (and the most it had), gold as cash, the gym's prestige, the members item.
         private static OperationResponse ManagerProfileInfo(Dictionary<byte, object> parameters, ServerState state)
         {
             long userId = parameters.ToDTO<ManagerProfileInfoRequest>().UserId;
-            if (userId == state.User.Id)
-            {
-                return Handlers.Ok(new ManagerProfileInfoResponse(state.User.Name, state.Gym.Name, state.User.Item(UserInfo.PointsId), 0,
-                    state.User.Item(UserInfo.GoldId), state.Gym.Prestige, state.User.Item(UserInfo.MembersId),
-                    state.Fighters.Count(f => f.IsRecruited), state.User.Nationality, (byte)state.Gym.CurrentGymType));
-            }
-            ManagerState m = state.Managers.FirstOrDefault(x => x.Id == userId);
-            if (m == null)
+            AccountData a = state.Account(userId);
+            if (a == null)
             {
                 return Handlers.Error(CustomErrorCode.ManagerProfileInfoFailed, "No manager " + userId);
             }
-            return Handlers.Ok(new ManagerProfileInfoResponse(m.Name, m.GymName, m.Trophies, m.MaxTrophies, m.Cash, m.Prestige, m.Members, m.Fighters.Count, m.Nationality, m.GymType));
+            return Handlers.Ok(new ManagerProfileInfoResponse(a.User.Name, a.Gym.Name, a.User.Item(UserInfo.PointsId), a.User.MaxTrophies,
+                a.User.Item(UserInfo.GoldId), a.Gym.Prestige, a.User.Item(UserInfo.MembersId),
+                a.Fighters.Count(f => f.IsRecruited), a.User.Nationality, (byte)a.Gym.CurrentGymType));
         }
 
         private static OperationResponse GymInfo(Dictionary<byte, object> parameters, ServerState state)
         {
             long userId = parameters.ToDTO<GymInfoRequest>().UserId;
-            if (userId == state.User.Id)
-            {
-                return Handlers.Ok(new GymInfoResponse((byte)state.Gym.CurrentGymType, state.GymItems.Select(i => new GymItemDTO(i.Id, i.StorageItemId))));
-            }
-            ManagerState manager = state.Managers.FirstOrDefault(m => m.Id == userId);
-            if (manager == null)
+            AccountData account = state.Account(userId);
+            if (account == null)
             {
                 return Handlers.Error(CustomErrorCode.GymInfoFailed, "No manager " + userId);
             }
-            return Handlers.Ok(new GymInfoResponse(manager.GymType, manager.GymItems.Select(i => new GymItemDTO(i.Id, i.StorageItemId))));
+            return Handlers.Ok(new GymInfoResponse((byte)account.Gym.CurrentGymType, account.GymItems.Select(i => new GymItemDTO(i.Id, i.StorageItemId))));
         }
 
         private static OperationResponse FriendsRequest(Dictionary<byte, object> parameters, ServerState state)
@@ -68,7 +60,7 @@ namespace GameServerStandIn
         private static OperationResponse FighterRecruit(Dictionary<byte, object> parameters, ServerState state)
         {
             long fighterId = parameters.ToDTO<FighterRecruitRequest>().FighterId;
-            FighterState fighter = state.Fighters.FirstOrDefault(f => f.Id == fighterId);
+            FighterState fighter = state.SignedIn.Fighters.FirstOrDefault(f => f.Id == fighterId);
             if (fighter == null || fighter.IsRecruited)
             {
                 return Handlers.Error(CustomErrorCode.FighterRecruitFailed, "No fighter to recruit " + fighterId);

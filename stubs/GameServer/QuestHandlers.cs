@@ -25,14 +25,14 @@ namespace GameServerStandIn
         private static OperationResponse CollectQuestReward(Dictionary<byte, object> parameters, ServerState state)
         {
             short id = parameters.ToDTO<CollectQuestRewardRequest>().StorageQuestId;
-            QuestState quest = state.Quests.FirstOrDefault(q => q.StorageQuestId == id);
+            QuestState quest = state.SignedIn.Quests.FirstOrDefault(q => q.StorageQuestId == id);
             if (quest == null || quest.QuestStatus != (byte)QuestStatus.Complete)
             {
                 return Handlers.Error(CustomErrorCode.CollectQuestRewardFailed, "Quest " + id + " is not completed");
             }
             foreach (ItemIdCount reward in Reward(state, id))
             {
-                state.User.Add(reward.ItemId, reward.Count);
+                state.SignedIn.User.Add(reward.ItemId, reward.Count);
             }
             quest.QuestStatus = (byte)QuestStatus.Rewarded;
             return Handlers.Ok(new CollectQuestRewardResponse(new[] { new UserQuestDTO(quest.StorageQuestId, quest.QuestStatus, quest.Progress, quest.CompletedAt) }));

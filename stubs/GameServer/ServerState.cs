@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using Common.Operations.DataTransferObjects;
 using Common.Types;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -42,6 +43,24 @@ namespace GameServerStandIn
         public List<ManagerState> Managers = new List<ManagerState>();
         // The account the last authentication signed in: the user's, or another manager's.
         [JsonIgnore] public long SignedInId;
+
+        /// <summary>The signed-in account's own data (the user's before any sign-in).</summary>
+        public AccountData SignedIn
+        {
+            get { return Account(SignedInId) ?? Account(User.Id); }
+        }
+
+        /// <summary>An account's own data: the user's, or another manager's; null if there is no such account.</summary>
+        public AccountData Account(long id)
+        {
+            ManagerState manager = Managers.FirstOrDefault(m => m.Id == id);
+            if (manager != null)
+            {
+                return manager.Account();
+            }
+            return id != User.Id ? null : new AccountData { User = User, Gym = Gym, Fighters = Fighters, GymItems = GymItems,
+                Trainers = Trainers, Trainings = Trainings, RestingFighters = RestingFighters, Quests = Quests, DailyReward = DailyReward };
+        }
 
         /// <summary>The account (the user or another manager) a sign-in id belongs to; 0 if none.</summary>
         public long AccountOf(string loginId)
@@ -129,6 +148,8 @@ namespace GameServerStandIn
         public Dictionary<short, int> Items = new Dictionary<short, int>();
         // When the server last counted the gold stash; the client adds what members bring in since.
         public int StashRegeneratedAt;
+        // The most points the user ever had.
+        public int MaxTrophies;
 
         public int Item(short id)
         {
@@ -140,6 +161,13 @@ namespace GameServerStandIn
         public void Add(short id, int count)
         {
             Items[id] = Item(id) + count;
+            if (id == UserInfo.PointsId) MaxTrophies = Math.Max(MaxTrophies, Item(id));
+        }
+
+        /// <summary>A countable item as the client gets it: the gold stash with the time it was last counted.</summary>
+        public CountableItemDTO ToDTO(short id)
+        {
+            return new CountableItemDTO(id, Item(id), id == UserInfo.GoldStashId ? StashRegeneratedAt : (int?)null);
         }
 
         /// <summary>Takes the price from the items; false, taking nothing, when one falls short.</summary>
@@ -261,6 +289,33 @@ namespace GameServerStandIn
         public List<GymItemState> GymItems = new List<GymItemState>();
         // Sign-in ids that belong to this manager's account.
         public List<string> Logins = new List<string>();
+        [JsonIgnore] private AccountData account;
+
+        /// <summary>The manager's own data when signed in: made from its profile at the first ask (the stash counted from then).</summary>
+        public AccountData Account()
+        {
+            return account ?? (account = new AccountData
+            {
+                User = new UserState { Id = Id, Name = Name, Nationality = Nationality, MaxTrophies = MaxTrophies, StashRegeneratedAt = Handlers.Now(),
+                    Items = { { UserInfo.PointsId, Trophies }, { UserInfo.GoldId, Cash }, { UserInfo.MembersId, Members } } },
+                Gym = new GymState { Name = GymName, CurrentGymType = GymType, OwnedGymTypes = { GymType }, Prestige = Prestige },
+                Fighters = Fighters, GymItems = GymItems
+            });
+        }
+    }
+
+    /// <summary>What an account owns: the user, gym, fighters and gym items, trainers, trainings, resting fighters, quests, daily reward.</summary>
+    public class AccountData
+    {
+        public UserState User;
+        public GymState Gym;
+        public List<FighterState> Fighters;
+        public List<GymItemState> GymItems;
+        public List<short> Trainers = new List<short>();
+        public List<TrainingState> Trainings = new List<TrainingState>();
+        public List<long> RestingFighters = new List<long>();
+        public List<QuestState> Quests = new List<QuestState>();
+        public DailyRewardState DailyReward;
     }
 
     public class TournamentState

@@ -35,7 +35,8 @@ namespace Game.Tests
 
             Assert.True(EngineHost.RunUntil(() => collected || failed, 300));
             Assert.True(collected);
-            Assert.Equal(20300, server.State.User.Item(GymHandlers.GoldId));
+            // The 300 stored and 600 counted since (60 minutes, the cap, of round(20 x 0.5) gold).
+            Assert.Equal(20900, server.State.User.Item(GymHandlers.GoldId));
             Assert.Equal(0, server.State.User.Item(GymHandlers.GoldStashId));
             Assert.Equal(0, AccountState.User.FakeGoldStash);
             Assert.Equal(0, AccountState.User.FakePopularity);

@@ -91,7 +91,7 @@ namespace Common.Operations.Handlers
             return response =>
             {
                 Singleton<PopupSystem>.Instance.HideLoadingAnimation();
-                ApplyChanges(response.ChangeProperties);
+                ServerChanges.Apply(response.ChangeProperties);
                 if (then != null) then();
                 callback(true);
             };
@@ -102,62 +102,6 @@ namespace Common.Operations.Handlers
             Singleton<PopupSystem>.Instance.HideLoadingAnimation();
             OperationErrorHandler.SimpleMessageShowPopup(code);
             callback(false);
-        }
-
-        // The server's changes: currencies, the fighter's skills, the trainings that ended (fighter, trainer and item freed).
-        private static void ApplyChanges(Dictionary<byte, object> changeProperties)
-        {
-            ChangePropertiesDTO changes = changeProperties.ToDTO<ChangePropertiesDTO>();
-            Gym gym = Singleton<GymManager>.Instance.Gym;
-            if (changes.ChangedCountableItems != null)
-            {
-                foreach (CountableItemDTO item in changes.GetChangedCountableItems())
-                {
-                    AccountState.User.GetItem(item.BaseItemId).Count = item.Count;
-                }
-            }
-            if (changes.ChangedFighterSkills != null)
-            {
-                foreach (FighterSkillFullDTO skill in changes.GetChangedFighterSkills())
-                {
-                    FighterInfo fighter;
-                    if (gym.AllFighters.TryGetValue(skill.FighterId, out fighter))
-                    {
-                        fighter.SetSkill(skill.SkillId, skill.SkillPoints);
-                    }
-                    gym.ChangedSkills(skill);
-                }
-            }
-            if (changes.DeletedTrainingFighterIds != null)
-            {
-                foreach (long fighterId in changes.DeletedTrainingFighterIds)
-                {
-                    EndTraining(fighterId);
-                }
-            }
-        }
-
-        private static void EndTraining(long fighterId)
-        {
-            Gym gym = Singleton<GymManager>.Instance.Gym;
-            TimingModel training = Assets.Scripts.Helper.TrainingHelper.Instance.GetTraining(TrainingComponent.FIGHTER, fighterId);
-            Assets.Scripts.Helper.TrainingHelper.Instance.RemoveTraining(fighterId);
-            if (gym.AllFighters.ContainsKey(fighterId))
-            {
-                gym.AllFighters[fighterId].IsTraining = false;
-            }
-            if (training.trainingDto == null)
-            {
-                return;
-            }
-            if (gym.HiredTrainersDetailed.ContainsKey(training.trainingDto.StorageTrainerId))
-            {
-                gym.HiredTrainersDetailed[training.trainingDto.StorageTrainerId].StopTraining();
-            }
-            if (gym.Items.ContainsKey(training.trainingDto.GymItemId))
-            {
-                gym.Items[training.trainingDto.GymItemId].StopTraining();
-            }
         }
     }
 }

@@ -36,6 +36,8 @@ namespace Zadzen.Operations.CustomOperations
             var parameters = request == null ? new Dictionary<byte, object>() : request.ToDictionary();
             PhotonPeerListener.Instance.SendOperation(Code, parameters, response =>
             {
+                // What the answer changed of the user's own (ChangePropertiesDTO's parameters) first, then the caller.
+                global::Common.Operations.Handlers.ServerChanges.Apply(response);
                 if (onResponse != null)
                 {
                     onResponse(response.ToDTO<TResponse>());
