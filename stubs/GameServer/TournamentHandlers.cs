@@ -46,7 +46,7 @@ namespace GameServerStandIn
             var request = parameters.ToDTO<ListTournamentTeamsRequest>();
             var teams = state.Tournaments
                 .Where(t => (request.TournamentType == null || t.Type == request.TournamentType) && (request.TournamentState == null || t.State == request.TournamentState))
-                .SelectMany(t => t.Teams.Where(team => team.ManagerId == state.User.Id).Select(team => TeamDTO(t, team)));
+                .SelectMany(t => t.Teams.Where(team => team.ManagerId == state.SignedIn.User.Id).Select(team => TeamDTO(t, team)));
             return Handlers.Ok(new ListTournamentTeamsResponse(teams));
         }
 
@@ -64,7 +64,7 @@ namespace GameServerStandIn
             }
             foreach (long fighterId in request.FighterIds)
             {
-                FighterState fighter = state.Fighters.FirstOrDefault(f => f.Id == fighterId);
+                FighterState fighter = state.SignedIn.Fighters.FirstOrDefault(f => f.Id == fighterId);
                 if (fighter == null || !fighter.IsRecruited)
                 {
                     return Handlers.Error(CustomErrorCode.FighterNotRecruited, "Fighter " + fighterId + " is not the user's");
@@ -85,12 +85,12 @@ namespace GameServerStandIn
 
             // A recruiting tournament of the type and tier that has no team of the user's yet, else a new one.
             TournamentState tournament = state.Tournaments.FirstOrDefault(t => t.State == (byte)TournamentStatus.Recruitment && t.Type == request.TournamentType && t.Tier == request.TournamentTier
-                    && t.Teams.All(team => team.ManagerId != state.User.Id))
+                    && t.Teams.All(team => team.ManagerId != state.SignedIn.User.Id))
                 ?? NewTournament(state, request.TournamentType, request.TournamentTier);
-            tournament.Teams.Add(new TeamState { ManagerId = state.User.Id, FighterIds = request.FighterIds, PlacementStage = 1 });
+            tournament.Teams.Add(new TeamState { ManagerId = state.SignedIn.User.Id, FighterIds = request.FighterIds, PlacementStage = 1 });
             foreach (long fighterId in request.FighterIds)
             {
-                Enlist(state, tournament, state.User.Id, state.Gym.Name, state.Fighters.First(f => f.Id == fighterId));
+                Enlist(state, tournament, state.SignedIn.User.Id, state.SignedIn.Gym.Name, state.SignedIn.Fighters.First(f => f.Id == fighterId));
             }
             return Handlers.Ok(new JoinTournamentResponse(TournamentDTO(tournament)));
         }
@@ -104,7 +104,7 @@ namespace GameServerStandIn
             {
                 return Handlers.Error(CustomErrorCode.TournamentNotFound, "No tournament " + request.TournamentId);
             }
-            TeamState team = tournament.Teams.FirstOrDefault(t => t.ManagerId == state.User.Id);
+            TeamState team = tournament.Teams.FirstOrDefault(t => t.ManagerId == state.SignedIn.User.Id);
             if (team == null)
             {
                 return Handlers.Error(CustomErrorCode.UserNotInTournament, "Not in tournament " + request.TournamentId);
@@ -175,7 +175,7 @@ namespace GameServerStandIn
             RunDueStages(state);
             var request = parameters.ToDTO<ClaimTournamentRewardsRequest>();
             TournamentState tournament = state.Tournaments.FirstOrDefault(t => t.Id == request.TournamentId);
-            TeamState team = tournament == null ? null : tournament.Teams.FirstOrDefault(t => t.ManagerId == state.User.Id);
+            TeamState team = tournament == null ? null : tournament.Teams.FirstOrDefault(t => t.ManagerId == state.SignedIn.User.Id);
             if (team == null)
             {
                 return Handlers.Error(CustomErrorCode.UserNotInTournament, "Not in tournament " + request.TournamentId);
@@ -185,7 +185,7 @@ namespace GameServerStandIn
                 return Handlers.Error(CustomErrorCode.ClaimTournamentRewardsFailed, team.HasClaimedRewards ? "Already claimed" : "Still competing");
             }
             List<CountableItemDTO> rewards = Rewards(state, tournament, team.Placement);
-            rewards.ForEach(reward => state.User.Add(reward.BaseItemId, reward.Count));
+            rewards.ForEach(reward => state.SignedIn.User.Add(reward.BaseItemId, reward.Count));
             team.HasClaimedRewards = true;
             return Handlers.Ok(new ClaimTournamentRewardsResponse(rewards));
         }
@@ -193,7 +193,7 @@ namespace GameServerStandIn
         private static OperationResponse AdminTournament(Dictionary<byte, object> parameters, ServerState state)
         {
             var request = parameters.ToDTO<AdminTournamentRequest>();
-            if (state.User.AuthorizationLevel != (byte)UserAuthorizationLevel.Developer)
+            if (state.SignedIn.User.AuthorizationLevel != (byte)UserAuthorizationLevel.Developer)
             {
                 return Handlers.Error(CustomErrorCode.AdminTournamentFailed, "Not authorized");
             }
@@ -415,7 +415,7 @@ namespace GameServerStandIn
 
         private static bool Pay(ServerState state, Dictionary<CurrencyType, int> price)
         {
-            return state.User.Pay(price.Select(item => new ItemIdCount(item.Key, item.Value)));
+            return state.SignedIn.User.Pay(price.Select(item => new ItemIdCount(item.Key, item.Value)));
         }
 
         private static List<CountableItemDTO> Rewards(ServerState state, TournamentState tournament, short placement)

@@ -120,6 +120,7 @@ namespace Game.Tests
         [Fact]
         public void NextOpponentCostsGoldAndIsRefusedWithoutIt()
         {
+            server.State.User.Items[UserInfo.GoldId] = 60;
             StartGame();
             FightOpponentFound found = FindOpponent(503, FightOpponentType.restrictedWeight);
             long first = Table(found).Fighter.ID;
@@ -130,7 +131,8 @@ namespace Game.Tests
             Assert.True(EngineHost.RunUntil(() => Table(found) != null && Table(found).Fighter.ID != first, 600));
             Assert.Equal(gold - 50, server.State.User.Items[UserInfo.GoldId]);
 
-            AccountState.User.GetItem(UserInfo.GoldId).Count = 10;
+            // The 10 gold left can't pay another.
+            Assert.Equal(10, AccountState.User.Gold.Count);
             found.NextOpponent();
             Assert.Equal(I2.Loc.ScriptLocalization.Screens_Popup.fight_changeOpponentNoCash, MessageShown());
             Assert.Equal(gold - 50, server.State.User.Items[UserInfo.GoldId]);

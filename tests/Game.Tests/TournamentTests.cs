@@ -215,6 +215,7 @@ namespace Game.Tests
 
             Assert.Null(MyTeam);
             Assert.Equal(gold - 5000, server.State.User.Items[UserInfo.GoldId]);
+            Assert.Equal(gold - 5000, AccountState.User.Gold.Count);
             Assert.True(EngineHost.RunUntil(() => Rows(overview).Count == 3 && !Row(overview, Eligible).IsEnlisted(), 300));
         }
 
@@ -298,15 +299,20 @@ namespace Game.Tests
         [Fact]
         public void JoinIsRefusedUnderLevelFiveOrWhenTheUserCannotPay()
         {
+            server.State.User.Items[UserInfo.GoldId] = 9999;
+            server.State.Fighters.Single(f => f.Id == 502).Skills = server.State.Fighters.Single(f => f.Id == Eligible).Skills;
             StartGame();
             OpenInformation(Novice).EnterPressed();
             WaitForPopup("Requirements not met").OkBtnClicked();
 
-            AccountState.User.Gold.Count = 4999;
+            // One entry paid, the 4999 gold left can't pay another.
             OpenInformation(Eligible).EnterPressed();
+            WaitForPopup(I2.Loc.ScriptLocalization.Screens_Tournament.Tournament_Joined).OkBtnClicked();
+            Assert.Equal(4999, AccountState.User.Gold.Count);
+            OpenInformation(502).EnterPressed();
             WaitForPopup("Requirements not met");
 
-            Assert.Empty(server.State.Tournaments);
+            Assert.Equal(new[] { Eligible }, Tournament.Teams.Single().FighterIds);
         }
 
         [Fact]
@@ -401,8 +407,9 @@ namespace Game.Tests
             Assert.True(EngineHost.RunUntil(() => UnityEngine.Object.FindObjectOfType<SuccessPopup_Reward>() != null, 300));
             UnityEngine.Object.FindObjectOfType<SuccessPopup_Reward>().CloseSuccess();
             Assert.True(EngineHost.RunUntil(() => MyTeam.HasClaimedRewards, 300));
-
             int gold = server.State.User.Items[UserInfo.GoldId];
+            Assert.True(EngineHost.RunUntil(() => AccountState.User.Gold.Count == gold, 300));
+
             OpenTree(MyTeamOnTheClient());
             EngineHost.RunFrames(30);
             Assert.Null(UnityEngine.Object.FindObjectOfType<SuccessPopup_Reward>());
