@@ -16,6 +16,8 @@ namespace Game.Tests
         {
             EngineHost.Reset();
             EngineSettings.PersistentDataPath = Path.Combine(Path.GetTempPath(), "mma-tests-" + Guid.NewGuid().ToString("N"));
+            // The one connection signs in as the new device's active sign-in, not as a test before left it.
+            Zadzen.Operations.CustomOperations.Connection.Instance.RefreshAuthParameters();
         }
 
         public virtual void Dispose()
