@@ -1,7 +1,6 @@
 // Stand-in for the game's server: which account a sign-in (Facebook, game service, device) belongs to, and
 // joining a sign-in to the account signed in.
 using System.Collections.Generic;
-using System.Linq;
 using Common.Operations;
 using Common.Operations.RequestAndResponse;
 using Photon;

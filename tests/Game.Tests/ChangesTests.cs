@@ -92,19 +92,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void SoldGymItemPaysTheClientAndLeavesItsGym()
-        {
-            StartGame();
-            bool sold = false;
-
-            GymManager.Instance.SellBoughtItem(7002, () => sold = true, null);
-
-            Assert.True(EngineHost.RunUntil(() => sold, 300));
-            Assert.Equal(20400, AccountState.User.Gold.Count);
-            Assert.False(Singleton<GymManager>.Instance.Gym.Items.ContainsKey(7002));
-        }
-
-        [Fact]
         public void OwnProfileShowsTheMostPointsTheUserHad()
         {
             StartGame();

@@ -118,6 +118,9 @@ namespace Game.Tests
             Assert.True(EngineHost.RunUntil(() => sold, 300));
             Assert.Equal(20400, server.State.User.Item(GymHandlers.GoldId));
             Assert.DoesNotContain(server.State.GymItems, i => i.Id == 7002);
+            // The client has the server's changes at once: the gold paid, the item gone from the gym.
+            Assert.Equal(20400, AccountState.User.Gold.Count);
+            Assert.False(GymManager.Instance.Gym.Items.ContainsKey(7002));
 
             // The item a fighter trains on can't be sold: the server refuses.
             GymManager.Instance.SellBoughtItem(7001, () => sold = false, null);
