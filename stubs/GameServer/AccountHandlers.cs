@@ -1,7 +1,6 @@
 // Stand-in for the game's server: which account a sign-in (Facebook, game service, device) belongs to, and
 // joining a sign-in to the account signed in.
 using System.Collections.Generic;
-using System.Linq;
 using Common.Operations;
 using Common.Operations.RequestAndResponse;
 using Photon;
@@ -31,10 +30,8 @@ namespace GameServerStandIn
                 accountId = state.SignedInId;
                 state.Link(request.LoginUserId, accountId);
             }
-            ManagerState manager = state.Managers.FirstOrDefault(m => m.Id == accountId);
-            return manager == null
-                ? Handlers.Ok(new GetAccountInfoResponse(state.User.Id, state.User.Name, state.Gym.Name))
-                : Handlers.Ok(new GetAccountInfoResponse(manager.Id, manager.Name, manager.GymName));
+            AccountData account = state.Account(accountId);
+            return Handlers.Ok(new GetAccountInfoResponse(account.User.Id, account.User.Name, account.Gym.Name));
         }
 
         private static OperationResponse SyncAccount(Dictionary<byte, object> parameters, ServerState state)

@@ -30,7 +30,8 @@ namespace Game.Tests
 
             Assert.True(EngineHost.RunUntil(() => collected || failed, 300));
             Assert.True(collected);
-            Assert.Equal(20300, server.State.User.Item(GymHandlers.GoldId));
+            // The 300 stored and 600 counted since (60 minutes, the cap, of round(20 x 0.5) gold).
+            Assert.Equal(20900, server.State.User.Item(GymHandlers.GoldId));
             Assert.Equal(0, server.State.User.Item(GymHandlers.GoldStashId));
             Assert.Equal(0, AccountState.User.FakeGoldStash);
             Assert.Equal(0, AccountState.User.FakePopularity);
@@ -86,6 +87,9 @@ namespace Game.Tests
             Assert.True(EngineHost.RunUntil(() => sold, 300));
             Assert.Equal(20400, server.State.User.Item(GymHandlers.GoldId));
             Assert.DoesNotContain(server.State.GymItems, i => i.Id == 7002);
+            // The client has the server's changes at once: the gold paid, the item gone from the gym.
+            Assert.Equal(20400, AccountState.User.Gold.Count);
+            Assert.False(GymManager.Instance.Gym.Items.ContainsKey(7002));
 
             // The item a fighter trains on can't be sold: the server refuses.
             GymManager.Instance.SellBoughtItem(7001, () => sold = false, null);
