@@ -54,16 +54,16 @@ public class InfiniteGridScreen : MMAScreen
             scrollViewManager.mScrollView.ResetPosition();
         }
         requestedCount = GetDataMaxIndex(getDataCount);
-        GetData(0, requestedCount, PageReceiver());
+        GetData(0, requestedCount, PageReceiver(0));
     }
 
     // A page asked for before the list was reset is dropped when it comes.
-    private Action<List<object>> PageReceiver()
+    private Action<List<object>> PageReceiver(int start)
     {
         int reset = resets;
         return data =>
         {
-            if (reset == resets) TableDataReceived(data);
+            if (reset == resets) PageReceived(start, data);
         };
     }
 
@@ -78,7 +78,7 @@ public class InfiniteGridScreen : MMAScreen
         if (!gotAllTheData && !waitingForData && count > 0)
         {
             requestedCount = count;
-            GetData(scrollViewManager.itemDatas.Count, count, PageReceiver());
+            GetData(scrollViewManager.itemDatas.Count, count, PageReceiver(scrollViewManager.itemDatas.Count));
         }
     }
 
@@ -88,16 +88,38 @@ public class InfiniteGridScreen : MMAScreen
         requestedCount = count;
     }
 
-    // A page shorter than asked for is the last one.
+    // ShopTrainers reloads its list with GetData(0, ..., TableDataReceived): a page from the start.
     protected void TableDataReceived(List<object> data)
     {
+        PageReceived(0, data);
+    }
+
+    // A page asked from 0 starts the list afresh; a page shorter than asked for is the last one. The list is
+    // there: the loading animation goes.
+    private void PageReceived(int start, List<object> data)
+    {
         waitingForData = false;
+        if (start == 0) scrollViewManager.Clear();
         scrollViewManager.AddData(data);
         gotAllTheData = data.Count == 0 || data.Count < requestedCount || scrollViewManager.itemDatas.Count >= ScrollDataCount;
+        Singleton<PopupSystem>.Instance.HideLoadingAnimation();
     }
+
+    // The row class a list's item prefab holds, joined to each cell as ShopTrainers joins its TrainerElements.
+    private static readonly Dictionary<Type, Type> RowClasses = new Dictionary<Type, Type>
+    {
+        { typeof(HighScoreFighter), typeof(HighscoreFighterFiller) },
+        { typeof(HighScoreManager), typeof(HighscoreFiller) },
+        { typeof(HighScoreGym), typeof(HighscoreFiller) },
+        { typeof(FightFriendsSelect), typeof(FriendFightSelectElement) },
+        { typeof(FighterHistory), typeof(FightHistoryElement) },
+        { typeof(Zadzen.Analytics.AllFightersHistory), typeof(FightHistoryElement) }
+    };
 
     protected virtual void TableCellCreated(GameObject theObject)
     {
+        Type row;
+        if (RowClasses.TryGetValue(GetType(), out row)) theObject.GetComponent(row);
     }
 
     // Quest navigation: the rows with these ids are the ones to tap for the quest's action.

@@ -23,8 +23,10 @@ public static class OperationErrorHandler
         Singleton<PopupSystem>.Instance.ShowMessagePopup(GetErrorMessage(errorCode), onClose);
     }
 
+    // The screen goes back: what it was loading is given up.
     public static void MessagePopupWithScreenBack(short errorCode)
     {
+        Singleton<PopupSystem>.Instance.HideLoadingAnimation();
         SimpleMessageShowPopup(errorCode, () => Singleton<ScreensManager>.Instance.CurrentScreen.OnBack());
     }
 }

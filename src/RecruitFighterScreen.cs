@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Common.API.Responses;
 using Common.Error_Handling;
@@ -31,13 +32,13 @@ public class RecruitFighterScreen : MMAScreen
             {
                 Log.i("[RecruitFighterScreen] UpdateView succeded");
                 Singleton<GymManager>.Instance.Gym.RefreshFighters(response);
-                StartCoroutine(ScreenElementsManager.PopulateFighters(fightersGrid, fighterItem, Singleton<GymManager>.Instance.Gym.AllFighters, RecruitFighter, null, null));
+                StartCoroutine(ScreenElementsManager.PopulateFighters(fightersGrid, fighterItem, Singleton<GymManager>.Instance.Gym.AllFighters.Where(f => !f.Value.IsRecruited).ToDictionary(f => f.Key, f => f.Value), RecruitFighter, null, null));
 
             }, new Common.Operations.RequestAndResponse.UserFightersRequest(), (errorCode)=> { OperationErrorHandler.SimpleMessageShowPopup(errorCode); }, null);
         }
         else
         {
-            StartCoroutine(ScreenElementsManager.PopulateFighters(fightersGrid, fighterItem, Singleton<GymManager>.Instance.Gym.AllFighters, RecruitFighter, null, null));
+            StartCoroutine(ScreenElementsManager.PopulateFighters(fightersGrid, fighterItem, Singleton<GymManager>.Instance.Gym.AllFighters.Where(f => !f.Value.IsRecruited).ToDictionary(f => f.Key, f => f.Value), RecruitFighter, null, null));
         }
     }
 

@@ -21,9 +21,11 @@ namespace GameServerStandIn
             table[CustomOperationCode.GetHighscoreRanks] = GetHighscoreRanks;
         }
 
-        // A manager of the highscores: its country, points, gym prestige, fighters and whether it is the user's friend.
+        // A manager of the highscores: its name, gym, country, points, gym prestige, fighters and whether it is the user's friend.
         private class Entry
         {
+            public string Name;
+            public string GymName;
             public byte Nationality;
             public int Points;
             public int Prestige;
@@ -35,12 +37,12 @@ namespace GameServerStandIn
         {
             var entries = state.Managers.Select(m => new Entry
             {
-                Nationality = m.Nationality, Points = m.Trophies, Prestige = m.Prestige, Fighters = m.Fighters,
+                Name = m.Name, GymName = m.GymName, Nationality = m.Nationality, Points = m.Trophies, Prestige = m.Prestige, Fighters = m.Fighters,
                 Friend = state.Friends.Any(f => f.UserId == m.Id && f.Status == (int)FriendStatusType.Accepted)
             }).ToList();
             entries.Add(new Entry
             {
-                Nationality = state.User.Nationality, Points = state.User.Item(UserInfo.PointsId), Prestige = state.Gym.Prestige,
+                Name = state.User.Name, GymName = state.Gym.Name, Nationality = state.User.Nationality, Points = state.User.Item(UserInfo.PointsId), Prestige = state.Gym.Prestige,
                 Friend = true, Fighters = state.Fighters.Where(f => f.IsRecruited)
             });
             return entries;
@@ -69,24 +71,28 @@ namespace GameServerStandIn
                 (request.NationalityId == null || m.Nationality == request.NationalityId) &&
                 (!request.Local || m.Nationality == state.User.Nationality) &&
                 (!request.Friends || m.Friend)).ToList();
-            int count;
+            // Each row: a name and the score it is ranked by, the highest first.
+            List<KeyValuePair<string, int>> ranked;
             switch ((HighscoreType)request.Type)
             {
                 case HighscoreType.TopFighters:
-                    count = managers.SelectMany(m => m.Fighters)
-                        .Count(f => (request.Gender == null || f.Gender == request.Gender) && (request.Weight == null || WeightClass(f, state) == request.Weight));
+                    ranked = managers.SelectMany(m => m.Fighters)
+                        .Where(f => (request.Gender == null || f.Gender == request.Gender) && (request.Weight == null || WeightClass(f, state) == request.Weight))
+                        .Select(f => new KeyValuePair<string, int>(f.Name, f.Rank)).ToList();
                     break;
                 case HighscoreType.TopManagers:
+                    ranked = managers.Select(m => new KeyValuePair<string, int>(m.Name, m.Points)).ToList();
+                    break;
                 case HighscoreType.TopGyms:
-                    count = managers.Count;
+                    ranked = managers.Select(m => new KeyValuePair<string, int>(m.GymName, m.Prestige)).ToList();
                     break;
                 default:
                     return Handlers.Error(CustomErrorCode.InvalidOperation, "No highscore type " + request.Type);
             }
             // The rows are ranked places; a page past the end of the list is its last page.
-            int skip = request.Skip >= count ? Math.Max(0, count - request.Take) : request.Skip;
-            int take = Math.Max(0, Math.Min(request.Take, count - skip));
-            var rows = Enumerable.Range(skip + 1, take).Select(rank => new HighscoreDTO(rank).ToDictionary()).ToList();
+            int skip = request.Skip >= ranked.Count ? Math.Max(0, ranked.Count - request.Take) : request.Skip;
+            var rows = ranked.OrderByDescending(r => r.Value).Skip(skip).Take(request.Take)
+                .Select((r, i) => new HighscoreDTO(skip + 1 + i, r.Key, r.Value).ToDictionary()).ToList();
             return Handlers.Ok(new GetHighscoresResponse(rows));
         }
 

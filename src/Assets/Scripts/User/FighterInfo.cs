@@ -48,6 +48,7 @@ namespace Assets.Scripts.User
             }
             else
             {
+                fighterSimpleDTO.Skills += skillPoints - skill.SkillPoints;
                 skill.SkillPoints = skillPoints;
             }
         }

@@ -1,4 +1,3 @@
-using System.Linq;
 using Assets.Scripts.User;
 using Common.Helpers;
 using UnityEngine;
@@ -17,7 +16,7 @@ namespace Assets.Scripts.Graphics.Other
 
         public void Init(FighterInfo fighter)
         {
-            int skillpoints = fighter.Skills.Sum(s => s.SkillPoints);
+            int skillpoints = fighter.fighterSimpleDTO.Skills;
             levelLabel.text = FighterSkillHelper.GetFighterLevel(skillpoints).ToString();
             pointsLabel.text = Singleton<GymManager>.Instance.SkillpointsLabel(skillpoints);
         }
