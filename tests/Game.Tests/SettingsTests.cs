@@ -365,8 +365,8 @@ namespace Game.Tests
             EngineHost.RunFrames(10);
 
             FighterInformationElements[] rows = grid.GetComponentsInChildren<FighterInformationElements>();
-            Assert.Equal(server.State.Fighters.Select(f => f.Id), rows.Select(r => r.FighterBase.ID));
-            rows.Single(r => !r.FighterBase.IsRecruited).OnClick();
+            Assert.Equal(server.State.Fighters.Where(f => !f.IsRecruited).Select(f => f.Id), rows.Select(r => r.FighterBase.ID));
+            rows.Single().OnClick();
             Assert.Equal("Recruit Kenji?", PopupText());
             Popup.YesBtnClicked();
             Assert.True(EngineHost.RunUntil(() => PopupText() != null, 300));

@@ -77,7 +77,7 @@ namespace Game.Tests
             // Compared with Rafael Costa (skill 1: 10 of 100 against the trainer's 35).
             shop.transform.Find("dropDown").GetComponent<UIPopupList>().value = "Rafael Costa";
             shop.CompareFighterChosen();
-            Assert.True(EngineHost.RunUntil(() => rows[1].compareFighter != null, 600));
+            Assert.True(EngineHost.RunUntil(() => (rows = Rows(shop)).Count == 2 && rows[1].compareFighter != null, 600));
             DualProgressBar bar = rows[1].skillStats[0].transform.Find("barAnchor").GetChild(0).GetComponent<DualProgressBar>();
             Assert.Equal(0.35f, bar.value, 3);
             Assert.Equal(0.10f, bar.extraValue, 3);
