@@ -233,7 +233,7 @@ namespace UnityEngine
             if (type.IsAbstract || !typeof(Object).IsAssignableFrom(type)) return null;
             if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
             {
-                var go = new GameObject(name);
+                var go = new GameObject(name) { isBlank = true };
                 go.transform.SetParent(parent, false);
                 return type == typeof(GameObject) ? go : (object)go.GetComponent(type);
             }

@@ -44,10 +44,11 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)EngineHost.Copy(original, parent); }
 
         public static T FindObjectOfType<T>() where T : Object { return FindObjectsOfType<T>().FirstOrDefault(); }
+        // A blank made for a serialized field may stand for a prefab (an asset): the scene's own objects come first.
         public static T[] FindObjectsOfType<T>() where T : Object
         {
             return EngineHost.Roots().SelectMany(g => g.GetComponentsInChildren<Component>()).OfType<T>()
-                .Where(c => !(c is Component k) || k.gameObject.activeInHierarchy).ToArray();
+                .Where(c => !(c is Component k) || k.gameObject.activeInHierarchy).OrderBy(c => c is Component k && k.gameObject.isBlank).ToArray();
         }
     }
 
@@ -56,6 +57,8 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         bool active = true;
         internal bool isAsset;
+        // A blank placeholder (EngineHost.Blank), made for a serialized field or a missing asset.
+        internal bool isBlank;
         internal List<Action> onDestroy = new List<Action>();
 
         public GameObject() : this("New Game Object") { }
