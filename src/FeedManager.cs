@@ -141,7 +141,7 @@ public class FeedManager : Singleton<FeedManager>
 	{
 		for (int i = 0; i < maxFeedEntries; i++) {
 			if(newList.Count > i) {
-				FeedDataToString(i, newList[i]);
+				FeedDataToString(i, newList[Math.Max(0, newList.Count - maxFeedEntries) + i]);
 			}
 			else {
 				PlayerPrefs.SetString(feedPrefix + i, string.Empty);

@@ -59,8 +59,8 @@ public class StartFightFeedEvent : FeedEntryData {
     }
 
     public override void ClickCallback() {
+        Singleton<ScreensManager>.Instance.OpenNewNavigationPanel(MMANavigationPanel_Type.TitleWithCross);
         var screen = (TournamentOverview)Singleton<ScreensManager>.Instance.OpenNewBundleScreen(MMAScreen_Type.Fight_Tournament_Overview);
-        screen.Init();
-        screen.RefreshPairs();
+        Util.GetTournamentTeams(Singleton<GymManager>.Instance.Gym.OwnedFighters, screen.Init);
     }
 }

@@ -409,7 +409,7 @@ namespace GameServerStandIn
             }
             feedEvent[35] = Handlers.Now();
             feedEvent[2] = tournament.Id;
-            feedEvent[4] = tournament.Type;
+            feedEvent[4] = tournament.Tier;
             state.PushEvent((byte)CustomEventCode.FeedEvent, feedEvent);
         }
 

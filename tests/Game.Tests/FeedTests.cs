@@ -32,7 +32,7 @@ namespace Game.Tests
 
             Assert.True(EngineHost.RunUntil(() => LiveEventNotifier.Instance.Shown != null, 300));
             Assert.IsType<TournamentResultFeedEvent>(LiveEventNotifier.Instance.Shown);
-            Assert.Equal(server.State.Fighters.Find(f => f.Id == 501).Name + " won the tournament!", LiveEventNotifier.Instance.MessageLabel.text);
+            Assert.Equal(server.State.Fighters.Find(f => f.Id == 501).Name + " won the Large tournament!", LiveEventNotifier.Instance.MessageLabel.text);
             Assert.Contains("\"subClass\":3", Backlog(0));
 
             LiveEventNotifier.Instance.OnClick();
@@ -59,7 +59,7 @@ namespace Game.Tests
             Assert.Equal(EFeedEventType.StartFight, first.subClass);
             Assert.Equal(EFeedEventType.TournamentNextMatchup, FeedManager.Instance.StringToFeedData(Backlog(1)).subClass);
             Assert.Equal("", Backlog(2));
-            Assert.Equal(server.State.Fighters.Find(f => f.Id == 501).Name + "'s fight starts now!", new StartFightFeedEvent(first).GetMessage());
+            Assert.Equal(server.State.Fighters.Find(f => f.Id == 501).Name + "'s fight against Rico Vega starts now!", new StartFightFeedEvent(first).GetMessage());
         }
 
         [Fact]

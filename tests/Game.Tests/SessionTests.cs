@@ -1,12 +1,18 @@
 using System.Collections.Generic;
 using System.Linq;
 using Assets.Scripts.User;
+using Common.Enums;
 using Common.Operations;
 using Common.Operations.DataTransferObjects;
+using Common.Operations.DataTransferObjects.Feed;
+using Common.Operations.DataTransferObjects.Tournament;
 using Common.Operations.RequestAndResponse;
+using Common.Operations.RequestAndResponse.Tournaments;
+using CustomNetwork;
 using GameServerStandIn;
 using UnityEngine;
 using Xunit;
+using Zadzen.Common;
 using Zadzen.Operations.Types;
 
 namespace Game.Tests
@@ -64,19 +70,137 @@ namespace Game.Tests
             fragile.MaxHealth = 1;
             StartGame();
 
-            Singleton<FightManager>.Instance.FetchReplay(503, 605, full.Id, Common.Enums.FightType.QuickFight);
+            Singleton<FightManager>.Instance.FetchReplay(503, 605, full.Id, FightType.QuickFight);
             PlaysAllItsRounds(full);
 
             NavigationBundlesHelper.OpenPreFightInfoBundleScreens(Singleton<GymManager>.Instance.Gym.GetOwnedFighter(503),
-                new FighterInfo(FightHandlers.ToDTO(fragile)), Common.Enums.FightType.QuickFight, FightOpponentType.openWeight);
+                new FighterInfo(FightHandlers.ToDTO(fragile)), FightType.QuickFight, FightOpponentType.openWeight);
             Assert.True(EngineHost.RunUntil(() => Screens.CurrentScreen is FighterInformation && Screens.CurrentTitleWithCross != null, 600));
             Screens.CurrentTitleWithCross.InterruptTimer();
             Assert.True(EngineHost.RunUntil(() => server.State.Fights.Last().BlueId == 606, 600));
             Assert.InRange(Rounds(server.State.Fights.Last()), 1, 2);
             PlaysAllItsRounds(server.State.Fights.Last());
 
-            Singleton<FightManager>.Instance.FetchReplay(503, 605, full.Id, Common.Enums.FightType.QuickFight);
+            Singleton<FightManager>.Instance.FetchReplay(503, 605, full.Id, FightType.QuickFight);
             PlaysAllItsRounds(full);
+        }
+
+        public override void Dispose()
+        {
+            I2.Loc.LocalizationManager.CurrentLanguage = "English";
+            base.Dispose();
+        }
+
+        private void Push(FeedEventDTO feedEvent)
+        {
+            server.PushEvent((byte)CustomEventCode.FeedEvent, feedEvent.ToDictionary());
+        }
+
+        // The sentence the live event notifier shows once the entry made at that time has come.
+        private static string Shown(int created)
+        {
+            Assert.True(EngineHost.RunUntil(() => LiveEventNotifier.Instance.Shown is FeedEntryData && ((FeedEntryData)LiveEventNotifier.Instance.Shown).created == created, 300));
+            return LiveEventNotifier.Instance.MessageLabel.text;
+        }
+
+        private void ServerOp(CustomOperationCode code, Zadzen.Operations.DataTransferObjects.BaseDTO request)
+        {
+            Assert.Equal(0, server.Handle((byte)code, request.ToDictionary()).ReturnCode);
+        }
+
+        private void Join(TournamentTierType tier)
+        {
+            ServerOp(CustomOperationCode.JoinTournament, new JoinTournamentRequest(new[] { 503L }, FightType.CompetitiveFighterVsFighter, tier));
+        }
+
+        [Fact]
+        public void EachFeedKindShowsItsSentenceWithTheNamesTierAndTimeItCarries()
+        {
+            StartGame();
+            string tom = server.State.Fighters.Single(f => f.Id == 503).Name;
+            int now = CustomDate.Now;
+            Push(new StartFightFeedEventDTO { Created = now - 3, FighterId = 503, OpponentId = 601, OpponentName = "Bruno Novak" });
+            Assert.Equal(tom + "'s fight against Bruno Novak starts now!", Shown(now - 3));
+            Push(new TournamentNextMatchupFeedEventDTO { Created = now - 2, FighterId = 503, TournamentType = (byte)TournamentTierType.Grand, TournamentId = 1, MatchupStart = now + 3630 });
+            Assert.Equal(tom + "'s Grand tournament fight starts in 1h!", Shown(now - 2));
+            Push(new TournamentAdvancingBracketFeedEventDTO { Created = now - 1, FighterId = 503, TournamentId = 1, MatchupStart = now + 630, Round = 2 });
+            Assert.Equal(tom + " advanced to the Semifinal! Next fight in 10m.", Shown(now - 1));
+
+            // A Large tournament that the server runs to its end: its last word to the user is the fighter's result in that tier.
+            server.State.User.AuthorizationLevel = (byte)UserAuthorizationLevel.Developer;
+            Join(TournamentTierType.Large);
+            GameServerStandIn.TournamentState tournament = server.State.Tournaments.Single();
+            ServerOp(CustomOperationCode.AdminTournament, new AdminTournamentRequest(tournament.Id, AdminTournamentOperation.AutoFill));
+            ServerOp(CustomOperationCode.AdminTournament, new AdminTournamentRequest(tournament.Id, AdminTournamentOperation.StartNow));
+            while (tournament.State != (byte)Common.Enums.TournamentState.Finished)
+            {
+                ServerOp(CustomOperationCode.AdminTournament, new AdminTournamentRequest(tournament.Id, AdminTournamentOperation.Proceed));
+            }
+            Assert.True(EngineHost.RunUntil(() => LiveEventNotifier.Instance.Shown is TournamentResultFeedEvent, 300));
+            Assert.Matches("^" + tom + " (won|took second place in|finished) the Large tournament", LiveEventNotifier.Instance.MessageLabel.text);
+        }
+
+        [Fact]
+        public void FeedEntryOfAFightStartOrAnAdvancedBracketOpensTheOverviewWithMyFightersTournamentRows()
+        {
+            StartGame();
+            Join(TournamentTierType.Small);
+            int now = CustomDate.Now;
+            foreach (FeedEventDTO entry in new FeedEventDTO[] { new StartFightFeedEventDTO { Created = now - 1, FighterId = 503, OpponentName = "Bruno Novak" },
+                new TournamentAdvancingBracketFeedEventDTO { Created = now, FighterId = 503, TournamentId = 1, MatchupStart = now + 600, Round = 2 } })
+            {
+                Push(entry);
+                Shown(entry.Created);
+                LiveEventNotifier.Instance.OnClick();
+                var overview = Assert.IsType<TournamentOverview>(Screens.CurrentScreen);
+                var rows = new TournamentFighterInformation[0];
+                Assert.True(EngineHost.RunUntil(() => (rows = overview.GetComponentsInChildren<TournamentFighterInformation>()).Length == 3, 300));
+                Assert.Equal(server.State.Tournaments.Single().Id, rows.Single(r => r.FighterBase.ID == 503).tournamentTeamDTO.GetTournament().TournamentId);
+                Assert.Null(rows.Single(r => r.FighterBase.ID == 501).tournamentTeamDTO);
+            }
+        }
+
+        [Fact]
+        public void BacklogKeepsTheNewest30EntriesAcrossARestart()
+        {
+            StartGame();
+            int first = CustomDate.Now - 1000;
+            for (int i = 0; i < 30; i++) Push(new StartFightFeedEventDTO { Created = first + i, FighterId = 501, OpponentName = "Opponent " + i });
+            Shown(first + 29);
+
+            PhotonNetwork.Disconnect();
+            server.Stop();
+            EngineHost.Reset();
+            server = new GameServer();
+            StartGame();
+            for (int i = 30; i < 45; i++) Push(new StartFightFeedEventDTO { Created = first + i, FighterId = 501, OpponentName = "Opponent " + i });
+            Shown(first + 44);
+
+            Assert.Equal(Enumerable.Range(first + 15, 30), Enumerable.Range(0, 30).Select(i => FeedManager.Instance.StringToFeedData(PlayerPrefs.GetString("feedItem_" + i)).created));
+        }
+
+        [Fact]
+        public void SecureDeletePromptNamesItsWordAndConfirmsOnThatWordOnly()
+        {
+            StartGame();
+            var secure = Field<SecureDeletePopup>(Singleton<PopupSystem>.Instance, "secureDeletePopup");
+            int confirmed = 0;
+            foreach (var prompt in new[] { new[] { "English", "Type Delete to confirm", "DELETED" }, new[] { "Spanish", "Escribe Delete para confirmar", "BORRAR" } })
+            {
+                I2.Loc.LocalizationManager.CurrentLanguage = prompt[0];
+                Singleton<PopupSystem>.Instance.ShowSecureDeletePopup("Delete the gym?", () => confirmed++, null, "Delete");
+                Assert.Equal(prompt[1], Field<UILabel>(secure, "secureLabel").text);
+                Field<UIInput>(secure, "input").value = prompt[2];
+                secure.YesBtnClicked();
+                Assert.Equal(I2.Loc.ScriptLocalization.Screens_Popup.game_noMatchKeyphrase, MessageShown());
+                Assert.Equal(0, confirmed);
+
+                Singleton<PopupSystem>.Instance.ShowSecureDeletePopup("Delete the gym?", () => confirmed++, null, "Delete");
+                Field<UIInput>(secure, "input").value = "delete";
+                secure.YesBtnClicked();
+                Assert.Equal(1, confirmed);
+                confirmed = 0;
+            }
         }
     }
 }
