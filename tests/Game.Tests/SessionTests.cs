@@ -21,6 +21,12 @@ namespace Game.Tests
     [Collection("Engine")]
     public class SessionTests : GameTest
     {
+        public override void Dispose()
+        {
+            I2.Loc.LocalizationManager.CurrentLanguage = "English";
+            base.Dispose();
+        }
+
         private static T Field<T>(object owner, string name)
         {
             return (T)owner.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(owner);
@@ -31,33 +37,28 @@ namespace Game.Tests
             return fight.Fight.ToDTO<FightDTO>().Rounds.Count;
         }
 
-        // Watches the fight to its result (each round's label as its clock runs, the breakdowns between rounds), then back to the gym.
-        private static List<string> PlayRounds(out string resultCondition)
+        // Watches the fight as the game plays it (each round's label as its clock runs, the breakdowns between rounds) to
+        // its own result, then back to the gym.
+        private static void PlaysAllItsRounds(FightState fight)
         {
+            int rounds = Rounds(fight);
             var labels = new List<string>();
             FightArenaResult result = null;
             Assert.True(EngineHost.RunUntil(() =>
             {
-                var fight = Screens.CurrentScreen as FightArenaFight;
-                if (fight != null && !fight.isClockStoped && labels.LastOrDefault() != Field<UILabel>(fight, "roundLabel").text) labels.Add(Field<UILabel>(fight, "roundLabel").text);
+                var screen = Screens.CurrentScreen as FightArenaFight;
+                if (screen != null && !screen.isClockStoped && labels.LastOrDefault() != Field<UILabel>(screen, "roundLabel").text) labels.Add(Field<UILabel>(screen, "roundLabel").text);
                 var breakdown = Screens.CurrentScreen as FightArenaBreakdown;
                 if (breakdown != null && breakdown.Rows != null) breakdown.OnButton();
                 return (result = Screens.CurrentScreen as FightArenaResult) != null;
             }, 8000), "no result at " + Screens.CurrentScreen);
-            resultCondition = result.ResultCondition.text;
+            Assert.Equal(Enumerable.Range(1, rounds).Select(r => "Round " + r + "/3"), labels);
+            Assert.EndsWith("Round " + rounds + "/3", result.ResultCondition.text);
+            Assert.Equal(fight.Result == (byte)Common.Types.FightResult.RedWinner ? "WIN" : "LOSS", Field<UILabel>(result, "resultLabel").text);
             result.OnButton();
             Assert.True(EngineHost.RunUntil(() => Screens.CurrentScreen is FightArenaBreakdown, 300));
             ((FightArenaBreakdown)Screens.CurrentScreen).OnButton();
             Assert.True(EngineHost.RunUntil(MainScreenOpen, 600));
-            return labels;
-        }
-
-        // A fight's rounds as the game plays them, each with its own round label, and its result's last round.
-        private void PlaysAllItsRounds(FightState fight)
-        {
-            string condition;
-            Assert.Equal(Enumerable.Range(1, Rounds(fight)).Select(r => "Round " + r + "/3"), PlayRounds(out condition));
-            Assert.EndsWith("Round " + Rounds(fight) + "/3", condition);
         }
 
         [Fact]
@@ -83,12 +84,6 @@ namespace Game.Tests
 
             Singleton<FightManager>.Instance.FetchReplay(503, 605, full.Id, FightType.QuickFight);
             PlaysAllItsRounds(full);
-        }
-
-        public override void Dispose()
-        {
-            I2.Loc.LocalizationManager.CurrentLanguage = "English";
-            base.Dispose();
         }
 
         private void Push(FeedEventDTO feedEvent)
