@@ -28,6 +28,13 @@ public class FighterInfoTable : MonoBehaviour
         associationLabel.text = fighter.fighterSimpleDTO.Association;
     }
 
+    // The tutorial's fighter: its portrait and name, all its data holds.
+    public void FillData(FighterSimpleDataJson fighter)
+    {
+        SetPortrait(Singleton<IconManager>.Instance.GetIcon(IconType.FighterFace, fighter.FighterInfo.ID));
+        nameLabel.text = fighter.FighterInfo.FullName;
+    }
+
     public void SetPortrait(Texture texture)
     {
         portrait.mainTexture = texture;

@@ -25,6 +25,12 @@ public class IconManager : Singleton<IconManager>
         requests.Enqueue(requester);
     }
 
+    /// <summary>Whether the requester still waits for its portraits.</summary>
+    public bool Holds(ICanLoadResources requester)
+    {
+        return loading == requester || requests.Contains(requester);
+    }
+
     public void PreloadFightersFromAppearanceDTOs(Dictionary<long, FighterAppearanceDTO> appearances)
     {
         Preloaded();

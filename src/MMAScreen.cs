@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -40,6 +41,15 @@ public class MMAScreen : MonoBehaviour, ICanLoadResources
         gameObject.SetActive(true);
         if (bundleOpened != null) bundleOpened(this);
         if (OnScreenOpened != null) OnScreenOpened(this);
+        StartCoroutine(RefreshOnceOpened());
+    }
+
+    // Once open (its opener's Init run, the portraits it asked for loaded), the screen refreshes as on a return (its title).
+    private IEnumerator RefreshOnceOpened()
+    {
+        yield return null;
+        yield return new WaitUntil(() => !Singleton<IconManager>.Instance.Holds(this));
+        RefreshScreen();
     }
 
     public virtual void Close()

@@ -55,6 +55,7 @@ public class ScreensManager : Singleton<ScreensManager>
         { MMAScreen_Type.Shop_Item_StaffInfo, "ShopStaffItemInfo" },
         { MMAScreen_Type.Shop_Trainers, "ShopTrainers" },
         { MMAScreen_Type.Social_Index, "SocialIndex" },
+        { MMAScreen_Type.Social_CommunityNews, "CommunityNewsScreen" },
         { MMAScreen_Type.Social_GymVisit, "GymVisitScreen" },
         { MMAScreen_Type.Social_Maintenance, "MaintenanceScreen" }
     };
@@ -136,7 +137,8 @@ public class ScreensManager : Singleton<ScreensManager>
         }
     }
 
-    // Opens the screens on the graph's path from the main screen to the screen type, each kept to come back to.
+    // Opens the screens on the graph's path from the main screen to the screen type, each kept to come back to,
+    // under the title bar as the taps open them.
     public MMAScreen OpenByPath(MMAScreen_Type screenType)
     {
         List<ScreenGraphNode> path = ScreenGraph.GetPathFromRootNode(screenType).ToList();
@@ -147,6 +149,7 @@ public class ScreensManager : Singleton<ScreensManager>
         OpenMainScreen();
         foreach (ScreenGraphNode node in path.Skip(1))
         {
+            OpenNewNavigationPanel(MMANavigationPanel_Type.TitleWithCross);
             OpenNewBundleScreen(node.screenType, true, false, true);
         }
         return CurrentScreen;

@@ -233,6 +233,8 @@ namespace UnityEngine
             if (type.IsAbstract || !typeof(Object).IsAssignableFrom(type)) return null;
             if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
             {
+                // As in a prefab, a widget sits in a group of its own: hiding the widget's parent hides that group only.
+                if (parent != null && typeof(global::UIWidget).IsAssignableFrom(type)) parent = ((GameObject)Blank(typeof(GameObject), name + "Group", parent)).transform;
                 var go = new GameObject(name);
                 go.transform.SetParent(parent, false);
                 return type == typeof(GameObject) ? go : (object)go.GetComponent(type);
