@@ -43,7 +43,7 @@ namespace Game.Tests
 
         private static string Label(Component owner, string field)
         {
-            return owner.transform.Find(field).GetComponent<UILabel>().text;
+            return owner.GetComponentsInChildren<UILabel>(true).First(l => l.name == field).text;
         }
 
         private static MessagePopup Popup
@@ -71,7 +71,7 @@ namespace Game.Tests
             Assert.Equal("Boxing", Label(rows[1], "discipline"));
             Assert.Equal("3000", Label(rows[1], "trainingCost"));
             Assert.Equal("10", Label(rows[1], "tokenCost"));
-            Assert.Equal("35", rows[1].transform.Find("TotalSkillPointsLabel").GetComponent<UILabel>().text);
+            Assert.Equal("35", Label(rows[1], "TotalSkillPointsLabel"));
             Assert.Equal(new[] { "STR:" }, rows[1].skillStats.Select(stat => Label(stat, "trainerName")));
 
             // Compared with Rafael Costa (skill 1: 10 of 100 against the trainer's 35).
