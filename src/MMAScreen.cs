@@ -49,7 +49,8 @@ public class MMAScreen : MonoBehaviour, ICanLoadResources
     {
         yield return null;
         yield return new WaitUntil(() => !Singleton<IconManager>.Instance.Holds(this));
-        RefreshScreen();
+        // Opened with no title bar (the tournament menu from the live feed), it has no title to refresh.
+        if (Singleton<ScreensManager>.Instance.CurrentNavigationPanel != null) RefreshScreen();
     }
 
     public virtual void Close()
