@@ -17,11 +17,6 @@ namespace Game.Tests
             base.Dispose();
         }
 
-        private static T Field<T>(object owner, string name)
-        {
-            return (T)owner.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(owner);
-        }
-
         private static T Until<T>(Func<T> find, int frames = 600) where T : class
         {
             T found = null;

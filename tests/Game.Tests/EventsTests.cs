@@ -122,9 +122,9 @@ namespace Game.Tests
 
             var rows = shop.GetComponentsInChildren<TrainerElements>(true).ToDictionary(r => r.TrainerId);
             Assert.True(rows[4].highlighting.gameObject.activeSelf);
-            Assert.Equal("Free", rows[4].transform.Find("trainingCost").GetComponent<UILabel>().text);
+            Assert.Equal("Free", Text(rows[4], "trainingCost"));
             Assert.False(rows[5].highlighting.gameObject.activeSelf);
-            Assert.Equal("3000", rows[5].transform.Find("trainingCost").GetComponent<UILabel>().text);
+            Assert.Equal("3000", Text(rows[5], "trainingCost"));
         }
 
         [Fact]
@@ -143,7 +143,7 @@ namespace Game.Tests
             StartGame();
             Screens.OpenNewBundleScreen(MMAScreen_Type.Manager_Index);
             GIBigSelect[] tiles = Screens.CurrentScreen.GetComponentsInChildren<GIBigSelect>();
-            UILabel[] badges = tiles.Select(t => t.transform.Find("notificationLabel").GetComponent<UILabel>()).ToArray();
+            UILabel[] badges = tiles.Select(t => Field<UILabel>(t, "notificationLabel")).ToArray();
             Assert.Equal(new[] { false, false, false, true }, badges.Select(b => b.gameObject.activeSelf));
             Assert.Equal("2", badges[3].text);
 
@@ -151,7 +151,7 @@ namespace Game.Tests
             Singleton<AchievementManager>.Instance.GetShowableQuests();
             Screens.OpenMainScreen();
             Screens.OpenNewBundleScreen(MMAScreen_Type.Manager_Index);
-            Assert.False(Screens.CurrentScreen.GetComponentsInChildren<GIBigSelect>()[3].transform.Find("notificationLabel").gameObject.activeSelf);
+            Assert.False(Field<UILabel>(Screens.CurrentScreen.GetComponentsInChildren<GIBigSelect>()[3], "notificationLabel").gameObject.activeSelf);
         }
     }
 }

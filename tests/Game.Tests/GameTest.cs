@@ -12,6 +12,22 @@ namespace Game.Tests
     {
         protected GameServer server = new GameServer();
 
+        /// <summary>The widget a screen filled, read back from its (private) serialized field.</summary>
+        protected static T Field<T>(object owner, string name)
+        {
+            for (Type type = owner.GetType(); type != null; type = type.BaseType)
+            {
+                var field = type.GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+                if (field != null) return (T)field.GetValue(owner);
+            }
+            throw new ArgumentException(name);
+        }
+
+        protected static string Text(object owner, string label)
+        {
+            return Field<UILabel>(owner, label).text;
+        }
+
         protected GameTest()
         {
             EngineHost.Reset();

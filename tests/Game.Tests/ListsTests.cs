@@ -21,16 +21,6 @@ namespace Game.Tests
             return found;
         }
 
-        private static T Field<T>(object owner, string name)
-        {
-            return (T)owner.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(owner);
-        }
-
-        private static string Text(Component owner, string label)
-        {
-            return owner.transform.Find(label).GetComponent<UILabel>().text;
-        }
-
         // Each row of type T under the screen, its labels joined by spaces, once the list has settled.
         private static string[] Rows<T>(Component screen, params string[] labels) where T : Component
         {

@@ -27,11 +27,6 @@ namespace Game.Tests
             base.Dispose();
         }
 
-        private static T Field<T>(object owner, string name)
-        {
-            return (T)owner.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(owner);
-        }
-
         private static int Rounds(FightState fight)
         {
             return fight.Fight.ToDTO<FightDTO>().Rounds.Count;

@@ -55,22 +55,6 @@ namespace Game.Tests
             return Popup.gameObject.activeSelf ? Text(Popup, "textLabel") : null;
         }
 
-        /// <summary>The widget a screen filled, read back from its (private) serialized field.</summary>
-        private static T Field<T>(object owner, string name)
-        {
-            for (Type type = owner.GetType(); type != null; type = type.BaseType)
-            {
-                var field = type.GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
-                if (field != null) return (T)field.GetValue(owner);
-            }
-            throw new ArgumentException(name);
-        }
-
-        private static string Text(object owner, string label)
-        {
-            return Field<UILabel>(owner, label).text;
-        }
-
         [Fact]
         public void QualitySliderShowsTheSavedLevelAndANewLevelIsSavedAndAppliedOnClose()
         {
