@@ -69,7 +69,7 @@ namespace GameServerStandIn
             var managers = Entries(state).Where(m =>
                 (request.Region == null || Region(m.Nationality, state) == request.Region) &&
                 (request.NationalityId == null || m.Nationality == request.NationalityId) &&
-                (!request.Local || m.Nationality == state.User.Nationality) &&
+                (!request.Local || m.Nationality == state.SignedIn.User.Nationality) &&
                 (!request.Friends || m.Friend)).ToList();
             // Each row: a name and the score it is ranked by, the highest first.
             List<KeyValuePair<string, int>> ranked;

@@ -400,10 +400,10 @@ namespace GameServerStandIn
             return (int)(level.Value ?? levels.Last().Value)[0];
         }
 
-        // A feed event about the user's own fighter (FeedEventDTO's codes: type 120, created 35, tournament 2 and type 4).
+        // A feed event about the user's own fighter (FeedEventDTO's codes: type 120, created 35, tournament 2 and tier 4).
         private static void Notify(ServerState state, TournamentState tournament, TeamState team, Dictionary<byte, object> feedEvent)
         {
-            if (team.ManagerId != state.User.Id)
+            if (team.ManagerId != state.SignedIn.User.Id)
             {
                 return;
             }

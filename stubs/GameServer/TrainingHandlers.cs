@@ -22,8 +22,8 @@ namespace GameServerStandIn
     {
         public static void Register(Dictionary<CustomOperationCode, OperationHandler> table)
         {
-            table[CustomOperationCode.Trainings] = (p, s) => Handlers.Ok(new TrainingsResponse(s.Trainings.Select(t => new TrainingDTO(t.FighterId, t.StorageTrainingId, t.GymItemId, t.StorageTrainerId, t.Created))));
-            table[CustomOperationCode.RestingFighters] = (p, s) => Handlers.Ok(new RestingFightersResponse(s.RestingFighters.Select(f => new RestingFighterDTO(f))));
+            table[CustomOperationCode.Trainings] = (p, s) => Handlers.Ok(new TrainingsResponse(s.SignedIn.Trainings.Select(t => new TrainingDTO(t.FighterId, t.StorageTrainingId, t.GymItemId, t.StorageTrainerId, t.Created))));
+            table[CustomOperationCode.RestingFighters] = (p, s) => Handlers.Ok(new RestingFightersResponse(s.SignedIn.RestingFighters.Select(f => new RestingFighterDTO(f))));
             table[CustomOperationCode.FinishTraining] = FinishTraining;
             table[CustomOperationCode.CompleteTraining] = CompleteTraining;
             table[CustomOperationCode.CompleteResting] = CompleteResting;
@@ -32,7 +32,7 @@ namespace GameServerStandIn
         // Collect a finished training.
         private static OperationResponse FinishTraining(Dictionary<byte, object> parameters, ServerState state)
         {
-            TrainingState training = state.Trainings.FirstOrDefault(t => t.FighterId == parameters.ToDTO<FinishTrainingRequest>().FighterId);
+            TrainingState training = state.SignedIn.Trainings.FirstOrDefault(t => t.FighterId == parameters.ToDTO<FinishTrainingRequest>().FighterId);
             if (training == null)
             {
                 return Handlers.Error(CustomErrorCode.CanNotFindTraining, "No training");
@@ -47,7 +47,7 @@ namespace GameServerStandIn
         // Finish a running training now for the fee of the seconds it has left.
         private static OperationResponse CompleteTraining(Dictionary<byte, object> parameters, ServerState state)
         {
-            TrainingState training = state.Trainings.FirstOrDefault(t => t.FighterId == parameters.ToDTO<CompleteTrainingRequest>().FighterId);
+            TrainingState training = state.SignedIn.Trainings.FirstOrDefault(t => t.FighterId == parameters.ToDTO<CompleteTrainingRequest>().FighterId);
             if (training == null)
             {
                 return Handlers.Error(CustomErrorCode.CanNotFindTraining, "No training");
@@ -67,7 +67,7 @@ namespace GameServerStandIn
         private static OperationResponse CompleteResting(Dictionary<byte, object> parameters, ServerState state)
         {
             long fighterId = parameters.ToDTO<CompleteRestingRequest>().FighterId;
-            if (!state.RestingFighters.Contains(fighterId))
+            if (!state.SignedIn.RestingFighters.Contains(fighterId))
             {
                 return Handlers.Error(CustomErrorCode.CompleteRestingFailed, "Fighter " + fighterId + " is not resting");
             }
@@ -77,20 +77,20 @@ namespace GameServerStandIn
             {
                 return Handlers.Error(CustomErrorCode.InsufficientFunds, "Cannot pay " + fee);
             }
-            state.RestingFighters.Remove(fighterId);
+            state.SignedIn.RestingFighters.Remove(fighterId);
             return Handlers.Ok(new CompleteRestingResponse(changes));
         }
 
         // Tells the user of the trainings and rests whose end time is in (from, to]; a rest that ends is over.
         public static void PushEnded(ServerState state, int from, int to)
         {
-            foreach (TrainingState training in state.Trainings.Where(t => FinishAt(state, t) > from && FinishAt(state, t) <= to))
+            foreach (TrainingState training in state.SignedIn.Trainings.Where(t => FinishAt(state, t) > from && FinishAt(state, t) <= to))
             {
                 PushFinished(state, "Training", new JObject { { "fighter_id", training.FighterId }, { "trainer_id", training.StorageTrainerId } });
             }
             foreach (long fighterId in state.RestsEnd.Where(r => r.Value > from && r.Value <= to).Select(r => r.Key))
             {
-                state.RestingFighters.Remove(fighterId);
+                state.SignedIn.RestingFighters.Remove(fighterId);
                 PushFinished(state, "Resting", new JObject { { "fighter_id", fighterId } });
             }
         }
@@ -104,7 +104,7 @@ namespace GameServerStandIn
         {
             int minutes = state.Row(StorageKeyType.TrainingTypes, training.StorageTrainingId)[3].Value<int>()
                 + state.Row(StorageKeyType.Trainers, training.StorageTrainerId)[7].Value<int>();
-            GymItemState item = state.GymItems.FirstOrDefault(i => i.Id == training.GymItemId);
+            GymItemState item = state.SignedIn.GymItems.FirstOrDefault(i => i.Id == training.GymItemId);
             int reduce = item == null ? 0 : state.Row(StorageKeyType.Items, item.StorageItemId)[3].Value<int>();
             return training.Created + (int)(minutes * (100 - reduce) / 100.0f * 60);
         }
@@ -126,11 +126,11 @@ namespace GameServerStandIn
 
         private static bool Pay(ServerState state, ItemIdCount fee, ChangePropertiesDTO changes)
         {
-            if (!state.User.Pay(new[] { fee }))
+            if (!state.SignedIn.User.Pay(new[] { fee }))
             {
                 return false;
             }
-            changes.ChangedCountableItems = new[] { new CountableItemDTO(fee.ItemId, state.User.Item(fee.ItemId)) }.ToDictionaryList();
+            changes.ChangedCountableItems = new[] { new CountableItemDTO(fee.ItemId, state.SignedIn.User.Item(fee.ItemId)) }.ToDictionaryList();
             return true;
         }
 
@@ -138,7 +138,7 @@ namespace GameServerStandIn
         // total cap), remove the training: its fighter, trainer and item are free again.
         private static ChangePropertiesDTO EndTraining(ServerState state, TrainingState training, ChangePropertiesDTO changes)
         {
-            FighterState fighter = state.Fighters.First(f => f.Id == training.FighterId);
+            FighterState fighter = state.SignedIn.Fighters.First(f => f.Id == training.FighterId);
             JArray trainer = state.Row(StorageKeyType.Trainers, training.StorageTrainerId);
             var trainedSkills = state.Row(StorageKeyType.TrainingTypes, training.StorageTrainingId)[0].Values<int>().ToList();
             var skillRows = state.Storage[(byte)StorageKeyType.Skills];
@@ -164,7 +164,7 @@ namespace GameServerStandIn
                 fighter.Skills[id] = (short)(current + increase);
                 changed.Add(new FighterSkillFullDTO(fighter.Id, id, fighter.Skills[id]));
             }
-            state.Trainings.Remove(training);
+            state.SignedIn.Trainings.Remove(training);
             changes.ChangedFighterSkills = changed.ToDictionaryList();
             changes.DeletedTrainingFighterIds = new[] { training.FighterId };
             return changes;
