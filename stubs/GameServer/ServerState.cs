@@ -299,7 +299,7 @@ namespace GameServerStandIn
             return account ?? (account = new AccountData
             {
                 User = new UserState { Id = Id, Name = Name, Nationality = Nationality, MaxTrophies = MaxTrophies, StashRegeneratedAt = Handlers.Now(),
-                    Items = { { UserInfo.PointsId, Trophies }, { UserInfo.GoldId, Cash }, { UserInfo.MembersId, Members } } },
+                    Items = { { UserInfo.PointsId, Trophies }, { UserInfo.GoldId, Cash }, { UserInfo.MembersId, Members }, { UserInfo.PopularityId, Prestige } } },
                 Gym = new GymState { Name = GymName, CurrentGymType = GymType, OwnedGymTypes = { GymType }, Prestige = Prestige },
                 Fighters = Fighters, GymItems = GymItems
             });

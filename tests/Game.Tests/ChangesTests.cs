@@ -82,8 +82,10 @@ namespace Game.Tests
                 return Screens.CurrentScreen as FightArenaResult;
             }, 6000);
             Assert.Equal(fighter.Wins + "-" + fighter.Losses + "-" + fighter.Draws, Field<UILabel>(result, "recordLabel").text);
-            Assert.Equal(server.State.User.Item(UserInfo.GoldId), AccountState.User.Gold.Count);
-            Assert.Equal(fighter.Wins, Singleton<GymManager>.Instance.Gym.GetOwnedFighter(503).fighterSimpleDTO.WinsCount);
+            Assert.Equal(new[] { UserInfo.GoldId, UserInfo.PointsId }.Select(server.State.User.Item), new[] { AccountState.User.Gold.Count, AccountState.User.Points.Count });
+            var record = Singleton<GymManager>.Instance.Gym.GetOwnedFighter(503).fighterSimpleDTO;
+            Assert.Equal(new[] { fighter.Wins, fighter.KOWins, fighter.PointsWins, fighter.SubmissionWins },
+                new[] { record.WinsCount, record.KOWinsCount, record.PointsWinsCount, record.SubmissionsWinsCount });
         }
 
         [Fact]
@@ -114,7 +116,8 @@ namespace Game.Tests
         private static object[] Progress()
         {
             Gym gym = Singleton<GymManager>.Instance.Gym;
-            return new object[] { AccountState.User.Id, gym.ChossenGymId, string.Join(",", gym.OwnedFighters.Keys.OrderBy(id => id)), AccountState.User.Gold.Count };
+            return new object[] { AccountState.User.Id, gym.ChossenGymId, string.Join(",", gym.OwnedFighters.Keys.OrderBy(id => id)), string.Join(",", gym.Items.Keys),
+                AccountState.User.Gold.Count, AccountState.User.Popularity.Count };
         }
 
         [Fact]
@@ -126,7 +129,7 @@ namespace Game.Tests
             StartGame();
 
             SwitchProgress(settings => settings.FacebookClicked());
-            Assert.Equal(new object[] { other.Id, (byte)2, "600,601,602,603,604,605,606,607", 52000 }, Progress());
+            Assert.Equal(new object[] { other.Id, (byte)2, "600,601,602,603,604,605,606,607", "8001", 52000, 180 }, Progress());
             // What it plays is its own: an item of its gym sold pays its gold.
             bool sold = false;
             GymManager.Instance.SellBoughtItem(8001, () => sold = true, null);
@@ -135,7 +138,7 @@ namespace Game.Tests
             Assert.Equal(52250, server.State.Account(other.Id).User.Item(UserInfo.GoldId));
 
             SwitchProgress(settings => settings.OnServiceSignIn());
-            Assert.Equal(new object[] { server.State.User.Id, (byte)1, "501,502,503", 20000 }, Progress());
+            Assert.Equal(new object[] { server.State.User.Id, (byte)1, "501,502,503", "7001,7002", 20000, 500 }, Progress());
         }
     }
 }

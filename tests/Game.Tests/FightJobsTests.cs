@@ -199,6 +199,10 @@ namespace Game.Tests
             bool won = fight.Result == (byte)FightResult.RedWinner;
             Assert.Equal(won ? "CAMPAIGN WIN" : "CAMPAIGN LOSS", Label<UILabel>(result, "recordLabel").text);
             Assert.Equal((won ? 300 : 150).ToString(), Label<UILabel>(result, "goldLabel").text);
+            // The client has the server's gold and the fighter's new record at once.
+            Assert.Equal(server.State.User.Item(UserInfo.GoldId), AccountState.User.Gold.Count);
+            Assert.Equal(Fighter(503).Wins + "-" + Fighter(503).Losses + "-" + Fighter(503).Draws,
+                Singleton<GymManager>.Instance.Gym.GetOwnedFighter(503).fighterSimpleDTO.GetProfessionalRecordString());
         }
 
         [Fact]
