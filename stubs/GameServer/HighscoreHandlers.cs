@@ -42,7 +42,7 @@ namespace GameServerStandIn
             }).ToList();
             entries.Add(new Entry
             {
-                Name = state.User.Name, GymName = state.Gym.Name, Nationality = state.User.Nationality, Points = state.User.Item(UserInfo.PointsId), Prestige = state.Gym.Prestige,
+                Name = state.User.Name, GymName = state.Gym.Name, Nationality = state.User.Nationality, Points = state.User.Item(UserInfo.PointsId), Prestige = state.User.Item(UserInfo.PopularityId),
                 Friend = true, Fighters = state.Fighters.Where(f => f.IsRecruited)
             });
             return entries;

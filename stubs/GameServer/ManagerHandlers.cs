@@ -30,7 +30,7 @@ namespace GameServerStandIn
                 return Handlers.Error(CustomErrorCode.ManagerProfileInfoFailed, "No manager " + userId);
             }
             return Handlers.Ok(new ManagerProfileInfoResponse(a.User.Name, a.Gym.Name, a.User.Item(UserInfo.PointsId), a.User.MaxTrophies,
-                a.User.Item(UserInfo.GoldId), a.Gym.Prestige, a.User.Item(UserInfo.MembersId),
+                a.User.Item(UserInfo.GoldId), a.User.Item(UserInfo.PopularityId), a.User.Item(UserInfo.MembersId),
                 a.Fighters.Count(f => f.IsRecruited), a.User.Nationality, (byte)a.Gym.CurrentGymType));
         }
 

@@ -192,8 +192,6 @@ namespace GameServerStandIn
         public string Name;
         public int CurrentGymType;
         public List<int> OwnedGymTypes = new List<int>();
-        // Highscores: the gym's prestige.
-        public int Prestige;
     }
 
     public class FighterState
@@ -300,7 +298,7 @@ namespace GameServerStandIn
             {
                 User = new UserState { Id = Id, Name = Name, Nationality = Nationality, MaxTrophies = MaxTrophies, StashRegeneratedAt = Handlers.Now(),
                     Items = { { UserInfo.PointsId, Trophies }, { UserInfo.GoldId, Cash }, { UserInfo.MembersId, Members }, { UserInfo.PopularityId, Prestige } } },
-                Gym = new GymState { Name = GymName, CurrentGymType = GymType, OwnedGymTypes = { GymType }, Prestige = Prestige },
+                Gym = new GymState { Name = GymName, CurrentGymType = GymType, OwnedGymTypes = { GymType } },
                 Fighters = Fighters, GymItems = GymItems
             });
         }

@@ -60,7 +60,7 @@ namespace Game.Tests
             managers.GoToPrestigeMode();
             HighScoreGym gyms = Until(() => Screens.CurrentScreen as HighScoreGym);
             Until(() => gyms.GetComponentsInChildren<HighscoreFiller>().FirstOrDefault());
-            Assert.Equal(new[] { "1 Harbor Fight Club 900", "2 Desert Cage 800", "3 Summit Combat 700", "4 Red Ring Gym 500", "5 Iron Paw Gym 300" },
+            Assert.Equal(new[] { "1 Harbor Fight Club 900", "2 Desert Cage 800", "3 Summit Combat 700", "4 Red Ring Gym 500", "5 Iron Paw Gym 500" },
                 Rows<HighscoreFiller>(gyms, "rankLabel", "nameLabel", "scoreLabel").Take(5));
             Assert.False(Loading);
         }
