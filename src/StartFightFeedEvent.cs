@@ -59,8 +59,9 @@ public class StartFightFeedEvent : FeedEntryData {
     }
 
     public override void ClickCallback() {
-        Singleton<ScreensManager>.Instance.OpenNewNavigationPanel(MMANavigationPanel_Type.TitleWithCross);
-        var screen = (TournamentOverview)Singleton<ScreensManager>.Instance.OpenNewBundleScreen(MMAScreen_Type.Fight_Tournament_Overview);
-        Util.GetTournamentTeams(Singleton<GymManager>.Instance.Gym.OwnedFighters, screen.Init);
+        Util.GetTournamentTeams(Singleton<GymManager>.Instance.Gym.OwnedFighters, pairs => {
+            Singleton<ScreensManager>.Instance.OpenNewNavigationPanel(MMANavigationPanel_Type.TitleWithCross);
+            ((TournamentOverview)Singleton<ScreensManager>.Instance.OpenNewBundleScreen(MMAScreen_Type.Fight_Tournament_Overview)).Init(pairs);
+        });
     }
 }

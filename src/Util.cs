@@ -79,10 +79,10 @@ public static class Util
             case TournamentStages.SemiFinal:
                 return shortForm ? "Semi" : "Semifinal";
             case TournamentStages.QuarterFinal:
-                return shortForm ? "Quarter" : "Quarterfinal";
+                return shortForm ? "Quarter" : I2.Loc.ScriptLocalization.Get("Screens/Tournament/QuarterFinal");
             default:
                 int fighters = 1 << (int)stage;
-                return shortForm ? "R" + fighters : "Round of " + fighters;
+                return shortForm ? "R" + fighters : string.Format(I2.Loc.ScriptLocalization.Get("Screens/Tournament/RoundOf"), fighters);
         }
     }
 

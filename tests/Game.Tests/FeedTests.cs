@@ -75,7 +75,7 @@ namespace Game.Tests
             Push(new TournamentAdvancingBracketFeedEventDTO { Created = CustomDate.Now, FighterId = 503, TournamentType = 1, TournamentId = 1, MatchupStart = CustomDate.Now + 600, Round = 2 });
             Assert.True(EngineHost.RunUntil(() => LiveEventNotifier.Instance.Shown != null, 300));
             LiveEventNotifier.Instance.OnClick();
-            Assert.IsType<TournamentOverview>(Singleton<ScreensManager>.Instance.CurrentScreen);
+            Assert.True(EngineHost.RunUntil(() => Singleton<ScreensManager>.Instance.CurrentScreen is TournamentOverview, 300));
         }
     }
 }

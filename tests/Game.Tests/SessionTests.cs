@@ -62,6 +62,7 @@ namespace Game.Tests
             // A three-round fight of the user's fighter on the server, for its replay; an opponent that falls at the first blow.
             server.Handlers[CustomOperationCode.Fight](new FightRequest(503, 2, 0, 605).ToDictionary(), server.State);
             FightState full = server.State.Fights.Last();
+            Assert.Equal(3, Rounds(full));
             FighterState fragile = server.State.Managers.SelectMany(m => m.Fighters).Single(f => f.Id == 606);
             fragile.MaxHealth = 1;
             StartGame();
@@ -108,13 +109,18 @@ namespace Game.Tests
         {
             StartGame();
             string tom = server.State.Fighters.Single(f => f.Id == 503).Name;
-            int now = CustomDate.Now;
-            Push(new StartFightFeedEventDTO { Created = now - 3, FighterId = 503, OpponentId = 601, OpponentName = "Bruno Novak" });
-            Assert.Equal(tom + "'s fight against Bruno Novak starts now!", Shown(now - 3));
-            Push(new TournamentNextMatchupFeedEventDTO { Created = now - 2, FighterId = 503, TournamentType = (byte)TournamentTierType.Grand, TournamentId = 1, MatchupStart = now + 3630 });
-            Assert.Equal(tom + "'s Grand tournament fight starts in 1h!", Shown(now - 2));
-            Push(new TournamentAdvancingBracketFeedEventDTO { Created = now - 1, FighterId = 503, TournamentId = 1, MatchupStart = now + 630, Round = 2 });
-            Assert.Equal(tom + " advanced to the Semifinal! Next fight in 10m.", Shown(now - 1));
+            int now = CustomDate.Now - 6;
+            foreach (var sentences in new[] { new[] { "English", tom + "'s fight against Bruno Novak starts now!", tom + "'s Grand tournament fight starts in 1h!", tom + " advanced to the Quarterfinal! Next fight in 10m." },
+                new[] { "Spanish", "¡El combate de " + tom + " contra Bruno Novak empieza ahora!", "¡El combate de " + tom + " en el Gran torneo empieza en 1h!", "¡" + tom + " avanza a la siguiente fase: Cuartos de final! Próximo combate en 10m." } })
+            {
+                I2.Loc.LocalizationManager.CurrentLanguage = sentences[0];
+                Push(new StartFightFeedEventDTO { Created = ++now, FighterId = 503, OpponentId = 601, OpponentName = "Bruno Novak" });
+                Assert.Equal(sentences[1], Shown(now));
+                Push(new TournamentNextMatchupFeedEventDTO { Created = ++now, FighterId = 503, TournamentType = (byte)TournamentTierType.Grand, TournamentId = 1, MatchupStart = CustomDate.Now + 3630 });
+                Assert.Equal(sentences[2], Shown(now));
+                Push(new TournamentAdvancingBracketFeedEventDTO { Created = ++now, FighterId = 503, TournamentId = 1, MatchupStart = CustomDate.Now + 630, Round = 3 });
+                Assert.Equal(sentences[3], Shown(now));
+            }
 
             // A Large tournament that the server runs to its end: its last word to the user is the fighter's result in that tier.
             server.State.User.AuthorizationLevel = (byte)UserAuthorizationLevel.Developer;
@@ -127,13 +133,15 @@ namespace Game.Tests
                 ServerOp(CustomOperationCode.AdminTournament, new AdminTournamentRequest(tournament.Id, AdminTournamentOperation.Proceed));
             }
             Assert.True(EngineHost.RunUntil(() => LiveEventNotifier.Instance.Shown is TournamentResultFeedEvent, 300));
-            Assert.Matches("^" + tom + " (won|took second place in|finished) the Large tournament", LiveEventNotifier.Instance.MessageLabel.text);
+            Assert.Matches("^¡?" + tom + " (ganó|quedó segundo en|terminó) el Torneo grande(!|\\.)$", LiveEventNotifier.Instance.MessageLabel.text);
         }
 
         [Fact]
         public void FeedEntryOfAFightStartOrAnAdvancedBracketOpensTheOverviewWithMyFightersTournamentRows()
         {
             StartGame();
+            var errors = new List<string>();
+            Application.logMessageReceived += (condition, stack, type) => { if (type == LogType.Exception) errors.Add(condition + stack); };
             Join(TournamentTierType.Small);
             int now = CustomDate.Now;
             foreach (FeedEventDTO entry in new FeedEventDTO[] { new StartFightFeedEventDTO { Created = now - 1, FighterId = 503, OpponentName = "Bruno Novak" },
@@ -142,12 +150,15 @@ namespace Game.Tests
                 Push(entry);
                 Shown(entry.Created);
                 LiveEventNotifier.Instance.OnClick();
-                var overview = Assert.IsType<TournamentOverview>(Screens.CurrentScreen);
                 var rows = new TournamentFighterInformation[0];
-                Assert.True(EngineHost.RunUntil(() => (rows = overview.GetComponentsInChildren<TournamentFighterInformation>()).Length == 3, 300));
+                Assert.True(EngineHost.RunUntil(() => Screens.CurrentScreen is TournamentOverview && (rows = Screens.CurrentScreen.GetComponentsInChildren<TournamentFighterInformation>()).Length == 3, 300));
                 Assert.Equal(server.State.Tournaments.Single().Id, rows.Single(r => r.FighterBase.ID == 503).tournamentTeamDTO.GetTournament().TournamentId);
                 Assert.Null(rows.Single(r => r.FighterBase.ID == 501).tournamentTeamDTO);
+                EngineHost.RunFrames(30);
+                Screens.CurrentTitleWithCross.OnCrossClose();
+                Assert.True(MainScreenOpen());
             }
+            Assert.Empty(errors);
         }
 
         [Fact]
