@@ -176,6 +176,7 @@ namespace Game.Tests
 
             popup.OkBtnClicked();
             Assert.IsType<HighScoreIndex>(Screens.CurrentScreen);
+            Assert.False(Singleton<PopupSystem>.Instance.IsLoadingAnimationActive());
             Assert.Empty(requests);
         }
     }

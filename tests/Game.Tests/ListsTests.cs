@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Assets.Scripts.Graphics.Other;
-using Common.Operations;
 using GameServerStandIn;
 using UnityEngine;
 using Xunit;
@@ -62,19 +61,6 @@ namespace Game.Tests
             Until(() => gyms.GetComponentsInChildren<HighscoreFiller>().FirstOrDefault());
             Assert.Equal(new[] { "1 Harbor Fight Club 900", "2 Desert Cage 800", "3 Summit Combat 700", "4 Red Ring Gym 500", "5 Iron Paw Gym 300" },
                 Rows<HighscoreFiller>(gyms, "rankLabel", "nameLabel", "scoreLabel").Take(5));
-            Assert.False(Loading);
-        }
-
-        [Fact]
-        public void FailedRanksEndTheLoading()
-        {
-            server.Handlers[CustomOperationCode.GetHighscoreRanks] = (request, state) => new Photon.OperationResponse { ReturnCode = (short)CustomErrorCode.OperationFailed };
-            StartGame();
-            Screens.OpenNewBundleScreen(MMAScreen_Type.Manager_HighScore_Index);
-            Tile<HighScoreManager>(1);
-            Assert.True(EngineHost.RunUntil(() => MessageShown() != null, 600));
-            UnityEngine.Object.FindObjectOfType<MessagePopup>().OkBtnClicked();
-            Assert.IsType<HighScoreIndex>(Screens.CurrentScreen);
             Assert.False(Loading);
         }
 

@@ -92,14 +92,15 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void StaffOverviewRowsStayShownWithoutAPrice()
+        public void StaffOverviewListsTheHiredTrainersByTierShownWithoutAPrice()
         {
+            server.State.Trainers.Add(4);
             StartGame();
             Screens.OpenByPath(MMAScreen_Type.Manager_Index);
             Tap(2);
 
             TrainerElements[] rows = Assert.IsType<ShopTrainers>(Screens.CurrentScreen).GetComponentsInChildren<TrainerElements>(true);
-            Assert.Equal(new short[] { 1, 2 }, rows.Select(r => r.TrainerId));
+            Assert.Equal(new[] { "KIM STRIKER", "MIKE BOXER", "ANA GRAPPLER" }, rows.Select(r => Text(r, "trainerName")));
             Assert.All(rows, r => Assert.True(r.gameObject.activeInHierarchy));
         }
 
