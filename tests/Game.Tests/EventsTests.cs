@@ -87,6 +87,7 @@ namespace Game.Tests
             settings.GetComponentsInChildren<UISlider>(true).First(s => s.name == "qualitySlider").value = 1f;
             settings.OnQuality();
             Screens.OpenMainScreen();
+            AssertGymLight(true, LightShadows.Soft);
             Restart();
             AssertGymLight(true, LightShadows.Soft);
 
@@ -96,15 +97,14 @@ namespace Game.Tests
         }
 
         // A quest of the action, to recruit Kim Striker, whose navigation leads to the trainer shop: its navigate
-        // button tapped, then the shop opened.
+        // button tapped on its row of the quests screen (the quests tile), then the shop opened.
         private ShopTrainers NavigateToTheShop(QuestAction action)
         {
             server.State.Storage[(byte)StorageKeyType.Quests][5] = JArray.Parse("[1, 'Trainer', 'Recruit a trainer.', 1, [4], [], '1002,50', " + (int)action + "]");
-            server.State.Storage[(byte)StorageKeyType.QuestActions][(long)action] = new JArray((int)MMAScreen_Type.Shop_Trainers);
             server.State.Quests.Add(new GameServerStandIn.QuestState { StorageQuestId = 5, QuestStatus = (byte)QuestStatus.InProgress });
             StartGame();
-            var row = new GameObject("AchievementElement").AddComponent<AchievementElement>();
-            row.UpdateData(Singleton<AchievementManager>.Instance.UserQuests.Single(q => q.StorageQuestId == 5));
+            Screens.OpenNewBundleScreen(MMAScreen_Type.Manager_Index).GetComponentsInChildren<GIBigSelect>()[3].OnGridElementClicked();
+            var row = Screens.CurrentScreen.GetComponentsInChildren<AchievementElement>(true).Single(r => r.questData.StorageQuestId == 5);
 
             row.ActivateNavigation();
             Assert.True(MainScreenOpen());
@@ -148,7 +148,7 @@ namespace Game.Tests
             Assert.Equal("2", badges[3].text);
 
             // The quests list shows them: seen.
-            Singleton<AchievementManager>.Instance.GetShowableQuests();
+            tiles[3].OnGridElementClicked();
             Screens.OpenMainScreen();
             Screens.OpenNewBundleScreen(MMAScreen_Type.Manager_Index);
             Assert.False(Field<UILabel>(Screens.CurrentScreen.GetComponentsInChildren<GIBigSelect>()[3], "notificationLabel").gameObject.activeSelf);

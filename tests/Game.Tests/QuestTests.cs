@@ -58,7 +58,8 @@ namespace Game.Tests
             Assert.Equal("2/5", Part<UILabel>(pending, "progressLabel").text);
             Assert.Equal("50", Part<UILabel>(pending, "cashRewardLabel").text);
             Assert.True(Group(pending, "rewardsGroup").activeSelf);
-            Assert.True(Group(pending, "navigateButton").activeSelf);
+            // An item is placed in the gym on the main screen: no screen to go to.
+            Assert.False(Group(pending, "navigateButton").activeSelf);
 
             AchievementElement claimable = Row(2);
             Assert.Equal(I2.Loc.ScriptLocalization.Game_Common.completed + "!", Part<UILabel>(claimable, "progressLabel").text);
@@ -96,19 +97,19 @@ namespace Game.Tests
         public void QuestNotCompletedIsNotClaimedButCanBeGoneTo()
         {
             StartGame();
-            AchievementElement row = Row(1);
+            AchievementElement row = Row(4);
 
             row.TryClaim();
             Assert.Equal(I2.Loc.ScriptLocalization.Screens_Popup.reward_cantClaim, MessageShown());
 
             Singleton<ScreensManager>.Instance.OpenNewBundleScreen(MMAScreen_Type.Manager_Index);
             row.ActivateNavigation();
-            Assert.Equal(3, NavigationQuestsManager.Instance.NavigationId);
-            Assert.Equal(QuestAction.PlaceItem, NavigationQuestsManager.Instance.Action);
-            Assert.Equal(new short[] { 11 }, NavigationQuestsManager.Instance.NavigationValues);
+            Assert.Equal((short)MMAScreen_Type.Roster_Index, NavigationQuestsManager.Instance.NavigationId);
+            Assert.Equal(QuestAction.TrainFighter, NavigationQuestsManager.Instance.Action);
+            Assert.Null(NavigationQuestsManager.Instance.NavigationValues);
             Assert.Equal(MMAScreen_Type.Main, Singleton<ScreensManager>.Instance.CurrentScreen.ScreenType);
             EngineHost.RunFrames(30);
-            Assert.Equal((byte)QuestStatus.InProgress, server.State.Quests.Single(q => q.StorageQuestId == 1).QuestStatus);
+            Assert.Equal((byte)QuestStatus.InProgress, server.State.Quests.Single(q => q.StorageQuestId == 4).QuestStatus);
         }
 
         [Fact]
