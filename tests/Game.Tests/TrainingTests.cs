@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Assets.Common.Helpers;
+using Assets.Scripts.Graphics.Other;
 using Assets.Scripts.Helper;
 using Assets.Scripts.User;
 using Common.Models.StorageModels.GridStorageItems;
@@ -54,6 +55,14 @@ namespace Game.Tests
         private static List<TrainerElements> Rows(ShopTrainers shop)
         {
             return shop.GetComponentsInChildren<TrainerElements>(true).ToList();
+        }
+
+        // The fighter's skills as his information shows them, loaded before his training ends.
+        private static void LoadSkills(FighterInfo fighter)
+        {
+            bool loaded = false;
+            Gym.LoadSingleAdditionalDTO(fighter, () => loaded = true);
+            Assert.True(EngineHost.RunUntil(() => loaded, 600));
         }
 
         [Fact]
@@ -150,6 +159,7 @@ namespace Game.Tests
             StartWithServerCash();
             FighterInfo fighter = Gym.AllFighters[501];
             Assert.True(fighter.IsTraining);
+            LoadSkills(fighter);
             bool? reset = null;
             var element = Element<TrainingScreen_Fighter>();
             element.Init(fighter, item => { }, (e, r) => reset = r, null);
@@ -160,6 +170,11 @@ namespace Game.Tests
 
             // Sparring trains skills 1-3; trainer 1 adds up to 4 points, up to his values (20, 30, 9), fight skills within 60.
             Assert.Equal(new short[] { 14, 14, 9 }, new byte[] { 1, 2, 3 }.Select(id => fighter.Skills.Single(s => s.SkillId == id).SkillPoints));
+            // The row's level bar reads the skill total the server holds, the training's points counted once.
+            LevelBar bar = Field<LevelBar>(element, "LevelBar");
+            int total = server.State.Fighters.Single(f => f.Id == 501).Skills.Values.Sum(p => p);
+            Assert.Equal(total, fighter.fighterSimpleDTO.Skills);
+            Assert.Equal(new[] { global::Common.Helpers.FighterSkillHelper.GetFighterLevel(total).ToString(), Singleton<GymManager>.Instance.SkillpointsLabel(total) }, new[] { Text(bar, "levelLabel"), Text(bar, "pointsLabel") });
             Assert.False(fighter.IsTraining);
             Assert.False(Gym.HiredTrainersDetailed[1].IsTraining);
             Assert.False(Gym.Items[7001].InUse);
@@ -180,6 +195,7 @@ namespace Game.Tests
             Assert.Equal(new ItemIdCount(1001, 20), cost);
             Assert.Equal(cost, TrainingCollectingFunctions.CalculateFighterInterruptCost(501));
             Assert.Equal(cost, TrainingCollectingFunctions.CalculateItemInterruptCost(7001));
+            LoadSkills(fighter);
             bool? reset = null;
             var element = Element<TrainingScreen_Trainer>();
             element.Init(1, item => { }, (e, r) => reset = r, null, null);
@@ -192,6 +208,7 @@ namespace Game.Tests
             Assert.Equal(0, AccountState.User.Tokens.Count);
             Assert.Equal(0, server.State.User.Items[1001]);
             Assert.Equal(14, fighter.Skills.Single(s => s.SkillId == 1).SkillPoints);
+            Assert.Equal(server.State.Fighters.Single(f => f.Id == 501).Skills.Values.Sum(p => p), fighter.fighterSimpleDTO.Skills);
             Assert.False(fighter.IsTraining);
             Assert.False(Gym.HiredTrainersDetailed[1].IsTraining);
         }

@@ -39,6 +39,7 @@ namespace Assets.Scripts.User
         /// <summary>The fighter's skills as the server reported them.</summary>
         public List<FighterSkillDTO> Skills = new List<FighterSkillDTO>();
 
+        /// <summary>A skill's new points; the skill total comes with the fighter the same answer sends.</summary>
         public void SetSkill(byte skillId, short skillPoints)
         {
             FighterSkillDTO skill = Skills.Find(s => s.SkillId == skillId);
@@ -48,7 +49,6 @@ namespace Assets.Scripts.User
             }
             else
             {
-                fighterSimpleDTO.Skills += skillPoints - skill.SkillPoints;
                 skill.SkillPoints = skillPoints;
             }
         }
