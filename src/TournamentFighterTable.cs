@@ -45,6 +45,7 @@ public class TournamentFighterTable : FightersTable
             new UserFightersRequest(),
             (short errorCode) =>
             {
+                Singleton<PopupSystem>.Instance.HideLoadingAnimation();
                 OperationErrorHandler.SimpleMessageShowPopup(errorCode, null, 0f);
             },
             null);

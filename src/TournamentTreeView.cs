@@ -104,7 +104,8 @@ public class TournamentTreeView : MMAScreen
 			stageGrid.grid.Reposition();
 		}
 		Invoke("DelayedCentering", 0.3f);
-		Invoke("AutofillPressed", 5f);
+		if (AccountState.User.authorizationlevel == Common.Enums.UserAuthorizationLevel.Developer)
+			Invoke("AutofillPressed", 5f);
 	}
 
 	public void AutofillPressed()
@@ -112,9 +113,9 @@ public class TournamentTreeView : MMAScreen
 		var data = new AdminTournamentRequest(dto.TournamentId, AdminTournamentOperation.AutoFill);
 		CustomNetwork.Operations.AdminTournamentOp.SendRequest(delegate
 		{
-		}, data, delegate
+		}, data, delegate(short returnCode)
 		{
-			Singleton<PopupSystem>.Instance.ShowMessagePopup("Erik sa att det blev fel...");
+			OperationErrorHandler.SimpleMessageShowPopup(returnCode);
 		});
 	}
 
@@ -174,6 +175,7 @@ public class TournamentTreeView : MMAScreen
 	{
 		if (centeringTarget != null)
 		{
+			verticalCenterer.onFinished -= HorizontalCenteringDone;
 			verticalCenterer.onFinished += HorizontalCenteringDone;
 			verticalCenterer.CenterOn(centeringTarget);
 		}

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Common.Operations.DataTransferObjects;
+using Common.Operations.DataTransferObjects.Tournament;
 using Common.Types;
 using Xunit;
 using Zadzen.Operations.Types;
@@ -49,6 +50,11 @@ namespace Game.Tests
             Assert.Equal(5L, received.Id);
             Assert.Equal((byte)2, received.WinTypeId);
             Assert.Equal(7, received.Date);
+
+            // A bracket not yet fought comes without its rounds: no latest fight, no fights.
+            var bracket = new Dictionary<byte, object> { { 12, 9L }, { 32, (byte)1 } }.ToDTO<TournamentBracketDTO>();
+            Assert.Equal(0, bracket.GetLatestFightID());
+            Assert.Empty(bracket.GetFights());
         }
 
         [Fact]

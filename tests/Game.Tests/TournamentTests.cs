@@ -259,6 +259,32 @@ namespace Game.Tests
             Assert.Equal(Eligible, Convert.ToInt64(feed[0][142]));
         }
 
+        // The tree view fills the tournament (an admin tool) for a developer only; a normal user sees no popup.
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void BracketTreeAutofillsTheTournamentForADeveloperOnly(bool developer)
+        {
+            if (developer) server.State.User.AuthorizationLevel = (byte)UserAuthorizationLevel.Developer;
+            ServerOp(CustomOperationCode.JoinTournament, new JoinTournamentRequest(new[] { Eligible }, FightType.CompetitiveFighterVsFighter, TournamentTierType.Small));
+            StartGame();
+            OpenTree(MyTeamOnTheClient());
+            EngineHost.RunFrames(200);
+            Assert.Null(MessageShown());
+            Assert.Equal(developer, Tournament.Teams.Count > 1);
+        }
+
+        [Fact]
+        public void OverviewWhoseFightersRequestFailsShowsTheErrorWithoutTheLoading()
+        {
+            StartGame();
+            TournamentMenu menu = OpenMenu();
+            server.Handlers[CustomOperationCode.UserFighters] = (request, state) => new Photon.OperationResponse { ReturnCode = (short)CustomErrorCode.OperationFailed };
+            menu.OnOverview();
+            Assert.True(EngineHost.RunUntil(() => MessageShown() != null, 300));
+            Assert.False(Singleton<PopupSystem>.Instance.IsLoadingAnimationActive());
+        }
+
         [Fact]
         public void GoingLiveCountsDownToMyMatchAndReplaysIt()
         {

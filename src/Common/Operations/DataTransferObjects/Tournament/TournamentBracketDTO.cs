@@ -190,7 +190,7 @@ namespace Common.Operations.DataTransferObjects.Tournament
 
         public static long GetLatestFightID(this TournamentBracketDTO dto)
         {
-            if (dto.Rounds.Any())
+            if (dto.Rounds != null && dto.Rounds.Any())
             {
                 var fight = dto.Rounds.Last().ToDTO<FightSimpleDTO>();
                 return fight.Id;
