@@ -155,6 +155,8 @@ public class GymManager : Singleton<GymManager>
             errorCode =>
             {
                 OperationErrorHandler.SimpleMessageShowPopup(errorCode);
+                if (onFail != null)
+                    onFail();
             }
         );
     }

@@ -76,7 +76,7 @@ public class GymMembersManager : MonoBehaviour {
 			if (count < 1) {
 				count = 1;
 			}
-			for (int i = 0; i < count; i++) {
+			for (int i = MembersCount; i < count; i++) {
 				if (!SpawnNewMember(false)) {
 					break;
 				}
@@ -158,6 +158,7 @@ public class GymMembersManager : MonoBehaviour {
 
 		} else {
 			Zadzen.Logger.Log.e("[GymMembersManager] Can't find entrance to exit");
+			DestroyMember(gymMember);
 			return false;
 		}
 		return true;

@@ -91,14 +91,15 @@ namespace Game.Tests
             Assert.Equal(20400, AccountState.User.Gold.Count);
             Assert.False(GymManager.Instance.Gym.Items.ContainsKey(7002));
 
-            // The item a fighter trains on can't be sold: the server refuses.
-            GymManager.Instance.SellBoughtItem(7001, () => sold = false, null);
+            // The item a fighter trains on can't be sold: the server refuses, the caller hears of it.
+            int done = 0, failed = 0;
+            GymManager.Instance.SellBoughtItem(7001, () => sold = false, () => failed++);
             Assert.True(EngineHost.RunUntil(() => MessageShown() != null, 300));
             Assert.True(sold);
+            Assert.Equal(1, failed);
             Assert.Contains(server.State.GymItems, i => i.Id == 7001);
             Assert.Equal(OperationErrorHandler.GetErrorMessage((short)Common.Operations.CustomErrorCode.SellGymItemFailed), MessageShown());
 
-            int done = 0, failed = 0;
             GymManager.Instance.PlaceItemsRequest(new System.Collections.Generic.List<Common.Operations.DataTransferObjects.PutGymItemDTO> { new Common.Operations.DataTransferObjects.PutGymItemDTO(7001) }, () => done++, () => failed++);
             Assert.True(EngineHost.RunUntil(() => done == 1, 300));
             Assert.True(server.State.GymItems.Find(i => i.Id == 7001).Placed);
@@ -108,7 +109,7 @@ namespace Game.Tests
             Assert.False(server.State.GymItems.Find(i => i.Id == 7001).Placed);
 
             GymManager.Instance.UnputItemsRequest(new long[] { 7002 }, () => done++, () => failed++);
-            Assert.True(EngineHost.RunUntil(() => failed == 1, 300));
+            Assert.True(EngineHost.RunUntil(() => failed == 2, 300));
             Assert.Equal(2, done);
         }
 

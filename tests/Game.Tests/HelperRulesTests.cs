@@ -88,10 +88,11 @@ namespace Game.Tests
             MemberHelper.Calculate(1, ref last, ref popularity, ref stash, ref members);
             Assert.Equal(2, members); // one lost every 5 minutes while popularity <= required, at most 2
 
-            members = 1;
+            members = 1; stash = 0;
             last = CustomDate.Now - 600;
             MemberHelper.Calculate(1, ref last, ref popularity, ref stash, ref members);
             Assert.Equal(1, members);
+            Assert.Equal(20, stash); // the one member stays through the losses: 10 minutes of round(1 * 1.5)
 
             last = CustomDate.Now - 3 * 3600; popularity = 500; members = 4; stash = 0;
             MemberHelper.Calculate(1, ref last, ref popularity, ref stash, ref members);

@@ -148,7 +148,8 @@ namespace Common.Helpers
 
         private static void DecreaseMembers(ref int currentMembersCount)
         {
-            currentMembersCount = currentMembersCount + MemberDecrease();
+            // A loss leaves at least the one member the count ends with.
+            currentMembersCount = Math.Max(currentMembersCount + MemberDecrease(), Math.Min(currentMembersCount, 1));
         }
 
         private static void DecreasePrestige(ref int currentPopularity, int currentMembersCount, float costPerMemberPerHour, int hours)
