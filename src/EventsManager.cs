@@ -48,6 +48,7 @@ public class EventsManager : Singleton<EventsManager>
                     break;
 
                 case MessageType.Resting:
+                case MessageType.SuspensionFinished:
                     fighterId = data.ParseToInt("fighter_id", -1);
                     params1 = Singleton<GymManager>.Instance.Gym.AllFighters[fighterId].fighterSimpleDTO;
                     message = string.Format(I2.Loc.ScriptLocalization.Game_Fighter.completedResting, params1.FighterInfo().FirstName);

@@ -98,6 +98,7 @@ public class FighterHistory : InfiniteGridScreen
 				}
 			}, data, delegate(short errorCode)
 			{
+				Singleton<PopupSystem>.Instance.HideLoadingAnimation();
 				OperationErrorHandler.OnlyWriteLogs(errorCode);
 			});
 		}

@@ -130,6 +130,39 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void FighterHistoryPageWhoseRequestFailsEndsTheLoading()
+        {
+            AddFights(501, 28);
+            StartGame();
+            NavigationBundlesHelper.OpenFighterInfoBundleScreens(Singleton<GymManager>.Instance.Gym.GetOwnedFighter(501));
+            var history = Until(() => UnityEngine.Object.FindObjectOfType<FighterHistory>());
+            Until(() => history.GetComponentsInChildren<FightHistoryElement>().FirstOrDefault());
+            int asked = 0;
+            server.Handlers[Common.Operations.CustomOperationCode.FightHistory] = (request, state) => { asked++; return new Photon.OperationResponse { ReturnCode = (short)Common.Operations.CustomErrorCode.OperationFailed }; };
+
+            history.SlideDone();
+            EngineHost.RunFrames(5);
+            LoopScrollViewManager list = Field<LoopScrollViewManager>(history, "scrollViewManager");
+            list.mScrollView.MoveRelative(new Vector3(0, list.itemDatas.Count * list.mGrid.cellHeight, 0));
+            list.mScrollView.Press(false);
+            Assert.True(EngineHost.RunUntil(() => asked == 1, 300));
+            EngineHost.RunFrames(10);
+            Assert.False(Loading);
+        }
+
+        [Fact]
+        public void FightScheduleOfAGymWithoutFightersEndsEmpty()
+        {
+            server.State.Fighters.ForEach(f => f.IsRecruited = false);
+            StartGame();
+            Screens.OpenNewBundleScreen(MMAScreen_Type.Manager_Index);
+            AllFightersHistory none = Tile<AllFightersHistory>(0);
+            EngineHost.RunFrames(30);
+            Assert.True(Field<bool>(none, "gotAllTheData"));
+            Assert.False(Loading);
+        }
+
+        [Fact]
         public void ComparingAFighterListsTheCoachesOnceAndNoTrainersLeft()
         {
             server.State.Trainers.AddRange(new short[] { 4, 5 });

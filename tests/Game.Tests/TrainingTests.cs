@@ -269,9 +269,9 @@ namespace Game.Tests
 
             events.EventOccured(LitJson.JsonMapper.ToObject("{\"name\":\"Training\",\"data\":{\"fighter_id\":501,\"trainer_id\":1}}"));
             events.EventOccured(LitJson.JsonMapper.ToObject("{\"name\":\"Resting\",\"data\":{\"fighter_id\":502}}"));
-            events.EventOccured(LitJson.JsonMapper.ToObject("{\"name\":\"SuspensionFinished\"}"));
+            events.EventOccured(LitJson.JsonMapper.ToObject("{\"name\":\"SuspensionFinished\",\"data\":{\"fighter_id\":503}}"));
 
-            Assert.Equal(new[] { "Rafael has finished training with Mike Boxer.", "Ivan has finished resting.", "" }, events.Messages.Select(m => m.text));
+            Assert.Equal(new[] { "Rafael has finished training with Mike Boxer.", "Ivan has finished resting.", "Tom has finished resting." }, events.Messages.Select(m => m.text));
             Assert.Equal(new[] { EventsManager.MessageType.Training, EventsManager.MessageType.Resting, EventsManager.MessageType.SuspensionFinished }, events.Messages.Select(m => m.type));
             Assert.Equal(3, heard);
             events.Messages[0].isRead = true;

@@ -27,6 +27,7 @@ namespace Zadzen.Analytics
             {
                 if (++answers == fighters.Count) receivedCallback(rows.OrderByDescending(r => r.Key.Date).Cast<object>().ToList());
             };
+            if (fighters.Count == 0) receivedCallback(new List<object>());
             foreach (FighterInfo fighter in fighters)
             {
                 long id = fighter.ID;
