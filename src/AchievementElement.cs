@@ -54,6 +54,8 @@ public class AchievementElement : LoopBaseItem {
 
     #region Control Variables
     private SkillsProgressBar progressBar;
+    private Color progressBarColor;
+    private UIWidget[] raisedWidgets;
     private Action<ClaimableAchievementElement> AchievmentClaimCallback;
     #endregion
 
@@ -97,11 +99,20 @@ public class AchievementElement : LoopBaseItem {
         if (progressBar == null) {
             progressBar = NGUITools.AddChild(barAnchor, progressBarPrefab).GetComponent<SkillsProgressBar>();
             progressBar.SetCustomSize(419, 42);
+            progressBarColor = progressBar.GetForeground().color;
         }
 
         // Fill texts
         titleLabel.text = quest.Name;
         descriptionLabel.text = quest.Description;
+
+        // Depths raised for a claimable quest go back first
+        if (raisedWidgets != null) {
+            foreach (UIWidget widget in raisedWidgets) {
+                widget.depth -= 2;
+            }
+            raisedWidgets = null;
+        }
 
         // Fill rewards
         completedGroup.SetActive(false);
@@ -110,6 +121,7 @@ public class AchievementElement : LoopBaseItem {
             case 1: // Pending
                 progressBar.value = 1f * questData.Progress / quest.ActionCount;
                 progressLabel.text = questData.Progress + "/" + quest.ActionCount;
+                progressBar.GetForeground().color = progressBarColor;
 
                 InitRewards(quest.Reward);
 
@@ -150,6 +162,7 @@ public class AchievementElement : LoopBaseItem {
                 foreach (UIWidget widget in widgetList) {
                     widget.depth += 2;
                 }
+                raisedWidgets = widgetList;
                 break;
 
             case 3: // Done
@@ -167,6 +180,9 @@ public class AchievementElement : LoopBaseItem {
     }
 
     protected void InitRewards(Common.Types.ItemIdCount[] rewards) {
+        cashRewardLabel.transform.parent.gameObject.SetActive(false);
+        creditsRewardLabel.transform.parent.gameObject.SetActive(false);
+        prestigeRewardLabel.transform.parent.gameObject.SetActive(false);
         foreach (Common.Types.ItemIdCount reward in rewards) {
             switch (reward.ItemId) {
                 case (int)Common.Enums.ItemType.Money:

@@ -39,7 +39,7 @@ public class ManagerProfile : MonoBehaviour {
 	{
 		id = userID;
 		ManagerProfileInfoOp.SendRequest(new OperationResponseHandler<ManagerProfileInfoResponse>(response => {
-			if (gameObject == null) {
+			if (this == null) {
 				return;
 			}
 			managerProfileResponse = response;
@@ -56,7 +56,9 @@ public class ManagerProfile : MonoBehaviour {
 			alphaTween.Toggle();
 		}), new ManagerProfileInfoRequest(userID), errorCode => {
 			OperationErrorHandler.SimpleMessageShowPopup(errorCode, () => {
-				Destroy(gameObject);
+				if (this != null) {
+					Destroy(gameObject);
+				}
 			});
 		});
 	}
@@ -77,7 +79,7 @@ public class ManagerProfile : MonoBehaviour {
 				gymScreen.Init(managerProfileResponse, gymItems, id == AccountState.User.Id);
 			});
 		}), new GymInfoRequest(id), errorCode => {
-
+			OperationErrorHandler.SimpleMessageShowPopup(errorCode);
 		});
 	}
 

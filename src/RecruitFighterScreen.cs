@@ -75,7 +75,7 @@ public class RecruitFighterScreen : MMAScreen
 
     private void OnRecruitError(string error, string message)
     {
-        Singleton<PopupSystem>.Instance.ShowMessagePopup(string.Format(ScriptLocalization.Screens_Popup.game_error, error), null, false);
+        Singleton<PopupSystem>.Instance.ShowMessagePopup(message, null, false);
     }
 
     protected override void OnDestroy()

@@ -198,6 +198,8 @@ public class TrainerElements : LoopBaseItem
             tokenCost.transform.parent.gameObject.SetActive(false);
         }
 
+        DisplaySkillPoints(trainer, compareFighter);
+
         if (data.ShowNavigation )
         {
             Highlighting.gameObject.SetActive(true);
@@ -213,7 +215,6 @@ public class TrainerElements : LoopBaseItem
             highlighting.gameObject.SetActive(false);
         }
 
-        DisplaySkillPoints(trainer, compareFighter);
         uiDataTrainer.TotalSkillPointsLabel.text = skillSum.ToString();
 
         if(tierStars == null)

@@ -158,7 +158,7 @@ public class TrainingScreen_Equipment : TrainingScreenElement {
 			sortValue = aComp.Key.InUse.CompareTo(bComp.Key.InUse);
 		}
 		if(sortValue == 0) {
-			sortValue = bComp.Value.CompareTo(aComp.Value);
+			sortValue = aComp.Value.CompareTo(bComp.Value);
 		}
 
 		return sortValue;

@@ -77,8 +77,10 @@ public class TrainingScreen_Trainer : TrainingScreenElement {
 		if(theState == State.inactive || theState == State.limited) {
 			myCost.gameObject.SetActive(false);
 		} else if( theState == State.selected ) {
+			myCost.gameObject.SetActive(true);
 			myCost.ChangeColor(Color.black);
 		} else if( theState == State.normal) {
+			myCost.gameObject.SetActive(true);
 			myCost.ChangeColor(UIstandardColors.Yellow());
 		}
 	}

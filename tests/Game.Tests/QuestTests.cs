@@ -73,6 +73,22 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void RowReusedForAnotherQuestShowsOnlyThatQuestsRewards()
+        {
+            // Quest 2 still in progress: 100 cash and 5 prestige; quest 1 gives cash only.
+            server.State.Quests.Single(q => q.StorageQuestId == 2).QuestStatus = (byte)QuestStatus.InProgress;
+            StartGame();
+            AchievementElement row = Row(2);
+            Assert.Equal("5", Part<UILabel>(row, "prestigeRewardLabel").text);
+            Assert.True(Group(row, "prestigeRewardLabelGroup").activeSelf);
+
+            row.UpdateData(Quests.UserQuests.Single(q => q.StorageQuestId == 1));
+            Assert.Equal("50", Part<UILabel>(row, "cashRewardLabel").text);
+            Assert.True(Group(row, "cashRewardLabelGroup").activeSelf);
+            Assert.False(Group(row, "prestigeRewardLabelGroup").activeSelf);
+        }
+
+        [Fact]
         public void CompletedQuestRewardIsClaimedOnce()
         {
             StartGame();

@@ -365,7 +365,7 @@ namespace Game.Tests
             rows.First().OnClick();
             Popup.YesBtnClicked();
             Assert.True(EngineHost.RunUntil(() => PopupText() != null, 300));
-            Assert.Equal("Something went wrong.", PopupText());
+            Assert.Equal(OperationErrorHandler.GetErrorMessage((short)Common.Operations.CustomErrorCode.FighterRecruitFailed), PopupText());
             Assert.False(Singleton<PopupSystem>.Instance.IsLoadingAnimationActive());
         }
 

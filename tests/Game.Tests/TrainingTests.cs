@@ -154,6 +154,26 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void EquipmentCopyWhoseTrainingFinishedIsCollectedFirst()
+        {
+            // Both heavy bags in use: 7001 by fighter 501's finished training, 7003 by Tom Hale's sparring, just begun.
+            server.State.GymItems.Add(new GymItemState { Id = 7003, StorageItemId = 11 });
+            server.State.Trainings.Add(new TrainingState { FighterId = 503, StorageTrainingId = 1, GymItemId = 7003, StorageTrainerId = 2, Created = CustomDate.Now });
+            StartWithServerCash();
+            bool? reset = null;
+            var equipment = Element<TrainingScreen_Equipment>();
+            equipment.Init(new List<long> { 7003, 7001 }, item => { }, (e, r) => reset = r, null, null, null);
+            Assert.Equal("0/2", Label(equipment, "copyLabel"));
+            Assert.Equal(new long[] { 7001, 7003 }, equipment.Items);
+
+            equipment.OnGridElementClicked();
+            Assert.True(EngineHost.RunUntil(() => reset.HasValue, 600));
+            Assert.Equal("Rafael has finished training with Mike Boxer.", Label(Popup, "textLabel"));
+            Assert.False(Gym.Items[7001].InUse);
+            Assert.True(Gym.AllFighters[503].IsTraining);
+        }
+
+        [Fact]
         public void FinishedTrainingIsCollectedAndRaisesTheFightersSkills()
         {
             StartWithServerCash();
