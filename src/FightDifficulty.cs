@@ -87,7 +87,12 @@ public class FightDifficulty : MMAScreen
         }
         else
         {
-            ((FightFriendsSelect)Singleton<ScreensManager>.Instance.OpenNewBundleScreen(MMAScreen_Type.Fight_Quick_FriendsSelect)).Init(Singleton<GymManager>.Instance.Gym.OwnedFighters.Values.First(f => f.IsAvailable()).ID);
+            // With no fighter free to fight, the tap does nothing, as a tap on a busy fighter does.
+            FighterInfo available = Singleton<GymManager>.Instance.Gym.OwnedFighters.Values.FirstOrDefault(f => f.IsAvailable());
+            if (available != null)
+            {
+                ((FightFriendsSelect)Singleton<ScreensManager>.Instance.OpenNewBundleScreen(MMAScreen_Type.Fight_Quick_FriendsSelect)).Init(available.ID);
+            }
         }
     }
 

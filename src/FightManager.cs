@@ -173,7 +173,7 @@ public class FightManager : Singleton<FightManager> {
 		byte campaignStatus = 0;
 		if(fightType == FightType.Campaign) {
 			campaignStatus++;
-			if(bossFight) {
+			if(_bossFight) {
 				campaignStatus++;
 			}
 			

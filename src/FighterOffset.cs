@@ -19,6 +19,8 @@ public class FighterOffset : MonoBehaviour
     public void Initialize()
     {
         trans = transform;
+        StartCoroutine(Step());
+        StartCoroutine(Rotate());
     }
 
     private IEnumerator Step()

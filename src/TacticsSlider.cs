@@ -240,7 +240,7 @@ public class TacticsSlider : MonoBehaviour
         TacticValues.Clear();
         foreach (byte tacticId in AllTacticIds)
         {
-            TacticValues.Add(tacticId, 0);
+            TacticValues.Add(tacticId, (byte)0);
         }
     }
 
@@ -306,7 +306,7 @@ public class TacticsSliderPreSet : TacticsSlider
 
     protected override void SetSlider()
     {
-        ValueIndex = (byte)((AllTacticIds.Length / 2f) + 0.5f);
+        ValueIndex = (byte)(((AllTacticIds.Length - 1) / 2f) + 0.5f);
         for (byte i = 0; i < AllTacticIds.Length; i++)
         {
             if (TacticValues.ContainsKey(AllTacticIds[i]) && (byte)TacticValues[AllTacticIds[i]] != 0)

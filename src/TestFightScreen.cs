@@ -60,13 +60,22 @@ public class TestFightScreen : MonoBehaviour {
     public void OnRagdoll() {
         Vector3 vectorToPass = -testOffender.transform.forward;
         Debug.LogError(vectorToPass);
-        testDeffender.ActivateRigid(new Vector2(vectorToPass.x, vectorToPass.z), float.Parse(UpForce.text), float.Parse(PunchForce.text));
+        // An empty or unreadable force field counts as no force.
+        float upForce, punchForce;
+        float.TryParse(UpForce.text, out upForce);
+        float.TryParse(PunchForce.text, out punchForce);
+        testDeffender.ActivateRigid(new Vector2(vectorToPass.x, vectorToPass.z), upForce, punchForce);
     }
 
     public void OnPlayMove() {
         testFight.ResetFightersTransform();
         var moveKey = MovesList.options[MovesList.value].text;
-        var fightMove = AnimationMoveList.data.FightMovesData[moveKey];
+        FightMoveData fightMove;
+        // The list's first entry (win_1) is an animation of the offender alone, not a move of the move data.
+        if (!AnimationMoveList.data.FightMovesData.TryGetValue(moveKey, out fightMove)) {
+            testOffender.PlayAnimationMove(moveKey, true);
+            return;
+        }
 
         //0 attacker, 1 defender
         var variation = Mathf.Min(fightMove.AttackerAnimations.Count, fightMove.DefenderAnimations.Count);
@@ -131,8 +140,8 @@ public class TestFightScreen : MonoBehaviour {
     
     public void OnMoveDropdownChanged() {
         var moveKey = MovesList.options[MovesList.value].text;
-        var fightMove = AnimationMoveList.data.FightMovesData[moveKey];
-        animationLength.text = string.Format("{0:0.000}", fightMove.MoveDuration);
+        FightMoveData fightMove;
+        animationLength.text = AnimationMoveList.data.FightMovesData.TryGetValue(moveKey, out fightMove) ? string.Format("{0:0.000}", fightMove.MoveDuration) : string.Empty;
     }
 
     public void OnGetAllMoveCombinations() {
@@ -191,6 +200,10 @@ public class TestFightScreen : MonoBehaviour {
     private void FillRectWithTextElements(ScrollRect rect, List<string> texts) {
         float yOffset = 100;
         float textHeight = 30;
+        // The lists of an earlier press go first.
+        foreach (Transform child in rect.content.transform) {
+            Destroy(child.gameObject);
+        }
         foreach (var text in texts) {
             CreateText(rect.content.transform, 0, yOffset, new  Vector2(rect.GetComponent<RectTransform>().sizeDelta.x - 40, textHeight),  text, 10, Color.black);
             yOffset += textHeight + 5;

@@ -35,7 +35,13 @@ public class TestFighter : MonoBehaviour
     public void Punch()
     {
         GetComponent<Animator>().Play("standing_punch2_crit,success_standing_defender", 0);
-        Invoke("ActivateRigid", delayActivateRigid);
+        Invoke("ActivatePunchRigid", delayActivateRigid);
+    }
+
+    // The punch throws this fighter back, as a fight's last blow throws the defender (FightAnimationController.ActivateRigid).
+    private void ActivatePunchRigid()
+    {
+        ActivateRigid(new Vector2(transform.forward.x, transform.forward.z), 5, punchStrength);
     }
 
     public void ActivateRigid(Vector2 punchVector, float upForce, float punchForce)

@@ -183,6 +183,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void FriendlyFightWithNoFreeFighterOpensNothing()
+        {
+            // 501 trains, 502 rests: with 503 resting too no fighter is free, and the tap does nothing.
+            server.State.RestingFighters.Add(503);
+            StartGame();
+            var difficulty = (FightDifficulty)Screens.OpenNewBundleScreen(MMAScreen_Type.Fight_Campaign_Index);
+            Until(() => difficulty.GetComponentsInChildren<Difficulty>().FirstOrDefault(d => d.difficultyId == 1)).OnClick();
+            EngineHost.RunFrames(30);
+            Assert.Same(difficulty, Screens.CurrentScreen);
+        }
+
+        [Fact]
         public void CampaignBossFightTakesTheTierRewardAndShowsTheCampaignRecord()
         {
             StartGame();
@@ -203,6 +215,29 @@ namespace Game.Tests
             Assert.Equal(server.State.User.Item(UserInfo.GoldId), AccountState.User.Gold.Count);
             Assert.Equal(Fighter(503).Wins + "-" + Fighter(503).Losses + "-" + Fighter(503).Draws,
                 Singleton<GymManager>.Instance.Gym.GetOwnedFighter(503).fighterSimpleDTO.GetProfessionalRecordString());
+        }
+
+        private class BossModel : MonoBehaviour { }
+
+        [Fact]
+        public void ReplayOfACampaignBossFightShowsTheBoss()
+        {
+            server.Handlers[Common.Operations.CustomOperationCode.CampaignFight](new Common.Operations.RequestAndResponse.CampaignFightRequest(503, 801).ToDictionary(), server.State);
+            FightState fight = server.State.Fights.Last();
+            StartGame();
+            var boss = new Assets.Scripts.Extensions.CampaignFighterInfo(FightHandlers.ToDTO(server.State.CampaignFighters[0]), 1);
+            Resources.PrefabComponents["Fighters/Boss"] = typeof(BossModel);
+            try
+            {
+                Singleton<FightManager>.Instance.StartReplay(Singleton<GymManager>.Instance.Gym.GetOwnedFighter(503), boss, fight.Fight.ToDTO<FightDTO>(),
+                    Common.Enums.FightType.Campaign, new System.Collections.Generic.List<CountableItemDTO>(), true);
+                Current<FightArenaVersus>();
+                Assert.Single(Singleton<FightManager>.Instance.fightObject.OpponentFighter.GetComponentsInChildren<BossModel>());
+            }
+            finally
+            {
+                Resources.PrefabComponents.Remove("Fighters/Boss");
+            }
         }
 
         [Fact]
@@ -303,12 +338,28 @@ namespace Game.Tests
             Assert.False(Label<TestFight>(tool, "testFight").TestDeffender.GetComponent<Animator>().enabled);
             tool.OnReset();
             Assert.True(Label<TestFight>(tool, "testFight").TestDeffender.GetComponent<Animator>().enabled);
+            // The list's first entry is the offender's own animation, not a move: it has no move length, and plays.
+            moves.value = 0;
+            tool.OnMoveDropdownChanged();
+            Assert.Equal("", Label<UnityEngine.UI.Text>(tool, "animationLength").text);
+            tool.OnPlayMove();
+            // A punch throws the defender into its ragdoll after its delay.
+            Label<TestFight>(tool, "testFight").TestDeffender.Punch();
+            EngineHost.RunFrames(30);
+            Assert.False(Label<TestFight>(tool, "testFight").TestDeffender.GetComponent<Animator>().enabled);
 
             tool.OnGetAllMoveCombinations();
             Assert.Contains("[MISSING ANIMATION MOVES] - 2", logs);
             Assert.Contains("[local missing] - clinch_knee_crit_clinch", logs);
             Assert.Contains("[MISSING SERVER MOVES] - 1", logs);
             Assert.Contains("[server missing] - standing_spinningbackfist_success_standing", logs);
+
+            // The fighters' offset wanders from the centre once initialized.
+            var offset = new GameObject("FighterOffset").AddComponent<FighterOffset>();
+            typeof(FighterOffset).GetField("speed", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(offset, 1f);
+            offset.Initialize();
+            EngineHost.RunFrames(10);
+            Assert.NotEqual(Vector3.zero, offset.transform.position);
         }
 
         [Fact]
