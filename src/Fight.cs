@@ -116,7 +116,7 @@ public class Fight : MonoBehaviour
                 },
                  delegate(short errorCode)
                    {
-                       OperationErrorHandler.SimpleMessageShowPopup(errorCode, () => OperationErrorHandler.SimpleMessageShowPopup(errorCode, ReturnToMain, 0f));
+                       OperationErrorHandler.SimpleMessageShowPopup(errorCode, ReturnToMain, 0f);
                    });
         }
         else

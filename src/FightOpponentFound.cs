@@ -172,14 +172,14 @@ public class FightOpponentFound : MMAScreen
                 GetFighterOpponentOp.SendRequest(
                     response => OnFindOpponent(response.GetFightOpponent()),
                     new GetFighterOpponentRequest((byte)FightMode.Quick, this.fighter.ID, (byte)WeightMode.Restricted),
-                    OnFail);
+                    code => OnFail(code, LookForOpponent));
                 break;
 
             case FightOpponentType.openWeight:
                 GetFighterOpponentOp.SendRequest(
                     response => OnFindOpponent(response.GetFightOpponent()),
                     new GetFighterOpponentRequest((byte)FightMode.Quick, this.fighter.ID, (byte)WeightMode.Overweight),
-                    OnFail);
+                    code => OnFail(code, LookForOpponent));
                 break;
         }
     }
@@ -207,14 +207,14 @@ public class FightOpponentFound : MMAScreen
                 NextFighterOpponentOp.SendRequest(
                     response => OnFindOpponent(response.GetFightOpponent()),
                     new NextFighterOpponentRequest((byte)FightMode.Quick, this.fighter.ID, (byte)WeightMode.Restricted),
-                    OnFail);
+                    code => OnFail(code, LookForNextOpponent));
                 break;
 
             case FightOpponentType.openWeight:
                 NextFighterOpponentOp.SendRequest(
                     response => OnFindOpponent(response.GetFightOpponent()),
                     new NextFighterOpponentRequest((byte)FightMode.Quick, this.fighter.ID, (byte)WeightMode.Overweight),
-                    OnFail);
+                    code => OnFail(code, LookForNextOpponent));
                 break;
         }
     }
@@ -226,11 +226,11 @@ public class FightOpponentFound : MMAScreen
         Singleton<PopupSystem>.Instance.ShowLoadingAnimation(ScriptLocalization.Screens_Popup.fight_lookingForOpponents);
     }
 
-    private void OnFail(short code)
+    private void OnFail(short code, Action retry)
     {
         Singleton<PopupSystem>.Instance.ShowConfirmationPopup(
                 OperationErrorHandler.GetErrorMessage(code),
-                new Action(this.LookForOpponent),
+                retry,
                 new Action(this.CancelLookingForOpponent));
     }
 

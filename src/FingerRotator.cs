@@ -18,5 +18,8 @@ public class FingerRotator : MonoBehaviour {
 
         foreach(Transform joint in slaveFingersFirstJoints)
 		joint.localEulerAngles = masterFingersFirstJoint.localEulerAngles;
+
+        foreach(Transform joint in slaveFingersSecondJoints)
+		joint.localEulerAngles = masterFingersSecondJoint.localEulerAngles;
 	}
 }

@@ -16,6 +16,8 @@ public class Submissionbar : MonoBehaviour
     private float currentSubmission;
     private float randomShakingTime;
     private Vector3 startPosition;
+    private Coroutine flashBlink;
+    private Coroutine shaking;
 
     public bool ReadyForFinish{
         get {
@@ -32,18 +34,19 @@ public class Submissionbar : MonoBehaviour
     {
         currentSubmission = 0;
         flashBar.gameObject.SetActive(false);
-        StopCoroutine(FlashBlink());
+        if (flashBlink != null)
+            StopCoroutine(flashBlink);
         SetBarGraphics();
     }
 
     public void ChangeSubmission(float change)
     {
         currentSubmission += change;
-        if (currentSubmission == 100)
+        if (currentSubmission >= fullSubmission && currentSubmission - change < fullSubmission)
         {
             flashBar.gameObject.SetActive(true);
             flashBar.gameObject.GetComponent<UIWidget>().alpha = 0;
-            StartCoroutine(FlashBlink());
+            flashBlink = StartCoroutine(FlashBlink());
         }
     }
 
@@ -56,7 +59,9 @@ public class Submissionbar : MonoBehaviour
 
             if (randomShakingTime <= 0)
             {
-                StartCoroutine(Shake());
+                if (shaking != null)
+                    StopCoroutine(shaking);
+                shaking = StartCoroutine(Shake());
                 randomShakingTime = Random.Range(minShakeFrequency, maxShakeFrequency);
             }
             else
@@ -106,7 +111,7 @@ public class Submissionbar : MonoBehaviour
         {
             animationTime = 0;
             shake = Mathf.Lerp(minShake, maxShake, submissionBar.value);
-            Quaternion rotation1 = Quaternion.AngleAxis(Random.Range(0,1), Vector3.forward);
+            Quaternion rotation1 = Quaternion.AngleAxis(Random.Range(0f, 1f), Vector3.forward);
             Vector3 position1 = startPosition + new Vector3(
                 Random.Range(-shake, shake), Random.Range(-shake, shake), 0);
 
@@ -120,7 +125,7 @@ public class Submissionbar : MonoBehaviour
 
             shake = Mathf.Lerp(minShake, maxShake, submissionBar.value);
             animationTime = 0;
-            rotation2 = Quaternion.AngleAxis(Random.Range(0, -1), Vector3.forward);
+            rotation2 = Quaternion.AngleAxis(Random.Range(0f, -1f), Vector3.forward);
             position2 = startPosition + new Vector3(
                 Random.Range(-shake, shake), Random.Range(-shake, shake), 0);
 
