@@ -100,7 +100,7 @@ public class FightManager : Singleton<FightManager> {
 			delegate( ListTournamentBracketsResponse response ) {
 				
 				// fetch a fight if there is one
-				if(response.GetFirstBracket().Rounds.Count > 0) {
+				if(response.GetFirstBracket().Rounds != null && response.GetFirstBracket().Rounds.Count > 0) {
 					var f = response.GetFirstBracket().GetFights().Last();
 					Singleton<FightManager>.Instance.PrepareReplay(ownerID, opponentID, f.Id, fightType);
 				}
