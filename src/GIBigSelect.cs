@@ -31,7 +31,8 @@ public class GIBigSelect : GridItem
         disabled = _disabled;
         notificationType = notification;
         UpdateNotification();
-        (GetComponent<NavigationScreenElement>() ?? gameObject.AddComponent<NavigationScreenElement>()).SetScreenNavigateTo(screenType);
+        NavigationScreenElement navigation = GetComponent<NavigationScreenElement>();
+        (navigation != null ? navigation : gameObject.AddComponent<NavigationScreenElement>()).SetScreenNavigateTo(screenType);
         SetState(disabled ? State.inactive : State.normal);
     }
 

@@ -76,6 +76,7 @@ public class LoadingManager : Singleton<LoadingManager>, ILinkLib.IRTBundleDownl
     private GymPrefabType gymLoadScene;
 
     private readonly string GymScene = "GymScene";
+    private Coroutine reloadCoroutine;
     public bool isReloading { get; private set; }
     
     public LoadingManager()
@@ -110,8 +111,11 @@ public class LoadingManager : Singleton<LoadingManager>, ILinkLib.IRTBundleDownl
         {
             objectsOfType[i].enabled = false;
         }
-        StopCoroutine(this.WaitAndReloadGame(0f));
-        StartCoroutine(this.WaitAndReloadGame(2f));
+        if (this.reloadCoroutine != null)
+        {
+            StopCoroutine(this.reloadCoroutine);
+        }
+        this.reloadCoroutine = StartCoroutine(this.WaitAndReloadGame(2f));
         Singleton<GymManager>.Instance.Gym.Reset();
     }
 
@@ -125,15 +129,17 @@ public class LoadingManager : Singleton<LoadingManager>, ILinkLib.IRTBundleDownl
     {
         splashLoading = false;
         DoneLoading.Value = false;
-        StopCoroutine(this.WaitAndReloadGame(0f));
-        StopCoroutine(this.WaitAndReloadGame(0.5f));
+        if (this.reloadCoroutine != null)
+        {
+            StopCoroutine(this.reloadCoroutine);
+        }
         if (currentReconnect == LoadingManager.ReconnectType.silent_t)
         {
-            StartCoroutine(this.WaitAndReloadGame(0f));
+            this.reloadCoroutine = StartCoroutine(this.WaitAndReloadGame(0f));
         }
         else
         {
-            StartCoroutine(this.WaitAndReloadGame(1f));
+            this.reloadCoroutine = StartCoroutine(this.WaitAndReloadGame(1f));
         }
     }
 
@@ -708,13 +714,13 @@ public class LoadingManager : Singleton<LoadingManager>, ILinkLib.IRTBundleDownl
             if (Singleton<GymManager>.Instance.Gym.AllFighters.ContainsKey(trainingDTO.FighterId))
             {
                 Singleton<GymManager>.Instance.Gym.AllFighters[trainingDTO.FighterId].IsTraining = true;
+                trainingFighters[trainingDTO.FighterId] = Singleton<GymManager>.Instance.Gym.AllFighters[trainingDTO.FighterId];
             }
             if (Singleton<GymManager>.Instance.Gym.HiredTrainersDetailed.ContainsKey(trainingDTO.StorageTrainerId))
             {
                 Singleton<GymManager>.Instance.Gym.HiredTrainersDetailed[trainingDTO.StorageTrainerId].StartTraining();
             }
             Singleton<Assets.Scripts.Helper.TrainingHelper>.Instance.AddOrUpdateTraining(trainingDTO);
-            trainingFighters.Add(trainingDTO.FighterId, Singleton<GymManager>.Instance.Gym.AllFighters[trainingDTO.FighterId]);
         }
 
         Singleton<Assets.Scripts.Helper.RestingHelper>.Instance.SetNewFighterDTO(response.RestingFighters.ToDTOEnumerable<Common.Operations.DataTransferObjects.RestingFighterDTO>());

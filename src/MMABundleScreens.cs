@@ -170,10 +170,9 @@ public class MMABundleScreens : MonoBehaviour
 
     public void InitScroll()
     {
-        isSlidable = true;
-
         ScreensGrid = BundleContent.GetComponent<UIGrid>();
         screensScrollView = BundleContent.GetComponent<UIScrollView>();
+        isSlidable = ScreensGrid != null && screensScrollView != null;
 
         if (screensScrollView != null)
         {
@@ -295,7 +294,10 @@ public class MMABundleScreens : MonoBehaviour
                 OpenBundleScreen(i, false, shouldAnimate);
             }
 
-            ScreensGrid.enabled = true;
+            if (ScreensGrid != null)
+            {
+                ScreensGrid.enabled = true;
+            }
         }
 
         DisableScreens(CurrentScreenIndex, false);
@@ -439,6 +441,16 @@ public class MMABundleScreens : MonoBehaviour
         {
             IndicatorGrid.gameObject.SetActive(false);
         }
+
+        if (destroy)
+        {
+            if (BundleClosedCallback != null)
+            {
+                BundleClosedCallback(this, true);
+            }
+
+            Destroy(gameObject);
+        }
     }
 
     public void ReturnTo()
@@ -558,6 +570,7 @@ public class MMABundleScreens : MonoBehaviour
             
             yield return new WaitForSeconds(1f);
         }
+        countdownObject.SetActive(false);
         yield break;
     }
 }

@@ -31,6 +31,7 @@ public class MultiCurrencyDisplay : MonoBehaviour
         {
             Destroy(child.gameObject);
         }
+        grid.transform.DetachChildren();
         itemLabel.gameObject.SetActive(false);
         foreach (KeyValuePair<short, int> count in counts)
         {

@@ -28,15 +28,15 @@ public static class ScreenElementsHelper
     private const string TierStarsPath = "GUI/ScreenElements/TierStars";
     private const int StarCount = 5;
 
-    // The stars of a tier on the anchor: the prefab's five star sprites and its TierStars.
+    // The stars of a tier on the anchor: the prefab's five star sprites and its TierStars (made where a blank prefab lacks them).
     public static TierStars GetStarsObject(byte tier, GameObject anchor, bool isItem = false, float scale = 1f)
     {
         GameObject stars = NGUITools.AddChild(anchor, Resources.Load<GameObject>(TierStarsPath));
-        for (int i = 0; i < StarCount; i++)
+        for (int i = stars.GetComponentsInChildren<UISprite>(true).Length; i < StarCount; i++)
         {
             NGUITools.AddChild(stars).AddComponent<UISprite>();
         }
-        TierStars tierStars = stars.AddComponent<TierStars>();
+        TierStars tierStars = stars.GetComponent<TierStars>();
         tierStars.Init(tier, isItem, scale);
         return tierStars;
     }

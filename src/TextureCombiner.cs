@@ -26,6 +26,7 @@ public static class TextureCombiner {
                 //Get the overlay's alpha FIRST.
 
                 Color pxColor = overlay.GetPixel(j, i) * overlay.GetPixel(j, i).a;
+                pxColor.a = overlay.GetPixel(j, i).a;
 
                 Color bgColor = newTex.GetPixel((int)(j + offset.x), (int)(i + offset.y)) * (1 - pxColor.a);
 
@@ -63,6 +64,7 @@ public static class TextureCombiner {
                 //Get the overlay's alpha FIRST.
 
                 Color pxColor = overlay.GetPixel(j, i) * overlay.GetPixel(j, i).a;
+                pxColor.a = overlay.GetPixel(j, i).a;
 
                 Color bgColor = newTex.GetPixel((int)(j + offset.x), (int)(i + offset.y)) * (1 - pxColor.a);
 

@@ -31,8 +31,7 @@ public class TierStars : MonoBehaviour
             star.gameObject.SetActive(false);
         }
 
-        if (!isItem)
-            maxTier = 13;
+        maxTier = isItem ? 5 : 13;
 
         halfStarIndex = (int)((10.0f * amountTier / maxTier) + 0.5f);
         for (int i = 0; i < halfStarIndex; i += 2)//Full stars

@@ -161,10 +161,7 @@ public class TitleWithCross : NavigationPanel
     public void SetTimerActionMode(int TimerSeconds, Action timeEndCallback, Action<float> countdownCallback = null, bool allowReadyButton = true)
     {
         CountdownCallback = countdownCallback;
-        if (CountdownCallback != null)
-        {
-            readyForCountdown = true;
-        }
+        readyForCountdown = CountdownCallback != null;
 
         currentMode = CrossPanelMode.timerAction;
         timer = TimerSeconds;

@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The frame that shows the player which widget to tap: it covers the widget, grown by the offsets, above it.
+/// The frame that shows the player which widget to tap: it covers the widget, its size less the offsets
+/// (the callers give negative offsets to grow it), above it.
 /// </summary>
 public class TutorialHighlight : MonoBehaviour
 {

@@ -7,7 +7,9 @@ namespace Photon
     {
         Connect,
         Disconnect,
-        ExceptionOnConnect
+        ExceptionOnConnect,
+        // The peer's incoming queue grows long; the connection stays up.
+        QueueIncomingReliableWarning
     }
 
     public interface IPhotonPeerListener

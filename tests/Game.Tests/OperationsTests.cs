@@ -79,6 +79,22 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void QueueWarning_KeepsTheWaitingOperationsAndTheRoom()
+        {
+            Assert.True(EnterRoom());
+            UserFightersResponse response = null;
+            short? failed = null;
+            UserFightersOp.SendRequest(r => response = r, new UserFightersRequest(), code => failed = code);
+
+            PhotonPeerListener.Instance.OnStatusChanged(Photon.StatusCode.QueueIncomingReliableWarning);
+
+            Assert.True(EngineHost.RunUntil(() => response != null || failed != null, 5000));
+            Assert.NotNull(response);
+            Assert.Null(lost);
+            Assert.True(PhotonNetwork.connected);
+        }
+
+        [Fact]
         public void LostConnection_FailsTheWaitingOperationsAndLeavesTheRoom()
         {
             Assert.True(EnterRoom());

@@ -111,6 +111,27 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TitleBarTimerSetAgainWithoutItsCountdownStillRunsOut()
+        {
+            TitleWithCross title = (TitleWithCross)Screens.OpenNewNavigationPanel(MMANavigationPanel_Type.TitleWithCross);
+            int ended = 0;
+            title.SetTimerActionMode(12, () => ended++, timeLeft => { });
+            title.SetTimerActionMode(12, () => ended++);
+
+            EngineHost.RunFrames(400);
+            Assert.Equal(1, ended);
+        }
+
+        [Fact]
+        public void SingleScreenBundleOpensWithAllItsScreensInited()
+        {
+            MMAScreen screen = Screens.OpenNewBundleScreens(new[] { MMAScreen_Type.NotReady }, true, false, true, true, null, true);
+
+            Assert.Same(screen, Screens.CurrentScreen);
+            Assert.Single(screen.BundleScreens.ScreensAll);
+        }
+
+        [Fact]
         public void IndexTilesOpenTheScreensTheyName()
         {
             Screens.OpenNewBundleScreen(MMAScreen_Type.Manager_HighScore_Index);
@@ -166,6 +187,19 @@ namespace Game.Tests
             Assert.Contains(cost.GetComponentsInChildren<UILabel>(), l => l.name == UserInfo.GoldId.ToString() && l.text == "250");
             popup.YesBtnClicked();
             Assert.Equal("paid", result);
+        }
+
+        [Fact]
+        public void CostShownAgainLaysOutOnlyItsOwnRow()
+        {
+            PopupSystem popups = Singleton<PopupSystem>.Instance;
+            popups.ShowConfirmationPopupWithCost("pay?", () => { }, null, new Common.Types.ItemIdCount(UserInfo.GoldId, 250));
+            popups.ShowConfirmationPopupWithCost("pay more?", () => { }, null, new Common.Types.ItemIdCount(UserInfo.GoldId, 500));
+            EngineHost.RunFrames(1);
+
+            UILabel row = Find<MessagePopup>().GetComponentInChildren<MultiCurrencyDisplay>().GetComponentsInChildren<UILabel>().Single(l => l.name == UserInfo.GoldId.ToString());
+            Assert.Equal("500", row.text);
+            Assert.Equal(Vector3.zero, row.transform.localPosition);
         }
 
         [Fact]

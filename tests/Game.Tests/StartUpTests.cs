@@ -77,6 +77,46 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ReloadAskedAgainBeforeTheFirstRunsSignsInOnce()
+        {
+            int attempts = 0;
+            OperationHandler authenticate = server.Handlers[Common.Operations.CustomOperationCode.Authenticate];
+            server.Handlers[Common.Operations.CustomOperationCode.Authenticate] = (request, state) =>
+            {
+                System.Threading.Interlocked.Increment(ref attempts);
+                return authenticate(request, state);
+            };
+            Assert.True(Start(MainScreenOpen));
+            LoadingManager loading = Singleton<LoadingManager>.Instance;
+
+            loading.ReloadGame();
+            loading.ReloadGame();
+            Assert.True(EngineHost.RunUntil(() => loading.DoneLoading.Value, 20000));
+            EngineHost.RunFrames(300);
+            Assert.Equal(2, attempts);
+
+            loading.SplashReloadGame();
+            EngineHost.RunFrames(30);
+            loading.SplashReloadGame();
+            Assert.True(EngineHost.RunUntil(() => loading.DoneLoading.Value, 20000));
+            EngineHost.RunFrames(300);
+            Assert.Equal(3, attempts);
+        }
+
+        [Fact]
+        public void TrainingsSharingAFighterOrOfAnUnknownOneStillLoadRestsAndQuests()
+        {
+            TrainingState training = server.State.Trainings[0];
+            server.State.Trainings.Add(new TrainingState { FighterId = training.FighterId, StorageTrainingId = training.StorageTrainingId, GymItemId = training.GymItemId, StorageTrainerId = training.StorageTrainerId, Created = training.Created });
+            server.State.Trainings.Add(new TrainingState { FighterId = 999, StorageTrainingId = training.StorageTrainingId, GymItemId = training.GymItemId, StorageTrainerId = training.StorageTrainerId, Created = training.Created });
+
+            Assert.True(Start(MainScreenOpen));
+
+            Assert.Equal(server.State.Quests.Count, Singleton<AchievementManager>.Instance.UserQuests.Count);
+            Assert.True(Singleton<GymManager>.Instance.Gym.AllFighters[server.State.RestingFighters[0]].IsResting);
+        }
+
+        [Fact]
         public void TutorialStepFromTheServerKeepsThePlayerInTheTutorial()
         {
             server.State.User.ClientData = new byte[] { 3 };

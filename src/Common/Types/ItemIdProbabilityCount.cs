@@ -70,7 +70,7 @@ namespace Common.Types
 
         public override string ToString()
         {
-            return string.Format("{0},{1},{2}", this.ItemId, this.Probability, this.Count);
+            return string.Format("{0},{1},{2}", this.ItemId, this.ProbabilityShort, this.Count);
         }
     }
 }

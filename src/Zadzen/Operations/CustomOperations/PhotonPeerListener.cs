@@ -117,6 +117,10 @@ namespace Zadzen.Operations.CustomOperations
         public void OnStatusChanged(StatusCode statusCode)
         {
             Zadzen.Logger.Log.w("[PhotonPeerListener] Status - " + statusCode);
+            if (statusCode == StatusCode.QueueIncomingReliableWarning)
+            {
+                return;
+            }
             if (statusCode != StatusCode.Connect)
             {
                 SendOperationsFailOnQueue();
