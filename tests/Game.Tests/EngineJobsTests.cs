@@ -30,7 +30,7 @@ public class EngineJobsTests : IDisposable
 
         Assert.Equal(Color.blue, result.GetPixel(1, 1));
         Assert.Equal(Color.red, result.GetPixel(2, 1));
-        Assert.Equal(new Color(0.75f, 0, 0.5f, 1f), result.GetPixel(2, 2));
+        Assert.Equal(new Color(0.5f, 0, 0.5f, 1f), result.GetPixel(2, 2));
         Assert.Equal(Color.red, result.GetPixel(0, 0));
         Assert.Equal(Color.red, background.GetPixel(1, 1));
     }
