@@ -89,23 +89,35 @@ namespace Game.Tests
             }
         }
 
-        [Fact]
-        public void FighterHistoryRowsShowEachFightPagedTwentyAndTen()
+        // Fighter 501's history with 28 more fights than the seeded ones, its first page shown.
+        private FighterHistory OpenHistoryOfFighterWithMoreFights()
         {
             AddFights(501, 28);
             StartGame();
             NavigationBundlesHelper.OpenFighterInfoBundleScreens(Singleton<GymManager>.Instance.Gym.GetOwnedFighter(501));
             var history = Until(() => UnityEngine.Object.FindObjectOfType<FighterHistory>());
             Until(() => history.GetComponentsInChildren<FightHistoryElement>().FirstOrDefault());
-            string[] rows = Rows<FightHistoryElement>(history, "opponentLabel", "resultLabel", "winTypeLabel", "dateLabel");
-            Assert.Equal(20, rows.Length);
-            Assert.Equal(new[] { "Bruno Novak LOSS KO 02/28/2017", "Dmitri Volkov WIN Points 02/27/2017", "Alex Silva LOSS Submission 02/25/2017" }, rows.Take(3));
+            return history;
+        }
 
+        private void ScrollToTheEnd(FighterHistory history)
+        {
             history.SlideDone();
             EngineHost.RunFrames(5);
             LoopScrollViewManager list = Field<LoopScrollViewManager>(history, "scrollViewManager");
             list.mScrollView.MoveRelative(new Vector3(0, list.itemDatas.Count * list.mGrid.cellHeight, 0));
             list.mScrollView.Press(false);
+        }
+
+        [Fact]
+        public void FighterHistoryRowsShowEachFightPagedTwentyAndTen()
+        {
+            FighterHistory history = OpenHistoryOfFighterWithMoreFights();
+            string[] rows = Rows<FightHistoryElement>(history, "opponentLabel", "resultLabel", "winTypeLabel", "dateLabel");
+            Assert.Equal(20, rows.Length);
+            Assert.Equal(new[] { "Bruno Novak LOSS KO 02/28/2017", "Dmitri Volkov WIN Points 02/27/2017", "Alex Silva LOSS Submission 02/25/2017" }, rows.Take(3));
+
+            ScrollToTheEnd(history);
             Assert.True(EngineHost.RunUntil(() => history.GetComponentsInChildren<FightHistoryElement>().Length == 30, 600));
             Assert.Equal("Dmitri Volkov LOSS Submission 01/29/2017", Rows<FightHistoryElement>(history, "opponentLabel", "resultLabel", "winTypeLabel", "dateLabel").Last());
         }
@@ -132,19 +144,11 @@ namespace Game.Tests
         [Fact]
         public void FighterHistoryPageWhoseRequestFailsEndsTheLoading()
         {
-            AddFights(501, 28);
-            StartGame();
-            NavigationBundlesHelper.OpenFighterInfoBundleScreens(Singleton<GymManager>.Instance.Gym.GetOwnedFighter(501));
-            var history = Until(() => UnityEngine.Object.FindObjectOfType<FighterHistory>());
-            Until(() => history.GetComponentsInChildren<FightHistoryElement>().FirstOrDefault());
+            FighterHistory history = OpenHistoryOfFighterWithMoreFights();
             int asked = 0;
             server.Handlers[Common.Operations.CustomOperationCode.FightHistory] = (request, state) => { asked++; return new Photon.OperationResponse { ReturnCode = (short)Common.Operations.CustomErrorCode.OperationFailed }; };
 
-            history.SlideDone();
-            EngineHost.RunFrames(5);
-            LoopScrollViewManager list = Field<LoopScrollViewManager>(history, "scrollViewManager");
-            list.mScrollView.MoveRelative(new Vector3(0, list.itemDatas.Count * list.mGrid.cellHeight, 0));
-            list.mScrollView.Press(false);
+            ScrollToTheEnd(history);
             Assert.True(EngineHost.RunUntil(() => asked == 1, 300));
             EngineHost.RunFrames(10);
             Assert.False(Loading);
