@@ -8,7 +8,7 @@ namespace Common.Operations.DataTransferObjects.Tournament
     public class TournamentBracketDTO : BaseDTO
     {
         public TournamentBracketDTO()
-        {; }
+        { }
 
         [DataMember(Code = 12)]
         public long BracketId
