@@ -50,9 +50,9 @@ namespace Common.Operations.RequestAndResponse
 
     public static class UserInfoResponseExt
     {
-        public static IEnumerable<LoginInfoDTO> GetLogins(this UserInfoResponse userInfoResponce)
+        public static IEnumerable<LoginInfoDTO> GetLogins(this UserInfoResponse response)
         {
-            return userInfoResponce.Logins.ToDTOEnumerable<LoginInfoDTO>();
+            return response.Logins.ToDTOEnumerable<LoginInfoDTO>();
         }
     }
 }
