@@ -10,10 +10,10 @@ namespace Common.Operations.RequestAndResponse
         {
         }
 
-        public FightRequest(long fighterId, byte dificultyId, byte weightMode, long opponentId, Dictionary<byte, object> tactics = null)
+        public FightRequest(long fighterId, byte difficultyId, byte weightMode, long opponentId, Dictionary<byte, object> tactics = null)
         {
             FighterId = fighterId;
-            DificultyId = dificultyId;
+            DificultyId = difficultyId;
             WeightMode = weightMode;
             OpponentId = opponentId;
             Tactics = tactics;
