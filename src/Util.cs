@@ -116,7 +116,7 @@ public static class Util
     {
         ListTournamentTeamsOp.SendRequest(response =>
         {
-            List<TournamentTeamDTO> teams = response.GetTournament().OrderByDescending(team => team.GetTournament().Created).ToList();
+            List<TournamentTeamDTO> teams = response.GetTournamentTeams().OrderByDescending(team => team.GetTournament().Created).ToList();
             List<KeyValuePair<FighterInfo, TournamentTeamDTO>> pairs = fighters.Values
                 .Select(fighter => new KeyValuePair<FighterInfo, TournamentTeamDTO>(fighter, teams.FirstOrDefault(team => team.FighterIds.Contains(fighter.ID))))
                 .OrderBy(pair => pair.Value == null)

@@ -12,9 +12,9 @@ namespace Common.Operations.RequestAndResponse.Tournaments
 		{
 		}
 
-        public ListTournamentTeamsResponse(IEnumerable<TournamentTeamDTO> tournaments)
+        public ListTournamentTeamsResponse(IEnumerable<TournamentTeamDTO> teams)
         {
-            TournamentTeams = tournaments.ToDictionaryList();
+            TournamentTeams = teams.ToDictionaryList();
         }
 
 		[DataMember(Code = 1, IsOptional = false)]
@@ -23,7 +23,7 @@ namespace Common.Operations.RequestAndResponse.Tournaments
 
     public static class ListTournamentTeamsResponseExt
     {
-        public static IEnumerable<TournamentTeamDTO> GetTournament(this ListTournamentTeamsResponse response)
+        public static IEnumerable<TournamentTeamDTO> GetTournamentTeams(this ListTournamentTeamsResponse response)
         {
             return response.TournamentTeams.ToDTOEnumerable<TournamentTeamDTO>();
         }
