@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Zadzen.Logger;
 using Zadzen.Operations;
-using Zadzen_Extentions;
+using Zadzen.Extentions;
 using Zadzen.ByteParser;
 using Zadzen.Operations.DataTransferObjects;
 using Zadzen.Operations.Types;

@@ -1,7 +1,7 @@
 using Common.Types;
 using Zadzen.Logger;
 using Zadzen.Operations;
-using Zadzen_Extentions;
+using Zadzen.Extentions;
 using Zadzen.ByteParser;
 using Zadzen.Operations.DataTransferObjects;
 using Zadzen.Operations.Types;
