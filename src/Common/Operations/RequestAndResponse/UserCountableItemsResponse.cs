@@ -27,9 +27,9 @@ namespace Common.Operations.RequestAndResponse
 
         public IEnumerable<CountableItemDTO> GetItemsByType( Common.Types.ItemType itemType)
         {
-            ItemRangeGRSI currencyRange = ItemRangeGSI.Instance.Get(itemType);
+            ItemRangeGRSI itemRange = ItemRangeGSI.Instance.Get(itemType);
             foreach( CountableItemDTO item in this.GetCountableItems()){
-                if (item.BaseItemId >= currencyRange.From && item.BaseItemId <= currencyRange.To)
+                if (item.BaseItemId >= itemRange.From && item.BaseItemId <= itemRange.To)
                 {
                     yield return item;
                 }
