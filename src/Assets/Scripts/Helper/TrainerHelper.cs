@@ -9,32 +9,32 @@ namespace Assets.Scripts.Helper
     {
         public static List<TrainingTypeData> GetTrainingTypes(TrainerGRSI selectedTrainer)
         {
-            List<TrainingTypeData> list = new List<TrainingTypeData>();
+            List<TrainingTypeData> trainingTypes = new List<TrainingTypeData>();
             if (selectedTrainer != null)
             {
-                foreach (byte b in selectedTrainer.TrainingTypeIds)
+                foreach (byte trainingTypeId in selectedTrainer.TrainingTypeIds)
                 {
-                    if (Storage.GetGrid<TrainingTypeGSI>().ContainsInnerKey(b))
+                    if (Storage.GetGrid<TrainingTypeGSI>().ContainsInnerKey(trainingTypeId))
                     {
-                        TrainingTypeGRSI grid = Storage.GetGrid<TrainingTypeGSI>().Get(b);
-                        list.Add(new TrainingTypeData(b, grid.Name, grid.DurationInMinutes));
+                        TrainingTypeGRSI trainingType = Storage.GetGrid<TrainingTypeGSI>().Get(trainingTypeId);
+                        trainingTypes.Add(new TrainingTypeData(trainingTypeId, trainingType.Name, trainingType.DurationInMinutes));
                     }
                 }
             }
-            return list;
+            return trainingTypes;
         }
 
         public static HashSet<short> GetAllGymTrainingTypes()
         {
-            HashSet<short> hashSet = new HashSet<short>();
-            foreach (KeyValuePair<short, TrainerGRSI> keyValuePair in GymManager.Instance.Gym.HiredTrainers)
+            HashSet<short> trainingTypes = new HashSet<short>();
+            foreach (KeyValuePair<short, TrainerGRSI> trainer in GymManager.Instance.Gym.HiredTrainers)
             {
-                foreach (byte b in keyValuePair.Value.TrainingTypeIds)
+                foreach (byte trainingTypeId in trainer.Value.TrainingTypeIds)
                 {
-                    hashSet.Add((short)b);
+                    trainingTypes.Add((short)trainingTypeId);
                 }
             }
-            return hashSet;
+            return trainingTypes;
         }
 
         public static IEnumerable<short> GetTrainerIds(IEnumerable<short> trainingTypes)
