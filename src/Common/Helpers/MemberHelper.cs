@@ -12,7 +12,7 @@ namespace Common.Helpers
     {
         
 
-    public static bool Calculate(byte storageGymTypeId, ref int lastCalculation, ref int currentPopularity, ref int currentStatsh, ref int currentMembersCounts)
+    public static bool Calculate(byte storageGymTypeId, ref int lastCalculation, ref int currentPopularity, ref int currentStash, ref int currentMembersCounts)
     {
         int now = CustomDate.Now;
         int lastInMinutes = lastCalculation / 60;
@@ -37,7 +37,7 @@ namespace Common.Helpers
 
         Calculate(
                 currentPopularity, 
-                ref currentStatsh, 
+                ref currentStash, 
                 ref currentMembersCounts, 
                 goldForStash.Count,
                 gymTypeGrsi.GoldStashLimit,
@@ -67,10 +67,10 @@ namespace Common.Helpers
         }
 
         int periodInMinutes = (int)ConfigHelper.Get (ConfigTypes.members_loose_period_in_minutes);
-        int maxLoses = (int) ConfigHelper.Get(ConfigTypes.members_loose_max_period);
+        int maxLosses = (int) ConfigHelper.Get(ConfigTypes.members_loose_max_period);
         int stashPeriodInMinutes = (int)ConfigHelper.Get (ConfigTypes.stash_add_max_period_in_minutes);
 
-        int loses = 0;
+        int losses = 0;
         int stash = 0;
 
         for (; lastInMinutes < currentInMinutes; lastInMinutes++) {
@@ -83,9 +83,9 @@ namespace Common.Helpers
                 stash++;
             }
 
-            if (lastInMinutes % periodInMinutes == 0 && minPopularity >= currentPopularity && loses < maxLoses) {
+            if (lastInMinutes % periodInMinutes == 0 && minPopularity >= currentPopularity && losses < maxLosses) {
                 DecreaseMembers(ref currentMembersCount);
-                loses++;
+                losses++;
             }
         }
 
@@ -164,9 +164,9 @@ namespace Common.Helpers
             }
         }
         
-        private static short Gain(int memberCount, int maxMembersCount, int collectedAmout)
+        private static short Gain(int memberCount, int maxMembersCount, int collectedAmount)
         {
-            return (short) Math.Min(maxMembersCount - memberCount, Round(collectedAmout / (maxMembersCount * 2.0f)));
+            return (short) Math.Min(maxMembersCount - memberCount, Round(collectedAmount / (maxMembersCount * 2.0f)));
         }
 
 
@@ -191,9 +191,9 @@ namespace Common.Helpers
             return Gain(memberCount, maxMembersCount, Collect(memberCount, collectPerMember));
         }
         
-        private static void IncreaseMembers(ref int currentMembersCount, int maxMembersCount, int collectedAmout)
+        private static void IncreaseMembers(ref int currentMembersCount, int maxMembersCount, int collectedAmount)
         {
-            MemberIncease(ref currentMembersCount, maxMembersCount, collectedAmout);
+            MemberIncrease(ref currentMembersCount, maxMembersCount, collectedAmount);
         }
 
 
@@ -208,9 +208,9 @@ namespace Common.Helpers
             return Loose();
         }
 
-        private static void MemberIncease(ref int currentMembersCount, int maxMembersCount, int collectedAmout)
+        private static void MemberIncrease(ref int currentMembersCount, int maxMembersCount, int collectedAmount)
         {
-            currentMembersCount = currentMembersCount + Gain(currentMembersCount, maxMembersCount, collectedAmout);
+            currentMembersCount = currentMembersCount + Gain(currentMembersCount, maxMembersCount, collectedAmount);
         }
 
         private static void SpendPopularity(ref int currentPopularity, int currentMembersCount, float costPerMember)
