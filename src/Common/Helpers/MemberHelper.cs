@@ -154,7 +154,7 @@ namespace Common.Helpers
 
         private static void DecreasePrestige(ref int currentPopularity, int currentMembersCount, float costPerMemberPerHour, int hours)
         {
-            int max = (int) ((float)ConfigHelper.Get(ConfigTypes.popularity_loose_max_period_in_minutes) / 60);
+            int max = (int) (ConfigHelper.Get(ConfigTypes.popularity_loose_max_period_in_minutes) / 60);
 
             hours = Math.Min(max, hours);
 
