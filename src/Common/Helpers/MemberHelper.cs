@@ -100,8 +100,7 @@ namespace Common.Helpers
         {
             if (requiredPop > 0)
             {
-                int results = (int)(((float)currentPop / requiredPop) * 100.0f);
-                return results;
+                return (int)(((float)currentPop / requiredPop) * 100.0f);
 
             }
             return 100;
