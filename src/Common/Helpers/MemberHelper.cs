@@ -28,7 +28,7 @@ namespace Common.Helpers
         }
 
         GymTypeGRSI gymTypeGrsi = Storage.GetGrid<GymTypeGSI>().Get(storageGymTypeId);
-        ItemIdCount goldForStash = Array.Find(gymTypeGrsi.Required, x => x.ItemId == 1002);
+        ItemIdCount goldForStash = Array.Find(gymTypeGrsi.Required, x => x.ItemId == UserInfo.GoldId);
         
         if (currentInHours > lastInHours){
             DecreasePrestige(ref currentPopularity, currentMembersCounts,
