@@ -15,9 +15,9 @@ namespace Common.Helpers
         {
             switch (tournamentType)
             {
-                case 3:
+                case (byte)FightType.CompetitiveFighterVsFighter:
                     return 32;
-                case 4:
+                case (byte)FightType.CompetitiveGymVsGym:
                     return 16;
             }
 
@@ -33,9 +33,9 @@ namespace Common.Helpers
         {
             switch (tournamentType)
             {
-                case 3:
+                case (byte)FightType.CompetitiveFighterVsFighter:
                     return 2;
-                case 4:
+                case (byte)FightType.CompetitiveGymVsGym:
                     return 14 ;
             }
 
@@ -83,7 +83,7 @@ namespace Common.Helpers
         }
         public static bool HasGenderSpecification(byte tournamentType)
         {
-            if (tournamentType == 4)
+            if (tournamentType == (byte)FightType.CompetitiveGymVsGym)
             {
                 return false;
             }
@@ -126,7 +126,7 @@ namespace Common.Helpers
         
         public static bool IsGroupFight(byte tournamentType)
         {
-            return tournamentType == 4;
+            return tournamentType == (byte)FightType.CompetitiveGymVsGym;
         }
         public static byte GetAceRound(byte tournamentType)
         {
