@@ -145,17 +145,17 @@ namespace Common.Helpers
         {
             switch (tier)
             {
-                case 0:
+                case (byte)TournamentTierType.Small:
     
                     Dictionary<CurrencyType, int> dictionary = new Dictionary<CurrencyType, int>();
 					dictionary.Add((CurrencyType)1002, 5000);
 					return dictionary;
-				case 1:
+				case (byte)TournamentTierType.Large:
 
 					Dictionary<CurrencyType, int> dictionary2 = new Dictionary<CurrencyType, int>();
 					dictionary2.Add((CurrencyType)1002, 5000);
 					return dictionary2;
-				case 2:
+				case (byte)TournamentTierType.Grand:
 
 					Dictionary<CurrencyType, int> dictionary3 = new Dictionary<CurrencyType, int>();
 					dictionary3.Add((CurrencyType)1002, 5000);
