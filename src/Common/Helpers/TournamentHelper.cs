@@ -135,10 +135,10 @@ namespace Common.Helpers
 
         public static Dictionary<CurrencyType, int> GetLeavingFee(byte feeMultiplier = 1) {
 
-            Dictionary<CurrencyType, int> dictionary = new Dictionary<CurrencyType, int>();
-			dictionary.Add((CurrencyType)1002, 5000 * (int)feeMultiplier);
-			dictionary.Add((CurrencyType)1000, 2000 * (int)feeMultiplier);
-			return dictionary;
+            Dictionary<CurrencyType, int> fee = new Dictionary<CurrencyType, int>();
+			fee.Add((CurrencyType)1002, 5000 * (int)feeMultiplier);
+			fee.Add((CurrencyType)1000, 2000 * (int)feeMultiplier);
+			return fee;
 		}
 
         public static Dictionary<CurrencyType, int> GetDefaultEntryFees(byte tier)
@@ -147,23 +147,23 @@ namespace Common.Helpers
             {
                 case (byte)TournamentTierType.Small:
     
-                    Dictionary<CurrencyType, int> dictionary = new Dictionary<CurrencyType, int>();
-					dictionary.Add((CurrencyType)1002, 5000);
-					return dictionary;
+                    Dictionary<CurrencyType, int> smallTierFees = new Dictionary<CurrencyType, int>();
+					smallTierFees.Add((CurrencyType)1002, 5000);
+					return smallTierFees;
 				case (byte)TournamentTierType.Large:
 
-					Dictionary<CurrencyType, int> dictionary2 = new Dictionary<CurrencyType, int>();
-					dictionary2.Add((CurrencyType)1002, 5000);
-					return dictionary2;
+					Dictionary<CurrencyType, int> largeTierFees = new Dictionary<CurrencyType, int>();
+					largeTierFees.Add((CurrencyType)1002, 5000);
+					return largeTierFees;
 				case (byte)TournamentTierType.Grand:
 
-					Dictionary<CurrencyType, int> dictionary3 = new Dictionary<CurrencyType, int>();
-					dictionary3.Add((CurrencyType)1002, 5000);
-					return dictionary3;
+					Dictionary<CurrencyType, int> grandTierFees = new Dictionary<CurrencyType, int>();
+					grandTierFees.Add((CurrencyType)1002, 5000);
+					return grandTierFees;
 				default:
-					Dictionary<CurrencyType, int> dictionary4 = new Dictionary<CurrencyType, int>();
-					dictionary4.Add((CurrencyType)1002, 5000);
-					return dictionary4;
+					Dictionary<CurrencyType, int> otherTierFees = new Dictionary<CurrencyType, int>();
+					otherTierFees.Add((CurrencyType)1002, 5000);
+					return otherTierFees;
 			}
         }
     }
