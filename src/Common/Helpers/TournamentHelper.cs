@@ -136,8 +136,8 @@ namespace Common.Helpers
         public static Dictionary<CurrencyType, int> GetLeavingFee(byte feeMultiplier = 1) {
 
             Dictionary<CurrencyType, int> fee = new Dictionary<CurrencyType, int>();
-			fee.Add((CurrencyType)1002, 5000 * (int)feeMultiplier);
-			fee.Add((CurrencyType)1000, 2000 * (int)feeMultiplier);
+			fee.Add((CurrencyType)UserInfo.GoldId, 5000 * (int)feeMultiplier);
+			fee.Add((CurrencyType)UserInfo.PointsId, 2000 * (int)feeMultiplier);
 			return fee;
 		}
 
@@ -148,21 +148,21 @@ namespace Common.Helpers
                 case (byte)TournamentTierType.Small:
     
                     Dictionary<CurrencyType, int> smallTierFees = new Dictionary<CurrencyType, int>();
-					smallTierFees.Add((CurrencyType)1002, 5000);
+					smallTierFees.Add((CurrencyType)UserInfo.GoldId, 5000);
 					return smallTierFees;
 				case (byte)TournamentTierType.Large:
 
 					Dictionary<CurrencyType, int> largeTierFees = new Dictionary<CurrencyType, int>();
-					largeTierFees.Add((CurrencyType)1002, 5000);
+					largeTierFees.Add((CurrencyType)UserInfo.GoldId, 5000);
 					return largeTierFees;
 				case (byte)TournamentTierType.Grand:
 
 					Dictionary<CurrencyType, int> grandTierFees = new Dictionary<CurrencyType, int>();
-					grandTierFees.Add((CurrencyType)1002, 5000);
+					grandTierFees.Add((CurrencyType)UserInfo.GoldId, 5000);
 					return grandTierFees;
 				default:
 					Dictionary<CurrencyType, int> otherTierFees = new Dictionary<CurrencyType, int>();
-					otherTierFees.Add((CurrencyType)1002, 5000);
+					otherTierFees.Add((CurrencyType)UserInfo.GoldId, 5000);
 					return otherTierFees;
 			}
         }
