@@ -84,7 +84,7 @@ namespace Common.Models.StorageModels.GridStorageItems
         }
         public override byte GridKey
         {
-            get { return 162; }
+            get { return (byte)StorageKeyType.AppearanceDetails; }
         }
 
 
