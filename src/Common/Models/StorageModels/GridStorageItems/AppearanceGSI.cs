@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Zadzen.Storage;
 using Common.Enums;
+using Common.Types;
 
 namespace Common.Models.StorageModels.GridStorageItems
 {
@@ -50,7 +51,7 @@ namespace Common.Models.StorageModels.GridStorageItems
 
         public override byte GridKey
         {
-            get { return 126; }
+            get { return (byte)StorageKeyType.Appearances; }
         }
 
 
