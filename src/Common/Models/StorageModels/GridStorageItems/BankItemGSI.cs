@@ -89,7 +89,7 @@ namespace Common.Models.StorageModels.GridStorageItems
 
         public override byte GridKey
         {
-            get { return 100; }
+            get { return (byte)StorageKeyType.BankItems; }
         }
 
     }
