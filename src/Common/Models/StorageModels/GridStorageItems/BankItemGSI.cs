@@ -22,7 +22,7 @@ namespace Common.Models.StorageModels.GridStorageItems
                 return new Dictionary<string, string>();
             }
         }
-        public string Desciption
+        public string Description
         {
             get
             {
