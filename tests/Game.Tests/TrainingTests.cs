@@ -321,7 +321,7 @@ namespace Game.Tests
             values.SetSkillSuccess(new FighterMoveStatisticDTO(2, 1, 1));
             Assert.Equal(3, values.Attempts);
             Assert.Equal(0.6667f, values.GetSuccessesPercentage());
-            Assert.True(values.isProffesionalType);
+            Assert.True(values.isProfessionalType);
             Assert.True(StatisticsValues.IsGenericSkill(18));
             Assert.False(StatisticsValues.IsGenericSkill(17));
         }

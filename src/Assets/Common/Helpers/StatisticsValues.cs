@@ -18,9 +18,9 @@ namespace Assets.Common.Helpers
         public int Attempts { get; set; }
 
 
-        // Base = 0, Proffesional = 1
+        // Base = 0, Professional = 1
         public bool isBaseType { get; set; }
-        public bool isProffesionalType { get; private set; }
+        public bool isProfessionalType { get; private set; }
 
 
         // Success percent (fight successes) / (fight attempts)
@@ -41,7 +41,7 @@ namespace Assets.Common.Helpers
         {
             Successes = fighterStatisticDto.Successes;
             Attempts = fighterStatisticDto.Successes + fighterStatisticDto.Failures;
-            isProffesionalType = fighterStatisticDto.Type == 1;
+            isProfessionalType = fighterStatisticDto.Type == 1;
         }
 
         public static bool IsGenericSkill(byte skillID)
