@@ -33,10 +33,10 @@ namespace Common.Types.Items
 
     public class RegeneratingItem : CountableItem
     {
-        public RegeneratingItem(short id, int count, int regenAttime = 0)
+        public RegeneratingItem(short id, int count, int regeneratedAt = 0)
             : base(id, count)
         {
-            this.RegeneratedAt = regenAttime;
+            this.RegeneratedAt = regeneratedAt;
         }
 
         public short RegenTime
