@@ -27,8 +27,8 @@ namespace Common.Helpers
         public static IEnumerable<short> QuestIds()
         {
             var questGsiKeys = Storage.GetGrid<QuestGSI>().Keys;
-            var questItemsGs = Storage.GetGrid<QuestItemsGSI>().Keys;
-            return questGsiKeys.Union(questItemsGs);
+            var questItemsKeys = Storage.GetGrid<QuestItemsGSI>().Keys;
+            return questGsiKeys.Union(questItemsKeys);
 
         }
     }
