@@ -15,9 +15,9 @@ namespace Common.Helpers
         {
             switch (tournamentType)
             {
-                case 3:
+                case (byte)FightType.CompetitiveFighterVsFighter:
                     return 32;
-                case 4:
+                case (byte)FightType.CompetitiveGymVsGym:
                     return 16;
             }
 
@@ -33,9 +33,9 @@ namespace Common.Helpers
         {
             switch (tournamentType)
             {
-                case 3:
+                case (byte)FightType.CompetitiveFighterVsFighter:
                     return 2;
-                case 4:
+                case (byte)FightType.CompetitiveGymVsGym:
                     return 14 ;
             }
 
@@ -83,7 +83,7 @@ namespace Common.Helpers
         }
         public static bool HasGenderSpecification(byte tournamentType)
         {
-            if (tournamentType == 4)
+            if (tournamentType == (byte)FightType.CompetitiveGymVsGym)
             {
                 return false;
             }
@@ -126,7 +126,7 @@ namespace Common.Helpers
         
         public static bool IsGroupFight(byte tournamentType)
         {
-            return tournamentType == 4;
+            return tournamentType == (byte)FightType.CompetitiveGymVsGym;
         }
         public static byte GetAceRound(byte tournamentType)
         {
@@ -135,35 +135,35 @@ namespace Common.Helpers
 
         public static Dictionary<CurrencyType, int> GetLeavingFee(byte feeMultiplier = 1) {
 
-            Dictionary<CurrencyType, int> dictionary = new Dictionary<CurrencyType, int>();
-			dictionary.Add((CurrencyType)1002, 5000 * (int)feeMultiplier);
-			dictionary.Add((CurrencyType)1000, 2000 * (int)feeMultiplier);
-			return dictionary;
+            Dictionary<CurrencyType, int> fee = new Dictionary<CurrencyType, int>();
+			fee.Add((CurrencyType)UserInfo.GoldId, 5000 * (int)feeMultiplier);
+			fee.Add((CurrencyType)UserInfo.PointsId, 2000 * (int)feeMultiplier);
+			return fee;
 		}
 
         public static Dictionary<CurrencyType, int> GetDefaultEntryFees(byte tier)
         {
             switch (tier)
             {
-                case 0:
+                case (byte)TournamentTierType.Small:
     
-                    Dictionary<CurrencyType, int> dictionary = new Dictionary<CurrencyType, int>();
-					dictionary.Add((CurrencyType)1002, 5000);
-					return dictionary;
-				case 1:
+                    Dictionary<CurrencyType, int> smallTierFees = new Dictionary<CurrencyType, int>();
+					smallTierFees.Add((CurrencyType)UserInfo.GoldId, 5000);
+					return smallTierFees;
+				case (byte)TournamentTierType.Large:
 
-					Dictionary<CurrencyType, int> dictionary2 = new Dictionary<CurrencyType, int>();
-					dictionary2.Add((CurrencyType)1002, 5000);
-					return dictionary2;
-				case 2:
+					Dictionary<CurrencyType, int> largeTierFees = new Dictionary<CurrencyType, int>();
+					largeTierFees.Add((CurrencyType)UserInfo.GoldId, 5000);
+					return largeTierFees;
+				case (byte)TournamentTierType.Grand:
 
-					Dictionary<CurrencyType, int> dictionary3 = new Dictionary<CurrencyType, int>();
-					dictionary3.Add((CurrencyType)1002, 5000);
-					return dictionary3;
+					Dictionary<CurrencyType, int> grandTierFees = new Dictionary<CurrencyType, int>();
+					grandTierFees.Add((CurrencyType)UserInfo.GoldId, 5000);
+					return grandTierFees;
 				default:
-					Dictionary<CurrencyType, int> dictionary4 = new Dictionary<CurrencyType, int>();
-					dictionary4.Add((CurrencyType)1002, 5000);
-					return dictionary4;
+					Dictionary<CurrencyType, int> otherTierFees = new Dictionary<CurrencyType, int>();
+					otherTierFees.Add((CurrencyType)UserInfo.GoldId, 5000);
+					return otherTierFees;
 			}
         }
     }

@@ -22,7 +22,7 @@ namespace Common.Models.StorageModels.GridStorageItems
                 return new Dictionary<string, string>();
             }
         }
-        public string Desciption
+        public string Description
         {
             get
             {
@@ -89,7 +89,7 @@ namespace Common.Models.StorageModels.GridStorageItems
 
         public override byte GridKey
         {
-            get { return 100; }
+            get { return (byte)StorageKeyType.BankItems; }
         }
 
     }
