@@ -3,10 +3,6 @@ namespace Zadzen.ByteParser
 {
 }
 
-namespace Zadzen_Extentions
-{
-}
-
 // Imported by Common/Types/Items/BaseItem.cs, which takes no type from it.
 namespace Common.Providers
 {
