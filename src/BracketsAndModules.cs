@@ -38,7 +38,7 @@ public class BracketsAndModules : MonoBehaviour
     }
 
     // Asked for again once the tree view knows its tournament (Init); before, there is nothing to fetch.
-    public void FetchApperances()
+    public void FetchAppearances()
     {
         if (treeView == null || treeView.dto == null)
         {

@@ -82,7 +82,7 @@ public class TournamentTreeView : MMAScreen
 
 	public override void RequestResources()
 	{
-		bracketHandler.FetchApperances();
+		bracketHandler.FetchAppearances();
 	}
 
 	public void ProvideAppearances(Dictionary<long, FighterAppearanceDTO> dic)
