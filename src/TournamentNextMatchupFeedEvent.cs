@@ -52,8 +52,7 @@ public class TournamentNextMatchupFeedEvent : FeedEntryData {
         var userPart = Singleton<GymManager>.Instance.Gym.OwnedFighters.ToList().Find(o => o.Key == fighterID);
 
         if (userPart.Value != null) {
-            var parti = userPart.Value;
-            fullname = parti.fighterSimpleDTO.Info.GetFighterInfo().GetFullname();
+            fullname = userPart.Value.fighterSimpleDTO.Info.GetFighterInfo().GetFullname();
         }
 
         stringArgs = new[] { Util.GetTournamentNameString(tournamentType), fullname, Util.IntToTimeString(nextMatchup - CustomDate.Now, 1) };
