@@ -194,14 +194,14 @@ public class Participant : MonoBehaviour
 
             if (uiActive)
             {
-                var heal = stats.IsAttacker ? 0 : stats.damage;
-                if (heal > 0)
+                var damageTaken = stats.IsAttacker ? 0 : stats.damage;
+                if (damageTaken > 0)
                 {
-                    healthbar.TakeDamage(heal, stats.Health);
+                    healthbar.TakeDamage(damageTaken, stats.Health);
                 }
                 else
                 {
-                    healthbar.Regenerate(heal, stats.Health);
+                    healthbar.Regenerate(damageTaken, stats.Health);
                 }
             }
 
