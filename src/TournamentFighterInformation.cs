@@ -90,10 +90,9 @@ public class TournamentFighterInformation : FighterInformationElements {
         {
             tier = (TournamentStages)(tournamentTeamDTO.GetTournament().TotalStages+1-tournamentTeamDTO.TournamentPlacementStage);
             secondsLeft = tournamentTeamDTO.GetTournament().NextStagePeriod.GetValueOrDefault() - CustomDate.Now;
-            UILabel localizedTournamentName = tournamentName;
             string tName = Util.GetTournamentNameString((Common.Enums.TournamentTierType)tournamentTeamDTO.GetTournament().Tier);
-            localizedTournamentName.transform.GetChild(0).GetComponent<UILabel>().text = tName;
-            localizedTournamentName.text = tName;
+            tournamentName.transform.GetChild(0).GetComponent<UILabel>().text = tName;
+            tournamentName.text = tName;
             beltTexture.spriteName = string.Format("belt{0}_small", tournamentTeamDTO.GetTournament().Tier+1);
             beltTexture.width = beltTexture.GetAtlasSprite().width;
             beltTexture.height = beltTexture.GetAtlasSprite().height;
@@ -144,28 +143,25 @@ public class TournamentFighterInformation : FighterInformationElements {
         switch(status)
         {
             case FighterTournamentStatus.WAITING:
-                UILabel localizedTierLabel = tierLabel;
                 string tString = Util.GetLocalizedStageString(tier, true);
                 tierLabel.transform.GetChild(0).GetComponent<UILabel>().text = tString;
-                localizedTierLabel.text = tString;
+                tierLabel.text = tString;
                 actionLabel.text = "Waiting";
                 timeLeftMode = false;
                 break;
 
             case FighterTournamentStatus.COMPETING:
-                localizedTierLabel = tierLabel;
                 tString = Util.GetLocalizedStageString(tier, true);
                 tierLabel.transform.GetChild(0).GetComponent<UILabel>().text = tString;
-                localizedTierLabel.text = tString;
+                tierLabel.text = tString;
                 actionLabel.text = Util.IntToTimeString(secondsLeft);
                 timeLeftMode = true;
                 break;
 
             case FighterTournamentStatus.ELIMINATED:
-                localizedTierLabel = tierLabel;
                 tString = Util.GetLocalizedStageString(tier, true);
                 tierLabel.transform.GetChild(0).GetComponent<UILabel>().text = tString;
-                localizedTierLabel.text = tString;
+                tierLabel.text = tString;
                 tournamentName.gameObject.SetActive(false);
                 eliminatedLabel.SetActive(true);
                 statusBG.spriteName = "whiteButton";
@@ -196,10 +192,9 @@ public class TournamentFighterInformation : FighterInformationElements {
 
             case FighterTournamentStatus.NONE:
                 ToggleActionString(OnTickAction != null ? ActionMode.ADD : ActionMode.JOIN);
-                UILabel joinTournament = tournamentName;
                 string tString2 = I2.Loc.ScriptLocalization.Screens_Tournament.Join_Tournament;
                 tournamentName.transform.GetChild(0).GetComponent<UILabel>().text = tString2;
-                joinTournament.text = tString2;
+                tournamentName.text = tString2;
                 tournamentName.transform.localPosition = Vector3.zero;
 
                 tierLabel.gameObject.SetActive(false);
@@ -208,10 +203,9 @@ public class TournamentFighterInformation : FighterInformationElements {
                 break;
 
             case FighterTournamentStatus.LIVE:
-                UILabel localizedTierLabel2 = tierLabel;
                 string tString3 = Util.GetLocalizedStageString(tier, true);
                 tierLabel.transform.GetChild(0).GetComponent<UILabel>().text = tString3;
-                localizedTierLabel2.text = tString3;
+                tierLabel.text = tString3;
                 timeLeftMode = true;
                 ToggleActionString(ActionMode.LIVE);
                 liveGlow.SetActive(true);
