@@ -90,9 +90,9 @@ public class TournamentFighterInformation : FighterInformationElements {
         {
             tier = (TournamentStages)(tournamentTeamDTO.GetTournament().TotalStages+1-tournamentTeamDTO.TournamentPlacementStage);
             secondsLeft = tournamentTeamDTO.GetTournament().NextStagePeriod.GetValueOrDefault() - CustomDate.Now;
-            string tName = Util.GetTournamentNameString((Common.Enums.TournamentTierType)tournamentTeamDTO.GetTournament().Tier);
-            tournamentName.transform.GetChild(0).GetComponent<UILabel>().text = tName;
-            tournamentName.text = tName;
+            string tournamentNameText = Util.GetTournamentNameString((Common.Enums.TournamentTierType)tournamentTeamDTO.GetTournament().Tier);
+            tournamentName.transform.GetChild(0).GetComponent<UILabel>().text = tournamentNameText;
+            tournamentName.text = tournamentNameText;
             beltTexture.spriteName = string.Format("belt{0}_small", tournamentTeamDTO.GetTournament().Tier+1);
             beltTexture.width = beltTexture.GetAtlasSprite().width;
             beltTexture.height = beltTexture.GetAtlasSprite().height;
@@ -143,25 +143,25 @@ public class TournamentFighterInformation : FighterInformationElements {
         switch(status)
         {
             case FighterTournamentStatus.WAITING:
-                string tString = Util.GetLocalizedStageString(tier, true);
-                tierLabel.transform.GetChild(0).GetComponent<UILabel>().text = tString;
-                tierLabel.text = tString;
+                string stageText = Util.GetLocalizedStageString(tier, true);
+                tierLabel.transform.GetChild(0).GetComponent<UILabel>().text = stageText;
+                tierLabel.text = stageText;
                 actionLabel.text = "Waiting";
                 timeLeftMode = false;
                 break;
 
             case FighterTournamentStatus.COMPETING:
-                tString = Util.GetLocalizedStageString(tier, true);
-                tierLabel.transform.GetChild(0).GetComponent<UILabel>().text = tString;
-                tierLabel.text = tString;
+                stageText = Util.GetLocalizedStageString(tier, true);
+                tierLabel.transform.GetChild(0).GetComponent<UILabel>().text = stageText;
+                tierLabel.text = stageText;
                 actionLabel.text = Util.IntToTimeString(secondsLeft);
                 timeLeftMode = true;
                 break;
 
             case FighterTournamentStatus.ELIMINATED:
-                tString = Util.GetLocalizedStageString(tier, true);
-                tierLabel.transform.GetChild(0).GetComponent<UILabel>().text = tString;
-                tierLabel.text = tString;
+                stageText = Util.GetLocalizedStageString(tier, true);
+                tierLabel.transform.GetChild(0).GetComponent<UILabel>().text = stageText;
+                tierLabel.text = stageText;
                 tournamentName.gameObject.SetActive(false);
                 eliminatedLabel.SetActive(true);
                 statusBG.spriteName = "whiteButton";
@@ -192,9 +192,9 @@ public class TournamentFighterInformation : FighterInformationElements {
 
             case FighterTournamentStatus.NONE:
                 ToggleActionString(OnTickAction != null ? ActionMode.ADD : ActionMode.JOIN);
-                string tString2 = I2.Loc.ScriptLocalization.Screens_Tournament.Join_Tournament;
-                tournamentName.transform.GetChild(0).GetComponent<UILabel>().text = tString2;
-                tournamentName.text = tString2;
+                string joinText = I2.Loc.ScriptLocalization.Screens_Tournament.Join_Tournament;
+                tournamentName.transform.GetChild(0).GetComponent<UILabel>().text = joinText;
+                tournamentName.text = joinText;
                 tournamentName.transform.localPosition = Vector3.zero;
 
                 tierLabel.gameObject.SetActive(false);
@@ -203,9 +203,9 @@ public class TournamentFighterInformation : FighterInformationElements {
                 break;
 
             case FighterTournamentStatus.LIVE:
-                string tString3 = Util.GetLocalizedStageString(tier, true);
-                tierLabel.transform.GetChild(0).GetComponent<UILabel>().text = tString3;
-                tierLabel.text = tString3;
+                stageText = Util.GetLocalizedStageString(tier, true);
+                tierLabel.transform.GetChild(0).GetComponent<UILabel>().text = stageText;
+                tierLabel.text = stageText;
                 timeLeftMode = true;
                 ToggleActionString(ActionMode.LIVE);
                 liveGlow.SetActive(true);
