@@ -65,12 +65,12 @@ public class TournamentTreeView : MMAScreen
 		dto = _dto;
 		for (int i = 0; i < dto.TotalStages; i++)
 		{
-			GameObject gameObject = NGUITools.AddChild(stageParent.gameObject, stageGridPrefab);
-			TournamentStageGrid component = gameObject.GetComponent<TournamentStageGrid>();
-			component.Init(dto.TotalStages - (i + 1), 1f / (dto.TotalStages - 1), i - 1);
-			ScrollListeners += component.ScrollUpdated;
-			gameObject.name = (dto.TotalStages - i).ToString();
-			stageGrids.Add(component);
+			GameObject stageGridObject = NGUITools.AddChild(stageParent.gameObject, stageGridPrefab);
+			TournamentStageGrid stageGrid = stageGridObject.GetComponent<TournamentStageGrid>();
+			stageGrid.Init(dto.TotalStages - (i + 1), 1f / (dto.TotalStages - 1), i - 1);
+			ScrollListeners += stageGrid.ScrollUpdated;
+			stageGridObject.name = (dto.TotalStages - i).ToString();
+			stageGrids.Add(stageGrid);
 		}
 		stageParent.sorting = UIGrid.Sorting.Alphabetic;
 		stageParent.Reposition();
