@@ -85,9 +85,9 @@ public class TournamentTreeView : MMAScreen
 		bracketHandler.FetchAppearances();
 	}
 
-	public void ProvideAppearances(Dictionary<long, FighterAppearanceDTO> dic)
+	public void ProvideAppearances(Dictionary<long, FighterAppearanceDTO> appearances)
 	{
-		Singleton<IconManager>.Instance.PreloadFightersFromAppearanceDTOs(dic);
+		Singleton<IconManager>.Instance.PreloadFightersFromAppearanceDTOs(appearances);
 	}
 
 	public Transform GetStageGridTransform(int index)
@@ -143,13 +143,13 @@ public class TournamentTreeView : MMAScreen
 			rewardDisplay.Init(fullResponse.GetTournamentRewards());
 			if (showPopup)
 			{
-				var data2 = new ListTournamentRewardsRequest(dto.TournamentId, finalPlacement);
+				var placementRequest = new ListTournamentRewardsRequest(dto.TournamentId, finalPlacement);
 				CustomNetwork.Operations.ListTournamentRewardsOp.SendRequest(delegate(ListTournamentRewardsResponse partResponse)
 				{
-					SuccessPopup_Reward component = NGUITools.AddChild(gameObject, successPopupPrefab).GetComponent<SuccessPopup_Reward>();
-					component.Init(ClaimReward, Resources.Load($"belt{dto.Tier + 1}") as Texture);
-					component.InputReward(partResponse.GetTournamentRewards());
-				}, data2, delegate(short returnCode)
+					SuccessPopup_Reward popup = NGUITools.AddChild(gameObject, successPopupPrefab).GetComponent<SuccessPopup_Reward>();
+					popup.Init(ClaimReward, Resources.Load($"belt{dto.Tier + 1}") as Texture);
+					popup.InputReward(partResponse.GetTournamentRewards());
+				}, placementRequest, delegate(short returnCode)
 				{
 					OperationErrorHandler.SimpleMessageShowPopup(returnCode);
 				});
