@@ -23,10 +23,10 @@ public class TournamentOptionsScreen : MMAScreen {
     bool singleMode;
     List<FighterInfo> signedUpFighters;
 
-    public void Init(List<FighterInfo> fighterIDs)
+    public void Init(List<FighterInfo> fighters)
     {
-        signedUpFighters = fighterIDs;
-        singleMode = fighterIDs.Count == 1;
+        signedUpFighters = fighters;
+        singleMode = fighters.Count == 1;
         base.Init();
         PopulateOptions();
     }
