@@ -45,7 +45,7 @@ public class TournamentOptionsScreen : MMAScreen {
 
     void OptionClicked(TournamentTierType ttype)
     {
-        TournamentInformation sc = (TournamentInformation)Singleton<ScreensManager>.Instance.OpenNewBundleScreen(MMAScreen_Type.Fight_Tournament_Information, true, false, true, true);
-        sc.InitCustom(signedUpFighters, ttype);
+        TournamentInformation informationScreen = (TournamentInformation)Singleton<ScreensManager>.Instance.OpenNewBundleScreen(MMAScreen_Type.Fight_Tournament_Information, true, false, true, true);
+        informationScreen.InitCustom(signedUpFighters, ttype);
     }
 }
