@@ -171,12 +171,12 @@ public class TournamentBreakdown : FightArenaBreakdown {
 				redLevel.spriteName = "save_numbers_" + redFighter.Level;
 				blueLevel.spriteName = "save_numbers_" + blueFighter.Level;
 
-			}, (short obj) => {
-				OperationErrorHandler.SimpleMessageShowPopup(obj);
+			}, (short returnCode) => {
+				OperationErrorHandler.SimpleMessageShowPopup(returnCode);
 			});
 
-		}, (short obj) => {
-			OperationErrorHandler.SimpleMessageShowPopup(obj);
+		}, (short returnCode) => {
+			OperationErrorHandler.SimpleMessageShowPopup(returnCode);
 		});
 	}
 
@@ -298,9 +298,9 @@ public class TournamentBreakdown : FightArenaBreakdown {
 	}
 
 	private void OpenFighterInfo(long id) {
-		Singleton<GymManager>.Instance.Gym.CompleteFighterFromID(id, (obj) => {
+		Singleton<GymManager>.Instance.Gym.CompleteFighterFromID(id, (fighter) => {
 			FighterInformation fiScreen = (FighterInformation)Singleton<ScreensManager>.Instance.OpenNewBundleScreen(MMAScreen_Type.Fighter_Information, true, false, true, true);
-			fiScreen.Init(new FighterInfo(obj.fighterSimpleDTO, obj.fighterAdditionalDTO));
+			fiScreen.Init(new FighterInfo(fighter.fighterSimpleDTO, fighter.fighterAdditionalDTO));
 		}, (short returnCode) => {
 			OperationErrorHandler.SimpleMessageShowPopup(returnCode);
 		});
