@@ -64,8 +64,8 @@ public class TournamentMenu : GridScreen {
 
 	private void GrabTeams(bool initial) {
 		Singleton<PopupSystem>.Instance.ShowLoadingAnimation(null, null);
-        Util.GetTournamentTeams(Singleton<GymManager>.Instance.Gym.OwnedFighters, (List<KeyValuePair<FighterInfo, TournamentTeamDTO>> obj) => {
-            pairs = obj;
+        Util.GetTournamentTeams(Singleton<GymManager>.Instance.Gym.OwnedFighters, (List<KeyValuePair<FighterInfo, TournamentTeamDTO>> teams) => {
+            pairs = teams;
             if (pairs.Count > 0 && pairs[0].Value != null) {
                 DisplayHighlight();
             }
@@ -143,8 +143,8 @@ public class TournamentMenu : GridScreen {
 	public void OnOverview() {
 		Singleton<ScreensManager>.Instance.OpenNewNavigationPanel(MMANavigationPanel_Type.TitleWithCross);
 		forwardClicked = true;
-		TournamentOverview to = (TournamentOverview)Singleton<ScreensManager>.Instance.OpenNewBundleScreen(MMAScreen_Type.Fight_Tournament_Overview, true, false, true, true);
-		to.Init(pairs);
+		TournamentOverview overview = (TournamentOverview)Singleton<ScreensManager>.Instance.OpenNewBundleScreen(MMAScreen_Type.Fight_Tournament_Overview, true, false, true, true);
+		overview.Init(pairs);
 	}
 
 	public void JoinCustomClicked() {
