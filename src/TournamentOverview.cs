@@ -86,9 +86,9 @@ public class TournamentOverview : FighterSelect
 
 	public void RefreshPairs()
 	{
-		Util.GetTournamentTeams(Singleton<GymManager>.Instance.Gym.OwnedFighters, delegate(List<KeyValuePair<FighterInfo, TournamentTeamDTO>> obj)
+		Util.GetTournamentTeams(Singleton<GymManager>.Instance.Gym.OwnedFighters, delegate(List<KeyValuePair<FighterInfo, TournamentTeamDTO>> teams)
 		{
-			pairs = obj;
+			pairs = teams;
 			fighterTable.Init(pairs, ClickCallback, null, lastSeen, null);
 		});
 	}
