@@ -124,9 +124,9 @@ public class Tournament_ModuleDisplay : MonoBehaviour, ICanLoadResources {
         Rescale(scrollAmountX);
     }
 
-    public void SetOriginalSize(float i) {
+    public void SetOriginalSize(float multiplier) {
         if (!IsEndModule()) {
-            originalSize *= i;
+            originalSize *= multiplier;
         }
     }
 
@@ -200,8 +200,8 @@ public class Tournament_ModuleDisplay : MonoBehaviour, ICanLoadResources {
             infoCallback(data.bracketDTO);
     }
 
-    public void SetActions(System.Action des, System.Action<TournamentBracketDTO> info) {
-        deselectCallback = des;
+    public void SetActions(System.Action deselect, System.Action<TournamentBracketDTO> info) {
+        deselectCallback = deselect;
         infoCallback = info;
     }
 
