@@ -120,7 +120,7 @@ public class Tournament_ModuleDisplay : MonoBehaviour, ICanLoadResources {
 
 
     public void ListenToScroll(float scrollAmountX, float scrollAmountY) {
-        // Called from ScrollerCell, signifies an update to the position of the children
+        // Called through the tree view's ScrollListeners, signifies an update to the position of the children
         Rescale(scrollAmountX);
     }
 
