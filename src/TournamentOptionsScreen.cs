@@ -23,10 +23,10 @@ public class TournamentOptionsScreen : MMAScreen {
     bool singleMode;
     List<FighterInfo> signedUpFighters;
 
-    public void Init(List<FighterInfo> fighterIDs)
+    public void Init(List<FighterInfo> fighters)
     {
-        signedUpFighters = fighterIDs;
-        singleMode = fighterIDs.Count == 1;
+        signedUpFighters = fighters;
+        singleMode = fighters.Count == 1;
         base.Init();
         PopulateOptions();
     }
@@ -45,7 +45,7 @@ public class TournamentOptionsScreen : MMAScreen {
 
     void OptionClicked(TournamentTierType ttype)
     {
-        TournamentInformation sc = (TournamentInformation)Singleton<ScreensManager>.Instance.OpenNewBundleScreen(MMAScreen_Type.Fight_Tournament_Information, true, false, true, true);
-        sc.InitCustom(signedUpFighters, ttype);
+        TournamentInformation informationScreen = (TournamentInformation)Singleton<ScreensManager>.Instance.OpenNewBundleScreen(MMAScreen_Type.Fight_Tournament_Information, true, false, true, true);
+        informationScreen.InitCustom(signedUpFighters, ttype);
     }
 }

@@ -65,12 +65,12 @@ public class TournamentTreeView : MMAScreen
 		dto = _dto;
 		for (int i = 0; i < dto.TotalStages; i++)
 		{
-			GameObject gameObject = NGUITools.AddChild(stageParent.gameObject, stageGridPrefab);
-			TournamentStageGrid component = gameObject.GetComponent<TournamentStageGrid>();
-			component.Init(dto.TotalStages - (i + 1), 1f / (dto.TotalStages - 1), i - 1);
-			ScrollListeners += component.ScrollUpdated;
-			gameObject.name = (dto.TotalStages - i).ToString();
-			stageGrids.Add(component);
+			GameObject stageGridObject = NGUITools.AddChild(stageParent.gameObject, stageGridPrefab);
+			TournamentStageGrid stageGrid = stageGridObject.GetComponent<TournamentStageGrid>();
+			stageGrid.Init(dto.TotalStages - (i + 1), 1f / (dto.TotalStages - 1), i - 1);
+			ScrollListeners += stageGrid.ScrollUpdated;
+			stageGridObject.name = (dto.TotalStages - i).ToString();
+			stageGrids.Add(stageGrid);
 		}
 		stageParent.sorting = UIGrid.Sorting.Alphabetic;
 		stageParent.Reposition();
@@ -82,12 +82,12 @@ public class TournamentTreeView : MMAScreen
 
 	public override void RequestResources()
 	{
-		bracketHandler.FetchApperances();
+		bracketHandler.FetchAppearances();
 	}
 
-	public void ProvideAppearances(Dictionary<long, FighterAppearanceDTO> dic)
+	public void ProvideAppearances(Dictionary<long, FighterAppearanceDTO> appearances)
 	{
-		Singleton<IconManager>.Instance.PreloadFightersFromAppearanceDTOs(dic);
+		Singleton<IconManager>.Instance.PreloadFightersFromAppearanceDTOs(appearances);
 	}
 
 	public Transform GetStageGridTransform(int index)
@@ -143,13 +143,13 @@ public class TournamentTreeView : MMAScreen
 			rewardDisplay.Init(fullResponse.GetTournamentRewards());
 			if (showPopup)
 			{
-				var data2 = new ListTournamentRewardsRequest(dto.TournamentId, finalPlacement);
+				var placementRequest = new ListTournamentRewardsRequest(dto.TournamentId, finalPlacement);
 				CustomNetwork.Operations.ListTournamentRewardsOp.SendRequest(delegate(ListTournamentRewardsResponse partResponse)
 				{
-					SuccessPopup_Reward component = NGUITools.AddChild(gameObject, successPopupPrefab).GetComponent<SuccessPopup_Reward>();
-					component.Init(ClaimReward, Resources.Load($"belt{dto.Tier + 1}") as Texture);
-					component.InputReward(partResponse.GetTournamentRewards());
-				}, data2, delegate(short returnCode)
+					SuccessPopup_Reward popup = NGUITools.AddChild(gameObject, successPopupPrefab).GetComponent<SuccessPopup_Reward>();
+					popup.Init(ClaimReward, Resources.Load($"belt{dto.Tier + 1}") as Texture);
+					popup.InputReward(partResponse.GetTournamentRewards());
+				}, placementRequest, delegate(short returnCode)
 				{
 					OperationErrorHandler.SimpleMessageShowPopup(returnCode);
 				});
