@@ -371,7 +371,7 @@ public class Fight : MonoBehaviour
             rightFighterStats = statsList.FirstOrDefault( f => !f.IsRed);
 
             bool areValid = leftFighterStats != null && rightFighterStats != null;
-            LogWriter.currentLogWritter.WriteLog( "[Fight] Resolving fight stats", "Result - "+areValid);
+            LogWriter.currentLogWriter.WriteLog( "[Fight] Resolving fight stats", "Result - "+areValid);
         }
         fightScreen.leftFighter.UpdateStats(leftFighterStats, uiActive);
         fightScreen.rightFighter.UpdateStats(rightFighterStats, uiActive);

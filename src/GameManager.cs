@@ -174,7 +174,7 @@ public class GameManager : Singleton<GameManager>
         }
         catch (Exception ex)
         {
-            LogWriter.currentLogWritter.WriteLog("[CheckVersioningAssets] Storage clean exception", ex.Message, LogType.Error);
+            LogWriter.currentLogWriter.WriteLog("[CheckVersioningAssets] Storage clean exception", ex.Message, LogType.Error);
         }
     }
 

@@ -230,7 +230,7 @@ public class LoadingManager : Singleton<LoadingManager>, ILinkLib.IRTBundleDownl
             }
             catch (Exception e)
             {
-                LogWriter.currentLogWritter.WriteLog("Feeds data parse exception", e.Message, LogType.Error);
+                LogWriter.currentLogWriter.WriteLog("Feeds data parse exception", e.Message, LogType.Error);
             }
             if (this.OnGotFeedData != null)
             {
@@ -420,7 +420,7 @@ public class LoadingManager : Singleton<LoadingManager>, ILinkLib.IRTBundleDownl
                 {
                     try
                     {
-                        LogWriter.currentLogWritter.WriteLog("[LoadingManager] Login server data error ", "Wrong address received from login server: " + serverIPS[0], LogType.Error);
+                        LogWriter.currentLogWriter.WriteLog("[LoadingManager] Login server data error ", "Wrong address received from login server: " + serverIPS[0], LogType.Error);
                         Zadzen.Logger.Log.e("Wrong address received from login server: " + serverIPS[0]);
                         serverIPS.RemoveAt(0);
                     }
@@ -498,7 +498,7 @@ public class LoadingManager : Singleton<LoadingManager>, ILinkLib.IRTBundleDownl
         {
             if (!string.IsNullOrEmpty(message))
             {
-                LogWriter.currentLogWritter.WriteLog("Connection Failed", message, LogType.Warning);
+                LogWriter.currentLogWriter.WriteLog("Connection Failed", message, LogType.Warning);
             }
             string e = "empty";
             if (PhotonNetwork.networkingPeer != null && !string.IsNullOrEmpty(PhotonNetwork.networkingPeer.LastDebugError))
@@ -564,7 +564,7 @@ public class LoadingManager : Singleton<LoadingManager>, ILinkLib.IRTBundleDownl
         this.operationChainCounter,
         errorCode
         });
-        LogWriter.currentLogWritter.WriteLog("LoadingOperation Fail", errorCode.ToString(), LogType.Error);
+        LogWriter.currentLogWriter.WriteLog("LoadingOperation Fail", errorCode.ToString(), LogType.Error);
         OperationErrorHandler.OnlyWriteLogs(errorCode);
         this.chainRetryCalls++;
         if (this.chainRetryCalls > 1)
@@ -1005,7 +1005,7 @@ public class LoadingManager : Singleton<LoadingManager>, ILinkLib.IRTBundleDownl
 
     private void LoadingBundlesFailed(string message, string description)
     {
-        LogWriter.currentLogWritter.WriteLog("Fail loading bundles:" + message, description, LogType.Error);
+        LogWriter.currentLogWriter.WriteLog("Fail loading bundles:" + message, description, LogType.Error);
         Singleton<PopupSystem>.Instance.ShowMessagePopup(ScriptLocalization.ErrorMessages.BundlesLoadFailed, delegate
         {
             Splash.ChangeStatusText(ScriptLocalization.Screens_Splash.checking_bundles, 0, false);

@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class LogWriter
 {
-    public static LogWriter currentLogWritter { get; private set; }
+    public static LogWriter currentLogWriter { get; private set; }
 
     private readonly bool upload;
     private readonly Uri uploadUri;
@@ -20,7 +20,7 @@ public class LogWriter
 
     public static void Initialize(bool upload, Uri uploadUri)
     {
-        currentLogWritter = new LogWriter(upload, uploadUri);
+        currentLogWriter = new LogWriter(upload, uploadUri);
     }
 
     public void WriteLog(string title, string message, LogType logType = LogType.Log)
@@ -51,9 +51,9 @@ public static class LogClient
         initialized = true;
         Application.logMessageReceived += delegate (string condition, string stackTrace, LogType type)
         {
-            if ((type == LogType.Error || type == LogType.Exception) && LogWriter.currentLogWritter != null)
+            if ((type == LogType.Error || type == LogType.Exception) && LogWriter.currentLogWriter != null)
             {
-                LogWriter.currentLogWritter.WriteLog(condition, stackTrace, type);
+                LogWriter.currentLogWriter.WriteLog(condition, stackTrace, type);
             }
         };
     }
