@@ -98,7 +98,7 @@ public class GameManager : Singleton<GameManager>
 	protected void Awake()
 	{
         Singleton<GymManager>.Instance.Init();
-        Singleton<LoadingManager>.Instance.RegisterFunelLoadingEvent("game_manager_start");
+        Singleton<LoadingManager>.Instance.RegisterFunnelLoadingEvent("game_manager_start");
 
         LogClient.Initialize();
         LogWriter.Initialize(true, new System.Uri("http://login.game.example/Log/UploadLog"));
@@ -133,10 +133,10 @@ public class GameManager : Singleton<GameManager>
 
 
         
-        Singleton<LoadingManager>.Instance.RegisterFunelLoadingEvent("init_credentials");
+        Singleton<LoadingManager>.Instance.RegisterFunnelLoadingEvent("init_credentials");
         CredentialsManager.Init(() =>
             {
-                Singleton<LoadingManager>.Instance.RegisterFunelLoadingEvent("loginning");
+                Singleton<LoadingManager>.Instance.RegisterFunnelLoadingEvent("loginning");
                 LoginToService(() =>
                 {
                     Singleton<LoadingManager>.Instance.StartLoadingGame(Init, Offline);

@@ -160,7 +160,7 @@ public class LoadingManager : Singleton<LoadingManager>, ILinkLib.IRTBundleDownl
         splashLoading = true;
         doneLoadingCallback = callback;
         Splash.ChangeStatusText(ScriptLocalization.Screens_Splash.loading_storage, 0, false);
-        RegisterFunelLoadingEvent("loading_storage", false);
+        RegisterFunnelLoadingEvent("loading_storage", false);
         this.SyncStorage();
     }
 
@@ -241,7 +241,7 @@ public class LoadingManager : Singleton<LoadingManager>, ILinkLib.IRTBundleDownl
 
     private void ConnectToRoom()
     {
-        this.RegisterFunelLoadingEvent("connecting_server", false);
+        this.RegisterFunnelLoadingEvent("connecting_server", false);
         Splash.ChangeStatusText(ScriptLocalization.Screens_Splash.connecting_server, 5);
         Connection.Instance.ConnectToRoom(AccountState.RoomName, new Action(this.OnConnectToRoom), new Action<bool, string>(this.ConnectionFailed), new Action(this.ExceptionOnConnect));
     }
@@ -272,7 +272,7 @@ public class LoadingManager : Singleton<LoadingManager>, ILinkLib.IRTBundleDownl
             Splash.StartBlinking();
             Splash.ChangeStatusText(ScriptLocalization.Screens_Splash.checking_server, 3);
 
-            RegisterFunelLoadingEvent("checking_login_server", false);
+            RegisterFunnelLoadingEvent("checking_login_server", false);
 
             Zadzen.Logger.Log.w("[LoadingManager] Getting server status");
             RequestHelper.GetServerStatus(delegate (Assets.Scripts.Tools.ServerStatus.ClientServerInfoResponseDTO response)
@@ -342,12 +342,12 @@ public class LoadingManager : Singleton<LoadingManager>, ILinkLib.IRTBundleDownl
 
     private void ConnectToMasterServer(List<string> serverIPS)
     {
-        RegisterFunelLoadingEvent("regenerate_auth_token");
+        RegisterFunnelLoadingEvent("regenerate_auth_token");
         RegenerateTokenIfNeeded((() =>
         {
             this.currentLoading = LoadingManager.LoadingStep.masterConnect;
 
-            RegisterFunelLoadingEvent("connecting_master");
+            RegisterFunnelLoadingEvent("connecting_master");
 
             if (serverIPS.Count() == 0)
             {
@@ -471,7 +471,7 @@ public class LoadingManager : Singleton<LoadingManager>, ILinkLib.IRTBundleDownl
             Zadzen.Logger.Log.e("[LoadingManager] Connection blocked by client, the reason could be banned user");
             return;
         }
-        RegisterFunelLoadingEvent("connecting_server", false);
+        RegisterFunnelLoadingEvent("connecting_server", false);
         Splash.ChangeStatusText(ScriptLocalization.Screens_Splash.connecting_server, 5);
         Connection.Instance.ConnectToRoom(AccountState.RoomName, new Action(this.OnConnectToRoomAfterLost), new Action<bool, string>(this.ConnectionFailed), new Action(this.ExceptionOnConnect));
     }
@@ -595,7 +595,7 @@ public class LoadingManager : Singleton<LoadingManager>, ILinkLib.IRTBundleDownl
         {
             case 0:
                 Splash.ChangeStatusText(ScriptLocalization.Screens_Splash.loading_gamedata, 1, false);
-                RegisterFunelLoadingEvent("loading_gamedata", false);
+                RegisterFunnelLoadingEvent("loading_gamedata", false);
                 if (Singleton<TutorialManager>.Instance.ShouldServerSync())
                 {
                     GetClientDataOp.SendRequest(new OperationResponseHandler<GetClientDataResponse>(this.OnTutorialDataResponse), new GetClientDataRequest(), new FailCallback(this.ChainFail), null);
@@ -611,7 +611,7 @@ public class LoadingManager : Singleton<LoadingManager>, ILinkLib.IRTBundleDownl
                 break;
             case 1:
                 Splash.ChangeStatusText(ScriptLocalization.Screens_Splash.loading_user, 1, false);
-                RegisterFunelLoadingEvent("loading_user", false);
+                RegisterFunnelLoadingEvent("loading_user", false);
                 GetUserGymInfoOp.SendRequest(new OperationResponseHandler<GetUserGymInfoResponse>(this.OnUserGymsResponse), new GetUserGymInfoRequest(), new FailCallback(this.ChainFail), new Action(this.ChainSucceed));
                 break;
             case 2:
@@ -626,12 +626,12 @@ public class LoadingManager : Singleton<LoadingManager>, ILinkLib.IRTBundleDownl
                 break;
             case 3:
                 Splash.ChangeStatusText(ScriptLocalization.Screens_Splash.loading_gym, 1, false);
-                RegisterFunelLoadingEvent("loading_gym", false);
+                RegisterFunnelLoadingEvent("loading_gym", false);
                 GetGymsOp.SendRequest(new OperationResponseHandler<GetGymsResponse>(this.OnGetGymsOpResponse), new GetGymsRequest(), new FailCallback(this.ChainFail), new Action(this.ChainSucceed));
                 break;
             case 4:
                 Splash.ChangeStatusText(ScriptLocalization.Screens_Splash.prepearing_gym, 1, false);
-                RegisterFunelLoadingEvent("prepearing_gym", false);
+                RegisterFunnelLoadingEvent("prepearing_gym", false);
                 if (this.StorageGymTypeId.HasValue)
                 {
                     if (Singleton<GymManager>.Instance.Gym.ChossenGymId != (int)this.StorageGymTypeId.Value)
@@ -646,12 +646,12 @@ public class LoadingManager : Singleton<LoadingManager>, ILinkLib.IRTBundleDownl
                 }
                 break;
             case 5:
-                RegisterFunelLoadingEvent("loading_batch_data", false);
+                RegisterFunnelLoadingEvent("loading_batch_data", false);
                 LoginBatchOp.SendRequest(new OperationResponseHandler<LoginBatchResponse>(this.OnLoginBatchResponse), new LoginBatchRequest(), new FailCallback(this.ChainFail), new Action(this.ChainSucceed));
                 break;
             case 6:
                 Splash.ChangeStatusText(ScriptLocalization.Screens_Splash.loading_gymScene, 1, false);
-                RegisterFunelLoadingEvent("loading_gymScene", false);
+                RegisterFunnelLoadingEvent("loading_gymScene", false);
                 if (!this.writtenUserData)
                 {
                     this.writtenUserData = true;
@@ -683,7 +683,7 @@ public class LoadingManager : Singleton<LoadingManager>, ILinkLib.IRTBundleDownl
 
         Singleton<PopupSystem>.Instance.HideConnectionLostPopup();
         Zadzen.Logger.Log.i("[LoadingManager] OnConnectToRoom succes");
-        RegisterFunelLoadingEvent("start_getting_player_data", false);
+        RegisterFunnelLoadingEvent("start_getting_player_data", false);
         CredentialsManager.CheckSyncOnLoad();
         this.ChainOperationCall(true);
     }
@@ -775,7 +775,7 @@ public class LoadingManager : Singleton<LoadingManager>, ILinkLib.IRTBundleDownl
         Singleton<GymManager>.Instance.Gym.SetChosenGym(this.StorageGymTypeId.Value);
     }
 
-    public void RegisterFunelLoadingEvent(string eventName, bool isLast = false)
+    public void RegisterFunnelLoadingEvent(string eventName, bool isLast = false)
     {
         if (Singleton<TutorialManager>.Instance.isTutorial)
         {
@@ -802,7 +802,7 @@ public class LoadingManager : Singleton<LoadingManager>, ILinkLib.IRTBundleDownl
                     this.DoneLoading.Value = true;
                     this.doneLoadingCallback.Invoke();
                     this.currentLoading = LoadingManager.LoadingStep.doneLoading;
-                    RegisterFunelLoadingEvent("loading_done", true);
+                    RegisterFunnelLoadingEvent("loading_done", true);
                 });
                 if (Singleton<GymDesignManager>.Instance.DesignPhaseActive)
                 {
@@ -813,7 +813,7 @@ public class LoadingManager : Singleton<LoadingManager>, ILinkLib.IRTBundleDownl
             {
                 this.DoneLoading.Value = true;
                 this.currentLoading = LoadingManager.LoadingStep.doneLoading;
-                RegisterFunelLoadingEvent("loading_done", true);
+                RegisterFunnelLoadingEvent("loading_done", true);
             }
         }
         else
