@@ -128,7 +128,7 @@ public class GameManager : Singleton<GameManager>
         ScreensManager.Instance.OnScreenClosed += OnScreenClose;
         ScreensManager.Instance.OnScreenOpened += OnScreenOpened;
 
-        Splash.StartLoadingCoroutina();
+        Splash.StartLoadingCoroutine();
         Splash.ChangeStatusText(I2.Loc.ScriptLocalization.Screens_Splash.loginning);
 
 

@@ -105,7 +105,7 @@ public class LoadingManager : Singleton<LoadingManager>, ILinkLib.IRTBundleDownl
     {
         splashLoading = true;
         DoneLoading.Value = false;
-        Splash.StartLoadingCoroutina();
+        Splash.StartLoadingCoroutine();
         AudioListener[] objectsOfType = FindObjectsOfType<AudioListener>();
         for (int i = 0; i < objectsOfType.Length; i++)
         {

@@ -94,7 +94,7 @@ public class Splash : MonoBehaviour
         versionLabel.text = VersionConstants.DisplayVersion;
     }
 
-    public static void StartLoadingCoroutina()
+    public static void StartLoadingCoroutine()
     {
         if (_instance != null && _instance.inited)
             return;
