@@ -47,7 +47,7 @@ public class FightDifficulty : MMAScreen
 
     public override void Init()
     {
-        base.OnResoursesLoaded();
+        base.OnResourcesLoaded();
 
         Singleton<PopupSystem>.Instance.HideLoadingAnimation();
 

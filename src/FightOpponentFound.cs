@@ -270,9 +270,9 @@ public class FightOpponentFound : MMAScreen
         Singleton<IconManager>.Instance.PreloadFightersFromList(new Dictionary<long, FighterInfo> { { this.opponent.ID, this.opponent } });
     }
 
-    public override void OnResoursesLoaded()
+    public override void OnResourcesLoaded()
     {
-        base.OnResoursesLoaded();
+        base.OnResourcesLoaded();
         FighterTable.FillData(opponent);
     }
 

@@ -30,7 +30,7 @@ public class FighterSelectFriendly : FighterSelect
         Singleton<IconManager>.Instance.PreloadFightersFromList(fighters, false);
     }
 
-    public override void OnResoursesLoaded()
+    public override void OnResourcesLoaded()
     {
         this.Init(fighters, this.OnFighterClick, null, false, true, false, MMAScreen_Type.Fight_Quick_FighterSelect);
     }

@@ -50,7 +50,7 @@ public class FighterSelectQuick : FighterSelect
         this.opponentFighter = opponentFighter;
     }
 
-    public override void OnResoursesLoaded()
+    public override void OnResourcesLoaded()
     {
         if (!alreadyLoaded)
         {

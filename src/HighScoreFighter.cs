@@ -25,7 +25,7 @@ public class HighScoreFighter : HighscoreScreen
     {
         InitScroll();
 
-        OnResoursesLoaded();
+        OnResourcesLoaded();
 
         genderDropdown.Init(GetGenderDict(), GenderChosen, ShakeFilterButton);
         allDropdowns.Add(genderDropdown);

@@ -27,7 +27,7 @@ public class HighScoreGym : HighscoreScreen
                 userRank.y = response.TopRegionGymRank;
                 userRank.z = response.TopLocalGymRank;
 
-                OnResoursesLoaded();
+                OnResourcesLoaded();
             },
             new GetHighscoreRanksRequest(),
             errorCode => OperationErrorHandler.MessagePopupWithScreenBack(errorCode));

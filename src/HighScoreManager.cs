@@ -26,7 +26,7 @@ public class HighScoreManager : HighscoreScreen
                 userRank.y = response.TopRegionManagerRank;
                 userRank.z = response.TopLocalManagerRank;
                 
-                OnResoursesLoaded();
+                OnResourcesLoaded();
             },
             new GetHighscoreRanksRequest(),
             errorCode => OperationErrorHandler.MessagePopupWithScreenBack(errorCode));

@@ -33,9 +33,9 @@ public class HighscoreScreen : InfiniteGridScreen {
 	protected List<DropDownGrid> allDropdowns = null;
 	protected byte localRegion;
 
-	public override void OnResoursesLoaded ()
+	public override void OnResourcesLoaded ()
 	{
-		base.OnResoursesLoaded ();
+		base.OnResourcesLoaded ();
 		currentRegion = 0;
 		allDropdowns = new List<DropDownGrid>();
 		localRegion = Storage.GetGrid<NationalityGSI>().Get(AccountState.User.NationalityID).RegionId;

@@ -1,10 +1,10 @@
 /// <summary>
 /// Something that shows fighters' portraits: IconManager asks it for the portraits it needs (RequestResources) and
-/// tells it when they are ready (OnResoursesLoaded).
+/// tells it when they are ready (OnResourcesLoaded).
 /// </summary>
 public interface ICanLoadResources
 {
     void RequestResources();
 
-    void OnResoursesLoaded();
+    void OnResourcesLoaded();
 }

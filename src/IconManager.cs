@@ -18,7 +18,7 @@ public class IconManager : Singleton<IconManager>
 
     /// <summary>
     /// One requester after the other: asks it for the portraits it needs (RequestResources, which may wait for the
-    /// server) and, a frame after it has preloaded them, tells it they are ready (OnResoursesLoaded).
+    /// server) and, a frame after it has preloaded them, tells it they are ready (OnResourcesLoaded).
     /// </summary>
     public void QueueRequest(ICanLoadResources requester)
     {
@@ -49,7 +49,7 @@ public class IconManager : Singleton<IconManager>
             loading = null;
             if (!(done is UnityEngine.Object) || (UnityEngine.Object)done != null)
             {
-                done.OnResoursesLoaded();
+                done.OnResourcesLoaded();
             }
         }
         if (loading == null && requests.Count > 0)

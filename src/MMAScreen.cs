@@ -77,12 +77,12 @@ public class MMAScreen : MonoBehaviour, ICanLoadResources
     {
     }
 
-    // A screen with resources to load (fighter icons) asks for them here and is told in OnResoursesLoaded.
+    // A screen with resources to load (fighter icons) asks for them here and is told in OnResourcesLoaded.
     public virtual void RequestResources()
     {
     }
 
-    public virtual void OnResoursesLoaded()
+    public virtual void OnResourcesLoaded()
     {
     }
 

@@ -209,8 +209,8 @@ public class TournamentBreakdown : FightArenaBreakdown {
 		UpdateSecondsLeft();
 	}
 
-	public override void OnResoursesLoaded() {
-		base.OnResoursesLoaded();
+	public override void OnResourcesLoaded() {
+		base.OnResourcesLoaded();
 		redFighterTexture.mainTexture = Singleton<IconManager>.Instance.GetIcon(IconType.FighterStand, bracketDTO.FirstFighterId.Value);
 		blueFighterTexture.mainTexture = Singleton<IconManager>.Instance.GetIcon(IconType.FighterStand, bracketDTO.SecondFighterId.Value);
 		redFighterTexture.MakePixelPerfect();

@@ -29,7 +29,7 @@ public class TournamentOverview : FighterSelect
 		Singleton<IconManager>.Instance.PreloadFightersFromList(Singleton<GymManager>.Instance.Gym.OwnedFighters);
 	}
 
-	public override void OnResoursesLoaded()
+	public override void OnResourcesLoaded()
 	{
 		if (!alreadyLoaded)
 		{

@@ -129,9 +129,9 @@ public class TournamentTreeView : MMAScreen
 		tierGrid.Reposition();
 	}
 
-	public override void OnResoursesLoaded()
+	public override void OnResourcesLoaded()
 	{
-		base.OnResoursesLoaded();
+		base.OnResourcesLoaded();
 		Singleton<TournamentBuilder>.Instance.Init(bracketHandler.brackets, dto.TotalStages, bracketHandler.GenerateModules);
 	}
 

@@ -158,7 +158,7 @@ public class Tournament_ModuleDisplay : MonoBehaviour, ICanLoadResources {
         IconManager.Instance.PreloadFightersFromAppearanceDTOs(fightersToPreload);
     }
 
-    public void OnResoursesLoaded() {
+    public void OnResourcesLoaded() {
         SetupDisplay();
     }
 
