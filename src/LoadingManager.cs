@@ -41,7 +41,7 @@ public class LoadingManager : Singleton<LoadingManager>, ILinkLib.IRTBundleDownl
 
     private LoadingManager.LoadingStep currentLoading;
 
-    private bool shouldRegenrateToken;
+    private bool shouldRegenerateToken;
 
     private bool splashLoading;
 
@@ -57,7 +57,7 @@ public class LoadingManager : Singleton<LoadingManager>, ILinkLib.IRTBundleDownl
 
     private int connectionExceptionsCount;
 
-    private string ConnectedSuccesAddress;
+    private string connectedSuccessAddress;
 
     private LoadingManager.ReconnectType currentReconnect;
 
@@ -106,10 +106,10 @@ public class LoadingManager : Singleton<LoadingManager>, ILinkLib.IRTBundleDownl
         splashLoading = true;
         DoneLoading.Value = false;
         Splash.StartLoadingCoroutine();
-        AudioListener[] objectsOfType = FindObjectsOfType<AudioListener>();
-        for (int i = 0; i < objectsOfType.Length; i++)
+        AudioListener[] audioListeners = FindObjectsOfType<AudioListener>();
+        for (int i = 0; i < audioListeners.Length; i++)
         {
-            objectsOfType[i].enabled = false;
+            audioListeners[i].enabled = false;
         }
         if (this.reloadCoroutine != null)
         {
@@ -121,7 +121,7 @@ public class LoadingManager : Singleton<LoadingManager>, ILinkLib.IRTBundleDownl
 
     public void ReloadGameWithNewToken()
     {
-        this.shouldRegenrateToken = true;
+        this.shouldRegenerateToken = true;
         this.ReloadGame();
     }
 
@@ -325,11 +325,11 @@ public class LoadingManager : Singleton<LoadingManager>, ILinkLib.IRTBundleDownl
 
     private void RegenerateTokenIfNeeded(System.Action finishRegenerate)
     {
-        if (this.shouldRegenrateToken)
+        if (this.shouldRegenerateToken)
         {
             CredentialsManager.ActiveCredential.RegenerateToken(delegate (bool result)
             {
-                this.shouldRegenrateToken = false;
+                this.shouldRegenerateToken = false;
                 Connection.Instance.RefreshAuthParameters();
                 finishRegenerate();
             });
@@ -355,18 +355,18 @@ public class LoadingManager : Singleton<LoadingManager>, ILinkLib.IRTBundleDownl
             }
             else
             {
-                if (!string.IsNullOrEmpty(this.ConnectedSuccesAddress))
+                if (!string.IsNullOrEmpty(this.connectedSuccessAddress))
                 {
-                    if (serverIPS.Any((string address) => !string.IsNullOrEmpty(address) && this.ConnectedSuccesAddress.Contains(address)))
+                    if (serverIPS.Any((string address) => !string.IsNullOrEmpty(address) && this.connectedSuccessAddress.Contains(address)))
                     {
-                        PhotonNetwork.PhotonServerSettings.ServerAddress = this.ConnectedSuccesAddress;
+                        PhotonNetwork.PhotonServerSettings.ServerAddress = this.connectedSuccessAddress;
                         this.currentLoading = LoadingManager.LoadingStep.roomConnect;
                         this.ConnectToRoom();
                         return;
                     }
                     else
                     {
-                        this.ConnectedSuccesAddress = null;
+                        this.connectedSuccessAddress = null;
                     }
                 }
                 string validAddress = GetValidAddress(serverIPS[0]);
@@ -381,7 +381,7 @@ public class LoadingManager : Singleton<LoadingManager>, ILinkLib.IRTBundleDownl
                     Connection.Instance.ConnectToMaster(delegate
                     {
                         this.currentLoading = LoadingManager.LoadingStep.roomConnect;
-                        this.ConnectedSuccesAddress = validAddress;
+                        this.connectedSuccessAddress = validAddress;
 
                         this.ConnectToRoom();
                         return;
@@ -443,10 +443,10 @@ public class LoadingManager : Singleton<LoadingManager>, ILinkLib.IRTBundleDownl
         {
             Zadzen.Logger.Log.e("[PhotonNetwork] Resolving http: " + addressString);
             addressString = addressString.Remove(0, "http://".Length);
-            int num = addressString.IndexOf("/", StringComparison.OrdinalIgnoreCase);
-            if (num >= 0)
+            int pathStart = addressString.IndexOf("/", StringComparison.OrdinalIgnoreCase);
+            if (pathStart >= 0)
             {
-                addressString = addressString.Substring(0, num);
+                addressString = addressString.Substring(0, pathStart);
             }
             Zadzen.Logger.Log.e("[PhotonNetwork] Resolved http to: " + addressString);
             return addressString;
@@ -500,21 +500,21 @@ public class LoadingManager : Singleton<LoadingManager>, ILinkLib.IRTBundleDownl
             {
                 LogWriter.currentLogWriter.WriteLog("Connection Failed", message, LogType.Warning);
             }
-            string e = "empty";
+            string lastError = "empty";
             if (PhotonNetwork.networkingPeer != null && !string.IsNullOrEmpty(PhotonNetwork.networkingPeer.LastDebugError))
             {
-                e = PhotonNetwork.networkingPeer.LastDebugError.Split(new char[]
+                lastError = PhotonNetwork.networkingPeer.LastDebugError.Split(new char[]
                 {
                     '\n'
                 })[0];
             }
-            Singleton<PopupSystem>.Instance.ShowConnectionLostPopup(string.Format("Connection lost: {0} error message: {1}", message, e), delegate
+            Singleton<PopupSystem>.Instance.ShowConnectionLostPopup(string.Format("Connection lost: {0} error message: {1}", message, lastError), delegate
             {
                 this.currentReconnect = LoadingManager.ReconnectType.silent_t;
-                if (this.connectionExceptionsCount > 1 && !string.IsNullOrEmpty(this.ConnectedSuccesAddress))
+                if (this.connectionExceptionsCount > 1 && !string.IsNullOrEmpty(this.connectedSuccessAddress))
                 {
                     Zadzen.Logger.Log.e("[LoadingManager] Too many exceptions on connect, reseting the success connection address");
-                    this.ConnectedSuccesAddress = null;
+                    this.connectedSuccessAddress = null;
                 }
                 this.SplashReloadGame();
             });
@@ -887,8 +887,8 @@ public class LoadingManager : Singleton<LoadingManager>, ILinkLib.IRTBundleDownl
 
     private void GymSceneLoaded()
     {
-        GameObject gameObject = MMABundleLoader.GetGym((byte)this.gymLoadScene);
-        GymType gymType = UnityEngine.Object.Instantiate(gameObject).GetComponent<GymType>();
+        GameObject gymPrefab = MMABundleLoader.GetGym((byte)this.gymLoadScene);
+        GymType gymType = UnityEngine.Object.Instantiate(gymPrefab).GetComponent<GymType>();
         if (this.sceneLoadCallback != null)
         {
             this.sceneLoadCallback();
