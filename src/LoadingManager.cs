@@ -642,7 +642,7 @@ public class LoadingManager : Singleton<LoadingManager>, ILinkLib.IRTBundleDownl
                 }
                 else
                 {
-                    BuyGymOp.SendRequest(new OperationResponseHandler<BuyGymResponse>(this.OnBuyGymResponse), new BuyGymRequest((byte)Storage.GetGrid<GymTypeGSI>().Keys.First<byte>()), new FailCallback(this.ChainFail), new Action(this.ChainSucceed));
+                    BuyGymOp.SendRequest(new OperationResponseHandler<BuyGymResponse>(this.OnBuyGymResponse), new BuyGymRequest(Storage.GetGrid<GymTypeGSI>().Keys.First<byte>()), new FailCallback(this.ChainFail), new Action(this.ChainSucceed));
                 }
                 break;
             case 5:
@@ -761,7 +761,7 @@ public class LoadingManager : Singleton<LoadingManager>, ILinkLib.IRTBundleDownl
         Singleton<GymManager>.Instance.Gym.OwnedGyms.Clear();
         if (response.GymTypes.Length == 0)
         {
-            Singleton<GymManager>.Instance.Gym.OwnedGyms.Add((byte)Storage.GetGrid<GymTypeGSI>().Keys.ElementAt(0));
+            Singleton<GymManager>.Instance.Gym.OwnedGyms.Add(Storage.GetGrid<GymTypeGSI>().Keys.ElementAt(0));
         }
         else
         {
