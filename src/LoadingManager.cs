@@ -278,12 +278,10 @@ public class LoadingManager : Singleton<LoadingManager>, ILinkLib.IRTBundleDownl
             RequestHelper.GetServerStatus(delegate (Assets.Scripts.Tools.ServerStatus.ClientServerInfoResponseDTO response)
             {
                 Zadzen.Logger.Log.w("[LoadingManager] Server version status - " + response.VersionStatus);
-                Assets.Scripts.Tools.ServerStatus.VersionStatus version = response.VersionStatus;
-                if (version != Assets.Scripts.Tools.ServerStatus.VersionStatus.ForceUpdate)
+                if (response.VersionStatus != Assets.Scripts.Tools.ServerStatus.VersionStatus.ForceUpdate)
                 {
                     Zadzen.Logger.Log.w("[LoadingManager] Server status - " + response.Status);
-                    Assets.Scripts.Tools.ServerStatus.ServerStatus status = response.Status;
-                    switch (status)
+                    switch (response.Status)
                     {
                         case Assets.Scripts.Tools.ServerStatus.ServerStatus.Maintenance:
                             {
