@@ -169,14 +169,14 @@ public class MMASettingsScreen : MMAScreen
 
     public void OnQuality()
     {
-        currentQualitySettings = 1;
+        currentQualitySettings = (int)QualitySettingLevels.LOW;
         if (qualitySlider.value > 1f - sliderErr)
         {
-            currentQualitySettings = 6;
+            currentQualitySettings = (int)QualitySettingLevels.HIGH;
         }
         else if (qualitySlider.value > 0.5f - sliderErr)
         {
-            currentQualitySettings = 3;
+            currentQualitySettings = (int)QualitySettingLevels.MEDIUM;
         }
     }
 
