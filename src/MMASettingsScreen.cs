@@ -51,7 +51,7 @@ public class MMASettingsScreen : MMAScreen
     private UILabel gamePlayButtonLabel;
     [SerializeField]
     private UISprite gamePlayButton;
-    private bool gameServiceLoggined;
+    private bool gameServiceLoggedIn;
     private Dictionary<byte, string> languageDictionary = new Dictionary<byte, string>();
     private float sliderErr = 0.05f;
 
@@ -71,22 +71,22 @@ public class MMASettingsScreen : MMAScreen
                 1f;
         OnQuality();
         startQualitySettings = currentQualitySettings;
-        Dictionary<byte, string> dictionary = new Dictionary<byte, string>();
-        byte b = 1;
+        Dictionary<byte, string> languageOptions = new Dictionary<byte, string>();
+        byte languageKey = 1;
         Dictionary<string, string> availableLanguages = new Dictionary<string, string>(LocalizationHelper.GetAvailableLanguages());
         if (availableLanguages.ContainsKey(LocalizationManager.CurrentLanguage))
         {
             availableLanguages.Remove(LocalizationManager.CurrentLanguage);
-            dictionary.Add(0, ScriptLocalization.Get("Game/Language/" + LocalizationHelper.GetStorageLanguage(LocalizationManager.CurrentLanguage, false), true, 0, true, false, null, LocalizationManager.CurrentLanguage));
+            languageOptions.Add(0, ScriptLocalization.Get("Game/Language/" + LocalizationHelper.GetStorageLanguage(LocalizationManager.CurrentLanguage, false), true, 0, true, false, null, LocalizationManager.CurrentLanguage));
             this.languageDictionary.Add(0, LocalizationManager.CurrentLanguage);
         }
         foreach (KeyValuePair<string, string> current in availableLanguages)
         {
-            dictionary.Add(b, ScriptLocalization.Get("Game/Language/" + LocalizationHelper.GetStorageLanguage(current.Key, false), true, 0, true, false, null, current.Key));
-            this.languageDictionary.Add(b, current.Key);
-            b += 1;
+            languageOptions.Add(languageKey, ScriptLocalization.Get("Game/Language/" + LocalizationHelper.GetStorageLanguage(current.Key, false), true, 0, true, false, null, current.Key));
+            this.languageDictionary.Add(languageKey, current.Key);
+            languageKey += 1;
         }
-        this.languageDropdown.Init(dictionary, this.LanguageChanged);
+        this.languageDropdown.Init(languageOptions, this.LanguageChanged);
         this.helpButton.gameObject.SetActive(false);
         this.loginTypeLabel.gameObject.SetActive(false);
         this.RefreshScreen();
@@ -131,10 +131,10 @@ public class MMASettingsScreen : MMAScreen
         }
     }
 
-    private void LanguageChanged(KeyValuePair<byte, string> dic, bool changed)
+    private void LanguageChanged(KeyValuePair<byte, string> option, bool changed)
     {
-        LocalizationHelper.SetLanguage(this.languageDictionary[dic.Key]);
-        this.languageLabel.text = dic.Value;
+        LocalizationHelper.SetLanguage(this.languageDictionary[option.Key]);
+        this.languageLabel.text = option.Value;
     }
 
     public void OnMusic()
@@ -232,7 +232,7 @@ public class MMASettingsScreen : MMAScreen
 
     public void OnServiceSignIn()
     {
-        if(!gameServiceLoggined)
+        if(!gameServiceLoggedIn)
         {
             Login(CredentialsManager.GameServiceLoginType,
                 "Fail",
@@ -465,10 +465,10 @@ public class MMASettingsScreen : MMAScreen
         }
     }
 
-    private void SetGameServiceState(bool isLogginned)
+    private void SetGameServiceState(bool isLoggedIn)
     {
-        gameServiceLoggined = isLogginned;
-        if(isLogginned)
+        gameServiceLoggedIn = isLoggedIn;
+        if(isLoggedIn)
         {
             gamePlayButtonLabel.text = ScriptLocalization.Game_Connection.Connected;
             gamePlayButton.color = Color.green;
