@@ -269,7 +269,7 @@ public class MMASettingsScreen : MMAScreen
             if(succeed)
             {
                 Log.w("[SettingsScreen] Getting account info");
-                CredentialsManager.GetAccountInfo(CredentialsManager.Get(infoKind), (Action<GetAccountInfoResponse>)(accountInfo =>
+                CredentialsManager.GetAccountInfo(CredentialsManager.Get(infoKind), accountInfo =>
                 {
                     PopupSystem.Instance.HideLoadingAnimation();
                     if (accountInfo != null && accountInfo.UserId != AccountState.User.Id)
@@ -342,7 +342,7 @@ public class MMASettingsScreen : MMAScreen
                             });
                         }
                     }
-                }), errorCode => OperationErrorHandler.SimpleMessageShowPopup(errorCode, () =>
+                }, errorCode => OperationErrorHandler.SimpleMessageShowPopup(errorCode, () =>
                 {
                     if (loginResult != null)
                         loginResult(false);
