@@ -346,7 +346,7 @@ public class MMABundleScreens : MonoBehaviour
     public MMAScreen OpenBundleScreen(int index, bool shouldOpen, bool shouldAnimate)
     {
         MMAScreen screen = CreateNewScreen(ScreensInBundle[index], shouldOpen, shouldAnimate, index);
-        screen.transform.localPosition = new Vector3((int)Singleton<ScreensManager>.Instance.GetUISizes().x, 0, 0);
+        screen.transform.localPosition = new Vector3(Singleton<ScreensManager>.Instance.GetUISizes().x, 0, 0);
 
         if (ScreenCreatedCallback != null)
         {
