@@ -114,13 +114,13 @@ public class MMABundleScreens : MonoBehaviour
         }
     }
 
-    private TweenPosition AddNewTweener(TweenPosition asignFromTweener, MMAScreen asignScreen)
+    private TweenPosition AddNewTweener(TweenPosition fromTweener, MMAScreen toScreen)
     {
-        TweenPosition newTweenerPosition = asignScreen.gameObject.AddComponent<TweenPosition>();
-        newTweenerPosition.from = asignFromTweener.from;
-        newTweenerPosition.to = asignFromTweener.to;
-        newTweenerPosition.animationCurve = asignFromTweener.animationCurve;
-        newTweenerPosition.duration = asignFromTweener.duration;
+        TweenPosition newTweenerPosition = toScreen.gameObject.AddComponent<TweenPosition>();
+        newTweenerPosition.from = fromTweener.from;
+        newTweenerPosition.to = fromTweener.to;
+        newTweenerPosition.animationCurve = fromTweener.animationCurve;
+        newTweenerPosition.duration = fromTweener.duration;
         newTweenerPosition.enabled = false;
 
         return newTweenerPosition;
@@ -131,9 +131,9 @@ public class MMABundleScreens : MonoBehaviour
         string[] subStrings = screen.ToString().Split('_');
 
         string screenPath = ResourceScreenPrefix;
-        foreach (string sIndex in subStrings)
+        foreach (string part in subStrings)
         {
-            screenPath += sIndex;
+            screenPath += part;
             screenPath += "/";
         }
 
@@ -521,14 +521,14 @@ public class MMABundleScreens : MonoBehaviour
         }
     }
 
-    private void OnChildCenter(GameObject gameObject)
+    private void OnChildCenter(GameObject centeredObject)
     {
-        if (gameObject == null)
+        if (centeredObject == null)
         {
             return;
         }
 
-        MMAScreen centeredScreen = gameObject.GetComponent<MMAScreen>();
+        MMAScreen centeredScreen = centeredObject.GetComponent<MMAScreen>();
         if (centeredScreen == null)
         {
             Log.e("[MMABundleScreens] Can't find the center MMA screen");
