@@ -13,7 +13,7 @@ public class NavigationBundlesHelper
     private static bool bossFight;
     private static long replayID;
     private static FighterTactics currentTacticsScreen;
-    private static FightOpponentType FightOpponentType;
+    private static FightOpponentType currentOpponentType;
 
     public static FighterInfo GetCurrentOpponent()
     {
@@ -47,7 +47,7 @@ public class NavigationBundlesHelper
 
     private static void OpenInfoBundle(InfoBundleType bundleType, FighterInfo theFighter, FighterInfo theChallenger, FightType fightType, FightOpponentType fightOpponentType, bool closeCurrent, int timeBeforeFight, bool _isBoss, long _replayID, bool _allowExternalActions, bool _mixedFighters, bool _playerOwned)
     {
-        FightOpponentType = fightOpponentType;
+        currentOpponentType = fightOpponentType;
         bossFight = _isBoss;
         currentFightType = fightType;
 
@@ -100,9 +100,9 @@ public class NavigationBundlesHelper
                 fighterInformationScreen.Init(mixedFighters ? currentOpponent : currentFighter, playerOwned, allowExternalActions);
 
                 Singleton<PopupSystem>.Instance.HideLoadingAnimation();
-            }, (obj) =>
+            }, (errorCode) =>
             {
-                OperationErrorHandler.SimpleMessageShowPopup(obj);
+                OperationErrorHandler.SimpleMessageShowPopup(errorCode);
                 Singleton<PopupSystem>.Instance.HideLoadingAnimation();
             });
     }
@@ -212,7 +212,7 @@ public class NavigationBundlesHelper
         }
         else
         {
-            Singleton<FightManager>.Instance.StartFight(currentFighter, currentOpponent, difficultyId, currentFightType, FightOpponentType, bossFight, tacticsDictionary);
+            Singleton<FightManager>.Instance.StartFight(currentFighter, currentOpponent, difficultyId, currentFightType, currentOpponentType, bossFight, tacticsDictionary);
         }
     }
 
