@@ -37,11 +37,11 @@ public static class ScreenElementsManager
         foreach (var f in fighters.OrderBy((f)=>f.Key))
         {
             {
-                var aux = NGUITools.AddChild(grid.gameObject, prefab);
+                var child = NGUITools.AddChild(grid.gameObject, prefab);
                 var myIcon = IconManager.Instance.GetIcon(IconType.FighterFace, f.Value.ID);
-                var oppElement = aux.GetComponent<FighterInformationElements>();
-                oppElement.Init(f.Value, OnClickCallback, OnTickCallback, myIcon);
-                fighterInformation.Add(f.Key, oppElement);
+                var elements = child.GetComponent<FighterInformationElements>();
+                elements.Init(f.Value, OnClickCallback, OnTickCallback, myIcon);
+                fighterInformation.Add(f.Key, elements);
                 grid.Reposition();
             }
             yield return new WaitForSeconds(0.1f / fighters.Count);
@@ -127,10 +127,10 @@ public static class ScreenElementsManager
     static Gym.FighterChanged stopUpdatesHandler, removeUpdatesHandler, addUpdatesHandler;
     public static void StopListeningToFightersUpdates()
     {
-        var aux = Singleton<GymManager>.Instance.Gym;
+        var gym = Singleton<GymManager>.Instance.Gym;
         if (stopUpdatesHandler == null)
             stopUpdatesHandler = new Gym.FighterChanged(UpdateView);
-        aux.OnFighterUpdated -= stopUpdatesHandler;
+        gym.OnFighterUpdated -= stopUpdatesHandler;
     }
     public static void StartListeningToFightersUpdates()
     {
