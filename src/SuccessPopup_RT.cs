@@ -14,17 +14,17 @@ public class SuccessPopup_RT : MonoBehaviour {
     {
         Singleton<AudioManager>.Instance.UIPlayOneShot(UIOneShots.POPULARITY);
         itemTexture.mainTexture = _tex;
-        string initalText = string.Empty;
+        string initialText = string.Empty;
         switch (_action)
         {
             case SuccessPopupActions.BUY:
-                initalText = string.Format(ScriptLocalization.Game_Popup.youBought, _item);
+                initialText = string.Format(ScriptLocalization.Game_Popup.youBought, _item);
                 break;
             case SuccessPopupActions.RECRUIT:
-                initalText = string.Format(ScriptLocalization.Game_Popup.youRecruited, _item);
+                initialText = string.Format(ScriptLocalization.Game_Popup.youRecruited, _item);
                 break;
         }
-        description.text = initalText;
+        description.text = initialText;
         if (_onClose != null )
             OnClose = _onClose;
     }
