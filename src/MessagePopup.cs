@@ -63,17 +63,17 @@ public class MessagePopup : PopupPanel
 
     private void HighlightButton(GameObject theButton)
     {
-        UIWidget uiW = theButton.GetComponent<UIWidget>();
+        UIWidget widget = theButton.GetComponent<UIWidget>();
 
         if(theHighlight == null)
         {
-            theHighlight = ScreenElementsHelper.GetWidgetHighlight(uiW, 0, 0);
-            theHighlight.Init(uiW, 0, 0, 10);
+            theHighlight = ScreenElementsHelper.GetWidgetHighlight(widget, 0, 0);
+            theHighlight.Init(widget, 0, 0, 10);
         }
         else
         {
             theHighlight.gameObject.SetActive(true);
-            theHighlight.Init(uiW, 0, 0, 10);
+            theHighlight.Init(widget, 0, 0, 10);
         }
     }
 
