@@ -84,9 +84,9 @@ public class IndicatorGrid : MonoBehaviour {
 
         for (int i = 0; i < amount; i++)
         {
-            GameObject ind = NGUITools.AddChild(IndicatorsGrid.gameObject, IndicatorPrefab.gameObject);
+            GameObject indicator = NGUITools.AddChild(IndicatorsGrid.gameObject, IndicatorPrefab.gameObject);
 
-            Indicators.Add(ind.GetComponent<UISprite>());
+            Indicators.Add(indicator.GetComponent<UISprite>());
         }
         ResetIndicators(assumedAmount);
     }
