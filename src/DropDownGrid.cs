@@ -41,15 +41,15 @@ public class DropDownGrid : MonoBehaviour
         offset += extraOffset;
 
         //Create grid elements
-        DropdownGridItem dummy = elementPrefab.GetComponent<DropdownGridItem>();
+        DropdownGridItem template = elementPrefab.GetComponent<DropdownGridItem>();
         theGrid.transform.localPosition = new Vector3(0, theGrid.transform.localPosition.y + offset, 0);
-        theGrid.cellHeight = dummy.GetHeight() + padding;
+        theGrid.cellHeight = template.GetHeight() + padding;
 
         gridElements = new List<DropdownGridItem>();
         disabledOptions = new List<byte>();
         foreach (KeyValuePair<byte, string> value in _values)
         {
-            GameObject go = NGUITools.AddChild(theGrid.gameObject, dummy.GetGameObject());
+            GameObject go = NGUITools.AddChild(theGrid.gameObject, template.GetGameObject());
             DropdownGridItem item = go.GetComponent<DropdownGridItem>();
 
             item.SetValue(value.Key, value.Value);
@@ -101,8 +101,8 @@ public class DropDownGrid : MonoBehaviour
     /// </summary>
     private void Expand()
     {
-        foreach (DropdownGridItem obj in gridElements) {
-            obj.GetGameObject().SetActive(!disabledOptions.Contains(obj.GetValue().Key) && !(obj.GetValue().Key == selectedValue.Key));
+        foreach (DropdownGridItem item in gridElements) {
+            item.GetGameObject().SetActive(!disabledOptions.Contains(item.GetValue().Key) && !(item.GetValue().Key == selectedValue.Key));
         }
 
         theGrid.Reposition();
