@@ -206,21 +206,21 @@ public static class CredentialsManager
     }
 
     /// <summary>The sign-ins kept on this device besides the active one (PlayerPrefs).</summary>
-    public static void SetLocalLoginned(LoginInfoKind loginInfoKind, bool loginned)
+    public static void SetLocalLoggedIn(LoginInfoKind loginInfoKind, bool loggedIn)
     {
-        PlayerPrefs.SetInt(LocalLoginnedKey + loginInfoKind, loginned ? 1 : 0);
+        PlayerPrefs.SetInt(LocalLoginnedKey + loginInfoKind, loggedIn ? 1 : 0);
     }
 
-    public static bool IsLocalLoginned(LoginInfoKind loginInfoKind)
+    public static bool IsLocalLoggedIn(LoginInfoKind loginInfoKind)
     {
         return PlayerPrefs.GetInt(LocalLoginnedKey + loginInfoKind, 0) == 1;
     }
 
-    public static LoginInfoKind? GetLocalFirstLoginned()
+    public static LoginInfoKind? GetLocalFirstLoggedIn()
     {
         foreach (LoginInfoKind loginInfoKind in Enum.GetValues(typeof(LoginInfoKind)))
         {
-            if (loginInfoKind != LoginInfoKind.Guest && IsLocalLoginned(loginInfoKind))
+            if (loginInfoKind != LoginInfoKind.Guest && IsLocalLoggedIn(loginInfoKind))
             {
                 return loginInfoKind;
             }

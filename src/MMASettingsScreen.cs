@@ -189,7 +189,7 @@ public class MMASettingsScreen : MMAScreen
 
     private void OnInitFBButton()
     {
-        TriedLoggingInFB(CredentialsManager.ActiveInfoKind == LoginInfoKind.Facebook || CredentialsManager.IsLocalLoginned(LoginInfoKind.Facebook));
+        TriedLoggingInFB(CredentialsManager.ActiveInfoKind == LoginInfoKind.Facebook || CredentialsManager.IsLocalLoggedIn(LoginInfoKind.Facebook));
     }
 
     private void ToggleFBButton(bool _loggedIn)
@@ -305,7 +305,7 @@ public class MMASettingsScreen : MMAScreen
                                 var prevLoginKind = CredentialsManager.ActiveInfoKind;
                                 CredentialsManager.ActiveInfoKind = infoKind;
 
-                                CredentialsManager.SetLocalLoginned(infoKind, true);
+                                CredentialsManager.SetLocalLoggedIn(infoKind, true);
 
                                 Reauthenticate(() => CredentialsManager.SetSyncOnNextLoad(prevLoginKind));
                             },
@@ -325,7 +325,7 @@ public class MMASettingsScreen : MMAScreen
                                 () =>
                                 {
                                     CredentialsManager.ActiveInfoKind = infoKind;
-                                    CredentialsManager.SetLocalLoginned(infoKind, true);
+                                    CredentialsManager.SetLocalLoggedIn(infoKind, true);
                                     Reauthenticate(() => { });
                                 });
                             PopupSystem.Instance.HideLoadingAnimation();
@@ -381,21 +381,21 @@ public class MMASettingsScreen : MMAScreen
 
     private void LogoutLocal(LoginInfoKind infoKind)
     {
-        CredentialsManager.SetLocalLoginned(infoKind, false);
+        CredentialsManager.SetLocalLoggedIn(infoKind, false);
         CredentialsManager.LogOut(infoKind, false);
     }
 
     private void Logout(LoginInfoKind infoKind, Action loggedOut)
     {
         CredentialsManager.LogOut(infoKind);
-        CredentialsManager.SetLocalLoginned(infoKind, false);
+        CredentialsManager.SetLocalLoggedIn(infoKind, false);
 
-        var loginedInfo = CredentialsManager.GetLocalFirstLoginned();
-        Log.e("First login found - " + loginedInfo);
-        if (loginedInfo == null)
-            loginedInfo = LoginInfoKind.Guest;
+        var firstLoggedIn = CredentialsManager.GetLocalFirstLoggedIn();
+        Log.e("First login found - " + firstLoggedIn);
+        if (firstLoggedIn == null)
+            firstLoggedIn = LoginInfoKind.Guest;
 
-        CredentialsManager.Login(loginedInfo.Value, succeed =>
+        CredentialsManager.Login(firstLoggedIn.Value, succeed =>
         {
             if (succeed)
                 PopupSystem.Instance.ShowMessagePopup(ScriptLocalization.Screens_Popup.game_reloadConfirm, () => Reauthenticate(() => { }));
@@ -455,7 +455,7 @@ public class MMASettingsScreen : MMAScreen
 
     private void OnInitGamePlayButton()
     {
-        if (CredentialsManager.ActiveInfoKind == CredentialsManager.GameServiceLoginType || CredentialsManager.IsLocalLoginned(CredentialsManager.GameServiceLoginType))
+        if (CredentialsManager.ActiveInfoKind == CredentialsManager.GameServiceLoginType || CredentialsManager.IsLocalLoggedIn(CredentialsManager.GameServiceLoginType))
         {
             SetGameServiceState(true);
         }
