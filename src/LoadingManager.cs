@@ -146,7 +146,7 @@ public class LoadingManager : Singleton<LoadingManager>, ILinkLib.IRTBundleDownl
     private IEnumerator WaitAndReloadGame(float timeWait = 0f)
     {
         yield return new WaitForEndOfFrame();
-        if (((double) timeWait) > 0.0)
+        if (timeWait > 0f)
         {
             yield return new WaitForSeconds(timeWait);
         }
