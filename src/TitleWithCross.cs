@@ -261,9 +261,9 @@ public class TitleWithCross : NavigationPanel
         backButton.SetActive(active);
     }
 
-    public void SetCustomBackAction(Action a)
+    public void SetCustomBackAction(Action action)
     {
-        customOnBackAction = a;
+        customOnBackAction = action;
     }
 
     private void SetBackButton()
