@@ -182,9 +182,9 @@ public class LoadingManager : Singleton<LoadingManager>, ILinkLib.IRTBundleDownl
     private void StartLoadBundles()
     {
         ILinkLib.DefaultValueProvider<Func<ILinkLib.IRTBundleDownload>>.Value = (() => this);
-        Initializer<ILinkLib.IAssetBundleRetriever>.Instance.CustomExceptionHandler += delegate (Exception u)
+        Initializer<ILinkLib.IAssetBundleRetriever>.Instance.CustomExceptionHandler += delegate (Exception exception)
         {
-            Zadzen.Logger.Log.e(" [Bundle download error]  " + u.ToString() + "\n");
+            Zadzen.Logger.Log.e(" [Bundle download error]  " + exception.ToString() + "\n");
         };
         Splash.ChangeStatusText(ScriptLocalization.Screens_Splash.checking_bundles, 2);
         BundleRetriever.Instance.PreloadBundles(new Action(this.StartLoadingBundles));
