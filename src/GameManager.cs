@@ -98,7 +98,7 @@ public class GameManager : Singleton<GameManager>
 	protected void Awake()
 	{
         Singleton<GymManager>.Instance.Init();
-        Singleton<LoadingManager>.Instance.RegisterFunelLoadingEvent("game_manager_start");
+        Singleton<LoadingManager>.Instance.RegisterFunnelLoadingEvent("game_manager_start");
 
         LogClient.Initialize();
         LogWriter.Initialize(true, new System.Uri("http://login.game.example/Log/UploadLog"));
@@ -128,15 +128,15 @@ public class GameManager : Singleton<GameManager>
         ScreensManager.Instance.OnScreenClosed += OnScreenClose;
         ScreensManager.Instance.OnScreenOpened += OnScreenOpened;
 
-        Splash.StartLoadingCoroutina();
+        Splash.StartLoadingCoroutine();
         Splash.ChangeStatusText(I2.Loc.ScriptLocalization.Screens_Splash.loginning);
 
 
         
-        Singleton<LoadingManager>.Instance.RegisterFunelLoadingEvent("init_credentials");
+        Singleton<LoadingManager>.Instance.RegisterFunnelLoadingEvent("init_credentials");
         CredentialsManager.Init(() =>
             {
-                Singleton<LoadingManager>.Instance.RegisterFunelLoadingEvent("loginning");
+                Singleton<LoadingManager>.Instance.RegisterFunnelLoadingEvent("loginning");
                 LoginToService(() =>
                 {
                     Singleton<LoadingManager>.Instance.StartLoadingGame(Init, Offline);
@@ -174,7 +174,7 @@ public class GameManager : Singleton<GameManager>
         }
         catch (Exception ex)
         {
-            LogWriter.currentLogWritter.WriteLog("[CheckVersioningAssets] Storage clean exception", ex.Message, LogType.Error);
+            LogWriter.currentLogWriter.WriteLog("[CheckVersioningAssets] Storage clean exception", ex.Message, LogType.Error);
         }
     }
 

@@ -41,7 +41,7 @@ public class LoadingManager : Singleton<LoadingManager>, ILinkLib.IRTBundleDownl
 
     private LoadingManager.LoadingStep currentLoading;
 
-    private bool shouldRegenrateToken;
+    private bool shouldRegenerateToken;
 
     private bool splashLoading;
 
@@ -57,7 +57,7 @@ public class LoadingManager : Singleton<LoadingManager>, ILinkLib.IRTBundleDownl
 
     private int connectionExceptionsCount;
 
-    private string ConnectedSuccesAddress;
+    private string connectedSuccessAddress;
 
     private LoadingManager.ReconnectType currentReconnect;
 
@@ -105,11 +105,11 @@ public class LoadingManager : Singleton<LoadingManager>, ILinkLib.IRTBundleDownl
     {
         splashLoading = true;
         DoneLoading.Value = false;
-        Splash.StartLoadingCoroutina();
-        AudioListener[] objectsOfType = FindObjectsOfType<AudioListener>();
-        for (int i = 0; i < objectsOfType.Length; i++)
+        Splash.StartLoadingCoroutine();
+        AudioListener[] audioListeners = FindObjectsOfType<AudioListener>();
+        for (int i = 0; i < audioListeners.Length; i++)
         {
-            objectsOfType[i].enabled = false;
+            audioListeners[i].enabled = false;
         }
         if (this.reloadCoroutine != null)
         {
@@ -121,7 +121,7 @@ public class LoadingManager : Singleton<LoadingManager>, ILinkLib.IRTBundleDownl
 
     public void ReloadGameWithNewToken()
     {
-        this.shouldRegenrateToken = true;
+        this.shouldRegenerateToken = true;
         this.ReloadGame();
     }
 
@@ -146,7 +146,7 @@ public class LoadingManager : Singleton<LoadingManager>, ILinkLib.IRTBundleDownl
     private IEnumerator WaitAndReloadGame(float timeWait = 0f)
     {
         yield return new WaitForEndOfFrame();
-        if (((double) timeWait) > 0.0)
+        if (timeWait > 0f)
         {
             yield return new WaitForSeconds(timeWait);
         }
@@ -160,7 +160,7 @@ public class LoadingManager : Singleton<LoadingManager>, ILinkLib.IRTBundleDownl
         splashLoading = true;
         doneLoadingCallback = callback;
         Splash.ChangeStatusText(ScriptLocalization.Screens_Splash.loading_storage, 0, false);
-        RegisterFunelLoadingEvent("loading_storage", false);
+        RegisterFunnelLoadingEvent("loading_storage", false);
         this.SyncStorage();
     }
 
@@ -182,9 +182,9 @@ public class LoadingManager : Singleton<LoadingManager>, ILinkLib.IRTBundleDownl
     private void StartLoadBundles()
     {
         ILinkLib.DefaultValueProvider<Func<ILinkLib.IRTBundleDownload>>.Value = (() => this);
-        Initializer<ILinkLib.IAssetBundleRetriever>.Instance.CustomExceptionHandler += delegate (Exception u)
+        Initializer<ILinkLib.IAssetBundleRetriever>.Instance.CustomExceptionHandler += delegate (Exception exception)
         {
-            Zadzen.Logger.Log.e(" [Bundle download error]  " + u.ToString() + "\n");
+            Zadzen.Logger.Log.e(" [Bundle download error]  " + exception.ToString() + "\n");
         };
         Splash.ChangeStatusText(ScriptLocalization.Screens_Splash.checking_bundles, 2);
         BundleRetriever.Instance.PreloadBundles(new Action(this.StartLoadingBundles));
@@ -230,7 +230,7 @@ public class LoadingManager : Singleton<LoadingManager>, ILinkLib.IRTBundleDownl
             }
             catch (Exception e)
             {
-                LogWriter.currentLogWritter.WriteLog("Feeds data parse exception", e.Message, LogType.Error);
+                LogWriter.currentLogWriter.WriteLog("Feeds data parse exception", e.Message, LogType.Error);
             }
             if (this.OnGotFeedData != null)
             {
@@ -241,7 +241,7 @@ public class LoadingManager : Singleton<LoadingManager>, ILinkLib.IRTBundleDownl
 
     private void ConnectToRoom()
     {
-        this.RegisterFunelLoadingEvent("connecting_server", false);
+        this.RegisterFunnelLoadingEvent("connecting_server", false);
         Splash.ChangeStatusText(ScriptLocalization.Screens_Splash.connecting_server, 5);
         Connection.Instance.ConnectToRoom(AccountState.RoomName, new Action(this.OnConnectToRoom), new Action<bool, string>(this.ConnectionFailed), new Action(this.ExceptionOnConnect));
     }
@@ -272,18 +272,16 @@ public class LoadingManager : Singleton<LoadingManager>, ILinkLib.IRTBundleDownl
             Splash.StartBlinking();
             Splash.ChangeStatusText(ScriptLocalization.Screens_Splash.checking_server, 3);
 
-            RegisterFunelLoadingEvent("checking_login_server", false);
+            RegisterFunnelLoadingEvent("checking_login_server", false);
 
             Zadzen.Logger.Log.w("[LoadingManager] Getting server status");
             RequestHelper.GetServerStatus(delegate (Assets.Scripts.Tools.ServerStatus.ClientServerInfoResponseDTO response)
             {
                 Zadzen.Logger.Log.w("[LoadingManager] Server version status - " + response.VersionStatus);
-                Assets.Scripts.Tools.ServerStatus.VersionStatus version = response.VersionStatus;
-                if (version != Assets.Scripts.Tools.ServerStatus.VersionStatus.ForceUpdate)
+                if (response.VersionStatus != Assets.Scripts.Tools.ServerStatus.VersionStatus.ForceUpdate)
                 {
                     Zadzen.Logger.Log.w("[LoadingManager] Server status - " + response.Status);
-                    Assets.Scripts.Tools.ServerStatus.ServerStatus status = response.Status;
-                    switch (status)
+                    switch (response.Status)
                     {
                         case Assets.Scripts.Tools.ServerStatus.ServerStatus.Maintenance:
                             {
@@ -325,11 +323,11 @@ public class LoadingManager : Singleton<LoadingManager>, ILinkLib.IRTBundleDownl
 
     private void RegenerateTokenIfNeeded(System.Action finishRegenerate)
     {
-        if (this.shouldRegenrateToken)
+        if (this.shouldRegenerateToken)
         {
             CredentialsManager.ActiveCredential.RegenerateToken(delegate (bool result)
             {
-                this.shouldRegenrateToken = false;
+                this.shouldRegenerateToken = false;
                 Connection.Instance.RefreshAuthParameters();
                 finishRegenerate();
             });
@@ -342,12 +340,12 @@ public class LoadingManager : Singleton<LoadingManager>, ILinkLib.IRTBundleDownl
 
     private void ConnectToMasterServer(List<string> serverIPS)
     {
-        RegisterFunelLoadingEvent("regenerate_auth_token");
+        RegisterFunnelLoadingEvent("regenerate_auth_token");
         RegenerateTokenIfNeeded((() =>
         {
             this.currentLoading = LoadingManager.LoadingStep.masterConnect;
 
-            RegisterFunelLoadingEvent("connecting_master");
+            RegisterFunnelLoadingEvent("connecting_master");
 
             if (serverIPS.Count() == 0)
             {
@@ -355,18 +353,18 @@ public class LoadingManager : Singleton<LoadingManager>, ILinkLib.IRTBundleDownl
             }
             else
             {
-                if (!string.IsNullOrEmpty(this.ConnectedSuccesAddress))
+                if (!string.IsNullOrEmpty(this.connectedSuccessAddress))
                 {
-                    if (serverIPS.Any((string address) => !string.IsNullOrEmpty(address) && this.ConnectedSuccesAddress.Contains(address)))
+                    if (serverIPS.Any((string address) => !string.IsNullOrEmpty(address) && this.connectedSuccessAddress.Contains(address)))
                     {
-                        PhotonNetwork.PhotonServerSettings.ServerAddress = this.ConnectedSuccesAddress;
+                        PhotonNetwork.PhotonServerSettings.ServerAddress = this.connectedSuccessAddress;
                         this.currentLoading = LoadingManager.LoadingStep.roomConnect;
                         this.ConnectToRoom();
                         return;
                     }
                     else
                     {
-                        this.ConnectedSuccesAddress = null;
+                        this.connectedSuccessAddress = null;
                     }
                 }
                 string validAddress = GetValidAddress(serverIPS[0]);
@@ -381,7 +379,7 @@ public class LoadingManager : Singleton<LoadingManager>, ILinkLib.IRTBundleDownl
                     Connection.Instance.ConnectToMaster(delegate
                     {
                         this.currentLoading = LoadingManager.LoadingStep.roomConnect;
-                        this.ConnectedSuccesAddress = validAddress;
+                        this.connectedSuccessAddress = validAddress;
 
                         this.ConnectToRoom();
                         return;
@@ -420,7 +418,7 @@ public class LoadingManager : Singleton<LoadingManager>, ILinkLib.IRTBundleDownl
                 {
                     try
                     {
-                        LogWriter.currentLogWritter.WriteLog("[LoadingManager] Login server data error ", "Wrong address received from login server: " + serverIPS[0], LogType.Error);
+                        LogWriter.currentLogWriter.WriteLog("[LoadingManager] Login server data error ", "Wrong address received from login server: " + serverIPS[0], LogType.Error);
                         Zadzen.Logger.Log.e("Wrong address received from login server: " + serverIPS[0]);
                         serverIPS.RemoveAt(0);
                     }
@@ -443,10 +441,10 @@ public class LoadingManager : Singleton<LoadingManager>, ILinkLib.IRTBundleDownl
         {
             Zadzen.Logger.Log.e("[PhotonNetwork] Resolving http: " + addressString);
             addressString = addressString.Remove(0, "http://".Length);
-            int num = addressString.IndexOf("/", StringComparison.OrdinalIgnoreCase);
-            if (num >= 0)
+            int pathStart = addressString.IndexOf("/", StringComparison.OrdinalIgnoreCase);
+            if (pathStart >= 0)
             {
-                addressString = addressString.Substring(0, num);
+                addressString = addressString.Substring(0, pathStart);
             }
             Zadzen.Logger.Log.e("[PhotonNetwork] Resolved http to: " + addressString);
             return addressString;
@@ -471,7 +469,7 @@ public class LoadingManager : Singleton<LoadingManager>, ILinkLib.IRTBundleDownl
             Zadzen.Logger.Log.e("[LoadingManager] Connection blocked by client, the reason could be banned user");
             return;
         }
-        RegisterFunelLoadingEvent("connecting_server", false);
+        RegisterFunnelLoadingEvent("connecting_server", false);
         Splash.ChangeStatusText(ScriptLocalization.Screens_Splash.connecting_server, 5);
         Connection.Instance.ConnectToRoom(AccountState.RoomName, new Action(this.OnConnectToRoomAfterLost), new Action<bool, string>(this.ConnectionFailed), new Action(this.ExceptionOnConnect));
     }
@@ -498,23 +496,23 @@ public class LoadingManager : Singleton<LoadingManager>, ILinkLib.IRTBundleDownl
         {
             if (!string.IsNullOrEmpty(message))
             {
-                LogWriter.currentLogWritter.WriteLog("Connection Failed", message, LogType.Warning);
+                LogWriter.currentLogWriter.WriteLog("Connection Failed", message, LogType.Warning);
             }
-            string e = "empty";
+            string lastError = "empty";
             if (PhotonNetwork.networkingPeer != null && !string.IsNullOrEmpty(PhotonNetwork.networkingPeer.LastDebugError))
             {
-                e = PhotonNetwork.networkingPeer.LastDebugError.Split(new char[]
+                lastError = PhotonNetwork.networkingPeer.LastDebugError.Split(new char[]
                 {
                     '\n'
                 })[0];
             }
-            Singleton<PopupSystem>.Instance.ShowConnectionLostPopup(string.Format("Connection lost: {0} error message: {1}", message, e), delegate
+            Singleton<PopupSystem>.Instance.ShowConnectionLostPopup(string.Format("Connection lost: {0} error message: {1}", message, lastError), delegate
             {
                 this.currentReconnect = LoadingManager.ReconnectType.silent_t;
-                if (this.connectionExceptionsCount > 1 && !string.IsNullOrEmpty(this.ConnectedSuccesAddress))
+                if (this.connectionExceptionsCount > 1 && !string.IsNullOrEmpty(this.connectedSuccessAddress))
                 {
                     Zadzen.Logger.Log.e("[LoadingManager] Too many exceptions on connect, reseting the success connection address");
-                    this.ConnectedSuccesAddress = null;
+                    this.connectedSuccessAddress = null;
                 }
                 this.SplashReloadGame();
             });
@@ -564,7 +562,7 @@ public class LoadingManager : Singleton<LoadingManager>, ILinkLib.IRTBundleDownl
         this.operationChainCounter,
         errorCode
         });
-        LogWriter.currentLogWritter.WriteLog("LoadingOperation Fail", errorCode.ToString(), LogType.Error);
+        LogWriter.currentLogWriter.WriteLog("LoadingOperation Fail", errorCode.ToString(), LogType.Error);
         OperationErrorHandler.OnlyWriteLogs(errorCode);
         this.chainRetryCalls++;
         if (this.chainRetryCalls > 1)
@@ -595,7 +593,7 @@ public class LoadingManager : Singleton<LoadingManager>, ILinkLib.IRTBundleDownl
         {
             case 0:
                 Splash.ChangeStatusText(ScriptLocalization.Screens_Splash.loading_gamedata, 1, false);
-                RegisterFunelLoadingEvent("loading_gamedata", false);
+                RegisterFunnelLoadingEvent("loading_gamedata", false);
                 if (Singleton<TutorialManager>.Instance.ShouldServerSync())
                 {
                     GetClientDataOp.SendRequest(new OperationResponseHandler<GetClientDataResponse>(this.OnTutorialDataResponse), new GetClientDataRequest(), new FailCallback(this.ChainFail), null);
@@ -611,7 +609,7 @@ public class LoadingManager : Singleton<LoadingManager>, ILinkLib.IRTBundleDownl
                 break;
             case 1:
                 Splash.ChangeStatusText(ScriptLocalization.Screens_Splash.loading_user, 1, false);
-                RegisterFunelLoadingEvent("loading_user", false);
+                RegisterFunnelLoadingEvent("loading_user", false);
                 GetUserGymInfoOp.SendRequest(new OperationResponseHandler<GetUserGymInfoResponse>(this.OnUserGymsResponse), new GetUserGymInfoRequest(), new FailCallback(this.ChainFail), new Action(this.ChainSucceed));
                 break;
             case 2:
@@ -626,12 +624,12 @@ public class LoadingManager : Singleton<LoadingManager>, ILinkLib.IRTBundleDownl
                 break;
             case 3:
                 Splash.ChangeStatusText(ScriptLocalization.Screens_Splash.loading_gym, 1, false);
-                RegisterFunelLoadingEvent("loading_gym", false);
+                RegisterFunnelLoadingEvent("loading_gym", false);
                 GetGymsOp.SendRequest(new OperationResponseHandler<GetGymsResponse>(this.OnGetGymsOpResponse), new GetGymsRequest(), new FailCallback(this.ChainFail), new Action(this.ChainSucceed));
                 break;
             case 4:
                 Splash.ChangeStatusText(ScriptLocalization.Screens_Splash.prepearing_gym, 1, false);
-                RegisterFunelLoadingEvent("prepearing_gym", false);
+                RegisterFunnelLoadingEvent("prepearing_gym", false);
                 if (this.StorageGymTypeId.HasValue)
                 {
                     if (Singleton<GymManager>.Instance.Gym.ChossenGymId != (int)this.StorageGymTypeId.Value)
@@ -642,16 +640,16 @@ public class LoadingManager : Singleton<LoadingManager>, ILinkLib.IRTBundleDownl
                 }
                 else
                 {
-                    BuyGymOp.SendRequest(new OperationResponseHandler<BuyGymResponse>(this.OnBuyGymResponse), new BuyGymRequest((byte)Storage.GetGrid<GymTypeGSI>().Keys.First<byte>()), new FailCallback(this.ChainFail), new Action(this.ChainSucceed));
+                    BuyGymOp.SendRequest(new OperationResponseHandler<BuyGymResponse>(this.OnBuyGymResponse), new BuyGymRequest(Storage.GetGrid<GymTypeGSI>().Keys.First<byte>()), new FailCallback(this.ChainFail), new Action(this.ChainSucceed));
                 }
                 break;
             case 5:
-                RegisterFunelLoadingEvent("loading_batch_data", false);
+                RegisterFunnelLoadingEvent("loading_batch_data", false);
                 LoginBatchOp.SendRequest(new OperationResponseHandler<LoginBatchResponse>(this.OnLoginBatchResponse), new LoginBatchRequest(), new FailCallback(this.ChainFail), new Action(this.ChainSucceed));
                 break;
             case 6:
                 Splash.ChangeStatusText(ScriptLocalization.Screens_Splash.loading_gymScene, 1, false);
-                RegisterFunelLoadingEvent("loading_gymScene", false);
+                RegisterFunnelLoadingEvent("loading_gymScene", false);
                 if (!this.writtenUserData)
                 {
                     this.writtenUserData = true;
@@ -683,7 +681,7 @@ public class LoadingManager : Singleton<LoadingManager>, ILinkLib.IRTBundleDownl
 
         Singleton<PopupSystem>.Instance.HideConnectionLostPopup();
         Zadzen.Logger.Log.i("[LoadingManager] OnConnectToRoom succes");
-        RegisterFunelLoadingEvent("start_getting_player_data", false);
+        RegisterFunnelLoadingEvent("start_getting_player_data", false);
         CredentialsManager.CheckSyncOnLoad();
         this.ChainOperationCall(true);
     }
@@ -761,7 +759,7 @@ public class LoadingManager : Singleton<LoadingManager>, ILinkLib.IRTBundleDownl
         Singleton<GymManager>.Instance.Gym.OwnedGyms.Clear();
         if (response.GymTypes.Length == 0)
         {
-            Singleton<GymManager>.Instance.Gym.OwnedGyms.Add((byte)Storage.GetGrid<GymTypeGSI>().Keys.ElementAt(0));
+            Singleton<GymManager>.Instance.Gym.OwnedGyms.Add(Storage.GetGrid<GymTypeGSI>().Keys.ElementAt(0));
         }
         else
         {
@@ -775,7 +773,7 @@ public class LoadingManager : Singleton<LoadingManager>, ILinkLib.IRTBundleDownl
         Singleton<GymManager>.Instance.Gym.SetChosenGym(this.StorageGymTypeId.Value);
     }
 
-    public void RegisterFunelLoadingEvent(string eventName, bool isLast = false)
+    public void RegisterFunnelLoadingEvent(string eventName, bool isLast = false)
     {
         if (Singleton<TutorialManager>.Instance.isTutorial)
         {
@@ -802,7 +800,7 @@ public class LoadingManager : Singleton<LoadingManager>, ILinkLib.IRTBundleDownl
                     this.DoneLoading.Value = true;
                     this.doneLoadingCallback.Invoke();
                     this.currentLoading = LoadingManager.LoadingStep.doneLoading;
-                    RegisterFunelLoadingEvent("loading_done", true);
+                    RegisterFunnelLoadingEvent("loading_done", true);
                 });
                 if (Singleton<GymDesignManager>.Instance.DesignPhaseActive)
                 {
@@ -813,7 +811,7 @@ public class LoadingManager : Singleton<LoadingManager>, ILinkLib.IRTBundleDownl
             {
                 this.DoneLoading.Value = true;
                 this.currentLoading = LoadingManager.LoadingStep.doneLoading;
-                RegisterFunelLoadingEvent("loading_done", true);
+                RegisterFunnelLoadingEvent("loading_done", true);
             }
         }
         else
@@ -887,8 +885,8 @@ public class LoadingManager : Singleton<LoadingManager>, ILinkLib.IRTBundleDownl
 
     private void GymSceneLoaded()
     {
-        GameObject gameObject = MMABundleLoader.GetGym((byte)this.gymLoadScene);
-        GymType gymType = UnityEngine.Object.Instantiate(gameObject).GetComponent<GymType>();
+        GameObject gymPrefab = MMABundleLoader.GetGym((byte)this.gymLoadScene);
+        GymType gymType = UnityEngine.Object.Instantiate(gymPrefab).GetComponent<GymType>();
         if (this.sceneLoadCallback != null)
         {
             this.sceneLoadCallback();
@@ -1005,7 +1003,7 @@ public class LoadingManager : Singleton<LoadingManager>, ILinkLib.IRTBundleDownl
 
     private void LoadingBundlesFailed(string message, string description)
     {
-        LogWriter.currentLogWritter.WriteLog("Fail loading bundles:" + message, description, LogType.Error);
+        LogWriter.currentLogWriter.WriteLog("Fail loading bundles:" + message, description, LogType.Error);
         Singleton<PopupSystem>.Instance.ShowMessagePopup(ScriptLocalization.ErrorMessages.BundlesLoadFailed, delegate
         {
             Splash.ChangeStatusText(ScriptLocalization.Screens_Splash.checking_bundles, 0, false);

@@ -51,7 +51,7 @@ public class MMASettingsScreen : MMAScreen
     private UILabel gamePlayButtonLabel;
     [SerializeField]
     private UISprite gamePlayButton;
-    private bool gameServiceLoggined;
+    private bool gameServiceLoggedIn;
     private Dictionary<byte, string> languageDictionary = new Dictionary<byte, string>();
     private float sliderErr = 0.05f;
 
@@ -71,22 +71,22 @@ public class MMASettingsScreen : MMAScreen
                 1f;
         OnQuality();
         startQualitySettings = currentQualitySettings;
-        Dictionary<byte, string> dictionary = new Dictionary<byte, string>();
-        byte b = 1;
+        Dictionary<byte, string> languageOptions = new Dictionary<byte, string>();
+        byte languageKey = 1;
         Dictionary<string, string> availableLanguages = new Dictionary<string, string>(LocalizationHelper.GetAvailableLanguages());
         if (availableLanguages.ContainsKey(LocalizationManager.CurrentLanguage))
         {
             availableLanguages.Remove(LocalizationManager.CurrentLanguage);
-            dictionary.Add(0, ScriptLocalization.Get("Game/Language/" + LocalizationHelper.GetStorageLanguage(LocalizationManager.CurrentLanguage, false), true, 0, true, false, null, LocalizationManager.CurrentLanguage));
+            languageOptions.Add(0, ScriptLocalization.Get("Game/Language/" + LocalizationHelper.GetStorageLanguage(LocalizationManager.CurrentLanguage, false), true, 0, true, false, null, LocalizationManager.CurrentLanguage));
             this.languageDictionary.Add(0, LocalizationManager.CurrentLanguage);
         }
         foreach (KeyValuePair<string, string> current in availableLanguages)
         {
-            dictionary.Add(b, ScriptLocalization.Get("Game/Language/" + LocalizationHelper.GetStorageLanguage(current.Key, false), true, 0, true, false, null, current.Key));
-            this.languageDictionary.Add(b, current.Key);
-            b += 1;
+            languageOptions.Add(languageKey, ScriptLocalization.Get("Game/Language/" + LocalizationHelper.GetStorageLanguage(current.Key, false), true, 0, true, false, null, current.Key));
+            this.languageDictionary.Add(languageKey, current.Key);
+            languageKey += 1;
         }
-        this.languageDropdown.Init(dictionary, this.LanguageChanged);
+        this.languageDropdown.Init(languageOptions, this.LanguageChanged);
         this.helpButton.gameObject.SetActive(false);
         this.loginTypeLabel.gameObject.SetActive(false);
         this.RefreshScreen();
@@ -131,10 +131,10 @@ public class MMASettingsScreen : MMAScreen
         }
     }
 
-    private void LanguageChanged(KeyValuePair<byte, string> dic, bool changed)
+    private void LanguageChanged(KeyValuePair<byte, string> option, bool changed)
     {
-        LocalizationHelper.SetLanguage(this.languageDictionary[dic.Key]);
-        this.languageLabel.text = dic.Value;
+        LocalizationHelper.SetLanguage(this.languageDictionary[option.Key]);
+        this.languageLabel.text = option.Value;
     }
 
     public void OnMusic()
@@ -169,14 +169,14 @@ public class MMASettingsScreen : MMAScreen
 
     public void OnQuality()
     {
-        currentQualitySettings = 1;
+        currentQualitySettings = (int)QualitySettingLevels.LOW;
         if (qualitySlider.value > 1f - sliderErr)
         {
-            currentQualitySettings = 6;
+            currentQualitySettings = (int)QualitySettingLevels.HIGH;
         }
         else if (qualitySlider.value > 0.5f - sliderErr)
         {
-            currentQualitySettings = 3;
+            currentQualitySettings = (int)QualitySettingLevels.MEDIUM;
         }
     }
 
@@ -189,7 +189,7 @@ public class MMASettingsScreen : MMAScreen
 
     private void OnInitFBButton()
     {
-        TriedLoggingInFB(CredentialsManager.ActiveInfoKind == LoginInfoKind.Facebook || CredentialsManager.IsLocalLoginned(LoginInfoKind.Facebook));
+        TriedLoggingInFB(CredentialsManager.ActiveInfoKind == LoginInfoKind.Facebook || CredentialsManager.IsLocalLoggedIn(LoginInfoKind.Facebook));
     }
 
     private void ToggleFBButton(bool _loggedIn)
@@ -232,7 +232,7 @@ public class MMASettingsScreen : MMAScreen
 
     public void OnServiceSignIn()
     {
-        if(!gameServiceLoggined)
+        if(!gameServiceLoggedIn)
         {
             Login(CredentialsManager.GameServiceLoginType,
                 "Fail",
@@ -269,7 +269,7 @@ public class MMASettingsScreen : MMAScreen
             if(succeed)
             {
                 Log.w("[SettingsScreen] Getting account info");
-                CredentialsManager.GetAccountInfo(CredentialsManager.Get(infoKind), (Action<GetAccountInfoResponse>)(accountInfo =>
+                CredentialsManager.GetAccountInfo(CredentialsManager.Get(infoKind), accountInfo =>
                 {
                     PopupSystem.Instance.HideLoadingAnimation();
                     if (accountInfo != null && accountInfo.UserId != AccountState.User.Id)
@@ -305,7 +305,7 @@ public class MMASettingsScreen : MMAScreen
                                 var prevLoginKind = CredentialsManager.ActiveInfoKind;
                                 CredentialsManager.ActiveInfoKind = infoKind;
 
-                                CredentialsManager.SetLocalLoginned(infoKind, true);
+                                CredentialsManager.SetLocalLoggedIn(infoKind, true);
 
                                 Reauthenticate(() => CredentialsManager.SetSyncOnNextLoad(prevLoginKind));
                             },
@@ -325,7 +325,7 @@ public class MMASettingsScreen : MMAScreen
                                 () =>
                                 {
                                     CredentialsManager.ActiveInfoKind = infoKind;
-                                    CredentialsManager.SetLocalLoginned(infoKind, true);
+                                    CredentialsManager.SetLocalLoggedIn(infoKind, true);
                                     Reauthenticate(() => { });
                                 });
                             PopupSystem.Instance.HideLoadingAnimation();
@@ -342,7 +342,7 @@ public class MMASettingsScreen : MMAScreen
                             });
                         }
                     }
-                }), errorCode => OperationErrorHandler.SimpleMessageShowPopup(errorCode, () =>
+                }, errorCode => OperationErrorHandler.SimpleMessageShowPopup(errorCode, () =>
                 {
                     if (loginResult != null)
                         loginResult(false);
@@ -381,21 +381,21 @@ public class MMASettingsScreen : MMAScreen
 
     private void LogoutLocal(LoginInfoKind infoKind)
     {
-        CredentialsManager.SetLocalLoginned(infoKind, false);
+        CredentialsManager.SetLocalLoggedIn(infoKind, false);
         CredentialsManager.LogOut(infoKind, false);
     }
 
     private void Logout(LoginInfoKind infoKind, Action loggedOut)
     {
         CredentialsManager.LogOut(infoKind);
-        CredentialsManager.SetLocalLoginned(infoKind, false);
+        CredentialsManager.SetLocalLoggedIn(infoKind, false);
 
-        var loginedInfo = CredentialsManager.GetLocalFirstLoginned();
-        Log.e("First login found - " + loginedInfo);
-        if (loginedInfo == null)
-            loginedInfo = LoginInfoKind.Guest;
+        var firstLoggedIn = CredentialsManager.GetLocalFirstLoggedIn();
+        Log.e("First login found - " + firstLoggedIn);
+        if (firstLoggedIn == null)
+            firstLoggedIn = LoginInfoKind.Guest;
 
-        CredentialsManager.Login(loginedInfo.Value, succeed =>
+        CredentialsManager.Login(firstLoggedIn.Value, succeed =>
         {
             if (succeed)
                 PopupSystem.Instance.ShowMessagePopup(ScriptLocalization.Screens_Popup.game_reloadConfirm, () => Reauthenticate(() => { }));
@@ -455,7 +455,7 @@ public class MMASettingsScreen : MMAScreen
 
     private void OnInitGamePlayButton()
     {
-        if (CredentialsManager.ActiveInfoKind == CredentialsManager.GameServiceLoginType || CredentialsManager.IsLocalLoginned(CredentialsManager.GameServiceLoginType))
+        if (CredentialsManager.ActiveInfoKind == CredentialsManager.GameServiceLoginType || CredentialsManager.IsLocalLoggedIn(CredentialsManager.GameServiceLoginType))
         {
             SetGameServiceState(true);
         }
@@ -465,10 +465,10 @@ public class MMASettingsScreen : MMAScreen
         }
     }
 
-    private void SetGameServiceState(bool isLogginned)
+    private void SetGameServiceState(bool isLoggedIn)
     {
-        gameServiceLoggined = isLogginned;
-        if(isLogginned)
+        gameServiceLoggedIn = isLoggedIn;
+        if(isLoggedIn)
         {
             gamePlayButtonLabel.text = ScriptLocalization.Game_Connection.Connected;
             gamePlayButton.color = Color.green;
