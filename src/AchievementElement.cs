@@ -56,7 +56,7 @@ public class AchievementElement : LoopBaseItem {
     private SkillsProgressBar progressBar;
     private Color progressBarColor;
     private UIWidget[] raisedWidgets;
-    private Action<ClaimableAchievementElement> AchievmentClaimCallback;
+    private Action<ClaimableAchievementElement> achievementClaimCallback;
     #endregion
 
     #region Properties
@@ -64,8 +64,8 @@ public class AchievementElement : LoopBaseItem {
     #endregion
 
     #region Methods
-    public void Init(Action<ClaimableAchievementElement> AchievmentClaimCallback) {
-        this.AchievmentClaimCallback = AchievmentClaimCallback;
+    public void Init(Action<ClaimableAchievementElement> achievementClaimCallback) {
+        this.achievementClaimCallback = achievementClaimCallback;
     }
 
     public override void UpdateData(object updateData) {
@@ -214,7 +214,7 @@ public class AchievementElement : LoopBaseItem {
     public void TryClaim() {
         if (questData.QuestStatus == 2) {
             AchievementPopper popper = NGUITools.AddChild(ScreensManager.Instance.UIRoot, popperPrefab).GetComponent<AchievementPopper>();
-            popper.PopAchievement(questData, AchievmentClaimCallback);
+            popper.PopAchievement(questData, achievementClaimCallback);
         }
         else {
             PopupSystem.Instance.ShowMessagePopup(I2.Loc.ScriptLocalization.Screens_Popup.reward_cantClaim);
