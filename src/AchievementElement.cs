@@ -118,7 +118,7 @@ public class AchievementElement : LoopBaseItem {
         completedGroup.SetActive(false);
         navigateButton.gameObject.SetActive(false);
         switch (questData.QuestStatus) {
-            case 1: // Pending
+            case (byte)Common.Enums.QuestStatus.InProgress: // Pending
                 progressBar.value = 1f * questData.Progress / quest.ActionCount;
                 progressLabel.text = questData.Progress + "/" + quest.ActionCount;
                 progressBar.GetForeground().color = progressBarColor;
@@ -145,7 +145,7 @@ public class AchievementElement : LoopBaseItem {
                 }
                 break;
 
-            case 2: // Claimable
+            case (byte)Common.Enums.QuestStatus.Complete: // Claimable
                 progressBar.value = 1f;
                 progressLabel.text = I2.Loc.ScriptLocalization.Game_Common.completed + "!";
 
@@ -165,7 +165,7 @@ public class AchievementElement : LoopBaseItem {
                 raisedWidgets = widgetList;
                 break;
 
-            case 3: // Done
+            case (byte)Common.Enums.QuestStatus.Rewarded: // Done
                 completedGroup.SetActive(true);
                 claimableGroup.SetActive(false);
                 dateLabel.text = Zadzen.Common.CustomDate.DateTimeFromSeconds(questData.CompletedAt).ToShortDateString();
@@ -212,7 +212,7 @@ public class AchievementElement : LoopBaseItem {
     }
 
     public void TryClaim() {
-        if (questData.QuestStatus == 2) {
+        if (questData.QuestStatus == (byte)Common.Enums.QuestStatus.Complete) {
             AchievementPopper popper = NGUITools.AddChild(ScreensManager.Instance.UIRoot, popperPrefab).GetComponent<AchievementPopper>();
             popper.PopAchievement(questData, achievementClaimCallback);
         }
