@@ -15,7 +15,7 @@ public class AchievementManager : Singleton<AchievementManager>
 {
     private Dictionary<QuestStatus, int> sortOrder;
 
-    public UserDailyRewardDTO daylyRewardsData { get; private set; }
+    public UserDailyRewardDTO dailyRewardsData { get; private set; }
 
     public event AchievementPingerEventHandler AchievementPingers;
     public delegate void AchievementPingerEventHandler();
@@ -215,14 +215,14 @@ public class AchievementManager : Singleton<AchievementManager>
         return itemIDs;
     }
 
-    public void SetDaylyRewards(UserDailyRewardDTO daylyRewardsData)
+    public void SetDailyRewards(UserDailyRewardDTO dailyRewardsData)
     {
-        this.daylyRewardsData = daylyRewardsData;
+        this.dailyRewardsData = dailyRewardsData;
     }
 
-    public bool ShouldShowDaylyRewards()
+    public bool ShouldShowDailyRewards()
     {
-        return daylyRewardsData != null && daylyRewardsData.CountableItems.Count > 0 && !rewardsShown;
+        return dailyRewardsData != null && dailyRewardsData.CountableItems.Count > 0 && !rewardsShown;
     }
 
     private bool rewardsShown = false;

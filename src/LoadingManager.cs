@@ -725,7 +725,7 @@ public class LoadingManager : Singleton<LoadingManager>, ILinkLib.IRTBundleDownl
 
         Singleton<Assets.Scripts.Helper.RestingHelper>.Instance.SetNewFighterDTO(response.RestingFighters.ToDTOEnumerable<Common.Operations.DataTransferObjects.RestingFighterDTO>());
         Singleton<AchievementManager>.Instance.SetQuests(response.UserQuests.ToDTOEnumerable<Common.Operations.DataTransferObjects.UserQuestDTO>());
-        Singleton<AchievementManager>.Instance.SetDaylyRewards(response.DailyRewards.ToDTO<Common.Operations.DataTransferObjects.UserDailyRewardDTO>());
+        Singleton<AchievementManager>.Instance.SetDailyRewards(response.DailyRewards.ToDTO<Common.Operations.DataTransferObjects.UserDailyRewardDTO>());
     }
 
     private void OnTutorialDataResponse(GetClientDataResponse response)

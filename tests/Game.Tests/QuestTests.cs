@@ -133,10 +133,10 @@ namespace Game.Tests
         {
             StartGame();
 
-            Assert.Equal(2, Quests.daylyRewardsData.Day);
-            Assert.True(Quests.ShouldShowDaylyRewards());
+            Assert.Equal(2, Quests.dailyRewardsData.Day);
+            Assert.True(Quests.ShouldShowDailyRewards());
             Quests.SetRewardsShown();
-            Assert.False(Quests.ShouldShowDaylyRewards());
+            Assert.False(Quests.ShouldShowDailyRewards());
         }
     }
 }
