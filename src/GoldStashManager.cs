@@ -73,7 +73,7 @@ public class GoldStashManager : Singleton<GoldStashManager>
             int popularity = AccountState.User.Popularity.Count + AccountState.User.FakePopularity;
             int members = AccountState.User.Members.Count;
 
-            if (MemberHelper.Calculate(GymManager.Instance.Gym.ChossenGymId, ref lastCalcTime, ref popularity, ref gold, ref members))
+            if (MemberHelper.Calculate(GymManager.Instance.Gym.ChosenGymId, ref lastCalcTime, ref popularity, ref gold, ref members))
             {
                 lastCalculation = lastCalcTime;
                 AccountState.User.FakePopularity = popularity - AccountState.User.Popularity.Count;

@@ -32,7 +32,7 @@ public class Gym
     }
 
     public PlayerData Player { get; private set; }
-    public byte ChossenGymId { get; private set; }
+    public byte ChosenGymId { get; private set; }
     public List<byte> OwnedGyms { get; private set; }
     public Dictionary<long, FighterInfo> AllFighters { get; private set; }
     public Dictionary<long, FighterInfo> OwnedFighters { get; private set; }
@@ -47,7 +47,7 @@ public class Gym
     public void Reset()
     {
         Player = new PlayerData();
-        ChossenGymId = 0;
+        ChosenGymId = 0;
         OwnedGyms = new List<byte>();
         AllFighters = new Dictionary<long, FighterInfo>();
         OwnedFighters = new Dictionary<long, FighterInfo>();
@@ -60,13 +60,13 @@ public class Gym
         get
         {
             GymTypeGSI grid = Storage.GetGrid<GymTypeGSI>();
-            return grid.Keys.Contains(ChossenGymId) ? grid.Get(ChossenGymId) : null;
+            return grid.Keys.Contains(ChosenGymId) ? grid.Get(ChosenGymId) : null;
         }
     }
 
     public void SetChosenGym(byte storageGymTypeId)
     {
-        ChossenGymId = storageGymTypeId;
+        ChosenGymId = storageGymTypeId;
         Player.GymData.CurrentGymType = (GymPrefabType)storageGymTypeId;
         if (!OwnedGyms.Contains(storageGymTypeId))
         {

@@ -634,7 +634,7 @@ public class LoadingManager : Singleton<LoadingManager>, ILinkLib.IRTBundleDownl
                 RegisterFunelLoadingEvent("prepearing_gym", false);
                 if (this.StorageGymTypeId.HasValue)
                 {
-                    if (Singleton<GymManager>.Instance.Gym.ChossenGymId != (int)this.StorageGymTypeId.Value)
+                    if (Singleton<GymManager>.Instance.Gym.ChosenGymId != (int)this.StorageGymTypeId.Value)
                     {
                         Singleton<GymManager>.Instance.Gym.SetChosenGym(this.StorageGymTypeId.Value);
                     }

@@ -116,7 +116,7 @@ namespace Game.Tests
         private static object[] Progress()
         {
             Gym gym = Singleton<GymManager>.Instance.Gym;
-            return new object[] { AccountState.User.Id, gym.ChossenGymId, string.Join(",", gym.OwnedFighters.Keys.OrderBy(id => id)), string.Join(",", gym.Items.Keys),
+            return new object[] { AccountState.User.Id, gym.ChosenGymId, string.Join(",", gym.OwnedFighters.Keys.OrderBy(id => id)), string.Join(",", gym.Items.Keys),
                 AccountState.User.Gold.Count, AccountState.User.Popularity.Count };
         }
 

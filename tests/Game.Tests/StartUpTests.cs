@@ -19,7 +19,7 @@ namespace Game.Tests
             Gym gym = Singleton<GymManager>.Instance.Gym;
             Assert.True(Singleton<LoadingManager>.Instance.DoneLoading.Value);
             Assert.Equal(server.State.Fighters.Where(f => f.IsRecruited).Select(f => f.Id), gym.OwnedFighters.Keys);
-            Assert.Equal((byte)server.State.Gym.CurrentGymType, gym.ChossenGymId);
+            Assert.Equal((byte)server.State.Gym.CurrentGymType, gym.ChosenGymId);
             Assert.NotNull(Singleton<GymDesignManager>.Instance.CurrentGym);
             Assert.Equal(server.State.Quests.Count, Singleton<AchievementManager>.Instance.UserQuests.Count);
             Assert.Equal(server.State.Trainings.Count, ((MainScreen)Singleton<ScreensManager>.Instance.CurrentScreen).TrainingElements.Count);
