@@ -32,26 +32,26 @@ public class EventsManager : Singleton<EventsManager>
         {
             string message = string.Empty;
             int fighterId = -1;
-            FighterSimpleDTO params1 = null;
+            FighterSimpleDTO fighter = null;
             switch (type)
             {
                 case MessageType.Training:
                     fighterId = data.ParseToInt("fighter_id", -1);
-                    params1 = Singleton<GymManager>.Instance.Gym.AllFighters[fighterId].fighterSimpleDTO;
-                    int trainingId = data.ParseToInt("trainer_id", -1);
-                    TrainerGRSI trainerBook = Storage.GetGrid<TrainerGSI>().Get((Int16)(byte)trainingId);
+                    fighter = Singleton<GymManager>.Instance.Gym.AllFighters[fighterId].fighterSimpleDTO;
+                    int trainerId = data.ParseToInt("trainer_id", -1);
+                    TrainerGRSI trainer = Storage.GetGrid<TrainerGSI>().Get((Int16)(byte)trainerId);
                     message = string.Format(
                         I2.Loc.ScriptLocalization.Game_Fighter.completedTraining
-                        , params1.FighterInfo().FirstName
-                        , trainerBook.Name
+                        , fighter.FighterInfo().FirstName
+                        , trainer.Name
                     );
                     break;
 
                 case MessageType.Resting:
                 case MessageType.SuspensionFinished:
                     fighterId = data.ParseToInt("fighter_id", -1);
-                    params1 = Singleton<GymManager>.Instance.Gym.AllFighters[fighterId].fighterSimpleDTO;
-                    message = string.Format(I2.Loc.ScriptLocalization.Game_Fighter.completedResting, params1.FighterInfo().FirstName);
+                    fighter = Singleton<GymManager>.Instance.Gym.AllFighters[fighterId].fighterSimpleDTO;
+                    message = string.Format(I2.Loc.ScriptLocalization.Game_Fighter.completedResting, fighter.FighterInfo().FirstName);
                     break;
                
             }
