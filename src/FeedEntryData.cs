@@ -12,10 +12,10 @@ public class FeedEntryData : ICanLENS {
 
     }
 
-    public FeedEntryData(int c, EFeedEventType s, object[] a) {
-        created = c;
-        subClass = s;
-        additionals = a;
+    public FeedEntryData(int created, EFeedEventType subClass, object[] additionals) {
+        this.created = created;
+        this.subClass = subClass;
+        this.additionals = additionals;
     }
 
     public virtual void PopulateFromLocal() {
