@@ -70,23 +70,19 @@ public class FeedManager : Singleton<FeedManager>
 			var subDto = (Common.Operations.DataTransferObjects.Feed.EFeedEventType)dto.FeedEventType;
 			switch (subDto) {
 				case Common.Operations.DataTransferObjects.Feed.EFeedEventType.TournamentResult:
-					TournamentResultFeedEvent trfe = ((TournamentResultFeedEventDTO)dto).GetConvertedClass();
-                    DisplayLENSAndLog(trfe);
+                    DisplayLENSAndLog(((TournamentResultFeedEventDTO)dto).GetConvertedClass());
 					break;
 
 				case Common.Operations.DataTransferObjects.Feed.EFeedEventType.TournamentAdvancingBracket:
-					AdvTournBracketFeedEvent at = ((TournamentAdvancingBracketFeedEventDTO)dto).GetConvertedClass();
-                    DisplayLENSAndLog(at);
+                    DisplayLENSAndLog(((TournamentAdvancingBracketFeedEventDTO)dto).GetConvertedClass());
 					break;
 
 				case Common.Operations.DataTransferObjects.Feed.EFeedEventType.TournamentNextMatchup:
-					TournamentNextMatchupFeedEvent ttt = ((TournamentNextMatchupFeedEventDTO)dto).GetConvertedClass();
-                    DisplayLENSAndLog(ttt);
+                    DisplayLENSAndLog(((TournamentNextMatchupFeedEventDTO)dto).GetConvertedClass());
 					break;
 
 				case Common.Operations.DataTransferObjects.Feed.EFeedEventType.StartFight:
-					StartFightFeedEvent sff = ((StartFightFeedEventDTO)dto).GetConvertedClass();
-                    DisplayLENSAndLog(sff);
+                    DisplayLENSAndLog(((StartFightFeedEventDTO)dto).GetConvertedClass());
 					break;
 			}
 		}
@@ -100,8 +96,7 @@ public class FeedManager : Singleton<FeedManager>
 
 	public FeedEntryData StringToFeedData(string theString)
 	{
-		var data = JsonMapper.ToObject<FeedEntryData>(theString);
-		return data;
+		return JsonMapper.ToObject<FeedEntryData>(theString);
 	}
 
 	public string FeedDataToString(int index, FeedEntryData data)
@@ -155,20 +150,16 @@ public class FeedManager : Singleton<FeedManager>
 		{
 			switch (data.subClass) {
 				case Common.Operations.DataTransferObjects.Feed.EFeedEventType.TournamentResult:
-					TournamentResultFeedEvent trfe = new TournamentResultFeedEvent(data);
-					return trfe;
+					return new TournamentResultFeedEvent(data);
 
 				case Common.Operations.DataTransferObjects.Feed.EFeedEventType.TournamentAdvancingBracket:
-					AdvTournBracketFeedEvent at = new AdvTournBracketFeedEvent(data);
-					return at;
+					return new AdvTournBracketFeedEvent(data);
 
 				case Common.Operations.DataTransferObjects.Feed.EFeedEventType.TournamentNextMatchup:
-					TournamentNextMatchupFeedEvent ttt = new TournamentNextMatchupFeedEvent(data);
-					return ttt;
+					return new TournamentNextMatchupFeedEvent(data);
 
 				case Common.Operations.DataTransferObjects.Feed.EFeedEventType.StartFight:
-					StartFightFeedEvent sff = new StartFightFeedEvent(data);
-					return sff;
+					return new StartFightFeedEvent(data);
 			}
 		}
 		return data;
