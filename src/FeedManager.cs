@@ -67,8 +67,8 @@ public class FeedManager : Singleton<FeedManager>
 	{
 		foreach (var dto in list) 
 		{
-			var subDto = (Common.Operations.DataTransferObjects.Feed.EFeedEventType)dto.FeedEventType;
-			switch (subDto) {
+			var eventType = (Common.Operations.DataTransferObjects.Feed.EFeedEventType)dto.FeedEventType;
+			switch (eventType) {
 				case Common.Operations.DataTransferObjects.Feed.EFeedEventType.TournamentResult:
                     DisplayLENSAndLog(((TournamentResultFeedEventDTO)dto).GetConvertedClass());
 					break;
