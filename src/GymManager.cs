@@ -142,14 +142,14 @@ public class GymManager : Singleton<GymManager>
 
     #region Gym Item Functions
 
-    public void SellBoughtItem(long itemID, Action onSucces, Action onFail)
+    public void SellBoughtItem(long itemID, Action onSuccess, Action onFail)
     {
         Zadzen.Logger.Log.i("[GymManager] Sell gymItem: {0}", itemID);
 
         CustomNetwork.Operations.SellGymItemOp.SendRequest(
             (response) =>
             {
-                onSucces();
+                onSuccess();
             },
             new Common.Operations.RequestAndResponse.SellGymItemRequest(itemID),
             errorCode =>
