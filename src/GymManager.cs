@@ -109,12 +109,12 @@ public class GymManager : Singleton<GymManager>
 
 	public int SkillpointsForLastLevel(byte currentLevel)
 	{
-		int level = 0;
+		int skillpoints = 0;
 		if(currentLevel > 1)
 		{
-            level = LevelCaps[(byte)(currentLevel-1)];
+            skillpoints = LevelCaps[(byte)(currentLevel-1)];
 		}
-		return level;
+		return skillpoints;
 	}
 
 	public int GetCurrentSkillpoints(int skillpoints)
