@@ -8,6 +8,7 @@ using Common.Operations.DataTransferObjects;
 using Zadzen.Operations.DataTransferObjects;
 using Zadzen.Logger;
 using I2.Loc;
+using Common.Enums;
 using CustomNetwork.Operations;
 using Zadzen.Analytics;
 
@@ -36,7 +37,7 @@ public class HighscoreScreen : InfiniteGridScreen {
 	public override void OnResoursesLoaded ()
 	{
 		base.OnResoursesLoaded ();
-		currentRegion = 0;
+		currentRegion = (byte)Regions.National;
 		allDropdowns = new List<DropDownGrid>();
 		localRegion = Storage.GetGrid<NationalityGSI>().Get(AccountState.User.NationalityID).RegionId;
 		regionDropdown.Init(GetRegionDic(), RegionChosen, ShakeFilterButton);
@@ -50,20 +51,20 @@ public class HighscoreScreen : InfiniteGridScreen {
 	private Dictionary<byte, string> GetRegionDic ()
 	{
 		Dictionary<byte, string> returner = new Dictionary<byte, string>();
-		returner.Add(0xff, ScriptLocalization.Game_Common.region_global);
+		returner.Add((byte)Regions.None, ScriptLocalization.Game_Common.region_global);
 		foreach(byte key in Storage.GetGrid<RegionGSI>().Keys) {
 			returner.Add(key, Storage.GetGrid<RegionGSI>().Get(key).Name);
 		}
-		returner.Add(0, Storage.GetGrid<NationalityGSI>().Get(AccountState.User.NationalityID).Name);
+		returner.Add((byte)Regions.National, Storage.GetGrid<NationalityGSI>().Get(AccountState.User.NationalityID).Name);
 		return returner;
 	}
 
 	protected virtual Dictionary<byte, string> GetFilterDic ()
 	{
 		Dictionary<byte, string> returner = new Dictionary<byte, string>();
-		returner.Add(0, "Top Ranks");
-		returner.Add(1, "Your Rank");
-		returner.Add(2, "Friends");
+		returner.Add((byte)Filters.Top, "Top Ranks");
+		returner.Add((byte)Filters.Local, "Your Rank");
+		returner.Add((byte)Filters.Friends, "Friends");
 		return returner;
 	}
 
@@ -72,7 +73,7 @@ public class HighscoreScreen : InfiniteGridScreen {
 		if (currentRegion == null) {
 			return RegionSituation.GLOBAL;
 		}
-		if (currentRegion == 0) {
+		if (currentRegion == (byte)Regions.National) {
 			return RegionSituation.LOCAL;
 		}
 		return RegionSituation.REGIONAL;
@@ -93,11 +94,11 @@ public class HighscoreScreen : InfiniteGridScreen {
 		if (currentFilter == null) {
 			return;
 		}
-		if (currentFilter == 2 && !FriendFilterAvailable()) {
-			currentFilter = 1;
+		if (currentFilter == (byte)Filters.Friends && !FriendFilterAvailable()) {
+			currentFilter = (byte)Filters.Local;
 		}
-		if (currentFilter == 1 && !MyFilterAvailable()) {
-			currentFilter = 0;
+		if (currentFilter == (byte)Filters.Local && !MyFilterAvailable()) {
+			currentFilter = (byte)Filters.Top;
 		}
 		filterDropdown.ExternalSelection(currentFilter.Value);
 		filterLabel.text = filterDropdown.GetSelectedValue().Value;
@@ -105,11 +106,11 @@ public class HighscoreScreen : InfiniteGridScreen {
 
 	private void ForceOffRegions ()
 	{
-		if (currentFilter == 1 && !MyFilterAvailable()) {
-			currentRegion = 0xff;
+		if (currentFilter == (byte)Filters.Local && !MyFilterAvailable()) {
+			currentRegion = (byte)Regions.None;
 		}
-		else if (currentFilter == 2 && !FriendFilterAvailable()) {
-			currentRegion = 0xff;
+		else if (currentFilter == (byte)Filters.Friends && !FriendFilterAvailable()) {
+			currentRegion = (byte)Regions.None;
 		}
 		else {
 			return;
@@ -120,7 +121,7 @@ public class HighscoreScreen : InfiniteGridScreen {
 
 	protected void RegionChosen (KeyValuePair<byte, string> _region, bool reset)
 	{
-		if (_region.Key == 0xff) {
+		if (_region.Key == (byte)Regions.None) {
 			currentRegion = null;
 		}
 		else {
@@ -137,7 +138,7 @@ public class HighscoreScreen : InfiniteGridScreen {
 	{
 		currentFilter = _filter.Key;
 		filterLabel.text = _filter.Value;
-		regionDropdown.gameObject.SetActive(currentFilter == 0);
+		regionDropdown.gameObject.SetActive(currentFilter == (byte)Filters.Top);
 		ForceOffRegions();
 		if (reset) {
 			ResetData(true);
@@ -184,12 +185,12 @@ public class HighscoreScreen : InfiniteGridScreen {
 		else if (GetRegion() != null) {
 			myRank = userRank.y;
 		}
-		return Mathf.Max(0, currentFilter == 1 ? (int)myRank - 3 + startPlace : startPlace);
+		return Mathf.Max(0, currentFilter == (byte)Filters.Local ? (int)myRank - 3 + startPlace : startPlace);
 	}
 
 	protected virtual byte? GetNationality ()
 	{
-		if (currentRegion == 0) {
+		if (currentRegion == (byte)Regions.National) {
 			// country
 			return AccountState.User.NationalityID;
 		}
@@ -198,7 +199,7 @@ public class HighscoreScreen : InfiniteGridScreen {
 
 	protected virtual byte? GetRegion ()
 	{
-		if (currentRegion == 0 || currentRegion == 0xff) {
+		if (currentRegion == (byte)Regions.National || currentRegion == (byte)Regions.None) {
 			return null;
 		}
 		return currentRegion;
