@@ -82,8 +82,8 @@ public class HighScoreGym : HighscoreScreen
     {
         Dictionary<byte, string> filterDict = new Dictionary<byte, string>();
 
-        filterDict.Add(0, "Top Ranks");
-        filterDict.Add(1, "Your Rank");
+        filterDict.Add((byte)Filters.Top, "Top Ranks");
+        filterDict.Add((byte)Filters.Local, "Your Rank");
 
         return filterDict;
     }

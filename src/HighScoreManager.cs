@@ -91,8 +91,8 @@ public class HighScoreManager : HighscoreScreen
     {
         Dictionary<byte, string> filterDict = new Dictionary<byte, string>();
 
-        filterDict.Add(0, "Top Ranks");
-        filterDict.Add(1, "Your Rank");
+        filterDict.Add((byte)Filters.Top, "Top Ranks");
+        filterDict.Add((byte)Filters.Local, "Your Rank");
 
         return filterDict;
     }
