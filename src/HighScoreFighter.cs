@@ -64,8 +64,8 @@ public class HighScoreFighter : HighscoreScreen
     {
         base.FilterChosen(_filter, reset);
 
-        weightClassDropdown.gameObject.SetActive((int?)(currentFilter) < 2);
-        genderDropdown.gameObject.SetActive((int?)(currentFilter) < 2);
+        weightClassDropdown.gameObject.SetActive(currentFilter < (byte)Filters.Friends);
+        genderDropdown.gameObject.SetActive(currentFilter < (byte)Filters.Friends);
     }
 
     private void WeightclassChosen(KeyValuePair<byte, string> weightClassData, bool reset)
