@@ -52,7 +52,7 @@ public class ShopTrainers : InfiniteGridScreen
     public void Init(bool _isCoach)
     {
         isCoach = _isCoach;
-        ChargeFighterDropDown();
+        FillFighterDropDown();
 
         RefreshScreen();
 
@@ -118,7 +118,7 @@ public class ShopTrainers : InfiniteGridScreen
     }
 
     //other fighter dropdown
-    private void ChargeFighterDropDown()
+    private void FillFighterDropDown()
     {
         dropDown.Clear();
         dropDown.AddItem(ScriptLocalization.Game_Common.none);
