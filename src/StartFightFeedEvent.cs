@@ -49,8 +49,7 @@ public class StartFightFeedEvent : FeedEntryData {
         var userPart = Singleton<GymManager>.Instance.Gym.OwnedFighters.ToList().Find(o => o.Key == fighterID);
 
         if (userPart.Value != null) {
-            var parti = userPart.Value;
-            fullname = parti.fighterSimpleDTO.Info.GetFighterInfo().GetFullname();
+            fullname = userPart.Value.fighterSimpleDTO.Info.GetFighterInfo().GetFullname();
         }
 
         stringArgs = new[] { fullname, opponentName };
