@@ -75,7 +75,7 @@ public class TrainerElements : LoopBaseItem
         bool createNew = skillsNeedRefreshing || skillStats.Count == 0;
         if (createNew) ClearPrevious();
         skillsNeedRefreshing = false;
-        TrainerStatItem hTrainer = null;
+        TrainerStatItem statItem = null;
         var samples = new List<FighterSkillDTO>();
         if (compareFighter != null)
         {
@@ -92,11 +92,11 @@ public class TrainerElements : LoopBaseItem
             skillSum += stat.Value;
             FighterSkillDTO sample = samples.Find(o => o.SkillId == stat.Key);
 
-            hTrainer = GetOrCreateStatItem(createNew, stat.Key);
+            statItem = GetOrCreateStatItem(createNew, stat.Key);
             if(createNew)
-                hTrainer.Init(stat.Key, stat.Value, sample == null ? -1 : sample.SkillPoints);
-            else if(hTrainer != null)
-                hTrainer.SetValues(stat.Value, sample == null ? -1 : sample.SkillPoints);
+                statItem.Init(stat.Key, stat.Value, sample == null ? -1 : sample.SkillPoints);
+            else if(statItem != null)
+                statItem.SetValues(stat.Value, sample == null ? -1 : sample.SkillPoints);
         }
         grid.enabled = true;
     }
@@ -141,17 +141,17 @@ public class TrainerElements : LoopBaseItem
 
     private TrainerStatItem GetOrCreateStatItem(bool createNew, byte skill)
     {
-        TrainerStatItem hero = null;
+        TrainerStatItem statItem = null;
         if (createNew)
         {
-            hero = NGUITools.AddChild(grid.gameObject, statPrefab.gameObject).GetComponent<TrainerStatItem>();
-            skillStats.Add(hero);
+            statItem = NGUITools.AddChild(grid.gameObject, statPrefab.gameObject).GetComponent<TrainerStatItem>();
+            skillStats.Add(statItem);
         }
         else
         {
-            hero = skillStats.Find(x => x.SkillID == skill);
+            statItem = skillStats.Find(x => x.SkillID == skill);
         }
-        return hero;
+        return statItem;
     }
 
     private bool RelevantSkill(bool isCoach, byte skillID)
