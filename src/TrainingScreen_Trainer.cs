@@ -30,13 +30,13 @@ public class TrainingScreen_Trainer : TrainingScreenElement {
 	public TrainerGRSI Trainer { get; private set; }
 	public short TrainerId { get; private set; }
 
-	public void Init( short traineId, Action<GridItem> clickCallback, Action<TrainingScreenElement, bool> resetCallback, byte? selectedTraining, GymBoughtItem selectedItem ) {
+	public void Init( short trainerId, Action<GridItem> clickCallback, Action<TrainingScreenElement, bool> resetCallback, byte? selectedTraining, GymBoughtItem selectedItem ) {
 
-		Trainer = Storage.GetGrid<TrainerGSI>().Get(traineId);
+		Trainer = Storage.GetGrid<TrainerGSI>().Get(trainerId);
 
 		originalGlow = glow.color;
 
-		this.TrainerId = traineId;
+		this.TrainerId = trainerId;
 
 		SetClickAction(clickCallback);
 		SetResetAction(resetCallback);
