@@ -113,8 +113,8 @@ public class TrainingScreen_Trainer : TrainingScreenElement {
 	}
 
 	private void ConfirmEarlyFinish() {
-		TrainingHelper.TimingModel _trainer = TrainingHelper.Instance.GetTraining(TrainingComponent.TRAINER, TrainerId);
-		TrainingCollectingFunctions.EarlyRecoverFighter(GymManager.Instance.Gym.AllFighters[_trainer.trainingDto.FighterId],
+		TrainingHelper.TimingModel training = TrainingHelper.Instance.GetTraining(TrainingComponent.TRAINER, TrainerId);
+		TrainingCollectingFunctions.EarlyRecoverFighter(GymManager.Instance.Gym.AllFighters[training.trainingDto.FighterId],
 			EarlyRecoverCallback);
 	}
 
