@@ -108,8 +108,8 @@ public class TrainingScreen_Equipment : TrainingScreenElement {
 
 	private void ConfirmEarlyFinish() {
 		SortByCoolDown();
-		TrainingHelper.TimingModel _item = TrainingHelper.Instance.GetTraining(TrainingComponent.ITEM, Items[0]);
-		TrainingCollectingFunctions.EarlyRecoverFighter(GymManager.Instance.Gym.AllFighters[_item.trainingDto.FighterId], 
+		TrainingHelper.TimingModel training = TrainingHelper.Instance.GetTraining(TrainingComponent.ITEM, Items[0]);
+		TrainingCollectingFunctions.EarlyRecoverFighter(GymManager.Instance.Gym.AllFighters[training.trainingDto.FighterId], 
 			EarlyRecoverCallback);
 	}
 		
