@@ -77,7 +77,7 @@ public class TrainingScreen_Equipment : TrainingScreenElement {
 		SortByCoolDown();
 		if( GetTopFreeItem().HasValue && !SomethingToCollect()) {
 			if( OnClickAction != null ) {
-				OnClickAction((GridItem) this);
+				OnClickAction(this);
 			}
 		} else {
 			
