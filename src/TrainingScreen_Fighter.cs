@@ -55,7 +55,7 @@ public class TrainingScreen_Fighter : TrainingScreenElement {
 		if( Singleton<TutorialManager>.Instance.isTutorial || Fighter.IsAvailable() ) {
 			// normal usage
 			if(OnClickAction != null) {
-				OnClickAction((GridItem) this);
+				OnClickAction(this);
 			}
 
 		} else if(Fighter.IsTraining) {
