@@ -89,12 +89,12 @@ public class TrainingScreen_Trainer : TrainingScreenElement {
 		if( Singleton<TutorialManager>.Instance.isTutorial ) {
 			// normal usage
 			if( OnClickAction != null ) {
-				OnClickAction((GridItem) this);
+				OnClickAction(this);
 			}
 		} else {
 			if( !GymManager.Instance.Gym.HiredTrainersDetailed[TrainerId].IsTraining ) {
 				if( OnClickAction != null ) {
-					OnClickAction((GridItem) this);
+					OnClickAction(this);
 				}
 			} else {
 				if( TrainingHelper.Instance.GetTimeToTrainerFinish(TrainerId) <= 0 ) {
