@@ -9,8 +9,7 @@ public class UserInfo
 {
     public delegate void CurrencyItemsUpdateDelegate();
 
-    // Countable item ids: points, tokens and gold as Fight.cs reads its rewards; the stash, popularity and
-    // members items follow them (their ids are not in these files).
+    // Countable item ids: points, tokens and gold (a fight's rewards), then popularity, the gold stash and members.
     public const short PointsId = 1000;
     public const short TokensId = 1001;
     public const short GoldId = 1002;
