@@ -51,7 +51,7 @@ public class ManagerProfile : MonoBehaviour {
 			prestigeLabel.text = response.Prestige.ToString();
 			membersLabel.text = response.Members.ToString();
 			fightersLabel.text = response.Fighters.ToString();
-			flag.spriteName = FighterHelper.Instance.GetFlagSpriteName((byte) response.Nationality);
+			flag.spriteName = FighterHelper.Instance.GetFlagSpriteName(response.Nationality);
 			gymType.spriteName = "GymPreRenders_" + response.GymType;
 			alphaTween.Toggle();
 		}), new ManagerProfileInfoRequest(userID), errorCode => {
