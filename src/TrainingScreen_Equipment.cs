@@ -178,9 +178,9 @@ public class TrainingScreen_Equipment : TrainingScreenElement {
 		}
 	}
 
-	public bool IsDuplicate(ItemGRSI _i) {
-		GymBoughtItem _bitem = GymManager.Instance.Gym.GetBoughtItem(GetTopItemID().Value);
-		if(_i.DisplayName.Equals(_bitem.DisplayName) && _i.Tier == _bitem.Tier) {
+	public bool IsDuplicate(ItemGRSI item) {
+		GymBoughtItem topItem = GymManager.Instance.Gym.GetBoughtItem(GetTopItemID().Value);
+		if(item.DisplayName.Equals(topItem.DisplayName) && item.Tier == topItem.Tier) {
 			return true;
 		}
 
