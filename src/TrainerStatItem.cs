@@ -26,9 +26,9 @@ public class TrainerStatItem : MonoBehaviour {
 		}
 	}
 
-	public void Init( byte nameID, int _value, int _compareValue ) {
-		SkillID = nameID;
-		trainerName.text = Zadzen.Storage.Storage.GetGrid<SkillGSI>().Get(nameID).ShortName + ":";
+	public void Init( byte skillId, int _value, int _compareValue ) {
+		SkillID = skillId;
+		trainerName.text = Zadzen.Storage.Storage.GetGrid<SkillGSI>().Get(skillId).ShortName + ":";
 
 		bar = NGUITools.AddChild(barAnchor, barPrefab.gameObject).GetComponent<DualProgressBar>();
 		Util.ResetTransform(bar.transform);
