@@ -101,9 +101,9 @@ public class FeedManager : Singleton<FeedManager>
 
 	public string FeedDataToString(int index, FeedEntryData data)
 	{
-		var stg = JsonMapper.ToJson(data);
-		PlayerPrefs.SetString(feedPrefix + index, stg);
-		return stg;
+		var json = JsonMapper.ToJson(data);
+		PlayerPrefs.SetString(feedPrefix + index, json);
+		return json;
 	}
 
 	private List<FeedEntryData> GetFeedBacklog()
