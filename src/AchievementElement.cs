@@ -56,7 +56,7 @@ public class AchievementElement : LoopBaseItem {
     private SkillsProgressBar progressBar;
     private Color progressBarColor;
     private UIWidget[] raisedWidgets;
-    private Action<ClaimableAchievementElement> AchievmentClaimCallback;
+    private Action<ClaimableAchievementElement> achievementClaimCallback;
     #endregion
 
     #region Properties
@@ -64,8 +64,8 @@ public class AchievementElement : LoopBaseItem {
     #endregion
 
     #region Methods
-    public void Init(Action<ClaimableAchievementElement> AchievmentClaimCallback) {
-        this.AchievmentClaimCallback = AchievmentClaimCallback;
+    public void Init(Action<ClaimableAchievementElement> achievementClaimCallback) {
+        this.achievementClaimCallback = achievementClaimCallback;
     }
 
     public override void UpdateData(object updateData) {
@@ -118,7 +118,7 @@ public class AchievementElement : LoopBaseItem {
         completedGroup.SetActive(false);
         navigateButton.gameObject.SetActive(false);
         switch (questData.QuestStatus) {
-            case 1: // Pending
+            case (byte)Common.Enums.QuestStatus.InProgress: // Pending
                 progressBar.value = 1f * questData.Progress / quest.ActionCount;
                 progressLabel.text = questData.Progress + "/" + quest.ActionCount;
                 progressBar.GetForeground().color = progressBarColor;
@@ -145,7 +145,7 @@ public class AchievementElement : LoopBaseItem {
                 }
                 break;
 
-            case 2: // Claimable
+            case (byte)Common.Enums.QuestStatus.Complete: // Claimable
                 progressBar.value = 1f;
                 progressLabel.text = I2.Loc.ScriptLocalization.Game_Common.completed + "!";
 
@@ -165,7 +165,7 @@ public class AchievementElement : LoopBaseItem {
                 raisedWidgets = widgetList;
                 break;
 
-            case 3: // Done
+            case (byte)Common.Enums.QuestStatus.Rewarded: // Done
                 completedGroup.SetActive(true);
                 claimableGroup.SetActive(false);
                 dateLabel.text = Zadzen.Common.CustomDate.DateTimeFromSeconds(questData.CompletedAt).ToShortDateString();
@@ -212,9 +212,9 @@ public class AchievementElement : LoopBaseItem {
     }
 
     public void TryClaim() {
-        if (questData.QuestStatus == 2) {
+        if (questData.QuestStatus == (byte)Common.Enums.QuestStatus.Complete) {
             AchievementPopper popper = NGUITools.AddChild(ScreensManager.Instance.UIRoot, popperPrefab).GetComponent<AchievementPopper>();
-            popper.PopAchievement(questData, AchievmentClaimCallback);
+            popper.PopAchievement(questData, achievementClaimCallback);
         }
         else {
             PopupSystem.Instance.ShowMessagePopup(I2.Loc.ScriptLocalization.Screens_Popup.reward_cantClaim);

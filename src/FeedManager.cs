@@ -67,26 +67,22 @@ public class FeedManager : Singleton<FeedManager>
 	{
 		foreach (var dto in list) 
 		{
-			var subDto = (Common.Operations.DataTransferObjects.Feed.EFeedEventType)dto.FeedEventType;
-			switch (subDto) {
+			var eventType = (Common.Operations.DataTransferObjects.Feed.EFeedEventType)dto.FeedEventType;
+			switch (eventType) {
 				case Common.Operations.DataTransferObjects.Feed.EFeedEventType.TournamentResult:
-					TournamentResultFeedEvent trfe = ((TournamentResultFeedEventDTO)dto).GetConvertedClass();
-                    DisplayLENSAndLog(trfe);
+                    DisplayLENSAndLog(((TournamentResultFeedEventDTO)dto).GetConvertedClass());
 					break;
 
 				case Common.Operations.DataTransferObjects.Feed.EFeedEventType.TournamentAdvancingBracket:
-					AdvTournBracketFeedEvent at = ((TournamentAdvancingBracketFeedEventDTO)dto).GetConvertedClass();
-                    DisplayLENSAndLog(at);
+                    DisplayLENSAndLog(((TournamentAdvancingBracketFeedEventDTO)dto).GetConvertedClass());
 					break;
 
 				case Common.Operations.DataTransferObjects.Feed.EFeedEventType.TournamentNextMatchup:
-					TournamentNextMatchupFeedEvent ttt = ((TournamentNextMatchupFeedEventDTO)dto).GetConvertedClass();
-                    DisplayLENSAndLog(ttt);
+                    DisplayLENSAndLog(((TournamentNextMatchupFeedEventDTO)dto).GetConvertedClass());
 					break;
 
 				case Common.Operations.DataTransferObjects.Feed.EFeedEventType.StartFight:
-					StartFightFeedEvent sff = ((StartFightFeedEventDTO)dto).GetConvertedClass();
-                    DisplayLENSAndLog(sff);
+                    DisplayLENSAndLog(((StartFightFeedEventDTO)dto).GetConvertedClass());
 					break;
 			}
 		}
@@ -100,15 +96,14 @@ public class FeedManager : Singleton<FeedManager>
 
 	public FeedEntryData StringToFeedData(string theString)
 	{
-		var data = JsonMapper.ToObject<FeedEntryData>(theString);
-		return data;
+		return JsonMapper.ToObject<FeedEntryData>(theString);
 	}
 
 	public string FeedDataToString(int index, FeedEntryData data)
 	{
-		var stg = JsonMapper.ToJson(data);
-		PlayerPrefs.SetString(feedPrefix + index, stg);
-		return stg;
+		var json = JsonMapper.ToJson(data);
+		PlayerPrefs.SetString(feedPrefix + index, json);
+		return json;
 	}
 
 	private List<FeedEntryData> GetFeedBacklog()
@@ -155,20 +150,16 @@ public class FeedManager : Singleton<FeedManager>
 		{
 			switch (data.subClass) {
 				case Common.Operations.DataTransferObjects.Feed.EFeedEventType.TournamentResult:
-					TournamentResultFeedEvent trfe = new TournamentResultFeedEvent(data);
-					return trfe;
+					return new TournamentResultFeedEvent(data);
 
 				case Common.Operations.DataTransferObjects.Feed.EFeedEventType.TournamentAdvancingBracket:
-					AdvTournBracketFeedEvent at = new AdvTournBracketFeedEvent(data);
-					return at;
+					return new AdvTournBracketFeedEvent(data);
 
 				case Common.Operations.DataTransferObjects.Feed.EFeedEventType.TournamentNextMatchup:
-					TournamentNextMatchupFeedEvent ttt = new TournamentNextMatchupFeedEvent(data);
-					return ttt;
+					return new TournamentNextMatchupFeedEvent(data);
 
 				case Common.Operations.DataTransferObjects.Feed.EFeedEventType.StartFight:
-					StartFightFeedEvent sff = new StartFightFeedEvent(data);
-					return sff;
+					return new StartFightFeedEvent(data);
 			}
 		}
 		return data;

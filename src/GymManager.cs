@@ -109,12 +109,12 @@ public class GymManager : Singleton<GymManager>
 
 	public int SkillpointsForLastLevel(byte currentLevel)
 	{
-		int level = 0;
+		int skillpoints = 0;
 		if(currentLevel > 1)
 		{
-            level = LevelCaps[(byte)(currentLevel-1)];
+            skillpoints = LevelCaps[(byte)(currentLevel-1)];
 		}
-		return level;
+		return skillpoints;
 	}
 
 	public int GetCurrentSkillpoints(int skillpoints)
@@ -142,14 +142,14 @@ public class GymManager : Singleton<GymManager>
 
     #region Gym Item Functions
 
-    public void SellBoughtItem(long itemID, Action onSucces, Action onFail)
+    public void SellBoughtItem(long itemID, Action onSuccess, Action onFail)
     {
         Zadzen.Logger.Log.i("[GymManager] Sell gymItem: {0}", itemID);
 
         CustomNetwork.Operations.SellGymItemOp.SendRequest(
             (response) =>
             {
-                onSucces();
+                onSuccess();
             },
             new Common.Operations.RequestAndResponse.SellGymItemRequest(itemID),
             errorCode =>

@@ -632,7 +632,7 @@ public class LoadingManager : Singleton<LoadingManager>, ILinkLib.IRTBundleDownl
                 RegisterFunnelLoadingEvent("prepearing_gym", false);
                 if (this.StorageGymTypeId.HasValue)
                 {
-                    if (Singleton<GymManager>.Instance.Gym.ChossenGymId != (int)this.StorageGymTypeId.Value)
+                    if (Singleton<GymManager>.Instance.Gym.ChosenGymId != (int)this.StorageGymTypeId.Value)
                     {
                         Singleton<GymManager>.Instance.Gym.SetChosenGym(this.StorageGymTypeId.Value);
                     }
@@ -723,7 +723,7 @@ public class LoadingManager : Singleton<LoadingManager>, ILinkLib.IRTBundleDownl
 
         Singleton<Assets.Scripts.Helper.RestingHelper>.Instance.SetNewFighterDTO(response.RestingFighters.ToDTOEnumerable<Common.Operations.DataTransferObjects.RestingFighterDTO>());
         Singleton<AchievementManager>.Instance.SetQuests(response.UserQuests.ToDTOEnumerable<Common.Operations.DataTransferObjects.UserQuestDTO>());
-        Singleton<AchievementManager>.Instance.SetDaylyRewards(response.DailyRewards.ToDTO<Common.Operations.DataTransferObjects.UserDailyRewardDTO>());
+        Singleton<AchievementManager>.Instance.SetDailyRewards(response.DailyRewards.ToDTO<Common.Operations.DataTransferObjects.UserDailyRewardDTO>());
     }
 
     private void OnTutorialDataResponse(GetClientDataResponse response)

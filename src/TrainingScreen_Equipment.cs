@@ -77,7 +77,7 @@ public class TrainingScreen_Equipment : TrainingScreenElement {
 		SortByCoolDown();
 		if( GetTopFreeItem().HasValue && !SomethingToCollect()) {
 			if( OnClickAction != null ) {
-				OnClickAction((GridItem) this);
+				OnClickAction(this);
 			}
 		} else {
 			
@@ -108,8 +108,8 @@ public class TrainingScreen_Equipment : TrainingScreenElement {
 
 	private void ConfirmEarlyFinish() {
 		SortByCoolDown();
-		TrainingHelper.TimingModel _item = TrainingHelper.Instance.GetTraining(TrainingComponent.ITEM, Items[0]);
-		TrainingCollectingFunctions.EarlyRecoverFighter(GymManager.Instance.Gym.AllFighters[_item.trainingDto.FighterId], 
+		TrainingHelper.TimingModel training = TrainingHelper.Instance.GetTraining(TrainingComponent.ITEM, Items[0]);
+		TrainingCollectingFunctions.EarlyRecoverFighter(GymManager.Instance.Gym.AllFighters[training.trainingDto.FighterId], 
 			EarlyRecoverCallback);
 	}
 		
@@ -178,9 +178,9 @@ public class TrainingScreen_Equipment : TrainingScreenElement {
 		}
 	}
 
-	public bool IsDuplicate(ItemGRSI _i) {
-		GymBoughtItem _bitem = GymManager.Instance.Gym.GetBoughtItem(GetTopItemID().Value);
-		if(_i.DisplayName.Equals(_bitem.DisplayName) && _i.Tier == _bitem.Tier) {
+	public bool IsDuplicate(ItemGRSI item) {
+		GymBoughtItem topItem = GymManager.Instance.Gym.GetBoughtItem(GetTopItemID().Value);
+		if(item.DisplayName.Equals(topItem.DisplayName) && item.Tier == topItem.Tier) {
 			return true;
 		}
 

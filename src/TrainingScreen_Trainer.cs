@@ -30,13 +30,13 @@ public class TrainingScreen_Trainer : TrainingScreenElement {
 	public TrainerGRSI Trainer { get; private set; }
 	public short TrainerId { get; private set; }
 
-	public void Init( short traineId, Action<GridItem> clickCallback, Action<TrainingScreenElement, bool> resetCallback, byte? selectedTraining, GymBoughtItem selectedItem ) {
+	public void Init( short trainerId, Action<GridItem> clickCallback, Action<TrainingScreenElement, bool> resetCallback, byte? selectedTraining, GymBoughtItem selectedItem ) {
 
-		Trainer = Storage.GetGrid<TrainerGSI>().Get(traineId);
+		Trainer = Storage.GetGrid<TrainerGSI>().Get(trainerId);
 
 		originalGlow = glow.color;
 
-		this.TrainerId = traineId;
+		this.TrainerId = trainerId;
 
 		SetClickAction(clickCallback);
 		SetResetAction(resetCallback);
@@ -89,12 +89,12 @@ public class TrainingScreen_Trainer : TrainingScreenElement {
 		if( Singleton<TutorialManager>.Instance.isTutorial ) {
 			// normal usage
 			if( OnClickAction != null ) {
-				OnClickAction((GridItem) this);
+				OnClickAction(this);
 			}
 		} else {
 			if( !GymManager.Instance.Gym.HiredTrainersDetailed[TrainerId].IsTraining ) {
 				if( OnClickAction != null ) {
-					OnClickAction((GridItem) this);
+					OnClickAction(this);
 				}
 			} else {
 				if( TrainingHelper.Instance.GetTimeToTrainerFinish(TrainerId) <= 0 ) {
@@ -113,8 +113,8 @@ public class TrainingScreen_Trainer : TrainingScreenElement {
 	}
 
 	private void ConfirmEarlyFinish() {
-		TrainingHelper.TimingModel _trainer = TrainingHelper.Instance.GetTraining(TrainingComponent.TRAINER, TrainerId);
-		TrainingCollectingFunctions.EarlyRecoverFighter(GymManager.Instance.Gym.AllFighters[_trainer.trainingDto.FighterId],
+		TrainingHelper.TimingModel training = TrainingHelper.Instance.GetTraining(TrainingComponent.TRAINER, TrainerId);
+		TrainingCollectingFunctions.EarlyRecoverFighter(GymManager.Instance.Gym.AllFighters[training.trainingDto.FighterId],
 			EarlyRecoverCallback);
 	}
 
