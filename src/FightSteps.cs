@@ -24,7 +24,7 @@ public class FightSteps
             FightStepStats.Add(new FightStepStats(
             fightStepStatsDTO,
             fightStepStatsDTO.IsRed? challengerId :opponentId,
-            (int?)fightStepDTO.Damage,
+            fightStepDTO.Damage,
             fightStepStatsDTO.Initiative
             ));
 
