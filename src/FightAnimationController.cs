@@ -110,7 +110,7 @@ public class FightAnimationController : MonoBehaviour
                 round.AddFightMove(CreateFightMove(fighter, currentSituation, dataFightSteps[i].MoveName.Replace(" ", string.Empty),
                                                   dataFightSteps[i].MoveOutcome, situationString, dataFightSteps[i].MoveDuration));
 
-                currentSituation = (byte)nextStep.SituationId;
+                currentSituation = nextStep.SituationId;
             }
 
             rounds.Add(round);
