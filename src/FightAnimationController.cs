@@ -19,8 +19,8 @@ public class FightAnimationController : MonoBehaviour
     [SerializeField]
     private Camera groundCam;
 
-    Coroutine fightCoroutina;
-    Coroutine roundCoroutina;
+    Coroutine fightCoroutine;
+    Coroutine roundCoroutine;
 
     Round round;
     byte currentSituation;
@@ -105,9 +105,9 @@ public class FightAnimationController : MonoBehaviour
                 }
 
                 situationString = Storage.GetGrid<SituationGSI>().Get(currentStep.SituationId).NameEN.Replace(" ", string.Empty);
-                int fighter = (dataFightSteps[i].AttackerId == clientId) ? 0 : 1;
+                int aggressor = (dataFightSteps[i].AttackerId == clientId) ? 0 : 1;
 
-                round.AddFightMove(CreateFightMove(fighter, currentSituation, dataFightSteps[i].MoveName.Replace(" ", string.Empty),
+                round.AddFightMove(CreateFightMove(aggressor, currentSituation, dataFightSteps[i].MoveName.Replace(" ", string.Empty),
                                                   dataFightSteps[i].MoveOutcome, situationString, dataFightSteps[i].MoveDuration));
 
                 currentSituation = nextStep.SituationId;
@@ -158,7 +158,7 @@ public class FightAnimationController : MonoBehaviour
         Log.i("[FightAnimationController] PerformMove: Attacker - {0}, Deffender - {1}, Speed - {2}, Agressor - {3}", move.offensiveMoveName, move.defensiveMoveName, move.moveAnimationDuration / move.moveBakendDuration, move.aggressor);
 
         FighterController aggressor = (move.aggressor == 0) ? fighter1 : fighter2;
-        FighterController deffender = (aggressor == fighter1) ? fighter2 : fighter1;
+        FighterController defender = (aggressor == fighter1) ? fighter2 : fighter1;
 
 
         if (AnimationEnums.GetCameraGroup(move.startSituation) == MoveCameraGroup.Ground && FightManager.Instance.arenaCameraManager.activeEnum == ArenaCameras.STANDARD)
@@ -177,13 +177,13 @@ public class FightAnimationController : MonoBehaviour
         }
 
         aggressor.CrossFade(move.offensiveMoveName, move.moveBakendDuration + blendDuration, move.moveAnimationDuration);
-        deffender.CrossFade(move.defensiveMoveName, move.moveBakendDuration + blendDuration, move.moveAnimationDuration);
+        defender.CrossFade(move.defensiveMoveName, move.moveBakendDuration + blendDuration, move.moveAnimationDuration);
 
         if(!move.offensiveMoveName.Contains("Missing animation"))
         {
 
-        StartCoroutine(DebugCalibrationPosition(aggressor.transform, deffender.transform, deffender.GetCalibration(), aggressor.GetCalibration(), move.moveBakendDuration + blendDuration));
-        StartCoroutine(MatchCalibrationPositions(aggressor.transform, deffender.transform, deffender.GetCalibration(), aggressor.GetCalibration(), move.moveBakendDuration + blendDuration));
+        StartCoroutine(DebugCalibrationPosition(aggressor.transform, defender.transform, defender.GetCalibration(), aggressor.GetCalibration(), move.moveBakendDuration + blendDuration));
+        StartCoroutine(MatchCalibrationPositions(aggressor.transform, defender.transform, defender.GetCalibration(), aggressor.GetCalibration(), move.moveBakendDuration + blendDuration));
         }
     }
 
@@ -359,7 +359,7 @@ public class FightAnimationController : MonoBehaviour
         slidingFighterMove.Translate(dir * speed * Time.deltaTime, Space.World);
     }
 
-    private FightMove CreateFightMove(int agressor, byte startSituation, string moveName, string result, string endSituation, float duration)
+    private FightMove CreateFightMove(int aggressor, byte startSituation, string moveName, string result, string endSituation, float duration)
     {
         string startSituationName = Storage.GetGrid<SituationGSI>().Get(startSituation).NameEN.Replace(" ", string.Empty);
 
@@ -389,7 +389,7 @@ public class FightAnimationController : MonoBehaviour
             move.defensiveMoveName = "Deffender " + moveData.GenericAnimation;
         }
 
-        move.aggressor = agressor;
+        move.aggressor = aggressor;
         move.moveAnimationDuration = (float)moveData.MoveDuration;
         move.moveBakendDuration = duration;
         move.endSituation = endSituation;
