@@ -35,7 +35,7 @@ public class Fight : MonoBehaviour
     protected string opponentOldRecord;
     protected string fighterOldRecord;
 
-    private Coroutine fightCoroutina;
+    private Coroutine fightCoroutine;
     private List<CountableItemDTO> customReward;
     [SerializeField]
     private AudioContainerFight container;
@@ -45,7 +45,7 @@ public class Fight : MonoBehaviour
     private Transform FightersOffset;
     [SerializeField]
     private LightShaftEffect lightShaftEffect;
-    private RoundOverMessage rom;
+    private RoundOverMessage roundOverMessage;
     private float WaitMoveDurationSeconds;
     private bool uiActive = true;
     private bool isCampaign;
@@ -91,13 +91,13 @@ public class Fight : MonoBehaviour
         Singleton<FightManager>.Instance.arenaCameraManager.SetFloorCamTarget(fighter.transform);
     }
 
-    public virtual void Init(Assets.Scripts.User.FighterInfo challengerInfo, List<CountableItemDTO> _customReward, byte _isCampaign = 0)
+    public virtual void Init(Assets.Scripts.User.FighterInfo challengerInfo, List<CountableItemDTO> _customReward, byte campaignStatus = 0)
     {
-        isCampaign = _isCampaign > 0;
+        isCampaign = campaignStatus > 0;
         //SETUP FIGHTER CHALLENGER IN HIERARCHY
         ArenaFighterOutfitter arenaFighterOutfitter = GetComponent<ArenaFighterOutfitter>();
 
-        arenaFighterOutfitter.OutfitFighters(challengerInfo.fighterSimpleDTO, rightFighterData.FighterInfo.fighterSimpleDTO, _isCampaign == 2);
+        arenaFighterOutfitter.OutfitFighters(challengerInfo.fighterSimpleDTO, rightFighterData.FighterInfo.fighterSimpleDTO, campaignStatus == 2);
 
         SetupFighters(arenaFighterOutfitter.PlayerFighterObject, arenaFighterOutfitter.OpponentFighterObject);
 
@@ -158,27 +158,27 @@ public class Fight : MonoBehaviour
         Singleton<AudioManager>.Instance.TransitionToSituation(AudioSituation.FIGHT);
         fightController.SetupRounds(fightData, clientFighterID);
 
-        fightCoroutina = StartCoroutine(PlayRound());
+        fightCoroutine = StartCoroutine(PlayRound());
     }
 
     public void StopFight()
     {
         StopAllCoroutines();
-        if(fightCoroutina != null)
-            StopCoroutine(fightCoroutina);
+        if(fightCoroutine != null)
+            StopCoroutine(fightCoroutine);
     }
 
     public void NextRound()
     {
         Singleton<AudioManager>.Instance.TransitionToSituation(AudioSituation.FIGHT);
         Singleton<ScreensManager>.Instance.OpenPreviousBundleScreen();
-        fightCoroutina = StartCoroutine(PlayRound());
+        fightCoroutine = StartCoroutine(PlayRound());
     }
 
     public void DisplayBreakdown()
     {
-        if(fightCoroutina != null)
-            StopCoroutine(fightCoroutina);
+        if(fightCoroutine != null)
+            StopCoroutine(fightCoroutine);
 
         FightArenaBreakdown fightBreakdown = (FightArenaBreakdown)Singleton<ScreensManager>.Instance.OpenNewBundleScreen(MMAScreen_Type.Fight_Arena_Breakdown, true, true);
         fightBreakdown.InitWithValues(leftFighterData.MatchBreakdown, rightFighterData.MatchBreakdown, GetCurrentRoundLabel(), GetTimeString(fightData.TotalFightTime), false, ReturnToMain);
@@ -294,20 +294,20 @@ public class Fight : MonoBehaviour
 
         if (fightData.FightRounds.Count - 1 > roundNum || fightData.WinTypeId == (int)FightResultType.Points)
         {
-            rom = ScreenElementsHelper.GetRoundOverMessage(RoundOverType.TIME_UP);
+            roundOverMessage = ScreenElementsHelper.GetRoundOverMessage(RoundOverType.TIME_UP);
         }
         else if (fightData.FightRounds.Count - 1 == roundNum)
         {
             switch (fightData.WinTypeId)
             {
                 case (int)FightResultType.Submission:
-                    rom = ScreenElementsHelper.GetRoundOverMessage(RoundOverType.SUBMISSION);
+                    roundOverMessage = ScreenElementsHelper.GetRoundOverMessage(RoundOverType.SUBMISSION);
                     break;
                 case (int)FightResultType.KO:
-                    rom = ScreenElementsHelper.GetRoundOverMessage(RoundOverType.KO);
+                    roundOverMessage = ScreenElementsHelper.GetRoundOverMessage(RoundOverType.KO);
                     break;
                 case (int)FightResultType.TKO:
-                    rom = ScreenElementsHelper.GetRoundOverMessage(RoundOverType.TKO);
+                    roundOverMessage = ScreenElementsHelper.GetRoundOverMessage(RoundOverType.TKO);
                     break;
             }
         }
@@ -389,10 +389,10 @@ public class Fight : MonoBehaviour
         StopAllCoroutines();
         CancelInvoke();
 
-        if(rom != null) rom.Destroy();
+        if(roundOverMessage != null) roundOverMessage.Destroy();
 
-        if(fightCoroutina != null)
-            StopCoroutine(fightCoroutina);
+        if(fightCoroutine != null)
+            StopCoroutine(fightCoroutine);
 
         //Check if there are more rounds and display the next button
         if (roundNum < fightData.FightRounds.Count - 1)
@@ -507,8 +507,8 @@ public class Fight : MonoBehaviour
     {
         fightScreen.OnCritical();
 
-        GameObject[] cameraShakerAux = GameObject.FindGameObjectsWithTag("CameraShaker");
-        foreach (GameObject camera in cameraShakerAux)
+        GameObject[] cameraShakers = GameObject.FindGameObjectsWithTag("CameraShaker");
+        foreach (GameObject camera in cameraShakers)
         {
             camera.GetComponent<CameraShaker>().Shake();
         }
@@ -552,10 +552,10 @@ public class Fight : MonoBehaviour
         }
     }
 
-    void SetFighters(FightDTO data, Assets.Scripts.User.FighterInfo challengerId, Assets.Scripts.User.FighterInfo opponentId)
+    void SetFighters(FightDTO data, Assets.Scripts.User.FighterInfo challenger, Assets.Scripts.User.FighterInfo opponent)
     {
-        leftFighterData = new ParticipantData(data, challengerId);
-        rightFighterData = new ParticipantData(data, opponentId);
+        leftFighterData = new ParticipantData(data, challenger);
+        rightFighterData = new ParticipantData(data, opponent);
 
         leftFighterID = leftFighterData.ID;
         rightFighterID = rightFighterData.ID;
@@ -622,7 +622,7 @@ public class Fight : MonoBehaviour
 
     void StartTutorialFight()
     {
-        fightCoroutina = StartCoroutine(PlayRound());
+        fightCoroutine = StartCoroutine(PlayRound());
     }
 
     void ShowUI()
