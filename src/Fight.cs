@@ -480,25 +480,25 @@ public class Fight : MonoBehaviour
 
     IEnumerator WaitAndShowReward(FightArenaResult arenaResultScreen)
     {
-        int bp = 0, gp = 0, bt = 0;
+        int points = 0, gold = 0, tokens = 0;
 
         foreach (var reward in customReward)
         {
             switch (reward.BaseItemId)
             {
                 case 1000:
-                    bp = reward.Count;
+                    points = reward.Count;
                     break;
                 case 1001:
-                    bt = reward.Count;
+                    tokens = reward.Count;
                     break;
                 case 1002:
-                    gp = reward.Count;
+                    gold = reward.Count;
                     break;
             }
         }
 
-        arenaResultScreen.InputReward(bp, gp, bt, Mathf.RoundToInt((float)trophyChange), winnerID == clientFighterID,
+        arenaResultScreen.InputReward(points, gold, tokens, Mathf.RoundToInt((float)trophyChange), winnerID == clientFighterID,
             Singleton<FightManager>.Instance.CurrentOpponentType == FightOpponentType.restrictedWeight);
         yield break;
     }
