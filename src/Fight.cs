@@ -486,13 +486,13 @@ public class Fight : MonoBehaviour
         {
             switch (reward.BaseItemId)
             {
-                case 1000:
+                case UserInfo.PointsId:
                     points = reward.Count;
                     break;
-                case 1001:
+                case UserInfo.TokensId:
                     tokens = reward.Count;
                     break;
-                case 1002:
+                case UserInfo.GoldId:
                     gold = reward.Count;
                     break;
             }
