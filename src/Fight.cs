@@ -260,7 +260,7 @@ public class Fight : MonoBehaviour
 
                         if (fightData.WinTypeId == (int)FightResultType.KO || fightData.WinTypeId == (int)FightResultType.TKO)
                         {
-                            if (moveGroupId == 1 || moveGroupId == 2 || moveGroupId == 3 || moveGroupId==7 || moveGroupId == 8)
+                            if (moveGroupId == (byte)MoveGroup.Punches || moveGroupId == (byte)MoveGroup.Kick || moveGroupId == (byte)MoveGroup.Knees || moveGroupId == (byte)MoveGroup.AdvancedKicks || moveGroupId == (byte)MoveGroup.Elbows)
                             {
                                 fightController.ActivateRigid(!(winnerID == clientFighterID));
                             }
