@@ -323,7 +323,7 @@ public class Fight : MonoBehaviour
 
     public void ResultAfterSkip()
     {
-        if(!fightScreen.isClockStoped)
+        if(!fightScreen.isClockStopped)
         {
             var analytics = new Dictionary<string, float>();
 

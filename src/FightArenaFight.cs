@@ -20,7 +20,7 @@ public class FightArenaFight : MMAScreen
     private float clockSeconds;
     private bool clockRunning;
 
-    public bool isClockStoped
+    public bool isClockStopped
     {
         get { return !clockRunning; }
     }

@@ -264,7 +264,7 @@ namespace Game.Tests
             FindOpponent(503, FightOpponentType.openWeight).Fight();
             Ready();
             var fightScreen = Current<FightArenaFight>();
-            Assert.True(EngineHost.RunUntil(() => !fightScreen.isClockStoped, 300));
+            Assert.True(EngineHost.RunUntil(() => !fightScreen.isClockStopped, 300));
 
             int muted = Singleton<AudioManager>.Instance.playerPrefsIsSFXMuted;
             fightScreen.drawerMenu.OnSound();

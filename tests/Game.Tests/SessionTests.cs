@@ -42,7 +42,7 @@ namespace Game.Tests
             Assert.True(EngineHost.RunUntil(() =>
             {
                 var screen = Screens.CurrentScreen as FightArenaFight;
-                if (screen != null && !screen.isClockStoped && labels.LastOrDefault() != Field<UILabel>(screen, "roundLabel").text) labels.Add(Field<UILabel>(screen, "roundLabel").text);
+                if (screen != null && !screen.isClockStopped && labels.LastOrDefault() != Field<UILabel>(screen, "roundLabel").text) labels.Add(Field<UILabel>(screen, "roundLabel").text);
                 var breakdown = Screens.CurrentScreen as FightArenaBreakdown;
                 if (breakdown != null && breakdown.Rows != null) breakdown.OnButton();
                 return (result = Screens.CurrentScreen as FightArenaResult) != null;
