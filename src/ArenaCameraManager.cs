@@ -73,7 +73,7 @@ public class ArenaCameraManager : MonoBehaviour
     }
 
     // The intro's fast-forward button shows.
-    public void ListenInterupClick()
+    public void ListenInterruptClick()
     {
         ffButton.SetActive(true);
     }

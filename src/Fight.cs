@@ -136,7 +136,7 @@ public class Fight : MonoBehaviour
             Util.UppercaseFirst(leftFighterData.FighterInfo.fighterSimpleDTO.Association),
             Util.UppercaseFirst(rightFighterAssociationName));
 
-        Singleton<FightManager>.Instance.arenaCameraManager.ListenInterupClick();
+        Singleton<FightManager>.Instance.arenaCameraManager.ListenInterruptClick();
 
         fightController.Initialize(PlayerFighter, OpponentFighter);
     }
