@@ -10,7 +10,7 @@ public class TestFight : MonoBehaviour
     [SerializeField] private TestFighter testFighter2;
 
     public TestFighter TestOffender { get { return testFighter1; } }
-    public TestFighter TestDeffender { get { return testFighter2; } }
+    public TestFighter TestDefender { get { return testFighter2; } }
     private Transform slidingFighterTransform;
 
     #region Out Inspector Test Options

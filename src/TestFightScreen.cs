@@ -30,7 +30,7 @@ public class TestFightScreen : MonoBehaviour {
     private List<MoveRole> moveRoles = new List<MoveRole> {MoveRole.attacker, MoveRole.defender};
 
     private TestFighter testOffender => testFight.TestOffender;
-    private TestFighter testDeffender => testFight.TestDeffender;
+    private TestFighter testDefender => testFight.TestDefender;
 
 
     void Start() {
@@ -64,7 +64,7 @@ public class TestFightScreen : MonoBehaviour {
         float upForce, punchForce;
         float.TryParse(UpForce.text, out upForce);
         float.TryParse(PunchForce.text, out punchForce);
-        testDeffender.ActivateRigid(new Vector2(vectorToPass.x, vectorToPass.z), upForce, punchForce);
+        testDefender.ActivateRigid(new Vector2(vectorToPass.x, vectorToPass.z), upForce, punchForce);
     }
 
     public void OnPlayMove() {
@@ -82,12 +82,12 @@ public class TestFightScreen : MonoBehaviour {
         variation = Random.Range(0, variation);
 
         string offenderAnimation = fightMove.AttackerAnimations[variation];
-        string deffenderAnimation = fightMove.DefenderAnimations[variation];
+        string defenderAnimation = fightMove.DefenderAnimations[variation];
 
         testOffender.PlayAnimationMove(offenderAnimation, true);
-        testDeffender.PlayAnimationMove(deffenderAnimation,false);
+        testDefender.PlayAnimationMove(defenderAnimation,false);
 
-        Debug.LogError($"{offenderAnimation}  {deffenderAnimation}");
+        Debug.LogError($"{offenderAnimation}  {defenderAnimation}");
     }
 
     public void OnReset() {

@@ -335,18 +335,18 @@ namespace Game.Tests
             Label<UnityEngine.UI.InputField>(tool, "UpForce").text = "5";
             Label<UnityEngine.UI.InputField>(tool, "PunchForce").text = "80";
             tool.OnRagdoll();
-            Assert.False(Label<TestFight>(tool, "testFight").TestDeffender.GetComponent<Animator>().enabled);
+            Assert.False(Label<TestFight>(tool, "testFight").TestDefender.GetComponent<Animator>().enabled);
             tool.OnReset();
-            Assert.True(Label<TestFight>(tool, "testFight").TestDeffender.GetComponent<Animator>().enabled);
+            Assert.True(Label<TestFight>(tool, "testFight").TestDefender.GetComponent<Animator>().enabled);
             // The list's first entry is the offender's own animation, not a move: it has no move length, and plays.
             moves.value = 0;
             tool.OnMoveDropdownChanged();
             Assert.Equal("", Label<UnityEngine.UI.Text>(tool, "animationLength").text);
             tool.OnPlayMove();
             // A punch throws the defender into its ragdoll after its delay.
-            Label<TestFight>(tool, "testFight").TestDeffender.Punch();
+            Label<TestFight>(tool, "testFight").TestDefender.Punch();
             EngineHost.RunFrames(30);
-            Assert.False(Label<TestFight>(tool, "testFight").TestDeffender.GetComponent<Animator>().enabled);
+            Assert.False(Label<TestFight>(tool, "testFight").TestDefender.GetComponent<Animator>().enabled);
 
             tool.OnGetAllMoveCombinations();
             Assert.Contains("[MISSING ANIMATION MOVES] - 2", logs);
