@@ -35,11 +35,11 @@ public class TestFight : MonoBehaviour
 
     private void PrepareFighters()
     {
-        var _outfitter = GetComponent<ArenaFighterOutfitter>();
-        _outfitter.OutfitFighters(fighterAppearance, isFighterMale, 
+        var outfitter = GetComponent<ArenaFighterOutfitter>();
+        outfitter.OutfitFighters(fighterAppearance, isFighterMale, 
             opponentAppearance, isOpponentMale, false);
 
-        SetupFighters(_outfitter.PlayerFighterObject, _outfitter.OpponentFighterObject);
+        SetupFighters(outfitter.PlayerFighterObject, outfitter.OpponentFighterObject);
         slidingFighterTransform = getRootTransform(testFighter1.transform);
     }
 
@@ -131,10 +131,10 @@ public class TestFight : MonoBehaviour
         if (slidingFighter == null) return;
         var slidingFighterPos = slidingFighter.transform.position;
         var direction = (new Vector3(0, 0, 0) - slidingFighterPos);
-        var directionNormaizeWithoutY = direction.normalized;
-        directionNormaizeWithoutY.y = 0;
+        var directionNormalizedWithoutY = direction.normalized;
+        directionNormalizedWithoutY.y = 0;
         float forceSlide = 1f * Mathf.Pow(direction.magnitude, 16) * 0.000002f;
-        slidingFighter.parent.Translate(directionNormaizeWithoutY * forceSlide * Time.deltaTime, Space.World);
+        slidingFighter.parent.Translate(directionNormalizedWithoutY * forceSlide * Time.deltaTime, Space.World);
     }
 
     private Transform getRootTransform(Transform parentTransform)
