@@ -148,7 +148,7 @@ public class TestFightScreen : MonoBehaviour {
         serverAnimationMoves.Clear();
         foreach (var situation in Storage.GetGrid<SituationGSI>().Values) {
             var moves = situation.Value.SituationsAllowedMoveIds.Intersect(situation.Value.TargetsAllowedMoveIds);
-            string sName = situation.Value.NameEN;
+            string situationName = situation.Value.NameEN;
             
             foreach (var moveId in moves) {
                 MoveGRSI move = Storage.GetGrid<MoveGSI>().Get(moveId);
@@ -164,7 +164,7 @@ public class TestFightScreen : MonoBehaviour {
                             var endSituation = Storage.GetGrid<SituationGSI>().Get((byte) endSituationId);
 
                             serverAnimationMoves.Add(
-                                $"{sName}_{moveName}_{moveOutcome}_{endSituation.NameEN}".Replace(" ", string.Empty).ToLower());
+                                $"{situationName}_{moveName}_{moveOutcome}_{endSituation.NameEN}".Replace(" ", string.Empty).ToLower());
                         }
                     }
                 }
