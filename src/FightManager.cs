@@ -24,7 +24,7 @@ using I2.Loc;
 public class FightManager : Singleton<FightManager> {
 
 	FightDTO fightDataDTO;
-	FighterInfo challengerID;
+	FighterInfo challenger;
 	private string fakeData;
 	public FightType CurrentFightType;
 	public FightOpponentType CurrentOpponentType;
@@ -167,9 +167,9 @@ public class FightManager : Singleton<FightManager> {
 		);
 	}
 
-	public void StartReplay(FighterInfo _challengerID, FighterInfo opponentID, FightDTO fightData, FightType fightType, List<CountableItemDTO> reward, bool _bossFight = false)
+	public void StartReplay(FighterInfo _challenger, FighterInfo opponent, FightDTO fightData, FightType fightType, List<CountableItemDTO> reward, bool _bossFight = false)
 	{
-		challengerID = _challengerID;
+		challenger = _challenger;
 		byte campaignStatus = 0;
 		if(fightType == FightType.Campaign) {
 			campaignStatus++;
@@ -178,38 +178,38 @@ public class FightManager : Singleton<FightManager> {
 			}
 			
 		}
-		Singleton<LoadingManager>.Instance.LoadFightScene(FightEnviromentScene.Arena1, () => OnFightLoaded(opponentID, fightData, reward, campaignStatus, isReplay: true));
+		Singleton<LoadingManager>.Instance.LoadFightScene(FightEnviromentScene.Arena1, () => OnFightLoaded(opponent, fightData, reward, campaignStatus, isReplay: true));
 	}
 
-	public void StartFight(FighterInfo challengerID, FighterInfo opponentID, byte difficultyId, FightType fightType, FightOpponentType fightOponentType, bool _bossFight = false, Dictionary<byte, object> tactics = null)
+	public void StartFight(FighterInfo challenger, FighterInfo opponent, byte difficultyId, FightType fightType, FightOpponentType fightOpponentType, bool _bossFight = false, Dictionary<byte, object> tactics = null)
 	{
-		CurrentOpponentType = fightOponentType;
+		CurrentOpponentType = fightOpponentType;
 		CurrentFightType = fightType;
 		latestTactics = tactics;
 
 		bossFight = _bossFight;
 
-		this.challengerID = challengerID;
+		this.challenger = challenger;
 		List<CountableItemDTO> rewards = new List<CountableItemDTO>();
 		if(CurrentFightType == FightType.QuickFight) {
 
 			int ptAtBattleStart = AccountState.User.Points.Count;
-			QuickFightType _type = (QuickFightType)(fightOponentType - 1);
+			QuickFightType _type = (QuickFightType)(fightOpponentType - 1);
 			FightOp.SendRequest (
 				delegate( FightResponse response ) {
 				fightDataDTO = response.GetFight();
-					SendAnalytics (opponentID.ID, difficultyId, "fight:quickfight");
+					SendAnalytics (opponent.ID, difficultyId, "fight:quickfight");
 					Log.i ("[FightManager] FightRequest succeded");
 					Singleton<LoadingManager>.Instance.LoadFightScene(FightEnviromentScene.Arena1, () =>
 					{
 						foreach (var countableItem in response.GetCountableItems())
 								rewards.Add(countableItem);
 
-						OnFightLoaded(opponentID, fightDataDTO, rewards, trophyChange: response.RankDifference);
+						OnFightLoaded(opponent, fightDataDTO, rewards, trophyChange: response.RankDifference);
 					});
-				}, new FightRequest( challengerID.ID, difficultyId,(byte)(fightOponentType == FightOpponentType.restrictedWeight ? 1 : 0),opponentID.ID, tactics),
+				}, new FightRequest( challenger.ID, difficultyId,(byte)(fightOpponentType == FightOpponentType.restrictedWeight ? 1 : 0),opponent.ID, tactics),
 				delegate(short code) {
-					FailedFightRequest(code, challengerID, opponentID, difficultyId);
+					FailedFightRequest(code, challenger, opponent, difficultyId);
 				}
 			);
 		} else {
@@ -217,7 +217,7 @@ public class FightManager : Singleton<FightManager> {
 				delegate( CampaignFightResponse cmpResponse ) {
 				Log.i ("[FightManager] FightRequest succeded");
 				fightDataDTO = cmpResponse.GetFight();
-					SendAnalytics (opponentID.ID, difficultyId, "fight:campaign");
+					SendAnalytics (opponent.ID, difficultyId, "fight:campaign");
 					Singleton<LoadingManager>.Instance.LoadFightScene(FightEnviromentScene.Arena1, () =>
 					{
 						foreach (var countableItem in cmpResponse.GetCountableItems())
@@ -227,11 +227,11 @@ public class FightManager : Singleton<FightManager> {
 						if(bossFight) {
 							_campaignStatus++;
 						}
-						OnFightLoaded(opponentID, fightDataDTO, rewards, _campaignStatus);
+						OnFightLoaded(opponent, fightDataDTO, rewards, _campaignStatus);
 					});
-				}, new CampaignFightRequest(challengerID.ID, opponentID.ID, tactics),
+				}, new CampaignFightRequest(challenger.ID, opponent.ID, tactics),
 				delegate(short code) {
-					FailedFightRequest(code, challengerID, opponentID, difficultyId);
+					FailedFightRequest(code, challenger, opponent, difficultyId);
 				}
 			);
 		}
@@ -239,18 +239,18 @@ public class FightManager : Singleton<FightManager> {
 
 	}
 
-	void OnFightLoaded(FighterInfo opponentID, FightDTO response, List<CountableItemDTO> customReward, byte campaignStatus = 0, double trophyChange = 0, bool isReplay = false)
+	void OnFightLoaded(FighterInfo opponent, FightDTO response, List<CountableItemDTO> customReward, byte campaignStatus = 0, double trophyChange = 0, bool isReplay = false)
 	{
 		Log.i ("[FightManager] LoadFightScene succeded");
 		fightObject = FindObjectOfType<Fight>();
 
 
-		if(fightObject.SetFight( challengerID, opponentID, response, trophyChange, isReplay ))
+		if(fightObject.SetFight( challenger, opponent, response, trophyChange, isReplay ))
 			{
 				Log.i ("[FightManager] SetFight succeded");
 				/* This is for the challenge to do not get stuck with the pop-up system */
 				Singleton<ScreensManager>.Instance.CloseAllScreens(false, true);
-				fightObject.Init(challengerID, customReward, campaignStatus);
+				fightObject.Init(challenger, customReward, campaignStatus);
 			}
 			else
 			{
@@ -259,12 +259,12 @@ public class FightManager : Singleton<FightManager> {
 			}
 	}
 
-	void FailedFightRequest(short code, FighterInfo challengerID, FighterInfo opponentID, byte difficultyID)
+	void FailedFightRequest(short code, FighterInfo challenger, FighterInfo opponent, byte difficultyID)
 	{
 		Log.e ("[FightManager] FightRequest fail: ", (CustomErrorCode)code);
 
 		Singleton<PopupSystem>.Instance.ShowConfirmationPopup (ScriptLocalization.Screens_Popup.game_errorRetry, delegate {
-			StartFight (challengerID, opponentID, difficultyID, CurrentFightType, CurrentOpponentType,bossFight, latestTactics);
+			StartFight (challenger, opponent, difficultyID, CurrentFightType, CurrentOpponentType,bossFight, latestTactics);
 		}, delegate {
 			ReturnToMain ();
 		}, false);
@@ -274,7 +274,7 @@ public class FightManager : Singleton<FightManager> {
 	{
 		Dictionary<string, float> customData = new Dictionary<string, float>(4);
 
-		customData.Add("challenger", challengerID.ID);
+		customData.Add("challenger", challenger.ID);
 		customData.Add("opponent", opponentID);
 		customData.Add("difficulty", difficultyId);
 
@@ -299,7 +299,7 @@ public class FightManager : Singleton<FightManager> {
 
 	public void ReturnToMain()
 	{
-		if (Singleton<TutorialManager>.Instance.isTutorial == false && challengerID != null) 
+		if (Singleton<TutorialManager>.Instance.isTutorial == false && challenger != null) 
 		{
 			if (fightObject != null) 
 			{
@@ -371,9 +371,9 @@ public class FightManager : Singleton<FightManager> {
 		Singleton<AudioManager>.Instance.TransitionToSituation(AudioSituation.FIGHTMENUS);
 		arenaCameraManager.SwitchToCamera(ArenaCameras.STANDARD, transition:true);
 		Singleton<ScreensManager>.Instance.CloseCurrentBundleScreens();
-		FightArenaBreakdown breackdown = (FightArenaBreakdown)Singleton<ScreensManager>.Instance.OpenNewBundleScreen(MMAScreen_Type.Fight_Arena_Breakdown, true, true, true, false);
-		breackdown.InitWithValues(Singleton<TutorialManager>.Instance.BreakDownData, string.Format(ScriptLocalization.Game_Fight.round, 1,3), string.Empty);
-		return breackdown;
+		FightArenaBreakdown breakdown = (FightArenaBreakdown)Singleton<ScreensManager>.Instance.OpenNewBundleScreen(MMAScreen_Type.Fight_Arena_Breakdown, true, true, true, false);
+		breakdown.InitWithValues(Singleton<TutorialManager>.Instance.BreakDownData, string.Format(ScriptLocalization.Game_Fight.round, 1,3), string.Empty);
+		return breakdown;
 	}
 
 	public void CompleteTutorialRound()
