@@ -58,7 +58,7 @@ public class FightManager : Singleton<FightManager> {
 	public void TournamentPreparationTunnel(FighterInfo selectedFighter,long bracketID, int nextStagePeriod) {
 		ListTournamentBracketsOp.SendRequest(
 			delegate( ListTournamentBracketsResponse response ) {
-				long ownID = 0;
+				long opponentID = 0;
 				TournamentBracketDTO bracket = null;
 
 				foreach (var tournamentBracket in response.GetTournamentBrackets()) {
@@ -68,24 +68,24 @@ public class FightManager : Singleton<FightManager> {
 					
 
 				if(bracket.FirstFighterId != selectedFighter.fighterSimpleDTO.Id || bracket.FirstFighterId == null) {
-					ownID = bracket.FirstFighterId ?? 0;
+					opponentID = bracket.FirstFighterId ?? 0;
 				}
 				else {
-					ownID = bracket.SecondFighterId ?? 0;
+					opponentID = bracket.SecondFighterId ?? 0;
 				}
 				
-			Singleton<GymManager>.Instance.Gym.CompleteFighterFromID(ownID, (obj) => {
+			Singleton<GymManager>.Instance.Gym.CompleteFighterFromID(opponentID, (opponent) => {
 
-					var t = (bracket.NextRound ?? nextStagePeriod) - CustomDate.Now;
-					if(t <= 0) {
-						FetchReplay(selectedFighter.fighterSimpleDTO.Id, obj.fighterSimpleDTO.Id, bracketID, FightType.CompetitiveFighterVsFighter);
+					var timeLeft = (bracket.NextRound ?? nextStagePeriod) - CustomDate.Now;
+					if(timeLeft <= 0) {
+						FetchReplay(selectedFighter.fighterSimpleDTO.Id, opponent.fighterSimpleDTO.Id, bracketID, FightType.CompetitiveFighterVsFighter);
 					}
 					else
-						NavigationBundlesHelper.OpenPreFightInfoBundleScreens(selectedFighter, obj, FightType.CompetitiveFighterVsFighter, FightOpponentType.openWeight, true, (int)t, false, bracket.BracketId);
+						NavigationBundlesHelper.OpenPreFightInfoBundleScreens(selectedFighter, opponent, FightType.CompetitiveFighterVsFighter, FightOpponentType.openWeight, true, (int)timeLeft, false, bracket.BracketId);
 
-				}, (short obj) => {
+				}, (short errorCode) => {
 
-					OperationErrorHandler.SimpleMessageShowPopup(obj);
+					OperationErrorHandler.SimpleMessageShowPopup(errorCode);
 				});
 			
 			}, new ListTournamentBracketsRequest( bracketID, null ),
