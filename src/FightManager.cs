@@ -46,9 +46,9 @@ public class FightManager : Singleton<FightManager> {
 	public ArenaCameraManager arenaCameraManager {
 		get {
 			if( fightObject == null ) {
-				var _fightRoot = GameObject.Find("ArenaCameraManager");
+				var cameraManagerObject = GameObject.Find("ArenaCameraManager");
 
-				return _fightRoot != null && _fightRoot.GetComponent<ArenaCameraManager>() != null ? _fightRoot.GetComponent<ArenaCameraManager>() : null;
+				return cameraManagerObject != null && cameraManagerObject.GetComponent<ArenaCameraManager>() != null ? cameraManagerObject.GetComponent<ArenaCameraManager>() : null;
 			}
 			return fightObject.arenaCameraManager;
 		}
@@ -101,8 +101,8 @@ public class FightManager : Singleton<FightManager> {
 				
 				// fetch a fight if there is one
 				if(response.GetFirstBracket().Rounds != null && response.GetFirstBracket().Rounds.Count > 0) {
-					var f = response.GetFirstBracket().GetFights().Last();
-					Singleton<FightManager>.Instance.PrepareReplay(ownerID, opponentID, f.Id, fightType);
+					var fight = response.GetFirstBracket().GetFights().Last();
+					Singleton<FightManager>.Instance.PrepareReplay(ownerID, opponentID, fight.Id, fightType);
 				}
 				else {
 					Singleton<PopupSystem>.Instance.ShowConfirmationPopup(I2.Loc.ScriptLocalization.Game_Fight.CantFetch,
@@ -141,16 +141,16 @@ public class FightManager : Singleton<FightManager> {
 
 	private void PrepareReplay(long ownerID, long opponentID, long fightID, FightType fightType) {
 		FightDataOp.SendRequest (
-			delegate( FightResponse _response ) {
+			delegate( FightResponse response ) {
 				Singleton<GymManager>.Instance.Gym.CompleteFighterFromID(ownerID, (owner) => {
 					Singleton<GymManager>.Instance.Gym.CompleteFighterFromID(opponentID, (opponent) => {
 
-						var lst = new List<CountableItemDTO>();
+						var rewards = new List<CountableItemDTO>();
 
-						foreach (var countableItem in _response.GetCountableItems())
-							lst.Add(countableItem);
+						foreach (var countableItem in response.GetCountableItems())
+							rewards.Add(countableItem);
 
-						StartReplay( owner, opponent, _response.GetFight(), fightType, lst);
+						StartReplay( owner, opponent, response.GetFight(), fightType, rewards);
 	                    
                     }, null);
                 }, null);
