@@ -56,7 +56,7 @@ public class FightDifficulty : MMAScreen
 
         foreach (KeyValuePair<byte, QuickFightGRSI> item in Storage.GetGrid<Common.Models.StorageModels.GridStorageItems.QuickFightGSI>().Values)
         {
-            if (item.Key == 1)
+            if (item.Key == (byte)FightDifficultyType.Friendly)
             {
                 topGridDifficulties[item.Key] = item.Value;
             }
@@ -79,7 +79,7 @@ public class FightDifficulty : MMAScreen
 
     public void SelectDifficulty(Difficulty difficulty)
     {
-        if (difficulty.difficultyId > 1)
+        if (difficulty.difficultyId > (byte)FightDifficultyType.Friendly)
 
         {
             FighterSelectQuick fighterSelect = (FighterSelectQuick)Singleton<ScreensManager>.Instance.OpenNewBundleScreen(MMAScreen_Type.Fight_Quick_FighterSelect);
