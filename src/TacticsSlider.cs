@@ -115,13 +115,13 @@ public class TacticsSlider : MonoBehaviour
         thumbSlider.OnThumbPress += OnThumbPress;
     }
 
-    public void Init(TacticsDiscipline discipline, List<KeyValuePair<byte, TacticGRSI>> tactics, Dictionary<byte, object> TacticValues, string title, Action<TacticsSlider, bool> infoPressed)
+    public void Init(TacticsDiscipline discipline, List<KeyValuePair<byte, TacticGRSI>> tactics, Dictionary<byte, object> values, string title, Action<TacticsSlider, bool> infoPressed)
     {
         //Set label
         titleLabel.text = title;
         Discipline = discipline;
         tacticsList = tactics;
-        tacticValues = TacticValues;
+        tacticValues = values;
         ValueNorm = 0.5f;
         SetSlider();
         thumbSlider.numberOfSteps = TacticsList.Count;
