@@ -18,11 +18,11 @@ public class FightArenaVersus : MMAScreen
         Show(right, rightRecord, rightNameLabel, rightRecordLabel, rightWeightLabel, rightPortrait);
     }
 
-    private static void Show(ParticipantData fighter, string record, UILabel name, UILabel recordLabel, UILabel weight, UITexture portrait)
+    private static void Show(ParticipantData fighter, string record, UILabel nameLabel, UILabel recordLabel, UILabel weightLabel, UITexture portrait)
     {
-        name.text = fighter.FirstName + " " + fighter.LastName;
+        nameLabel.text = fighter.FirstName + " " + fighter.LastName;
         recordLabel.text = record;
-        weight.text = fighter.Weight + " kg";
+        weightLabel.text = fighter.Weight + " kg";
         portrait.mainTexture = Singleton<IconManager>.Instance.GetIcon(IconType.FighterFace, fighter.ID);
     }
 }
