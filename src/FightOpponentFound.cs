@@ -231,7 +231,7 @@ public class FightOpponentFound : MMAScreen
         Singleton<PopupSystem>.Instance.ShowConfirmationPopup(
                 OperationErrorHandler.GetErrorMessage(code),
                 retry,
-                new Action(this.CancelLookingForOpponent));
+                this.CancelLookingForOpponent);
     }
 
     private void OnFindOpponent(FighterSimpleDTO fightOpponent)
