@@ -14,13 +14,13 @@ public class FighterSelectFriendly : FighterSelect
 {
 
     private FighterInfo selectedOpponentFighter;
-    private long selectedPlayerFighter;
+    private long selectedPlayerFighterId;
     private Dictionary<long, FighterInfo> fighters;
     private byte difficultyID;
 
-    public void Init(Dictionary<long, FighterInfo> fighters, long _selectedPlayerFighter)
+    public void Init(Dictionary<long, FighterInfo> fighters, long selectedPlayerFighterId)
     {
-        this.selectedPlayerFighter = _selectedPlayerFighter;
+        this.selectedPlayerFighterId = selectedPlayerFighterId;
         this.fighters = fighters;
         Singleton<IconManager>.Instance.QueueRequest(this);
     }
@@ -39,7 +39,7 @@ public class FighterSelectFriendly : FighterSelect
     private void OnFighterClick(FighterInfo theFighter)
     {
         selectedOpponentFighter = theFighter;
-        NavigationBundlesHelper.OpenPreFightInfoBundleScreens(Singleton<GymManager>.Instance.Gym.GetOwnedFighter(selectedPlayerFighter), selectedOpponentFighter, Common.Enums.FightType.QuickFight, FightOpponentType.friendly);
+        NavigationBundlesHelper.OpenPreFightInfoBundleScreens(Singleton<GymManager>.Instance.Gym.GetOwnedFighter(selectedPlayerFighterId), selectedOpponentFighter, Common.Enums.FightType.QuickFight, FightOpponentType.friendly);
         Singleton<AudioManager>.Instance.UIPlayOneShot(UIOneShots.COMMIT);
     }
 
