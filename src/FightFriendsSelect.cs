@@ -24,13 +24,13 @@ public class FightFriendsSelect : InfiniteGridScreen {
 
     private List<FriendFightSelectElement> AllFriendsList = new List<FriendFightSelectElement>();
 
-    private long selectedPlayerFighter;
+    private long selectedPlayerFighterId;
 
     private bool friendClickLatch;
 
-    public void Init(long selectedFighter)
+    public void Init(long selectedFighterId)
     {
-        this.selectedPlayerFighter = selectedFighter;
+        this.selectedPlayerFighterId = selectedFighterId;
         base.Init();
     }
 
@@ -107,7 +107,7 @@ public class FightFriendsSelect : InfiniteGridScreen {
                     FighterSelectFriendly fighterSelect = (FighterSelectFriendly)Singleton<ScreensManager>.Instance.OpenNewBundleScreen(MMAScreen_Type.Fight_Quick_FriendlyFighterSelect);
 
                     userFighters.ForEach(x => fighterInfos.Add(x.Id, new FighterInfo(x)));
-                    fighterSelect.Init(fighterInfos, this.selectedPlayerFighter);
+                    fighterSelect.Init(fighterInfos, this.selectedPlayerFighterId);
                 }
             },
             new FriendsFightersRequest(new long[] { userid }),
