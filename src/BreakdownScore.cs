@@ -5,7 +5,6 @@ using Common.Enums;
 using Common.Models.StorageModels.GridStorageItems;
 using Common.Operations.DataTransferObjects;
 using Zadzen.Storage;
-using EMoveOutcomeTypes = Common.Enums.MoveOutcomeEnum;
 
 public class BreakdownScore {
     private List<byte> showGroupIds = new List<byte>() { 1, 8, 3, 2, 7, 9, 4, 5, 6 };
@@ -26,7 +25,7 @@ public class BreakdownScore {
                 if (fightStepStatsDTO.Initiative && fightStepStatsDTO.IsRed && (data.RedId == id) || fightStepStatsDTO.Initiative && !fightStepStatsDTO.IsRed && (data.BlueId == id)) {
                     byte moveGroupId = Storage.GetGrid<MoveGSI>().Get(fightStepDTO.StorageMoveId).MoveGroupId;
 
-                    if (fightStepDTO.MoveOutcomeTypeId == (byte)EMoveOutcomeTypes.Success || fightStepDTO.MoveOutcomeTypeId == (byte)EMoveOutcomeTypes.DazedEnemy) {
+                    if (fightStepDTO.MoveOutcomeTypeId == (byte)MoveOutcomeEnum.Success || fightStepDTO.MoveOutcomeTypeId == (byte)MoveOutcomeEnum.DazedEnemy) {
                         ScoreGroups[moveGroupId].Successes += 1;
                     }
                     ScoreGroups[moveGroupId].Attempts += 1;
@@ -51,7 +50,7 @@ public class BreakdownScore {
                     if (fightStepStatsDTO.Initiative && fightStepStatsDTO.IsRed && (data.RedId == id) || fightStepStatsDTO.Initiative && !fightStepStatsDTO.IsRed && (data.BlueId == id)) {
                         byte moveGroupId = Storage.GetGrid<MoveGSI>().Get(fightStepDTO.StorageMoveId).MoveGroupId;
 
-                        if (fightStepDTO.MoveOutcomeTypeId == (byte)EMoveOutcomeTypes.Success || fightStepDTO.MoveOutcomeTypeId == (byte)EMoveOutcomeTypes.DazedEnemy) {
+                        if (fightStepDTO.MoveOutcomeTypeId == (byte)MoveOutcomeEnum.Success || fightStepDTO.MoveOutcomeTypeId == (byte)MoveOutcomeEnum.DazedEnemy) {
                             ScoreGroups[moveGroupId].Successes += 1;
                         }
 
