@@ -101,7 +101,7 @@ public class Submissionbar : MonoBehaviour
 
     IEnumerator Shake()
     {
-        float animationValue = 0.075f;
+        float stepDuration = 0.075f;
         float animationTime = 0;
         Quaternion rotation2 = Quaternion.identity;
         int animationCount = Random.Range(5, 10);
@@ -119,7 +119,7 @@ public class Submissionbar : MonoBehaviour
             {
                 gameObject.transform.rotation = Quaternion.Lerp(Quaternion.identity, rotation1, animationTime);
                 gameObject.transform.localPosition = Vector3.Lerp(startPosition, position1, animationTime);
-                animationTime += Time.deltaTime / (animationValue);
+                animationTime += Time.deltaTime / (stepDuration);
                 yield return new WaitForEndOfFrame();
             }
 
@@ -133,7 +133,7 @@ public class Submissionbar : MonoBehaviour
             {
                 gameObject.transform.rotation = Quaternion.Lerp(rotation1, rotation2, animationTime);
                 gameObject.transform.localPosition = Vector3.Lerp(position1, position2, animationTime);
-                animationTime += Time.deltaTime / (animationValue);
+                animationTime += Time.deltaTime / (stepDuration);
                 yield return new WaitForEndOfFrame();
             }
         }
