@@ -15,10 +15,10 @@ public class FighterSelect : MMAScreen
     protected Action<FighterInfo, bool> FighterTickClickCallback;
 
     public void Init(Dictionary<long, FighterInfo> fighters, Action<FighterInfo> fighterClickCallback, Action<FighterInfo, bool> fighterTickClickCallback,
-        bool _ignoreCD, bool isRecruit, bool isGymFighters, MMAScreen_Type navScreen)
+        bool _ignoreCD, bool _showRecruit, bool isGymFighters, MMAScreen_Type navScreen)
     {
         ignoreCD = _ignoreCD;
-        showRecruit = isRecruit;
+        showRecruit = _showRecruit;
         FighterClickCallback = fighterClickCallback;
         FighterTickClickCallback = fighterTickClickCallback;
         if (FightersTable == null)
