@@ -26,7 +26,7 @@ public class ArenaCameraManager : MonoBehaviour
     private readonly Dictionary<ArenaCameras, Camera> cameras = new Dictionary<ArenaCameras, Camera>();
     private bool locked;
 
-    public ArenaCameras activeEnum { get; private set; }
+    public ArenaCameras activeCameraType { get; private set; }
     public Camera activeCamera { get; private set; }
 
     public void SwitchToCamera(ArenaCameras cameraType, bool transition = false, bool skipCallToCamera = false)
@@ -50,7 +50,7 @@ public class ArenaCameraManager : MonoBehaviour
         }
         camera.gameObject.SetActive(true);
         activeCamera = camera;
-        activeEnum = cameraType;
+        activeCameraType = cameraType;
         if (cameraType == ArenaCameras.INTROPLAYER && !skipCallToCamera)
         {
             StartCoroutine(Intro());

@@ -161,17 +161,17 @@ public class FightAnimationController : MonoBehaviour
         FighterController defender = (aggressor == fighter1) ? fighter2 : fighter1;
 
 
-        if (AnimationEnums.GetCameraGroup(move.startSituation) == MoveCameraGroup.Ground && FightManager.Instance.arenaCameraManager.activeEnum == ArenaCameras.STANDARD)
+        if (AnimationEnums.GetCameraGroup(move.startSituation) == MoveCameraGroup.Ground && FightManager.Instance.arenaCameraManager.activeCameraType == ArenaCameras.STANDARD)
         {
             FightManager.Instance.arenaCameraManager.SwitchToCamera(ArenaCameras.GROUND);
             Singleton<AudioManager>.Instance.SFXPlayOneShot(FightOneShots.TAKEDOWN);
             Singleton<AudioManager>.Instance.SFXPlayOneShot(FightOneShots.ENJOY);
         }
-        else if (FightManager.Instance.arenaCameraManager.activeEnum == ArenaCameras.GROUND && AnimationEnums.GetCameraGroup(move.startSituation) == MoveCameraGroup.Standing)
+        else if (FightManager.Instance.arenaCameraManager.activeCameraType == ArenaCameras.GROUND && AnimationEnums.GetCameraGroup(move.startSituation) == MoveCameraGroup.Standing)
         {
             FightManager.Instance.arenaCameraManager.SwitchToCamera(ArenaCameras.STANDARD);
         }
-        else if (FightManager.Instance.arenaCameraManager.activeEnum == ArenaCameras.GROUND && AnimationEnums.GetCameraGroup(move.startSituation) == MoveCameraGroup.Clinch)
+        else if (FightManager.Instance.arenaCameraManager.activeCameraType == ArenaCameras.GROUND && AnimationEnums.GetCameraGroup(move.startSituation) == MoveCameraGroup.Clinch)
         {
             FightManager.Instance.arenaCameraManager.SwitchToCamera(ArenaCameras.STANDARD);
         }
