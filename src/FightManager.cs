@@ -325,13 +325,13 @@ public class FightManager : Singleton<FightManager> {
 
 	System.Action completeFightAction;
 
-	public void ActivateTutorialFight(FakeFight fakeFight, System.Action completeGameAction, bool ifMovie)
+	public void ActivateTutorialFight(FakeFight fakeFight, System.Action completeGameAction, bool isMovie)
 	{
 		completeFightAction = completeGameAction;
 		Singleton<PopupSystem>.Instance.ShowLoadingAnimation ();
 		fightObject = FindObjectOfType<Fight>();
 		Singleton<ScreensManager>.Instance.CloseAllScreens (close_jumpmask: true);
-		if (ifMovie) {
+		if (isMovie) {
 			fightObject.StartTutorialMovie (fakeFight, CompleteTutorialRound);
 		} else {
 			fightObject.StartTutorialFight (fakeFight, CompleteTutorialRound, true);
@@ -343,7 +343,7 @@ public class FightManager : Singleton<FightManager> {
 
 	public void ActivateTutorialFightMovie(System.Action completeGameAction)
 	{
-		ActivateTutorialFight (Singleton<TutorialManager>.Instance.TutorialData.FakeFight_Lose, completeGameAction, ifMovie: true);
+		ActivateTutorialFight (Singleton<TutorialManager>.Instance.TutorialData.FakeFight_Lose, completeGameAction, isMovie: true);
 	}
 
 	public void ActivateFighterComeback(System.Action completeAction)
