@@ -35,7 +35,7 @@ public class Fight : MonoBehaviour
     protected string opponentOldRecord;
     protected string fighterOldRecord;
 
-    private Coroutine fightCoroutina;
+    private Coroutine fightCoroutine;
     private List<CountableItemDTO> customReward;
     [SerializeField]
     private AudioContainerFight container;
@@ -45,7 +45,7 @@ public class Fight : MonoBehaviour
     private Transform FightersOffset;
     [SerializeField]
     private LightShaftEffect lightShaftEffect;
-    private RoundOverMessage rom;
+    private RoundOverMessage roundOverMessage;
     private float WaitMoveDurationSeconds;
     private bool uiActive = true;
     private bool isCampaign;
@@ -91,13 +91,13 @@ public class Fight : MonoBehaviour
         Singleton<FightManager>.Instance.arenaCameraManager.SetFloorCamTarget(fighter.transform);
     }
 
-    public virtual void Init(Assets.Scripts.User.FighterInfo challengerInfo, List<CountableItemDTO> _customReward, byte _isCampaign = 0)
+    public virtual void Init(Assets.Scripts.User.FighterInfo challengerInfo, List<CountableItemDTO> _customReward, byte campaignStatus = 0)
     {
-        isCampaign = _isCampaign > 0;
+        isCampaign = campaignStatus > 0;
         //SETUP FIGHTER CHALLENGER IN HIERARCHY
         ArenaFighterOutfitter arenaFighterOutfitter = GetComponent<ArenaFighterOutfitter>();
 
-        arenaFighterOutfitter.OutfitFighters(challengerInfo.fighterSimpleDTO, rightFighterData.FighterInfo.fighterSimpleDTO, _isCampaign == 2);
+        arenaFighterOutfitter.OutfitFighters(challengerInfo.fighterSimpleDTO, rightFighterData.FighterInfo.fighterSimpleDTO, campaignStatus == 2);
 
         SetupFighters(arenaFighterOutfitter.PlayerFighterObject, arenaFighterOutfitter.OpponentFighterObject);
 
@@ -136,7 +136,7 @@ public class Fight : MonoBehaviour
             Util.UppercaseFirst(leftFighterData.FighterInfo.fighterSimpleDTO.Association),
             Util.UppercaseFirst(rightFighterAssociationName));
 
-        Singleton<FightManager>.Instance.arenaCameraManager.ListenInterupClick();
+        Singleton<FightManager>.Instance.arenaCameraManager.ListenInterruptClick();
 
         fightController.Initialize(PlayerFighter, OpponentFighter);
     }
@@ -158,27 +158,27 @@ public class Fight : MonoBehaviour
         Singleton<AudioManager>.Instance.TransitionToSituation(AudioSituation.FIGHT);
         fightController.SetupRounds(fightData, clientFighterID);
 
-        fightCoroutina = StartCoroutine(PlayRound());
+        fightCoroutine = StartCoroutine(PlayRound());
     }
 
     public void StopFight()
     {
         StopAllCoroutines();
-        if(fightCoroutina != null)
-            StopCoroutine(fightCoroutina);
+        if(fightCoroutine != null)
+            StopCoroutine(fightCoroutine);
     }
 
     public void NextRound()
     {
         Singleton<AudioManager>.Instance.TransitionToSituation(AudioSituation.FIGHT);
         Singleton<ScreensManager>.Instance.OpenPreviousBundleScreen();
-        fightCoroutina = StartCoroutine(PlayRound());
+        fightCoroutine = StartCoroutine(PlayRound());
     }
 
     public void DisplayBreakdown()
     {
-        if(fightCoroutina != null)
-            StopCoroutine(fightCoroutina);
+        if(fightCoroutine != null)
+            StopCoroutine(fightCoroutine);
 
         FightArenaBreakdown fightBreakdown = (FightArenaBreakdown)Singleton<ScreensManager>.Instance.OpenNewBundleScreen(MMAScreen_Type.Fight_Arena_Breakdown, true, true);
         fightBreakdown.InitWithValues(leftFighterData.MatchBreakdown, rightFighterData.MatchBreakdown, GetCurrentRoundLabel(), GetTimeString(fightData.TotalFightTime), false, ReturnToMain);
@@ -260,7 +260,7 @@ public class Fight : MonoBehaviour
 
                         if (fightData.WinTypeId == (int)FightResultType.KO || fightData.WinTypeId == (int)FightResultType.TKO)
                         {
-                            if (moveGroupId == 1 || moveGroupId == 2 || moveGroupId == 3 || moveGroupId==7 || moveGroupId == 8)
+                            if (moveGroupId == (byte)MoveGroup.Punches || moveGroupId == (byte)MoveGroup.Kick || moveGroupId == (byte)MoveGroup.Knees || moveGroupId == (byte)MoveGroup.AdvancedKicks || moveGroupId == (byte)MoveGroup.Elbows)
                             {
                                 fightController.ActivateRigid(!(winnerID == clientFighterID));
                             }
@@ -294,20 +294,20 @@ public class Fight : MonoBehaviour
 
         if (fightData.FightRounds.Count - 1 > roundNum || fightData.WinTypeId == (int)FightResultType.Points)
         {
-            rom = ScreenElementsHelper.GetRoundOverMessage(RoundOverType.TIME_UP);
+            roundOverMessage = ScreenElementsHelper.GetRoundOverMessage(RoundOverType.TIME_UP);
         }
         else if (fightData.FightRounds.Count - 1 == roundNum)
         {
             switch (fightData.WinTypeId)
             {
                 case (int)FightResultType.Submission:
-                    rom = ScreenElementsHelper.GetRoundOverMessage(RoundOverType.SUBMISSION);
+                    roundOverMessage = ScreenElementsHelper.GetRoundOverMessage(RoundOverType.SUBMISSION);
                     break;
                 case (int)FightResultType.KO:
-                    rom = ScreenElementsHelper.GetRoundOverMessage(RoundOverType.KO);
+                    roundOverMessage = ScreenElementsHelper.GetRoundOverMessage(RoundOverType.KO);
                     break;
                 case (int)FightResultType.TKO:
-                    rom = ScreenElementsHelper.GetRoundOverMessage(RoundOverType.TKO);
+                    roundOverMessage = ScreenElementsHelper.GetRoundOverMessage(RoundOverType.TKO);
                     break;
             }
         }
@@ -323,7 +323,7 @@ public class Fight : MonoBehaviour
 
     public void ResultAfterSkip()
     {
-        if(!fightScreen.isClockStoped)
+        if(!fightScreen.isClockStopped)
         {
             var analytics = new Dictionary<string, float>();
 
@@ -389,10 +389,10 @@ public class Fight : MonoBehaviour
         StopAllCoroutines();
         CancelInvoke();
 
-        if(rom != null) rom.Destroy();
+        if(roundOverMessage != null) roundOverMessage.Destroy();
 
-        if(fightCoroutina != null)
-            StopCoroutine(fightCoroutina);
+        if(fightCoroutine != null)
+            StopCoroutine(fightCoroutine);
 
         //Check if there are more rounds and display the next button
         if (roundNum < fightData.FightRounds.Count - 1)
@@ -480,25 +480,25 @@ public class Fight : MonoBehaviour
 
     IEnumerator WaitAndShowReward(FightArenaResult arenaResultScreen)
     {
-        int bp = 0, gp = 0, bt = 0;
+        int points = 0, gold = 0, tokens = 0;
 
         foreach (var reward in customReward)
         {
             switch (reward.BaseItemId)
             {
-                case 1000:
-                    bp = reward.Count;
+                case UserInfo.PointsId:
+                    points = reward.Count;
                     break;
-                case 1001:
-                    bt = reward.Count;
+                case UserInfo.TokensId:
+                    tokens = reward.Count;
                     break;
-                case 1002:
-                    gp = reward.Count;
+                case UserInfo.GoldId:
+                    gold = reward.Count;
                     break;
             }
         }
 
-        arenaResultScreen.InputReward(bp, gp, bt, Mathf.RoundToInt((float)trophyChange), winnerID == clientFighterID,
+        arenaResultScreen.InputReward(points, gold, tokens, Mathf.RoundToInt((float)trophyChange), winnerID == clientFighterID,
             Singleton<FightManager>.Instance.CurrentOpponentType == FightOpponentType.restrictedWeight);
         yield break;
     }
@@ -507,8 +507,8 @@ public class Fight : MonoBehaviour
     {
         fightScreen.OnCritical();
 
-        GameObject[] cameraShakerAux = GameObject.FindGameObjectsWithTag("CameraShaker");
-        foreach (GameObject camera in cameraShakerAux)
+        GameObject[] cameraShakers = GameObject.FindGameObjectsWithTag("CameraShaker");
+        foreach (GameObject camera in cameraShakers)
         {
             camera.GetComponent<CameraShaker>().Shake();
         }
@@ -552,10 +552,10 @@ public class Fight : MonoBehaviour
         }
     }
 
-    void SetFighters(FightDTO data, Assets.Scripts.User.FighterInfo challengerId, Assets.Scripts.User.FighterInfo opponentId)
+    void SetFighters(FightDTO data, Assets.Scripts.User.FighterInfo challenger, Assets.Scripts.User.FighterInfo opponent)
     {
-        leftFighterData = new ParticipantData(data, challengerId);
-        rightFighterData = new ParticipantData(data, opponentId);
+        leftFighterData = new ParticipantData(data, challenger);
+        rightFighterData = new ParticipantData(data, opponent);
 
         leftFighterID = leftFighterData.ID;
         rightFighterID = rightFighterData.ID;
@@ -622,7 +622,7 @@ public class Fight : MonoBehaviour
 
     void StartTutorialFight()
     {
-        fightCoroutina = StartCoroutine(PlayRound());
+        fightCoroutine = StartCoroutine(PlayRound());
     }
 
     void ShowUI()
