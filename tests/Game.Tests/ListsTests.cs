@@ -44,6 +44,7 @@ namespace Game.Tests
             StartGame();
             Screens.OpenNewBundleScreen(MMAScreen_Type.Manager_HighScore_Index);
             HighScoreFighter fighters = Tile<HighScoreFighter>(0);
+            Until(() => fighters.GetComponentsInChildren<HighscoreFighterFiller>().FirstOrDefault());
             string[] rows = Rows<HighscoreFighterFiller>(fighters, "rankLabel", "nameLabel", "scoreLabel");
             Assert.Equal(20, rows.Length);
             Assert.Equal(new[] { "1 Hugo Lind 170", "2 Gustavo Santos 160", "3 Felix Berg 150", "4 Ivan Petrov 150" }, rows.Take(4));
