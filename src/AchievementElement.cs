@@ -75,7 +75,7 @@ public class AchievementElement : LoopBaseItem {
         questData = (UserQuestDTO)updateData;
 
         // Load Quest from new system
-        Common.Models.StorageModels.GridStorageItems.IQuest quest = Common.Helpers.QuestHelper.GetGrid(questData.StorageQuestId);
+        Common.Models.StorageModels.GridStorageItems.IQuest quest = Common.Helpers.QuestHelper.GetQuest(questData.StorageQuestId);
         QuestGRSI overrideQuest = null;
         QuestGSI questGrid = Zadzen.Storage.Storage.GetGrid<QuestGSI>();
         if (questGrid.Keys.Contains(questData.StorageQuestId)) {

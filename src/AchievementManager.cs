@@ -48,8 +48,8 @@ public class AchievementManager : Singleton<AchievementManager>
         }
         else if (b.QuestStatus == (byte)QuestStatus.InProgress)
         {
-            float progress1 = (float)a.Progress / (float)QuestHelper.GetGrid(a.StorageQuestId).ActionCount;
-            float progress2 = (float)b.Progress / (float)QuestHelper.GetGrid(b.StorageQuestId).ActionCount;
+            float progress1 = (float)a.Progress / (float)QuestHelper.GetQuest(a.StorageQuestId).ActionCount;
+            float progress2 = (float)b.Progress / (float)QuestHelper.GetQuest(b.StorageQuestId).ActionCount;
             return progress2.CompareTo(progress1); //reverse for progress bar
         }
         return 1;

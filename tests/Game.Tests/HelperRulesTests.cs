@@ -151,9 +151,9 @@ namespace Game.Tests
         [Fact]
         public void QuestsRestingRewardsAndCurseWords()
         {
-            Assert.IsType<QuestGRSI>(QuestHelper.GetGrid(1));
-            Assert.IsType<QuestItemsGRSI>(QuestHelper.GetGrid(10003));
-            Assert.Null(QuestHelper.GetGrid(9));
+            Assert.IsType<QuestGRSI>(QuestHelper.GetQuest(1));
+            Assert.IsType<QuestItemsGRSI>(QuestHelper.GetQuest(10003));
+            Assert.Null(QuestHelper.GetQuest(9));
             Assert.Equal(new short[] { 1, 2, 10003 }, QuestHelper.QuestIds().OrderBy(i => i));
 
             Assert.Equal(new[] { new ItemIdCount(1000, 25) }, RestingHelper.CompleteFee());

@@ -7,7 +7,7 @@ namespace Common.Helpers
 {
     public static class QuestHelper
     {
-        public static IQuest GetGrid(short storageQuestId)
+        public static IQuest GetQuest(short storageQuestId)
         {
             var  questGs = Storage.GetGrid<QuestGSI>();
 
